@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using UnityEngine;
 
 namespace Briletro
 {
@@ -78,6 +79,13 @@ namespace Briletro
 			FloatInt u = new FloatInt();
 			u.i = ReadInt();
 			return u.f;
+		}
+
+		public void ReadVector3(out Vector3 value)
+		{
+			value.x = ReadFloat();
+			value.y = ReadFloat();
+			value.z = ReadFloat();
 		}
 
 		public string ReadCompressedUTF8()

@@ -1,0 +1,47 @@
+namespace Briletro
+{
+	/// <summary>
+	/// ゲーム全体で共有するデータ: the local save and the master tables. The save is read from its
+	/// file and every master table is loaded when GlobalData is first used, at the start of the game.
+	/// </summary>
+	public static partial class GlobalData
+	{
+		//! ローカルセーブデータ
+		public static SaveData saveData = SaveData.Load();
+
+		//! マスターデータ一式
+		public static MasterDatas masterDatas = LoadMasterDatas();
+
+		public static MasterItemData masterItemData { get { return masterDatas.masterItemData; } }
+		public static MasterEmotionData masterEmotionData { get { return masterDatas.masterEmotionData; } }
+		public static MasterHousingRoomData masterHousingRoomData { get { return masterDatas.masterHousingRoomData; } }
+		public static MasterNoticeBoardData masterNoticeBoardData { get { return masterDatas.masterNoticeBoardData; } }
+		public static MasterRarityBaseData masterRarityBaseData { get { return masterDatas.masterRarityBaseData; } }
+		public static MasterStampData masterStampData { get { return masterDatas.masterStampData; } }
+
+		//! A table whose file is missing stays empty; the others are still loaded.
+		private static MasterDatas LoadMasterDatas()
+		{
+			MasterDatas datas = new MasterDatas();
+			datas.Load();
+			return datas;
+		}
+
+		/// <summary>
+		/// 設定の保存: writes the local save (config included) to its file.
+		/// </summary>
+		public static void SaveConfig()
+		{
+			saveData.Save();
+		}
+
+		/// <summary>
+		/// プレイヤーの騎乗モーションのパス (性別ごとのフォルダ)
+		/// </summary>
+		public static string GetPlayerRideAnimationPath(GenderType gender, string rideMotionPath)
+		{
+			string genderFolder = (gender == GenderType.Female) ? "f" : "m";
+			return "animations/pc/" + genderFolder + "/" + rideMotionPath;
+		}
+	}
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// 騎乗アバターマスタデータ
+	/// </summary>
+	public class MasterAvatarRideData
+	{
+		public AvatarRideData[] records;
+
+		public MasterAvatarRideData()
+		{
+		}
+
+		/// <summary>
+		/// A null or non-TextAsset resource leaves records as an empty array and returns false.
+		/// </summary>
+		public bool Load(UnityEngine.Object res)
+		{
+			TextAsset textAsset = res as TextAsset;
+			if (textAsset == null)
+			{
+				Unload();
+				return false;
+			}
+
+			return LoadBinary(textAsset.bytes);
+		}
+
+		/// <summary>
+		/// Reads a length int and a version int; only version 1 is parsed.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+
+			int length = stream.ReadInt();
+			int version = stream.ReadInt();
+
+			switch (version)
+			{
+			case 1:
+				LoadForVersion1(stream, out this.records);
+				break;
+
+			default:
+				Unload();
+				return false;
+			}
+
+			return true;
+		}
+
+		public void Unload()
+		{
+			this.records = new AvatarRideData[0];
+		}
+
+		/// <summary>
+		/// Binary search by id, so the table must be stored sorted by ascending id.
+		/// </summary>
+		public AvatarRideData GetById(int id)
+		{
+			return MasterHelper.BinarySearch(id, this.records);
+		}
+
+		private static void LoadForVersion1(ByteArrayInputStream stream, out AvatarRideData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			AvatarRideData[] recs = new AvatarRideData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				AvatarRideData data = new AvatarRideData();
+				data.id = stream.ReadInt();
+				data.modelPath = stream.ReadCompressedUTF8();
+				data.texturePath = stream.ReadCompressedUTF8();
+				data.utilityTexturePath = stream.ReadCompressedUTF8();
+				data.physicsBonePath = stream.ReadCompressedUTF8();
+				data.motionPath = stream.ReadCompressedUTF8();
+				data.rideCoordinateId = stream.ReadInt();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+	}
+}

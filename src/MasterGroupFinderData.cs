@@ -1,0 +1,86 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// グループファインダーのコンテンツマスタデータ
+	/// </summary>
+	public class MasterGroupFinderData
+	{
+		public GroupFinderData[] records;
+
+		public MasterGroupFinderData()
+		{
+		}
+
+		/// <summary>
+		/// A null or non-TextAsset resource leaves records as an empty array and returns false.
+		/// </summary>
+		public bool Load(UnityEngine.Object res)
+		{
+			TextAsset textAsset = res as TextAsset;
+			if (textAsset == null)
+			{
+				Unload();
+				return false;
+			}
+
+			return LoadBinary(textAsset.bytes);
+		}
+
+		/// <summary>
+		/// Reads a length int and a version int; only version 1 is parsed.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+
+			int length = stream.ReadInt();
+			int version = stream.ReadInt();
+
+			switch (version)
+			{
+			case 1:
+				LoadForVersion1(stream, out this.records);
+				break;
+
+			default:
+				Unload();
+				return false;
+			}
+
+			return true;
+		}
+
+		public void Unload()
+		{
+			this.records = new GroupFinderData[0];
+		}
+
+		/// <summary>
+		/// Binary search by id, so the table must be stored sorted by ascending id.
+		/// </summary>
+		public GroupFinderData GetById(int id)
+		{
+			return MasterHelper.BinarySearch(id, this.records);
+		}
+
+		private static void LoadForVersion1(ByteArrayInputStream stream, out GroupFinderData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			GroupFinderData[] recs = new GroupFinderData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				GroupFinderData data = new GroupFinderData();
+				data.id = stream.ReadInt();
+				data.contentName = stream.ReadCompressedUTF16();
+				data.minPlayerNum = stream.ReadInt();
+				data.needItemId = stream.ReadInt();
+				data.needItemCount = stream.ReadInt();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+	}
+}

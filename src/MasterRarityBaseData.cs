@@ -1,0 +1,85 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// レアリティ基本マスタデータ
+	/// </summary>
+	public class MasterRarityBaseData
+	{
+		public RarityBaseData[] records;
+
+		public MasterRarityBaseData()
+		{
+		}
+
+		/// <summary>
+		/// A null or non-TextAsset resource leaves records as an empty array and returns false.
+		/// </summary>
+		public bool Load(UnityEngine.Object res)
+		{
+			TextAsset textAsset = res as TextAsset;
+			if (textAsset == null)
+			{
+				Unload();
+				return false;
+			}
+
+			return LoadBinary(textAsset.bytes);
+		}
+
+		/// <summary>
+		/// Reads a length int and a version int; only version 1 is parsed.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+
+			int length = stream.ReadInt();
+			int version = stream.ReadInt();
+
+			switch (version)
+			{
+			case 1:
+				LoadForVersion1(stream, out this.records);
+				break;
+
+			default:
+				Unload();
+				return false;
+			}
+
+			return true;
+		}
+
+		public void Unload()
+		{
+			this.records = new RarityBaseData[0];
+		}
+
+		/// <summary>
+		/// Binary search by id, so the table must be stored sorted by ascending id.
+		/// </summary>
+		public RarityBaseData GetById(int id)
+		{
+			return MasterHelper.BinarySearch(id, this.records);
+		}
+
+		private static void LoadForVersion1(ByteArrayInputStream stream, out RarityBaseData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			RarityBaseData[] recs = new RarityBaseData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				RarityBaseData data = new RarityBaseData();
+				data.id = stream.ReadInt();
+				data.maxBuildLevel = stream.ReadInt();
+				data.LimitBreakCount = stream.ReadInt();
+				data.limitBreakLevelUp = stream.ReadInt();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// スタンプマスタデータ
+	/// </summary>
+	public class MasterStampData
+	{
+		public StampData[] records;
+
+		public MasterStampData()
+		{
+		}
+
+		/// <summary>
+		/// A null or non-TextAsset resource leaves records as an empty array and returns false.
+		/// </summary>
+		public bool Load(UnityEngine.Object res)
+		{
+			TextAsset textAsset = res as TextAsset;
+			if (textAsset == null)
+			{
+				Unload();
+				return false;
+			}
+
+			return LoadBinary(textAsset.bytes);
+		}
+
+		/// <summary>
+		/// Reads a length int and a version int; only version 1 is parsed.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+
+			int length = stream.ReadInt();
+			int version = stream.ReadInt();
+
+			switch (version)
+			{
+			case 1:
+				LoadForVersion1(stream, out this.records);
+				break;
+
+			default:
+				Unload();
+				return false;
+			}
+
+			return true;
+		}
+
+		public void Unload()
+		{
+			this.records = new StampData[0];
+		}
+
+		/// <summary>
+		/// Binary search by id, so the table must be stored sorted by ascending id.
+		/// </summary>
+		public StampData GetById(int id)
+		{
+			return MasterHelper.BinarySearch(id, this.records);
+		}
+
+		private static void LoadForVersion1(ByteArrayInputStream stream, out StampData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			StampData[] recs = new StampData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				StampData data = new StampData();
+				data.id = stream.ReadInt();
+				data.fileName = stream.ReadCompressedUTF8();
+				data.iconFileName = stream.ReadCompressedUTF8();
+				data.lockFlag = stream.ReadBool();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// 月額コースの商品マスタデータ
+	/// </summary>
+	public class MasterSubscriptionShopData
+	{
+		public SubscriptionShopData[] records;
+
+		public MasterSubscriptionShopData()
+		{
+		}
+
+		/// <summary>
+		/// A null or non-TextAsset resource leaves records as an empty array and returns false.
+		/// </summary>
+		public bool Load(UnityEngine.Object res)
+		{
+			TextAsset textAsset = res as TextAsset;
+			if (textAsset == null)
+			{
+				Unload();
+				return false;
+			}
+
+			return LoadBinary(textAsset.bytes);
+		}
+
+		/// <summary>
+		/// Reads a length int and a version int; only version 1 is parsed.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+
+			int length = stream.ReadInt();
+			int version = stream.ReadInt();
+
+			switch (version)
+			{
+			case 1:
+				LoadForVersion1(stream, out this.records);
+				break;
+
+			default:
+				Unload();
+				return false;
+			}
+
+			return true;
+		}
+
+		public void Unload()
+		{
+			this.records = new SubscriptionShopData[0];
+		}
+
+		/// <summary>
+		/// Binary search by id, so the table must be stored sorted by ascending id.
+		/// </summary>
+		public SubscriptionShopData GetById(int id)
+		{
+			return MasterHelper.BinarySearch(id, this.records);
+		}
+
+		private static void LoadForVersion1(ByteArrayInputStream stream, out SubscriptionShopData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			SubscriptionShopData[] recs = new SubscriptionShopData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				SubscriptionShopData data = new SubscriptionShopData();
+				data.id = stream.ReadInt();
+				data.productId = stream.ReadCompressedUTF8();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace Briletro
+{
+	/// <summary>
+	/// 見た目解放の1件
+	/// </summary>
+	public class RideOpenLookData : IdData
+	{
+		public int rideMasterId;
+		public int avatarLookId;
+		public int itemId;
+		public int itemCount;
+	}
+}

@@ -1,0 +1,10 @@
+namespace Briletro
+{
+	/// <summary>
+	/// 騎乗レアリティの1件
+	/// </summary>
+	public class RideRarityData : IdData
+	{
+		public int maxLevel;
+	}
+}

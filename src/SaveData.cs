@@ -1,0 +1,284 @@
+using System.IO;
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// ローカルセーブデータ: settings and flags kept on this device in one file under
+	/// Application.persistentDataPath; Save writes it and Load reads it back at the next start.
+	/// </summary>
+	public class SaveData
+	{
+		//! セーブファイル名
+		public const string FileName = "savedata.bin";
+		private const int Signature = 0x65766173; // "save"
+		private const int Version = 1;
+		//! 各フラグ領域の大きさ (bit数)
+		private const int GlobalFlagBits = 1024;
+		private const int UnlockFlagBits = 256;
+		//! PvPWarpInfo の大きさ
+		private const int PvPFlagsSize = 21;
+
+		//! 設定
+		public ConfigData configData = new ConfigData();
+		//! 言語
+		public Language language = Language.Japanese;
+		//! アイテム一覧の並び順と絞り込み
+		public ItemSortType itemSortType = ItemSortType.DefaultAsc;
+		public int[] itemFilterList = new int[0];
+		//! 所持スキル一覧の並び順
+		public HaveSkillSortType haveSkillSortType = HaveSkillSortType.ObtainedTimeAsc;
+		//! VRボタンの配置
+		public int vrButtonType = 0;
+
+		private byte[] _globalFlags = new byte[GlobalFlagBits / 8];
+		private byte[] _emotionUnlockFlags = new byte[UnlockFlagBits / 8];
+		private byte[] _faceUnlockFlags = new byte[UnlockFlagBits / 8];
+		private byte[] _hairUnlockFlags = new byte[UnlockFlagBits / 8];
+		//! 決闘エリアからの戻り先 (PvPWarpInfo.work)
+		private byte[] _pvpFlags = new byte[PvPFlagsSize];
+
+		private string _filePath;
+
+		public SaveData()
+		{
+		}
+
+		/// <summary>
+		/// Reads the save file under Application.persistentDataPath; a missing or unreadable file
+		/// gives the default settings.
+		/// </summary>
+		public static SaveData Load()
+		{
+			SaveData saveData = new SaveData();
+			saveData._filePath = Path.Combine(Application.persistentDataPath, FileName);
+			if (File.Exists(saveData._filePath))
+			{
+				byte[] data = File.ReadAllBytes(saveData._filePath);
+				if (!saveData.LoadBinary(data))
+				{
+					// A broken file is not kept half-read.
+					SaveData defaults = new SaveData();
+					defaults._filePath = saveData._filePath;
+					return defaults;
+				}
+			}
+			return saveData;
+		}
+
+		/// <summary>
+		/// Layout: signature and version ints, the config, then the settings and flag areas in the
+		/// order Save writes them. Returns false for an empty, truncated or other-version file.
+		/// </summary>
+		public bool LoadBinary(byte[] data)
+		{
+			if (data == null || data.Length == 0)
+			{
+				return false;
+			}
+
+			ByteArrayInputStream stream = new ByteArrayInputStream(data);
+			try
+			{
+				stream.ReadInt();
+				int version = stream.ReadInt();
+				if (version != Version)
+				{
+					return false;
+				}
+
+				configData.Load(stream);
+				language = (Language)stream.ReadByte();
+				itemSortType = (ItemSortType)stream.ReadInt();
+				int filterCount = stream.ReadInt();
+				itemFilterList = new int[filterCount];
+				for (int i = 0; i < filterCount; i++)
+				{
+					itemFilterList[i] = stream.ReadInt();
+				}
+				haveSkillSortType = (HaveSkillSortType)stream.ReadInt();
+				vrButtonType = stream.ReadInt();
+				ReadBytes(stream, _globalFlags);
+				ReadBytes(stream, _emotionUnlockFlags);
+				ReadBytes(stream, _faceUnlockFlags);
+				ReadBytes(stream, _hairUnlockFlags);
+				ReadBytes(stream, _pvpFlags);
+			}
+			catch (System.IndexOutOfRangeException)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 保存: writes the whole save to its file, replacing the old one.
+		/// </summary>
+		public void Save()
+		{
+			if (_filePath == null)
+			{
+				_filePath = Path.Combine(Application.persistentDataPath, FileName);
+			}
+
+			ByteArrayOutputStream stream = new ByteArrayOutputStream();
+			stream.WriteInt(Signature);
+			stream.WriteInt(Version);
+			configData.Save(stream);
+			stream.WriteByte((byte)language);
+			stream.WriteInt((int)itemSortType);
+			stream.WriteInt(itemFilterList.Length);
+			for (int i = 0; i < itemFilterList.Length; i++)
+			{
+				stream.WriteInt(itemFilterList[i]);
+			}
+			stream.WriteInt((int)haveSkillSortType);
+			stream.WriteInt(vrButtonType);
+			WriteBytes(stream, _globalFlags);
+			WriteBytes(stream, _emotionUnlockFlags);
+			WriteBytes(stream, _faceUnlockFlags);
+			WriteBytes(stream, _hairUnlockFlags);
+			WriteBytes(stream, _pvpFlags);
+
+			string directory = Path.GetDirectoryName(_filePath);
+			if (!string.IsNullOrEmpty(directory))
+			{
+				Directory.CreateDirectory(directory);
+			}
+			File.WriteAllBytes(_filePath, stream.ToArray());
+		}
+
+		#region 言語
+		/// <summary>
+		/// 言語コード (ja, en, ...)
+		/// </summary>
+		public string GetLanguageName()
+		{
+			switch (language)
+			{
+			case Language.English: return "en";
+			case Language.ChineseSimplified: return "zh-CN";
+			case Language.Korean: return "ko";
+			case Language.ChineseTraditional: return "zh-TW";
+			case Language.French: return "fr";
+			case Language.Spanish: return "es";
+			case Language.German: return "de";
+			case Language.Portuguese: return "pt";
+			case Language.Russian: return "ru";
+			case Language.Indonesian: return "id";
+			case Language.Thai: return "th";
+			default: return "ja";
+			}
+		}
+
+		/// <summary>
+		/// 言語別リソースのパス: "ja/name" for Japanese.
+		/// </summary>
+		public string GetLanguagePath(string name)
+		{
+			return GetLanguageName() + "/" + name;
+		}
+
+		/// <summary>
+		/// 言語別リソースのパス: "ui/ja/name" for folder "ui/" and Japanese.
+		/// </summary>
+		public string GetLanguagePath(string folder, string name)
+		{
+			return folder + GetLanguagePath(name);
+		}
+		#endregion // 言語
+
+		#region フラグ
+		public bool IsGlobalFlag(int index)
+		{
+			return IsBit(_globalFlags, index);
+		}
+
+		public bool IsEmotionUnlockFlag(int bitNum)
+		{
+			return IsBit(_emotionUnlockFlags, bitNum);
+		}
+
+		public void SetEmotionUnlockFlag(int bitNum, bool flag)
+		{
+			SetBit(_emotionUnlockFlags, bitNum, flag);
+		}
+
+		public bool IsFaceUnlockFlag(int bitNum)
+		{
+			return IsBit(_faceUnlockFlags, bitNum);
+		}
+
+		public void SetFaceUnlockFlag(int bitNum, bool flag)
+		{
+			SetBit(_faceUnlockFlags, bitNum, flag);
+		}
+
+		public bool IsHairUnlockFlag(int bitNum)
+		{
+			return IsBit(_hairUnlockFlags, bitNum);
+		}
+
+		public void SetHairUnlockFlag(int bitNum, bool flag)
+		{
+			SetBit(_hairUnlockFlags, bitNum, flag);
+		}
+
+		/// <summary>
+		/// 決闘エリアの戻り先を取り出す (work must hold PvPWarpInfo's 21 bytes)
+		/// </summary>
+		public void GetPvPFlags(byte[] work)
+		{
+			System.Array.Copy(_pvpFlags, work, PvPFlagsSize);
+		}
+
+		public void SetPvPFlags(byte[] work)
+		{
+			System.Array.Copy(work, _pvpFlags, PvPFlagsSize);
+		}
+
+		//! An index outside the area reads as off.
+		private static bool IsBit(byte[] flags, int index)
+		{
+			if (index < 0 || index >= flags.Length * 8)
+			{
+				return false;
+			}
+			return (flags[index >> 3] & (1 << (index & 7))) != 0;
+		}
+
+		//! An index outside the area is ignored.
+		private static void SetBit(byte[] flags, int index, bool flag)
+		{
+			if (index < 0 || index >= flags.Length * 8)
+			{
+				return;
+			}
+			if (flag)
+			{
+				flags[index >> 3] |= (byte)(1 << (index & 7));
+			}
+			else
+			{
+				flags[index >> 3] &= (byte)~(1 << (index & 7));
+			}
+		}
+		#endregion // フラグ
+
+		private static void ReadBytes(ByteArrayInputStream stream, byte[] bytes)
+		{
+			for (int i = 0; i < bytes.Length; i++)
+			{
+				bytes[i] = stream.ReadByte();
+			}
+		}
+
+		private static void WriteBytes(ByteArrayOutputStream stream, byte[] bytes)
+		{
+			for (int i = 0; i < bytes.Length; i++)
+			{
+				stream.WriteByte(bytes[i]);
+			}
+		}
+	}
+}
