@@ -471,7 +471,7 @@ namespace Briletro
 				// A remainder of 0 stands for Z, so one is borrowed from the next digit.
 				if( calc == 0 )
 				{
-					displayName += '\uff3a';
+					displayName = '\uff3a' + displayName;
 					displayIndex--;
 				}
 				else
