@@ -16,12 +16,11 @@ namespace Briletro
 
         public FixedString(int capacity)
         {
-            // The max capacity equals the capacity, so the builder never swaps in a larger buffer.
-            // That keeps _string pointing at the text being written.
+            // The max capacity equals the capacity, so the text never outgrows _string.
             _stringBuilder =new System.Text.StringBuilder(capacity,capacity);
-            // Reads Mono's private backing field of StringBuilder. This depends on that field name
-            // and layout.
-            _string = (string)_stringBuilder.GetType().GetField("_str", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_stringBuilder);
+            // This runtime's StringBuilder keeps no string of its own, so one string of the full
+            // capacity is made here and Draw copies the text into it in place.
+            _string = new string('\0', capacity);
         }
 
         /// <summary>
@@ -43,6 +42,7 @@ namespace Briletro
             // The reference never changes, so it is cleared first to make Text register a change.
             // The cache is then invalidated to force a rebuild.
             text.text = String.Empty;
+            unsafe { fixed (char* p = _string) { for (int i = 0; i < _string.Length; ++i) p[i] = i < _stringBuilder.Length ? _stringBuilder[i] : '\0'; } }
             text.text = _string;
             text.cachedTextGenerator.Invalidate();
         }
