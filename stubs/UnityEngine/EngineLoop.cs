@@ -44,6 +44,7 @@ namespace UnityEngine
 			StepCoroutines(Phase.Update);
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (IsRunning(mb) && mb.m_started) Send(mb, "LateUpdate");
+			Canvas.ForceUpdateCanvases();
 			s_phase = Phase.EndOfFrame;
 			StepCoroutines(Phase.EndOfFrame);
 			s_phase = Phase.Immediate;
@@ -95,6 +96,8 @@ namespace UnityEngine
 			hasQuit = false;
 			Time.Reset();
 			Input.Reset();
+			s_press = null;
+			s_pointerOver = null;
 		}
 
 		// ---- lifecycle -----------------------------------------------------------------------------------

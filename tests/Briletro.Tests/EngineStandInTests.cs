@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Briletro.Tests
@@ -98,6 +100,52 @@ namespace Briletro.Tests
 			p.log.RemoveAll(s => !s.StartsWith("co"));
 			// frame 1: co1, inner waits until frame 3; outer resumes the frame after; 0.09 s ends within 3 frames of 1/30 s
 			Assert.Equal(new[] { "co0", "co1", "co2@3", "co3", "co4@7" }, p.log);
+		}
+	
+		class Holder : MonoBehaviour
+		{
+			public Transform part;
+			[SerializeField] List<Text> texts = new List<Text>();
+			public List<Text> Texts => texts;
+		}
+
+		[Fact]
+		public void InstantiatePointsCopiedReferencesAtTheCopies()
+		{
+			EngineLoop.Reset();
+			var root = new GameObject("item");
+			var holder = root.AddComponent<Holder>();
+			var child = new GameObject("label", typeof(RectTransform));
+			child.transform.SetParent(root.transform, false);
+			holder.part = child.transform;
+			holder.Texts.Add(child.AddComponent<Text>());
+			holder.Texts[0].text = "hello";
+			var copy = Object.Instantiate(holder);
+			Assert.Equal("item(Clone)", copy.name);
+			Assert.Same(copy.transform.GetChild(0), copy.part);
+			Assert.Same(copy.transform.GetChild(0).GetComponent<Text>(), copy.Texts[0]);
+			Assert.Equal("hello", copy.Texts[0].text);
+		}
+
+		[Fact]
+		public void PointerClickReachesButtonWhileInteractable()
+		{
+			EngineLoop.Reset();
+			new GameObject("EventSystem").AddComponent<EventSystem>();
+			var canvas = new GameObject("Canvas").AddComponent<Canvas>();
+			var go = new GameObject("OK", typeof(RectTransform));
+			go.transform.SetParent(canvas.transform, false);
+			((RectTransform)go.transform).anchoredPosition = new Vector2(200f, -100f);
+			go.AddComponent<RawImage>();
+			var button = go.AddComponent<Button>();
+			int clicks = 0;
+			button.onClick.AddListener(() => clicks++);
+			Assert.True(EngineLoop.Click(go));
+			Assert.Same(go, EngineLoop.ClickAt(new Vector2(Screen.width / 2 + 200f, Screen.height / 2 - 100f)));
+			Assert.Null(EngineLoop.ClickAt(new Vector2(10f, 10f)));
+			canvas.gameObject.AddComponent<CanvasGroup>().interactable = false;
+			EngineLoop.Click(go);
+			Assert.Equal(2, clicks);
 		}
 	}
 }
