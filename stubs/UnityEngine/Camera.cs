@@ -5,6 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	[System.Flags]
+	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public partial struct Ray
@@ -29,6 +32,7 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture { get; set; }
+		public DepthTextureMode depthTextureMode { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 		public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;

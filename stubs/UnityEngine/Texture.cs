@@ -67,6 +67,7 @@ namespace UnityEngine
 		public bool Create() => true;
 		public void Release() {}
 		public bool IsCreated() => true;
+		public void MarkRestoreExpected() {}
 
 		public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
