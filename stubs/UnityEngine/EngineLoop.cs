@@ -44,6 +44,7 @@ namespace UnityEngine
 			StepCoroutines(Phase.Update);
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (IsRunning(mb) && mb.m_started) Send(mb, "LateUpdate");
+			Canvas.ForceUpdateCanvases();
 			s_phase = Phase.EndOfFrame;
 			StepCoroutines(Phase.EndOfFrame);
 			s_phase = Phase.Immediate;
@@ -74,6 +75,7 @@ namespace UnityEngine
 				if (mb && mb.m_awoken) Send(mb, "OnApplicationQuit");
 			foreach (GameObject go in GameObject.s_all.ToArray())
 				if (go && go.transform.m_parent == null) DestroyNow(go);
+			PlayerPrefs.SaveIfUsed();
 		}
 
 		/// <summary>Sends OnApplicationPause(paused) to live behaviours (the app going to or back from background).</summary>
@@ -95,6 +97,8 @@ namespace UnityEngine
 			hasQuit = false;
 			Time.Reset();
 			Input.Reset();
+			s_press = null;
+			s_pointerOver = null;
 		}
 
 		// ---- lifecycle -----------------------------------------------------------------------------------
