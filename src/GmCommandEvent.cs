@@ -33,7 +33,7 @@ namespace Briletro
 
 			for (int i = 0; i < count; i++)
 			{
-				ParameterCode paramCode = (ParameterCode)reader.ReadParameterCode();
+				byte paramCode = reader.ReadParameterCode();
 				switch (paramCode)
 				{
 					case ParameterCode.GmState:

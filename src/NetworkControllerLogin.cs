@@ -153,7 +153,7 @@ namespace Briletro
                     if (gameConfigData.IsNetworkVersionLater(4))
                     {
                         // 通信バージョン4以降の場合は、クライアント通信バージョン情報を付与する
-                        networkClient.peer.Send(new LoginReq_2(new AuthReqParameter(authenticate.GetAuthMethod(), authenticate.GetAuthToken(), authenticate.GetPlatform(), authenticate.GetGarnorexAuthOrigin()), gameConfigData.GetClientNetworkVersion()));
+                        networkClient.peer.Send(new LoginReq2(new AuthReqParameter(authenticate.GetAuthMethod(), authenticate.GetAuthToken(), authenticate.GetPlatform(), authenticate.GetGarnorexAuthOrigin()), gameConfigData.GetClientNetworkVersion()));
                     }
                     else
                     {

@@ -211,9 +211,9 @@ namespace Briletro
         {
             return (EventCode)_buffer[_position++];
         }
-        public int ReadParameterCode()
+        public byte ReadParameterCode()
         {
-            return (int)_buffer[_position++];
+            return _buffer[_position++];
         }
         public int ReadParameterCount()
         {

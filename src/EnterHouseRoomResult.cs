@@ -1,0 +1,13 @@
+namespace Briletro
+{
+	/// <summary>
+	/// Result of a house-room entry (TryEnterHouseRoomEvent).
+	/// </summary>
+	public enum EnterHouseRoomResult : byte
+	{
+		Success,
+		Failure,
+		NotCreateRoom,
+		Max_Member,
+	}
+}

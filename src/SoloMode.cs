@@ -1,0 +1,10 @@
+namespace Briletro
+{
+	/// <summary>
+	/// Whether the player plays alone (SoloModeEvent).
+	/// </summary>
+	public enum SoloMode : byte
+	{
+		Solo,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Briletro
+{
+	/// <summary>
+	/// Result of a trade (TradeEvent).
+	/// </summary>
+	public enum TradeEventResponseCode
+	{
+		OK,
+		NotFoundSkillLevelUpId,
+	}
+}

@@ -1,0 +1,17 @@
+namespace Briletro
+{
+	/// <summary>
+	/// What caused a trade (TradeEvent, InventoryUpdateEvent); None is no trade.
+	/// </summary>
+	public enum TradeType : byte
+	{
+		None,
+		ItemUse,
+		DropChest,
+		Treasure,
+		Harvest,
+		BoxGacha,
+		CharacterRide,
+		Treasurehunt,
+	}
+}
