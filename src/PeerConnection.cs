@@ -367,8 +367,8 @@ namespace Briletro
                     }
                     int readIndex = 0;
 
-                    // The payload is a list of frames, each a 2-byte length followed by that many
-                    // bytes. Example: 00 03 a b c gives one event of 3 bytes.
+                    // The payload is a list of frames, each a 2-byte little-endian length followed
+                    // by that many bytes. Example: 03 00 a b c gives one event of 3 bytes.
                     while (readIndex < receiveData.Length)
                     {
                         int sizeLength = 2;
