@@ -115,5 +115,26 @@ namespace Briletro.Tests
 			Assert.Equal(new[] { "enterLoad", "exitLoad", "enterTalk", "updateTalk" }, log);
 			Assert.Throws<System.ArgumentException>(() => sm.Add(Mode.Talk, null, null, null));
 		}
+
+		[Fact]
+		public void CryptorValuesComeBackAsStored()
+		{
+			var i = new CryptInt(-123456);
+			Assert.Equal(-123456, i.GetValue());
+			i.SetValue(42);
+			Assert.Equal(42, i.GetValue());
+			var f = new CryptFloat(3.5f);
+			Assert.Equal(3.5f, f.GetValue());
+			f.SetValue(-0.125f);
+			Assert.Equal(-0.125f, f.GetValue());
+			var unset = new CryptFloat();
+			unset.SetValue(2.0f);
+			Assert.Equal(2.0f, unset.GetValue());
+			var s = new CryptString("秘密の名前 name");
+			Assert.Equal("秘密の名前 name", s.GetValue());
+			s.SetValue("");
+			Assert.Equal("", s.GetValue());
+			Assert.NotEqual("abc", CryptString.Encrypt("abc", "12"));
+		}
 	}
 }
