@@ -136,5 +136,20 @@ namespace Briletro.Tests
 			Assert.Equal("", s.GetValue());
 			Assert.NotEqual("abc", CryptString.Encrypt("abc", "12"));
 		}
+
+		[Fact]
+		public void ElementsBeatEachOtherInACycle()
+		{
+			// Fire beats wind, wind beats earth, earth beats water, water beats fire.
+			var cycle = new[] { ElementalType.Fire, ElementalType.Wind, ElementalType.Earth, ElementalType.Water };
+			for (int i = 0; i < cycle.Length; i++)
+			{
+				var next = cycle[(i + 1) % cycle.Length];
+				Assert.Equal(ElementalWeakType.Weak, ElementalUtil.GetWeak(cycle[i], next));
+				Assert.Equal(ElementalWeakType.ReverseWeak, ElementalUtil.GetWeak(next, cycle[i]));
+				Assert.Equal(ElementalWeakType.Normal, ElementalUtil.GetWeak(cycle[i], cycle[(i + 2) % cycle.Length]));
+			}
+			Assert.Equal(ElementalWeakType.Normal, ElementalUtil.GetWeak(ElementalType.Ether, ElementalType.Fire));
+		}
 	}
 }
