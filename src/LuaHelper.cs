@@ -59,10 +59,10 @@ namespace Briletro {
         public static int Yield(LuaState vm, int n) { return Lua.LuaYield(vm, n); }
 
         /// <summary>
-        /// NLua returns numbers as double, so the value is unboxed as double before being cast to
-        /// int.
+        /// NLua returns a Lua float as double and a Lua integer as long, so the value is converted
+        /// to double before being cast to int.
         /// </summary>
-        public static void FromResult(object[] result, out int     value, int index) { value = (int)(double)result[index]; }
+        public static void FromResult(object[] result, out int     value, int index) { value = (int)System.Convert.ToDouble(result[index]); }
         public static void FromResult(object[] result, out string  value, int index) { value = (string)result[index]; }
 
         // from LuaNet

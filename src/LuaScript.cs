@@ -82,7 +82,7 @@ end
 
         public void SetRegister(LuaNativeFunctionEntry[] entrys) {
             foreach(var entry in entrys) {
-                _env[entry.name] = entry.func;
+                _env[entry.name] = KeraLua.Lua.LuaNetFunction(entry.func);
             }
         }
 
