@@ -1,0 +1,90 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// キャンバスの座標系. 短い辺をREFERENCE_SHORT_SIDEに合わせ, 長い辺は画面の縦横比で伸ばす.
+	/// getLeftX/getRightX/getTopY/getBottomYはセーフエリアの外側の幅(キャンバスの単位).
+	/// </summary>
+	public class UICoordinateSystem
+	{
+		public const int REFERENCE_SHORT_SIDE = 720;
+
+		private int screenWidth;
+		private int screenHeight;
+		private int width;
+		private int height;
+
+		public UICoordinateSystem()
+		{
+			update();
+		}
+
+		//! 画面の大きさとセーフエリアを読み直す.
+		public void update()
+		{
+			screenWidth = Mathf.Max(Screen.width, 1);
+			screenHeight = Mathf.Max(Screen.height, 1);
+			if (screenWidth >= screenHeight) {
+				height = REFERENCE_SHORT_SIDE;
+				width = (int)((long)REFERENCE_SHORT_SIDE * screenWidth / screenHeight);
+			} else {
+				width = REFERENCE_SHORT_SIDE;
+				height = (int)((long)REFERENCE_SHORT_SIDE * screenHeight / screenWidth);
+			}
+		}
+
+		public int getWidth()
+		{
+			return width;
+		}
+
+		public int getHeight()
+		{
+			return height;
+		}
+
+		public int getLeftX()
+		{
+			return (int)(Hardware.screenSafeArea.GetLeft() * width);
+		}
+
+		public int getRightX()
+		{
+			return (int)(Hardware.screenSafeArea.GetRight() * width);
+		}
+
+		public int getTopY()
+		{
+			return (int)(Hardware.screenSafeArea.GetTop() * height);
+		}
+
+		public int getBottomY()
+		{
+			return (int)(Hardware.screenSafeArea.GetBottom() * height);
+		}
+
+		//! 実画面のピクセル(左下原点)をキャンバスのx(左上原点)へ.
+		public int convertFromActualScreenX(int x)
+		{
+			return (int)((long)x * width / screenWidth);
+		}
+
+		//! 実画面のピクセル(左下原点)をキャンバスのy(左上原点, 下向き)へ.
+		public int convertFromActualScreenY(int y)
+		{
+			return height - (int)((long)y * height / screenHeight);
+		}
+
+		//! ビューポート(0..1, 左下原点)をキャンバスのxへ.
+		public int convertFromViewportX(float x)
+		{
+			return (int)(x * width);
+		}
+
+		public int convertFromViewportY(float y)
+		{
+			return (int)((1f - y) * height);
+		}
+	}
+}
