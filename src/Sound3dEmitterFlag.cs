@@ -1,11 +1,15 @@
+using System;
+
 namespace Briletro
 {
-	/// <summary>3D音の放出に対するフラグ</summary>
-	[System.Flags]
-	public enum Sound3dEmitterFlag
+	/// <summary>
+	/// 3D音の放出に対する各フラグ (stored as a byte in the map ambient master).
+	/// </summary>
+	[Flags]
+	public enum Sound3dEmitterFlag : byte
 	{
 		None = 0,
-		/// <summary>パンを計算しない</summary>
+		//! 定位(パン)を無視する
 		IgnorePanning = 1 << 0,
-	} // enum Sound3dEmitterFlag
-} // namespace Briletro
+	}
+}
