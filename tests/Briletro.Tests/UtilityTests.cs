@@ -151,5 +151,21 @@ namespace Briletro.Tests
 			}
 			Assert.Equal(ElementalWeakType.Normal, ElementalUtil.GetWeak(ElementalType.Ether, ElementalType.Fire));
 		}
+
+		[Fact]
+		public void PvPWarpInfoKeepsEachFieldInItsOwnBytes()
+		{
+			var info = new PvPWarpInfo();
+			info.SetPvPFlag(PvPFlag.Active | PvPFlag.Battle);
+			info.SetMapId(63);
+			info.SetPosition(new UnityEngine.Vector3(1.5f, -2f, 3.25f));
+			info.SetRotation(90f);
+			var copy = new PvPWarpInfo();
+			System.Array.Copy(info.work, copy.work, copy.work.Length);
+			Assert.Equal(PvPFlag.Active | PvPFlag.Battle, copy.GetPvPFlag());
+			Assert.Equal(63, copy.GetMapId());
+			Assert.Equal(new UnityEngine.Vector3(1.5f, -2f, 3.25f), copy.GetPosition());
+			Assert.Equal(90f, copy.GetRotation());
+		}
 	}
 }
