@@ -11,6 +11,8 @@ namespace Briletro
 		//! マスターデータの置き場所 (Resources 相対)
 		public const string Folder = "master/";
 
+		//! アビリティ効果
+		public MasterAbilityEffectData masterAbilityEffectData = new MasterAbilityEffectData();
 		//! 防具アバター
 		public MasterAvatarArmorData masterAvatarArmorData = new MasterAvatarArmorData();
 		//! 防具エフェクト
@@ -25,10 +27,20 @@ namespace Briletro
 		public MasterAvatarFaceData masterAvatarFaceData = new MasterAvatarFaceData();
 		//! 騎乗アバター
 		public MasterAvatarRideData masterAvatarRideData = new MasterAvatarRideData();
+		//! ボックスガチャ
+		public MasterBoxGachaData masterBoxGachaData = new MasterBoxGachaData();
+		//! ボックスガチャ景品
+		public MasterBoxGachaItemData masterBoxGachaItemData = new MasterBoxGachaItemData();
+		//! カラーパレット
+		public MasterColorPaletteData masterColorPaletteData = new MasterColorPaletteData();
+		//! 二刀流の組み合わせ
+		public MasterComplexWeaponFamilyData masterComplexWeaponFamilyData = new MasterComplexWeaponFamilyData();
 		//! デイリーバナー
 		public MasterDailyBannerData masterDailyBannerData = new MasterDailyBannerData();
 		//! エモーション
 		public MasterEmotionData masterEmotionData = new MasterEmotionData();
+		//! 装備パッシブ名
+		public MasterEquipPassiveData masterEquipPassiveData = new MasterEquipPassiveData();
 		//! 顔
 		public MasterFaceData masterFaceData = new MasterFaceData();
 		//! ガチャのアバター表示
@@ -85,6 +97,10 @@ namespace Briletro
 		public MasterRideCharacterData masterRideCharacterData = new MasterRideCharacterData();
 		//! 騎乗座標
 		public MasterRideCoordinateData masterRideCoordinateData = new MasterRideCoordinateData();
+		//! 騎乗レベルアップ
+		public MasterRideLevelUpData masterRideLevelUpData = new MasterRideLevelUpData();
+		//! 騎乗限界突破
+		public MasterRideLimitBreakData masterRideLimitBreakData = new MasterRideLimitBreakData();
 		//! 騎乗見た目解放
 		public MasterRideOpenLookData masterRideOpenLookData = new MasterRideOpenLookData();
 		//! 騎乗レアリティ
@@ -119,6 +135,7 @@ namespace Briletro
 		public bool Load()
 		{
 			bool result = true;
+			result &= masterAbilityEffectData.Load(Resources.Load(Folder + "ability_effect"));
 			result &= masterAvatarArmorData.Load(Resources.Load(Folder + "avatar_armor"));
 			result &= masterAvatarArmorEffectData.Load(Resources.Load(Folder + "avatar_armor_effect"));
 			result &= masterAvatarAttachmentEffectData.Load(Resources.Load(Folder + "avatar_attachment_effect"));
@@ -126,8 +143,13 @@ namespace Briletro
 			result &= masterAvatarEquipData.Load(Resources.Load(Folder + "avatar_equip"));
 			result &= masterAvatarFaceData.Load(Resources.Load(Folder + "avatar_face"));
 			result &= masterAvatarRideData.Load(Resources.Load(Folder + "avatar_ride"));
+			result &= masterBoxGachaData.Load(Resources.Load(Folder + "box_gacha"));
+			result &= masterBoxGachaItemData.Load(Resources.Load(Folder + "box_gacha_item"));
+			result &= masterColorPaletteData.Load(Resources.Load(Folder + "color_palette"));
+			result &= masterComplexWeaponFamilyData.Load(Resources.Load(Folder + "complex_weapon_family"));
 			result &= masterDailyBannerData.Load(Resources.Load(Folder + "daily_banner"));
 			result &= masterEmotionData.Load(Resources.Load(Folder + "emotion"));
+			result &= masterEquipPassiveData.Load(Resources.Load(Folder + "equip_passive"));
 			result &= masterFaceData.Load(Resources.Load(Folder + "face"));
 			result &= masterGachaAvatar.Load(Resources.Load(Folder + "gacha_avatar"));
 			result &= masterGemShop.Load(Resources.Load(Folder + "gem_shop"));
@@ -156,6 +178,8 @@ namespace Briletro
 			result &= masterRarityBaseData.Load(Resources.Load(Folder + "rarity_base"));
 			result &= masterRideCharacterData.Load(Resources.Load(Folder + "ride_character"));
 			result &= masterRideCoordinateData.Load(Resources.Load(Folder + "ride_coordinate"));
+			result &= masterRideLevelUpData.Load(Resources.Load(Folder + "ride_levelup"));
+			result &= masterRideLimitBreakData.Load(Resources.Load(Folder + "ride_limit_break"));
 			result &= masterRideOpenLookData.Load(Resources.Load(Folder + "ride_open_look"));
 			result &= masterRideRarityData.Load(Resources.Load(Folder + "ride_rarity"));
 			result &= masterSequenceBattleData.Load(Resources.Load(Folder + "sequence_battle"));
