@@ -60,7 +60,7 @@ namespace Briletro
             int _width = 104;
             // Non-Japanese layouts use one piece four times as wide, drawing the whole logo as a
             // single image.
-            if (saveData.language != SaveData.Language.Japanese)
+            if (saveData.language != Language.Japanese)
             {
                 _width *= _length;
                 _length = 1;

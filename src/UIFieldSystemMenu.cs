@@ -267,7 +267,7 @@ public class UIFieldSystemMenu : UIControllable
 		_uiSideMenu.ClearMenu();
 		_uiSideMenu.AddMenu(17, _message.systemMenuMessage.GetMessage(209));
 		// Terms (18) and FAQ (22) are listed only for Japanese.
-		if (GlobalData.saveData.language == GlobalDefine.Language.JAPANESE)
+		if (GlobalData.saveData.language == Language.Japanese)
 		{
 			_uiSideMenu.AddMenu(18, _message.systemMenuMessage.GetMessage(210));
 		}
@@ -283,7 +283,7 @@ public class UIFieldSystemMenu : UIControllable
 		_uiSideMenu.AddMenu(19, _message.systemMenuMessage.GetMessage(212));
 		_uiSideMenu.AddMenu(20, _message.systemMenuMessage.GetMessage(213));
 		_uiSideMenu.AddMenu(21, _message.systemMenuMessage.GetMessage(214));
-		if (GlobalData.saveData.language == GlobalDefine.Language.JAPANESE)
+		if (GlobalData.saveData.language == Language.Japanese)
 		{
 			_uiSideMenu.AddMenu(22, _message.systemMenuMessage.GetMessage(215));
 		}
