@@ -77,9 +77,12 @@ namespace Briletro
 				data.explanation = stream.ReadCompressedUTF16();
 				data.itemCategory = (ItemCategory)stream.ReadShort();
 				data.rareRank = stream.ReadByte();
+				data.flags = (ItemFlag)stream.ReadInt();
+				data.equipFlags = (ItemEquipFlag)stream.ReadInt();
+				data.elementalType = (ElementalType)stream.ReadByte();
+				data.materialCategory = (MaterialCategory)stream.ReadByte();
 				data.maleEquipDisplayId = stream.ReadInt();
 				data.femaleEquipDisplayId = stream.ReadInt();
-				data.stackMax = stream.ReadShort();
 				data.gainExp = stream.ReadInt();
 				data.equipLevelupId = stream.ReadInt();
 				recs[i] = data;

@@ -147,7 +147,7 @@ namespace Briletro {
 
 				// Material items take their icon from the common texture by category. Other items
 				// use the localized texture and the icon type chosen by the list.
-				if ( itemData.itemData.materialCategory != ItemData.MaterialCategory.none ) {
+				if ( itemData.itemData.materialCategory != MaterialCategory.None ) {
 					Object tex = UIResource.getResource( UIPreset.GetCommonTexture() );
 					uiIcon.SetImage( tex );
 					iconEnabled = LegacyUIUtil.SetItemIconByMaterialCategory( itemData.itemData.materialCategory, uiIcon );

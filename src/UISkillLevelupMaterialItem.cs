@@ -173,7 +173,7 @@ namespace Briletro {
 				_haveNumText.text = data.haveNum.ToString( );
 				// Materials with no category have no grid cell, so the icon is hidden rather than
 				// pointed at a wrong cell.
-				if ( data.itemData.materialCategory != ItemData.MATERIAL_CATEGORY.NONE ) {
+				if ( data.itemData.materialCategory != MaterialCategory.None ) {
 					int category = (int) data.itemData.materialCategory;
 					// Category icons sit in a grid six columns wide, starting at category 1.
 					// Category 1 maps to (688, 648), category 6 to (968, 648), and category 7
