@@ -115,5 +115,57 @@ namespace Briletro.Tests
 			Assert.Equal(new[] { "enterLoad", "exitLoad", "enterTalk", "updateTalk" }, log);
 			Assert.Throws<System.ArgumentException>(() => sm.Add(Mode.Talk, null, null, null));
 		}
+
+		[Fact]
+		public void CryptorValuesComeBackAsStored()
+		{
+			var i = new CryptInt(-123456);
+			Assert.Equal(-123456, i.GetValue());
+			i.SetValue(42);
+			Assert.Equal(42, i.GetValue());
+			var f = new CryptFloat(3.5f);
+			Assert.Equal(3.5f, f.GetValue());
+			f.SetValue(-0.125f);
+			Assert.Equal(-0.125f, f.GetValue());
+			var unset = new CryptFloat();
+			unset.SetValue(2.0f);
+			Assert.Equal(2.0f, unset.GetValue());
+			var s = new CryptString("秘密の名前 name");
+			Assert.Equal("秘密の名前 name", s.GetValue());
+			s.SetValue("");
+			Assert.Equal("", s.GetValue());
+			Assert.NotEqual("abc", CryptString.Encrypt("abc", "12"));
+		}
+
+		[Fact]
+		public void ElementsBeatEachOtherInACycle()
+		{
+			// Fire beats wind, wind beats earth, earth beats water, water beats fire.
+			var cycle = new[] { ElementalType.Fire, ElementalType.Wind, ElementalType.Earth, ElementalType.Water };
+			for (int i = 0; i < cycle.Length; i++)
+			{
+				var next = cycle[(i + 1) % cycle.Length];
+				Assert.Equal(ElementalWeakType.Weak, ElementalUtil.GetWeak(cycle[i], next));
+				Assert.Equal(ElementalWeakType.ReverseWeak, ElementalUtil.GetWeak(next, cycle[i]));
+				Assert.Equal(ElementalWeakType.Normal, ElementalUtil.GetWeak(cycle[i], cycle[(i + 2) % cycle.Length]));
+			}
+			Assert.Equal(ElementalWeakType.Normal, ElementalUtil.GetWeak(ElementalType.Ether, ElementalType.Fire));
+		}
+
+		[Fact]
+		public void PvPWarpInfoKeepsEachFieldInItsOwnBytes()
+		{
+			var info = new PvPWarpInfo();
+			info.SetPvPFlag(PvPFlag.Active | PvPFlag.Battle);
+			info.SetMapId(63);
+			info.SetPosition(new UnityEngine.Vector3(1.5f, -2f, 3.25f));
+			info.SetRotation(90f);
+			var copy = new PvPWarpInfo();
+			System.Array.Copy(info.work, copy.work, copy.work.Length);
+			Assert.Equal(PvPFlag.Active | PvPFlag.Battle, copy.GetPvPFlag());
+			Assert.Equal(63, copy.GetMapId());
+			Assert.Equal(new UnityEngine.Vector3(1.5f, -2f, 3.25f), copy.GetPosition());
+			Assert.Equal(90f, copy.GetRotation());
+		}
 	}
 }
