@@ -1,4 +1,3 @@
-using ByteBuffer;
 using UnityEngine;
 
 namespace Briletro

@@ -1,13 +1,16 @@
 namespace Briletro
 {
 	/// <summary>
-	/// ゲーム全体で共有するデータ: the local save and the master tables. The save is read from its
+	/// ゲーム全体で共有するデータ: the local save, the game settings and the master tables. The save is read from its
 	/// file and every master table is loaded when GlobalData is first used, at the start of the game.
 	/// </summary>
 	public static partial class GlobalData
 	{
 		//! ローカルセーブデータ
 		public static SaveData saveData = SaveData.Load();
+
+		//! ゲーム設定 (接続先・URL), read from the shipped settings file
+		public static GameConfigData gameConfigData = new GameConfigData();
 
 		//! マスターデータ一式
 		public static MasterDatas masterDatas = LoadMasterDatas();

@@ -1,4 +1,3 @@
-using Sphere.BattleLog;
 
 namespace Briletro
 {
