@@ -82,7 +82,7 @@ namespace Briletro
 		public CanvasPartsImage createImage(PARTS_TYPE type)
 		{
 			GameObject obj = createPartsObject(type == PARTS_TYPE.NINE_PATCH ? "NinePatchImage" : "Image");
-			RawImage rawImage = obj.AddComponent<RawImage>();
+			RawImage rawImage = type == PARTS_TYPE.NINE_PATCH ? obj.AddComponent<NinePatchRawImage>() : obj.AddComponent<RawImage>();
 			return new CanvasPartsImage(this, obj, rawImage);
 		}
 
@@ -100,11 +100,13 @@ namespace Briletro
 		}
 
 		//! 文字の部品.
-		public Text createText(string name)
+		public CanvasPartsText createText(PARTS_TYPE type)
 		{
-			GameObject obj = createPartsObject(name);
-			Text text = obj.AddComponent<Text>();
-			return text;
+			GameObject obj = createPartsObject(type == PARTS_TYPE.RUBY_TEXT ? "RubyText" : "Text");
+			CustomText text = obj.AddComponent<CustomText>();
+			text.alignment = TextAnchor.MiddleCenter;
+			text.color = UIGlobal.NORMAL_TEXT_COLOR_WHITE;
+			return new CanvasPartsText(this, obj, text);
 		}
 	}
 }

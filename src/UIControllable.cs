@@ -28,11 +28,17 @@ namespace Briletro
 			return totalizedEnableFlag;
 		}
 
-		//! UIManagerの排他制御から呼ばれる.
+		//! UIManagerの排他制御から呼ばれる. 子UIの操作できるものも同じになる.
 		public void setLockByExclusiveControl(bool lockFlag)
 		{
 			lockByExclusiveControlFlag = lockFlag;
 			updateTotalizedEnableState();
+			for (int i = 0; i < optionalUI.Count; i++) {
+				UIControllable child = optionalUI[i] as UIControllable;
+				if (child != null) {
+					child.setLockByExclusiveControl(lockFlag);
+				}
+			}
 		}
 
 		protected override void afterInstantiateOrResume(bool instantiate)
