@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 namespace Briletro
@@ -9,9 +8,8 @@ namespace Briletro
 
 	//===============================================================
 	//! リソース管理.
-	//! Resources are files under the Resources folder beside the program, named by their path
-	//! below it ("scripts/title.lua"; Unity style without the extension works too) and read as
-	//! TextAsset. One entry is shared per name and reference counted: each Load adds a reference,
+	//! Resources are read by the engine's Resources.Load, named by their path below the Resources
+	//! folder ("scripts/boot.lua", or Unity style without the extension). One entry is shared per name and reference counted: each Load adds a reference,
 	//! each Unload drops one, and the entry is released with its last reference. A load finishes,
 	//! and its callback runs, in the next Update, never inside Load, so callers can keep the
 	//! returned handle before their callback sees it.
@@ -39,7 +37,6 @@ namespace Briletro
 			public ResourceLoadCallback callback;
 		}
 
-		private static string _rootPath;
 		private static Dictionary<string, Resource> _resources;
 		private static List<Request> _requests;
 		private static List<IResource> _unloads;
@@ -49,7 +46,6 @@ namespace Briletro
 		//-----------------------------------------------------------
 		public static void Initialize()
 		{
-			_rootPath = Path.Combine(System.AppContext.BaseDirectory, "Resources");
 			_resources = new Dictionary<string, Resource>();
 			_requests = new List<Request>();
 			_unloads = new List<IResource>();
@@ -88,7 +84,7 @@ namespace Briletro
 						continue;
 					}
 					if (!r.ready) {
-						r.asset = ReadAsset(r.name);
+						r.asset = Resources.Load(r.name);
 						r.ready = true;
 					}
 					if (request.callback != null) {
@@ -151,47 +147,15 @@ namespace Briletro
 				return;
 			}
 			if (r.DecRef() < 1) {
+				if (r.asset != null) {
+					Resources.UnloadAsset(r.asset);
+				}
 				r.asset = null;
 				Resource current;
 				if (_resources.TryGetValue(r.name, out current) && current == r) {
 					_resources.Remove(r.name);
 				}
 			}
-		}
-
-		//-----------------------------------------------------------
-		/// @name 内部処理
-		//-----------------------------------------------------------
-		private static Object ReadAsset(string filename)
-		{
-			string path = FindFile(filename);
-			if (path == null) {
-				return null;
-			}
-			try {
-				var asset = new TextAsset(System.IO.File.ReadAllBytes(path));
-				asset.name = Path.GetFileNameWithoutExtension(path);
-				return asset;
-			}
-			catch (System.Exception) {
-				return null;
-			}
-		}
-
-		private static string FindFile(string filename)
-		{
-			string path = Path.Combine(_rootPath, filename);
-			if (System.IO.File.Exists(path)) {
-				return path;
-			}
-			// Unity style: the name without its extension.
-			string dir = Path.GetDirectoryName(path);
-			if (Directory.Exists(dir)) {
-				foreach (var file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*")) {
-					return file;
-				}
-			}
-			return null;
 		}
 	}
 }
