@@ -7,10 +7,13 @@
 // The machine has no screen, so an input script stands in for the touch screen. Each line is
 //   FRAME COMMAND [ARGUMENT]      (frames count from 1; '#' starts a comment)
 // with the commands
-//   click PATH   pointer down, up and click on the GameObject at PATH, through ExecuteEvents
-//   touch PATH   the same, plus a one-frame touch on Input at the object's screen position
+//   click PATH   press and release on the GameObject at PATH ("Canvas/Window/Button"), delivered through
+//                ExecuteEvents as the input module does (EngineLoop.Click)
+//   touch PATH   the same, plus a one-frame touch on Input at the object's screen point
+//   tap X Y      a touch at a screen point, clicking the topmost UI object there (EngineLoop.ClickAt)
+//   drag PATH DX DY   press on PATH, drag by DX DY screen pixels, release (EngineLoop.Drag)
 //   key NAME     a KeyCode held for that frame (Input.GetKeyDown is true in it)
-//   dump         after the frame: every active object with the texts it shows
+//   dump         after the frame: every active object with the texts it shows ([click]: takes a click)
 //   quit         Application.Quit()
 // Input is delivered before its frame runs; a dump is printed after it.
 using System;
@@ -19,7 +22,6 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace UnityPlayer
 {
@@ -63,8 +65,20 @@ namespace UnityPlayer
 					if (line.frame != frame) continue;
 					switch (line.command)
 					{
-					case "click": Click(line.argument, false, output); break;
-					case "touch": Click(line.argument, true, output); break;
+					case "click": Click(line.argument, false, frame, output); break;
+					case "touch": Click(line.argument, true, frame, output); break;
+					case "tap":
+						string[] xy = line.argument.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+						var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+						Input.SimulateTouch(point);
+						if (EngineLoop.ClickAt(point) == null) output.WriteLine("frame " + frame + ": nothing to tap at " + line.argument);
+						break;
+					case "drag":
+						string[] pd = line.argument.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+						GameObject dragged = Find(string.Join(" ", pd, 0, pd.Length - 2), frame, output);
+						if (dragged != null)
+							EngineLoop.Drag(dragged, new Vector2(float.Parse(pd[pd.Length - 2], CultureInfo.InvariantCulture), float.Parse(pd[pd.Length - 1], CultureInfo.InvariantCulture)));
+						break;
 					case "key":
 						KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), line.argument, true);
 						Input.SetKey(key, true);
@@ -112,42 +126,34 @@ namespace UnityPlayer
 			return script;
 		}
 
-		/// <summary>What the event system does for a press and release on one object.</summary>
-		static void Click(string path, bool touch, TextWriter output)
+		static GameObject Find(string path, int frame, TextWriter output)
 		{
 			GameObject target = GameObject.Find(path);
-			if (target == null)
-			{
-				output.WriteLine("no active object at " + path);
-				return;
-			}
-			if (touch)
-			{
-				Vector3 p = target.transform.position;
-				Input.SimulateTouch(new Vector2(p.x, p.y));
-			}
-			var eventData = new PointerEventData(EventSystem.current);
-			eventData.pointerPress = target;
-			ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerClickHandler);
+			if (target == null) output.WriteLine("frame " + frame + ": no active object at " + path);
+			return target;
+		}
+
+		/// <summary>A press and release on one object, as the input module delivers it.</summary>
+		static void Click(string path, bool touch, int frame, TextWriter output)
+		{
+			GameObject target = Find(path, frame, output);
+			if (target == null) return;
+			if (touch) Input.SimulateTouch(EngineLoop.ScreenPointOf(target));
+			EngineLoop.Click(target);
 		}
 
 		/// <summary>Prints the active objects as a tree, each with the texts its components show.</summary>
 		public static void Dump(int frame, TextWriter output)
 		{
 			output.WriteLine("--- frame " + frame + " ---");
-			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-			{
-				GameObject go = (GameObject)o;
-				if (go.transform.parent == null) DumpObject(go, 0, output);
-			}
+			foreach (GameObject go in EngineLoop.rootObjects) DumpObject(go, 0, output);
 		}
 
 		static void DumpObject(GameObject go, int depth, TextWriter output)
 		{
 			if (!go.activeInHierarchy) return;
 			string line = new string(' ', depth * 2) + go.name;
+			if (go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() != null) line += " [click]";
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				PropertyInfo text = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
