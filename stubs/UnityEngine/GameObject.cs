@@ -93,6 +93,7 @@ namespace UnityEngine
 			old.m_destroyed = true;
 			m_components[m_components.IndexOf(old)] = replacement;
 			m_transform = replacement;
+			replacement.localPosition = old.m_localPosition;
 		}
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));

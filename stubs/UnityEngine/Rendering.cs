@@ -150,7 +150,6 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get; set; } = "0000000000000000";
 		public static string deviceModel => "Stand-in device";
 		public static string deviceName => Environment.MachineName;
-		public static string operatingSystem => Environment.OSVersion.ToString();
 		public static int systemMemorySize => 4096;
 		public static int graphicsMemorySize => 1024;
 		public static int processorCount => Environment.ProcessorCount;
