@@ -117,5 +117,7 @@ namespace Briletro
 		TraveledWorldMapList = 108,
 		TreasureHunt = 109,
 		TryEnterHouseRoom = 110,
+		// Named by DresserDividedTransEvent.
+		DresserDividedTrans = 111,
 	}
 }
