@@ -55,5 +55,142 @@ namespace Briletro.Tests
 			for (int i = 0; i < 22; i++) skipper.SkipParameter();
 			Assert.Equal("after skip", skipper.ReadString());
 		}
+	
+
+		[Fact]
+		public void LoginEventReadsItsParametersAndStepsOverUnknownOnes()
+		{
+			var bonus = new LoginBonusParameter { BoxId = 77, BonusType = LoginBonusType.Event };
+			bonus.Contents.Gem = 5;
+			var bytes = Written(w =>
+			{
+				w.WriteParameterCount(4);
+				w.WriteParameterCode(200); w.WriteString("unknown");
+				w.WriteParameterCode(ParameterCode.Result); w.WritePackInt32(3);
+				w.WriteParameterCode(ParameterCode.CorrectionParameter); w.WriteParameterPacketArray(new[] { bonus }, 0, 1);
+				w.WriteParameterCode(ParameterCode.NetworkVersion); w.WritePackInt32(4);
+			});
+			var framed = new byte[bytes.Length + 1];
+			framed[0] = (byte)EventCode.Login;
+			Array.Copy(bytes, 0, framed, 1, bytes.Length);
+
+			var queue = new EventPacketQueue();
+			queue.Add(new SerializedEventBytes(framed));
+			Assert.Null(queue.PopEventPacket<LoginEvent>(EventCode.CharacterList));
+			var login = queue.PopEventPacket<LoginEvent>(EventCode.Login);
+
+			Assert.Equal(3, (int)login.result);
+			Assert.Equal(4, login.NetworkVersion);
+			Assert.Equal(77, login.BonusItems[0].BoxId);
+			Assert.Equal(LoginBonusType.Event, login.BonusItems[0].BonusType);
+			Assert.Equal(5, login.BonusItems[0].Contents.Gem);
+			Assert.Equal(EventCode.Invilid, queue.PeekEventCode());
+		}
+
+		static StandInServer StartServer()
+		{
+			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new StandInServer(settings);
+			File.Delete(settings);
+			server.Start();
+			return server;
+		}
+
+		static void Poll(Func<bool> done)
+		{
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
+		}
+
+		[Fact]
+		public void ClientLogsInThroughThePeerAndReadsTheServersLoginEvent()
+		{
+			var server = StartServer();
+			try
+			{
+				var client = new NetworkClient();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+				Assert.True(client.peer.Connected);
+
+				Assert.True(client.peer.Send(new LoginReq2(new AuthReqParameter(AuthMethod.GarnorexAuthAndroid, "token", PlatformType.Android, GarnorexAuthOrigin.Android), 4)));
+				client.peer.FlushSendBuffer();
+				var received = new EventPacketQueue();
+				Poll(() => { client.peer.ReceiveBuffer(received); return received.PeekEventCode() != EventCode.Invilid; });
+
+				var login = received.PopEventPacket<LoginEvent>(EventCode.Login);
+				Assert.NotNull(login);
+				Assert.Equal(4, login.NetworkVersion);
+				client.Destroy();
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void WrongServerAddressEndsInTheConnectErrorState()
+		{
+			// A port nobody listens on: take a free one and close it again.
+			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+
+			var client = new NetworkClient();
+			client.Connect("127.0.0.1:" + port, NetworkProtocol.Tcp);
+			Poll(() => { client.peer.Receive(); return client.peer.DisconnectCompleted; });
+
+			Assert.True(client.peer.ErrorHasOccurred);
+			Assert.Equal(ErrorCode.NetworkExceptionOnConnect, client.peer.GetErrorCode());
+
+			// An address without a port fails at once, with the same error.
+			client.Connect("127.0.0.1", NetworkProtocol.Tcp);
+			Assert.True(client.peer.ErrorHasOccurred);
+			Assert.Equal(ErrorCode.NetworkExceptionOnConnect, client.peer.GetErrorCode());
+		}
+	
+
+		static ItemDataPacketParameter[] Items(params int[] ids)
+		{
+			return Array.ConvertAll(ids, id => new ItemDataPacketParameter { itemId = id });
+		}
+
+		[Fact]
+		public void MergersJoinDividedPartsOnceAllHaveArrived()
+		{
+			var inventory = new MergingInventoryDividedTransEvent();
+			inventory.OnRecvItemBagDividedTransEvent(new ItemBagDividedTransEvent { itemDatas = Items(9) });	// before the header: lost
+			inventory.OnRecvInventoryDividedTransEvent(new InventoryDividedTransEvent { bagPacketNum = 2, bagMax = 50, gold = 7 });
+			inventory.OnRecvItemBagDividedTransEvent(new ItemBagDividedTransEvent { itemDatas = Items(1, 2) });
+			Assert.Null(inventory.PopInventoryAllGetEvent());
+			inventory.OnRecvItemBagDividedTransEvent(new ItemBagDividedTransEvent { itemDatas = Items(3) });
+			inventory.OnRecvItemBagDividedTransEvent(new ItemBagDividedTransEvent { itemDatas = Items(4) });	// more than announced: dropped
+			var all = inventory.PopInventoryAllGetEvent();
+			Assert.Equal(new[] { 1, 2, 3 }, Array.ConvertAll(all.bag.itemDatas, i => i.itemId));
+			Assert.Equal(50, all.bag.bagMax);
+			Assert.Equal(7, all.gold);
+			Assert.Null(inventory.PopInventoryAllGetEvent());
+
+			var dresser = new MergingDresserDividedTransEvent();
+			dresser.OnRecvDresserDividedTransEvent(new DresserDividedTransEvent { pageNum = 2 });
+			dresser.OnRecvItemDresserListDividedTransEvent(new ItemDresserListDividedTransEvent { itemDatas = Items(5) });
+			dresser.OnRecvItemDresserListDividedTransEvent(new ItemDresserListDividedTransEvent { itemDatas = Items(6, 7) });
+			Assert.Equal(new[] { 5, 6, 7 }, Array.ConvertAll(dresser.PopInventoryAllGetEvent().itemDatas, i => i.itemId));
+
+			var friends = new MergingFriendCollectionDividedTransEvent();
+			friends.OnRecvFriendCollectionDividedTransEventHeader(new FriendCollectionEvent { FriendUpperLimit = 30,
+				Header = new FriendCollectionHeaderParameter { Operation = FriendCollectionHeaderOperationCode.FollowPageNum, PageNum = 2 } });
+			friends.OnRecvFriendCollectionDividedTransEventItem(new FriendCollectionEvent { Friends = new[] { new FriendParameter() } });
+			Assert.Null(friends.PopFriendCollectionEvent());
+			friends.OnRecvFriendCollectionDividedTransEventItem(new FriendCollectionEvent { Friends = new[] { new FriendParameter(), new FriendParameter() } });
+			var followList = friends.PopFriendCollectionEvent();
+			Assert.Equal(3, followList.Friends.Length);
+			Assert.Equal(FriendCollectionHeaderOperationCode.FollowList, followList.Header.Operation);
+			Assert.Equal(30, followList.FriendUpperLimit);
+		}
 	}
 }
