@@ -1,5 +1,5 @@
 // Engine members that the start branch needs before the engine stand-in has them (written from the
-// callers in src/: InputManager, DeviceInfo, UrlConnection).
+// callers in src/: InputManager, DeviceInfo, UrlConnection, MaterialPropertyEditor).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -44,6 +44,36 @@ namespace UnityEngine
 				}
 				return Encoding.UTF8.GetBytes(sb.ToString());
 			}
+		}
+	}
+
+	/// <summary>Per-renderer property values over the shared material; values set read back.</summary>
+	public sealed partial class MaterialPropertyBlock
+	{
+		internal readonly Dictionary<int, object> m_blockValues = new Dictionary<int, object>();
+
+		public void SetColor(int nameID, Color value) { m_blockValues[nameID] = value; }
+		public Color GetColor(int nameID) => m_blockValues.TryGetValue(nameID, out object v) && v is Color c ? c : default(Color);
+		public void SetTexture(int nameID, Texture value) { m_blockValues[nameID] = value; }
+		public void SetVector(int nameID, Vector4 value) { m_blockValues[nameID] = value; }
+	}
+
+	public partial class Renderer : Component
+	{
+		readonly MaterialPropertyBlock m_propertyBlock = new MaterialPropertyBlock();
+
+		/// <summary>Copies the renderer's block into properties.</summary>
+		public void GetPropertyBlock(MaterialPropertyBlock properties)
+		{
+			properties.m_blockValues.Clear();
+			foreach (var v in m_propertyBlock.m_blockValues) properties.m_blockValues[v.Key] = v.Value;
+		}
+
+		/// <summary>Keeps a copy of properties as the renderer's block.</summary>
+		public void SetPropertyBlock(MaterialPropertyBlock properties)
+		{
+			m_propertyBlock.m_blockValues.Clear();
+			foreach (var v in properties.m_blockValues) m_propertyBlock.m_blockValues[v.Key] = v.Value;
 		}
 	}
 }

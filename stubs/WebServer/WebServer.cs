@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace WebServer
 {
-	public class WebServer : IDisposable
+	public class WebApiServer : IDisposable
 	{
 		private readonly HttpListener _listener = new HttpListener();
 		private readonly string _responseDir;
@@ -19,7 +19,7 @@ namespace WebServer
 		public int Port { get; private set; }
 
 		//! Reads the port from the settings file (default: WebServer.json beside the program).
-		public WebServer(string settingsPath = null)
+		public WebApiServer(string settingsPath = null)
 		{
 			string dir = AppContext.BaseDirectory;
 			settingsPath = settingsPath ?? Path.Combine(dir, "WebServer.json");
@@ -88,7 +88,7 @@ namespace WebServer
 
 		public static void Main(string[] args)
 		{
-			using (var server = new WebServer(args.Length > 0 ? args[0] : null))
+			using (var server = new WebApiServer(args.Length > 0 ? args[0] : null))
 			{
 				server.Start();
 				Console.WriteLine("web API stand-in on http://127.0.0.1:" + server.Port + "/api/ (Enter quits)");
