@@ -15,6 +15,8 @@ namespace Briletro
 		private List<IPostUpdateable> _postUpdateables = new List<IPostUpdateable>();						//! 毎フレーム最後に呼ぶもの.
 		private List<IBehaviourLateUpdateable> _lateUpdateables = new List<IBehaviourLateUpdateable>();	//! LateUpdateで呼ぶもの.
 		private IScene _scene;			//! 実行中のシーン.
+		private int _screenWidth;		//! 前のフレームの画面の幅.
+		private int _screenHeight;		//! 前のフレームの画面の高さ.
 
 		//-----------------------------------------------------------
 		/// @name 登録
@@ -57,12 +59,27 @@ namespace Briletro
 			param.entryPoint = this;
 			Hardware.Initialize(param);
 
+			_screenWidth = Screen.width;
+			_screenHeight = Screen.height;
+			UIGlobal.uiScreen.coords.update();
+
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
 		}
 
 		void Update()
 		{
+			// The engine sends no message when the screen changes size (rotation, window), so it is
+			// watched here and handed on to Hardware and the UI.
+			if (Screen.width != _screenWidth || Screen.height != _screenHeight)
+			{
+				_screenWidth = Screen.width;
+				_screenHeight = Screen.height;
+				Hardware.Resize();
+				UIGlobal.uiScreen.coords.update();
+				UIGlobal.uiManager.calledChangedScreenSize();
+			}
+
 			FileManager.Update();
 			UrlConnectionManager.Update();
 			UIGlobal.uiManager.update();
