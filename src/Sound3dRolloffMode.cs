@@ -5,6 +5,9 @@ namespace Briletro
 	/// </summary>
 	public enum Sound3dRolloffMode : byte
 	{
+		/// <summary>距離の逆数の二乗で減衰</summary>
 		Default,
+		/// <summary>距離の逆数で減衰</summary>
+		Linear,
 	}
 }
