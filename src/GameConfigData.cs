@@ -10,7 +10,7 @@ namespace Briletro
 	/// the web pages. They are read from the settings file that ships with the game
 	/// (Resources/GameConfig.json beside the program); no address is fixed in code.
 	/// </summary>
-	public class GameConfigData
+	public partial class GameConfigData
 	{
 		public const string DefaultFileName = "Resources/GameConfig.json";
 
@@ -115,5 +115,14 @@ namespace Briletro
 			string url;
 			return urls.TryGetValue(name, out url) ? url : string.Empty;
 		}
+	}
+}
+
+// start branch: the web API's address, which UrlConnectionFactory puts the API's name after.
+namespace Briletro
+{
+	public partial class GameConfigData
+	{
+		public string GetWebApiURL() { return GetUrl("webApi"); }
 	}
 }

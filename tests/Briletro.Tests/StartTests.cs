@@ -30,7 +30,8 @@ namespace Briletro.Tests
 			{
 				server.Start();
 				UrlConnectionManager.Initialize();
-				string api = "http://127.0.0.1:" + server.Port + "/api/";
+				// The game's settings point at the stand-in's port.
+				string api = new GameConfigData().GetWebApiURL();
 
 				var request = new ApiRequestBase<object>();
 				request.WebApiConnection = new UrlConnection(api + eWebAPIName.getDisplayAgeVerification);
