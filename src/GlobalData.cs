@@ -47,4 +47,38 @@ namespace Briletro
 			return "animations/pc/" + genderFolder + "/" + rideMotionPath;
 		}
 	}
+
+	// UI部品を作る(ui). 部品はLegacyUICreatorと同じもの.
+	public static partial class GlobalData
+	{
+		private static LegacyUICreator uiCreator = new LegacyUICreator();
+
+		public static CustomText CreateText()
+		{
+			return uiCreator.CreateText();
+		}
+
+		public static CustomText CreateClipRectText()
+		{
+			return uiCreator.CreateClipRectText();
+		}
+
+		public static UnityEngine.GameObject CreateTableView()
+		{
+			return uiCreator.CreateTableView();
+		}
+
+		public static NumberRawImage CreateNumberClipRectRawImage()
+		{
+			return uiCreator.CreateNumberClipRectRawImage();
+		}
+
+		//! キャラクターの足元の丸い影(地面に寝かせた画像).
+		public static UnityEngine.GameObject CreateShadow()
+		{
+			UnityEngine.GameObject shadow = new UnityEngine.GameObject("Shadow");
+			shadow.transform.localRotation = UnityEngine.Quaternion.Euler(90f, 0f, 0f);
+			return shadow;
+		}
+	}
 }
