@@ -1,5 +1,5 @@
 // Stand-in members the UI toolkit (src/) needs that the engine stand-in does not hold yet: the text and image
-// effects Shadow and Outline, and the 2D box collider that buttons and scroll areas size as their hit area.
+// effects Shadow and Outline.
 namespace UnityEngine.UI
 {
 	public partial class Shadow : EventSystems.UIBehaviour
@@ -11,18 +11,5 @@ namespace UnityEngine.UI
 
 	public partial class Outline : Shadow
 	{
-	}
-}
-
-namespace UnityEngine
-{
-	public partial class Collider2D : Behaviour
-	{
-		public Vector2 offset { get; set; }
-	}
-
-	public partial class BoxCollider2D : Collider2D
-	{
-		public Vector2 size { get; set; } = Vector2.one;
 	}
 }
