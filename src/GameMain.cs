@@ -61,7 +61,8 @@ namespace Briletro
 
 			_screenWidth = Screen.width;
 			_screenHeight = Screen.height;
-			UIGlobal.uiScreen.coords.update();
+			Hardware.screenSafeArea.Update();
+			ApplyScreenLayout();
 
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
@@ -69,14 +70,18 @@ namespace Briletro
 
 		void Update()
 		{
-			// The engine sends no message when the screen changes size (rotation, window), so it is
-			// watched here and handed on to Hardware and the UI.
-			if (Screen.width != _screenWidth || Screen.height != _screenHeight)
+			// The engine sends no message when the screen changes size (rotation, window) or its
+			// safe area moves, so both are watched here and handed on to Hardware and the UI.
+			bool resized = Screen.width != _screenWidth || Screen.height != _screenHeight;
+			if (resized)
 			{
 				_screenWidth = Screen.width;
 				_screenHeight = Screen.height;
 				Hardware.Resize();
-				UIGlobal.uiScreen.coords.update();
+			}
+			if (Hardware.screenSafeArea.Update() || resized)
+			{
+				ApplyScreenLayout();
 				UIGlobal.uiManager.calledChangedScreenSize();
 			}
 
@@ -119,6 +124,17 @@ namespace Briletro
 		void OnApplicationQuit()
 		{
 			Hardware.Terminate();
+		}
+
+		//-----------------------------------------------------------
+		/// @name 内部処理
+		//-----------------------------------------------------------
+		//! 画面の大きさとセーフエリアをUIの座標系へ.
+		private void ApplyScreenLayout()
+		{
+			ScreenSafeArea safeArea = Hardware.screenSafeArea;
+			UIGlobal.uiScreen.coords.setSafeArea(safeArea.GetLeft(), safeArea.GetRight(), safeArea.GetTop(), safeArea.GetBottom());
+			UIGlobal.uiScreen.coords.update();
 		}
 	}
 }
