@@ -1,13 +1,16 @@
 namespace Briletro
 {
 	/// <summary>
-	/// ゲーム全体で共有するデータ: the local save and the master tables. The save is read from its
+	/// ゲーム全体で共有するデータ: the local save, the game settings and the master tables. The save is read from its
 	/// file and every master table is loaded when GlobalData is first used, at the start of the game.
 	/// </summary>
 	public static partial class GlobalData
 	{
 		//! ローカルセーブデータ
 		public static SaveData saveData = SaveData.Load();
+
+		//! ゲーム設定 (接続先・URL), read from the shipped settings file
+		public static GameConfigData gameConfigData = new GameConfigData();
 
 		//! マスターデータ一式
 		public static MasterDatas masterDatas = LoadMasterDatas();
@@ -42,6 +45,40 @@ namespace Briletro
 		{
 			string genderFolder = (gender == GenderType.Female) ? "f" : "m";
 			return "animations/pc/" + genderFolder + "/" + rideMotionPath;
+		}
+	}
+
+	// UI部品を作る(ui). 部品はLegacyUICreatorと同じもの.
+	public static partial class GlobalData
+	{
+		private static LegacyUICreator uiCreator = new LegacyUICreator();
+
+		public static CustomText CreateText()
+		{
+			return uiCreator.CreateText();
+		}
+
+		public static CustomText CreateClipRectText()
+		{
+			return uiCreator.CreateClipRectText();
+		}
+
+		public static UnityEngine.GameObject CreateTableView()
+		{
+			return uiCreator.CreateTableView();
+		}
+
+		public static NumberRawImage CreateNumberClipRectRawImage()
+		{
+			return uiCreator.CreateNumberClipRectRawImage();
+		}
+
+		//! キャラクターの足元の丸い影(地面に寝かせた画像).
+		public static UnityEngine.GameObject CreateShadow()
+		{
+			UnityEngine.GameObject shadow = new UnityEngine.GameObject("Shadow");
+			shadow.transform.localRotation = UnityEngine.Quaternion.Euler(90f, 0f, 0f);
+			return shadow;
 		}
 	}
 }
