@@ -15,6 +15,8 @@ namespace Briletro
 		private List<IPostUpdateable> _postUpdateables = new List<IPostUpdateable>();						//! 毎フレーム最後に呼ぶもの.
 		private List<IBehaviourLateUpdateable> _lateUpdateables = new List<IBehaviourLateUpdateable>();	//! LateUpdateで呼ぶもの.
 		private IScene _scene;			//! 実行中のシーン.
+		private int _screenWidth;		//! 前のフレームの画面の幅.
+		private int _screenHeight;		//! 前のフレームの画面の高さ.
 
 		//-----------------------------------------------------------
 		/// @name 登録
@@ -57,12 +59,32 @@ namespace Briletro
 			param.entryPoint = this;
 			Hardware.Initialize(param);
 
+			_screenWidth = Screen.width;
+			_screenHeight = Screen.height;
+			Hardware.screenSafeArea.Update();
+			ApplyScreenLayout();
+
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
 		}
 
 		void Update()
 		{
+			// The engine sends no message when the screen changes size (rotation, window) or its
+			// safe area moves, so both are watched here and handed on to Hardware and the UI.
+			bool resized = Screen.width != _screenWidth || Screen.height != _screenHeight;
+			if (resized)
+			{
+				_screenWidth = Screen.width;
+				_screenHeight = Screen.height;
+				Hardware.Resize();
+			}
+			if (Hardware.screenSafeArea.Update() || resized)
+			{
+				ApplyScreenLayout();
+				UIGlobal.uiManager.calledChangedScreenSize();
+			}
+
 			FileManager.Update();
 			UrlConnectionManager.Update();
 			UIGlobal.uiManager.update();
@@ -102,6 +124,17 @@ namespace Briletro
 		void OnApplicationQuit()
 		{
 			Hardware.Terminate();
+		}
+
+		//-----------------------------------------------------------
+		/// @name 内部処理
+		//-----------------------------------------------------------
+		//! 画面の大きさとセーフエリアをUIの座標系へ.
+		private void ApplyScreenLayout()
+		{
+			ScreenSafeArea safeArea = Hardware.screenSafeArea;
+			UIGlobal.uiScreen.coords.setSafeArea(safeArea.GetLeft(), safeArea.GetRight(), safeArea.GetTop(), safeArea.GetBottom());
+			UIGlobal.uiScreen.coords.update();
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Engine members that the start branch needs before the engine stand-in has them (written from the
-// callers in src/: InputManager, DeviceInfo, UrlConnection).
+// callers in src/: InputManager, UrlConnection).
 using System;
 using System.Collections.Generic;
 using System.Text;
