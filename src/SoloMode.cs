@@ -1,10 +1,11 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Whether the player plays alone (SoloModeEvent).
+	/// 通信モード (SoloModeEvent): playing with others on the channel, or alone.
 	/// </summary>
 	public enum SoloMode : byte
 	{
-		Solo,
+		Multi = 0,
+		Solo = 1,
 	}
 }

@@ -1,0 +1,32 @@
+namespace Briletro
+{
+	/// <summary>
+	/// キャラクターステータスの補助
+	/// </summary>
+	public static class CharacterStatusUtil
+	{
+		/// <summary>
+		/// 装備アイテム: from the bag, else from the character's dresser for that part; null when
+		/// neither holds it.
+		/// </summary>
+		public static UniqueItemData GetEquipItem(long uniqueId, EquipsIndex equipIndex, ItemBag bag, CharacterInventory charaInventory)
+		{
+			UniqueItemData item = bag.GetItemData(uniqueId);
+			if (item == null && charaInventory != null)
+			{
+				item = charaInventory.GetDresserItemData(equipIndex, uniqueId);
+			}
+			return item;
+		}
+
+		public static ItemData GetEquipItemData(long uniqueId, EquipsIndex equipIndex, ItemBag bag, CharacterInventory charaInventory, MasterDatas masterDatas)
+		{
+			UniqueItemData item = GetEquipItem(uniqueId, equipIndex, bag, charaInventory);
+			if (item == null)
+			{
+				return null;
+			}
+			return item.GetItemData(masterDatas);
+		}
+	}
+}
