@@ -1,9 +1,0 @@
-namespace Briletro
-{
-	/// <summary>
-	/// 二本指の操作(つまみ, ひねり)の知らせ.
-	/// </summary>
-	public class LegacyUIManipulatorEvent
-	{
-	}
-}

@@ -1,8 +1,0 @@
-namespace Briletro
-{
-	public enum SortFilterTypeCategory
-	{
-		Sort,
-		Filter
-	}
-}

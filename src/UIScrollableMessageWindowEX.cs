@@ -1,9 +1,0 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-namespace Briletro
-{
-	public class UIScrollableMessageWindowEX : UIControllable
-	{
-	}
-}
