@@ -16,9 +16,9 @@ namespace Briletro
         private static readonly string[] DevicePathTable =
         {
             Application.dataPath + "/",                         // disc
+            Application.dataPath + "/",                         // media
             Application.persistentDataPath + "/",               // data
             Application.persistentDataPath + "/",               // home
-            Application.dataPath + "/",                         // media
             Application.streamingAssetsPath + "/"               // assets
         };
 

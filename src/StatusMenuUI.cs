@@ -116,7 +116,7 @@ namespace Briletro
       // キャラクタ生成
       characterLoadAndGesture.Init(bg.uiCanvas.getOrderInLayer(), bg.uiCanvas.getWorldCamera());
 
-      RectTransform uiFieldCanvasTransform = UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasID.FIELD).canvasTransform;
+      RectTransform uiFieldCanvasTransform = UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasType.FIELD).canvasTransform;
       characterLoadAndGesture.modelDragArea = _uiCreator.CreateGestureView(uiFieldCanvasTransform, characterLoadAndGesture.modelAreaGesture);
       characterLoadAndGesture.modelAreaGesture.drag = characterLoadAndGesture.OnDragModel;
       characterLoadAndGesture.modelAreaGesture.manipulatorUpdate = characterLoadAndGesture.OnTouchManipulatorUpdate;
@@ -730,7 +730,7 @@ namespace Briletro
     {
       if (uiMoodMessageWindow == null)
       {
-        uiMoodMessageWindow = UIPopupWindow.createNewPopupWindowWithForInputText(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasID.FIELD_POPUP_LOW), title, msg, _menuContext.message.commonMessage.GetMessage(105), _menuContext.message.commonMessage.GetMessage(104));
+        uiMoodMessageWindow = UIPopupWindow.createNewPopupWindowWithForInputText(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasType.FIELD_POPUP_LOW), title, msg, _menuContext.message.commonMessage.GetMessage(105), _menuContext.message.commonMessage.GetMessage(104));
         UIGlobal.uiManager.instantiateAndAdd(uiMoodMessageWindow);
       }
       uiMoodMessageWindow.getUIInputText().setEditLength(textLengthMax);
@@ -744,7 +744,7 @@ namespace Briletro
     {
       if (uiInputNumberPopup == null)
       {
-        uiInputNumberPopup = UIPopupWindow.createNewPopupWindowForInputNumber(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasID.FIELD_POPUP_HIGH), title, msg, _menuContext.message.commonMessage.GetMessage(105), _menuContext.message.commonMessage.GetMessage(104));
+        uiInputNumberPopup = UIPopupWindow.createNewPopupWindowForInputNumber(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasType.FIELD_POPUP_HIGH), title, msg, _menuContext.message.commonMessage.GetMessage(105), _menuContext.message.commonMessage.GetMessage(104));
         uiInputNumberPopup.setEnableAlertBack(true);
         UIGlobal.uiManager.instantiateAndAdd(uiInputNumberPopup);
       }

@@ -277,7 +277,7 @@ namespace Briletro
     {
       if (_trade == null)
       {
-        _trade = new UIFieldTrade(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasID.FIELD_POPUP_HIGH), _message, _masterDatas);
+        _trade = new UIFieldTrade(UICanvasManager.getInstance().getCanvas((int)UICanvasManager.CanvasType.FIELD_POPUP_HIGH), _message, _masterDatas);
         _trade.setEnableAlertBack(true);
         UIGlobal.uiManager.instantiateAndAdd(_trade);
       }

@@ -22,7 +22,7 @@ namespace Briletro
         { 
 			// Stays in WaitResponse until OnRecvBondInviteResponseEvent sets the next step.
 			step = STEP.WaitResponse;
-			_Alert = new UIAlert ( UICanvasManager.getInstance ().getCanvas ( UICanvasManager.CVS.POPUP ) );
+			_Alert = new UIAlert ( UICanvasManager.getInstance ().getCanvas ( UICanvasManager.CanvasType.POPUP ) );
 
 			message = fieldContext.messageResource;
         }

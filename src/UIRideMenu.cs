@@ -34,7 +34,7 @@ namespace Briletro {
 		/// in the popup layer.
 		/// </summary>
 		public void Init() {
-			UICanvas uiCanvasPopup = UICanvasManager.getInstance().getCanvas( (int)UICanvasController.CanvasType.POPUP_WINDOW );
+			UICanvas uiCanvasPopup = UICanvasManager.getInstance().getCanvas( (int)UICanvasManager.CanvasType.POPUP_WINDOW );
 
 			rideDataList = new UIRideDataList();
 			uiRideList = new UIRideListMenu( uiCanvas, context, uiCreator );
@@ -120,7 +120,7 @@ namespace Briletro {
 		/// </summary>
 		public void CreateTrade() {
 			if ( uiTrade == null ){
-				UICanvas canvasMenuList2 = UICanvasManager.getInstance().getCanvas( (int)UICanvasController.CanvasType.MENU_LIST2 );
+				UICanvas canvasMenuList2 = UICanvasManager.getInstance().getCanvas( (int)UICanvasManager.CanvasType.MENU_LIST2 );
 				uiTrade = new UIFieldTrade(canvasMenuList2, context.messageResource, context.masterDatas);
 				uiTrade.setEnableAlertBack(true);
 				UIGlobal.uiManager.instantiateAndAdd( uiTrade );

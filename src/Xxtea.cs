@@ -17,11 +17,18 @@ namespace Briletro
         {
             // The plain length is appended as a final word before encrypting so Decrypt can trim
             // padding.
-            return ToByteArray(Encrypt(ToIntArray(data, true), ToIntArray(key, false)), false);
+            return ToByteArray(Encrypt(ToIntArray(data, true), ToKeyArray(key)), false);
         }
         public static byte[] Decrypt(byte[] data, byte[] key)
         {
-            return ToByteArray(Decrypt(ToIntArray(data, false), ToIntArray(key, false)), true);
+            return ToByteArray(Decrypt(ToIntArray(data, false), ToKeyArray(key)), true);
+        }
+
+        private static uint[] ToKeyArray(byte[] key)
+        {
+            var k = ToIntArray(key, false);
+            System.Array.Resize(ref k, 4);
+            return k;
         }
 
 

@@ -1,0 +1,8 @@
+namespace Briletro
+{
+	public enum SortFilterTypeCategory
+	{
+		Sort,
+		Filter
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Briletro
+{
+	public class UIScrollableEachLineBase : UIBase
+	{
+	}
+}
