@@ -18,12 +18,6 @@ namespace UnityEngine
 		public static Gyroscope gyro => s_gyro;
 	}
 
-	/// <summary>The device: the machine the player runs on.</summary>
-	public static partial class SystemInfo
-	{
-		public static string operatingSystem { get; set; } = Environment.OSVersion.ToString();
-	}
-
 	/// <summary>Form fields for an HTTP POST, encoded as application/x-www-form-urlencoded in data.</summary>
 	public partial class WWWForm
 	{
