@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -39,6 +40,21 @@ namespace Briletro
 		private byte[] _pvpFlags = new byte[PvPFlagsSize];
 
 		private string _filePath;
+
+		//! @name サーバーから受け取るキャラクターとパーティ (ファイルには書かない)
+		//@{
+		public List<CharacterData> characterDatas = new List<CharacterData>();
+		public int playerId;
+		public int partnerId;
+		//! パーティメンバー (先頭がリーダー)
+		public List<int> partyMemberIds = new List<int>();
+		//! プロフィールの一言
+		public string profile = string.Empty;
+		//! クリア済みクエスト
+		public HashSet<int> completeQuestIds = new HashSet<int>();
+		//! 受注中のジョブ武器クエスト (成長, 覚醒)
+		public int[] offerJobWeaponQuestsId = new int[2];
+		//@}
 
 		public SaveData()
 		{
@@ -187,6 +203,125 @@ namespace Briletro
 			return folder + GetLanguagePath(name);
 		}
 		#endregion // 言語
+
+		#region キャラクター
+		//! キャラクターのデータ; null when it has not been received.
+		public CharacterData GetCharacterData(int characterId)
+		{
+			for (int i = 0; i < characterDatas.Count; i++)
+			{
+				if (characterDatas[i].id == characterId)
+				{
+					return characterDatas[i];
+				}
+			}
+			return null;
+		}
+
+		public CharacterStatus GetCharacterStatus(int characterId)
+		{
+			CharacterData data = GetCharacterData(characterId);
+			return (data != null) ? data.status : null;
+		}
+
+		public CharacterData GetPlayer()
+		{
+			return GetCharacterData(playerId);
+		}
+
+		public CharacterData GetPartner()
+		{
+			return GetCharacterData(partnerId);
+		}
+
+		//! パーティのリーダー (パーティでなければプレイヤー)
+		public CharacterData GetLeader()
+		{
+			if (partyMemberIds.Count > 0)
+			{
+				return GetCharacterData(partyMemberIds[0]);
+			}
+			return GetPlayer();
+		}
+
+		//! プレイヤーに付いて来ているキャラクター (パートナー)
+		public CharacterData GetFollowingCharacter()
+		{
+			return GetPartner();
+		}
+
+		public int GetPartyMemberCount()
+		{
+			return partyMemberIds.Count;
+		}
+
+		public int GetPartyMemberId(int index)
+		{
+			return partyMemberIds[index];
+		}
+
+		public bool IsPartyMember(int characterId)
+		{
+			return partyMemberIds.Contains(characterId);
+		}
+
+		public bool IsQuestComplete(int questId)
+		{
+			return completeQuestIds.Contains(questId);
+		}
+
+		//! アイテムを装備しているキャラクターのID (0 = 誰も装備していない)
+		public int GetEquipCharacterId(long uniqueId)
+		{
+			ItemEquipType equipType;
+			int equipIndex;
+			return GetEquipCharacterId(uniqueId, out equipType, out equipIndex);
+		}
+
+		/// <summary>
+		/// アイテムを装備しているキャラクターのID, with the kind of slot and its EquipsIndex; 0 and
+		/// index -1 when nobody has it equipped.
+		/// </summary>
+		public int GetEquipCharacterId(long uniqueId, out ItemEquipType equipType, out int equipIndex)
+		{
+			for (int i = 0; i < characterDatas.Count; i++)
+			{
+				CharacterStatus status = characterDatas[i].status;
+				if (FindEquip(status.equipData, uniqueId, out equipIndex))
+				{
+					equipType = ItemEquipType.Equip;
+					return characterDatas[i].id;
+				}
+				if (FindEquip(status.subEquipData, uniqueId, out equipIndex))
+				{
+					equipType = ItemEquipType.SubEquip;
+					return characterDatas[i].id;
+				}
+				if (FindEquip(status.avatarData, uniqueId, out equipIndex))
+				{
+					equipType = ItemEquipType.Avatar;
+					return characterDatas[i].id;
+				}
+			}
+			equipType = ItemEquipType.Equip;
+			equipIndex = -1;
+			return 0;
+		}
+
+		private static bool FindEquip(EquipData equipData, long uniqueId, out int equipIndex)
+		{
+			for (int i = 0; i < equipData.itemUniqueIds.Length; i++)
+			{
+				if (uniqueId != 0 && equipData.itemUniqueIds[i] == uniqueId)
+				{
+					equipIndex = i;
+					return true;
+				}
+			}
+			equipIndex = -1;
+			return false;
+		}
+		#endregion // キャラクター
 
 		#region フラグ
 		public bool IsGlobalFlag(int index)
