@@ -63,5 +63,25 @@ namespace Briletro.Tests
 			Assert.Equal(ShadowType.Circle, saveData.configData.GetShadowType());
 			Assert.Equal(Language.Japanese, saveData.language);
 		}
+
+		[Fact]
+		public void EquippedItemIsFoundOnItsCharacterAndSlot()
+		{
+			var saveData = new SaveData();
+			var player = new CharacterData { id = 10 };
+			var partner = new CharacterData { id = 20 };
+			partner.status.subEquipData.ChangeEquip((int)EquipsIndex.SubWeapon, 555);
+			saveData.characterDatas.Add(player);
+			saveData.characterDatas.Add(partner);
+			saveData.playerId = 10;
+
+			int owner = saveData.GetEquipCharacterId(555, out ItemEquipType type, out int index);
+
+			Assert.Equal(20, owner);
+			Assert.Equal(ItemEquipType.SubEquip, type);
+			Assert.Equal((int)EquipsIndex.SubWeapon, index);
+			Assert.Equal(0, saveData.GetEquipCharacterId(556));
+			Assert.Same(player, saveData.GetLeader());
+		}
 	}
 }
