@@ -167,5 +167,22 @@ namespace Briletro.Tests
 			Assert.Equal(new UnityEngine.Vector3(1.5f, -2f, 3.25f), copy.GetPosition());
 			Assert.Equal(90f, copy.GetRotation());
 		}
+
+		[Fact]
+		public void FixedStringRewritesOneStringInPlace()
+		{
+			var text = new UnityEngine.GameObject("label").AddComponent<UnityEngine.UI.Text>();
+			var label = new FixedString(16);
+			label.Append("HP ").Append(-42L).Append('/').Append(5L, 3);
+			label.Draw(text);
+			string first = text.text;
+			Assert.Equal("HP -42/005", first.TrimEnd('\0'));
+			Assert.Equal(16, first.Length);
+			label.Clear();
+			label.Append(2.5).Append(' ').Append(-3.25).Append(' ').Append(7.0);
+			label.Draw(text);
+			Assert.Same(first, text.text);
+			Assert.Equal("2.5 -3.25 7", text.text.TrimEnd('\0'));
+		}
 	}
 }
