@@ -34,7 +34,7 @@ namespace Briletro
             this.Mirror = mirror;
             // The none anchor is stored as null rather than as a packet. Write then leaves code 7
             // out entirely.
-            if (accessoryStandardPosition != AccessoryStandardPositionType.none)
+            if (accessoryStandardPosition != AccessoryStandardPositionType.None)
             {
                 this.AccessoryStandardPosition = new AccessoryStandardPositionParameter(accessoryStandardPosition);
             }
