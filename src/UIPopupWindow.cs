@@ -42,6 +42,8 @@ namespace Briletro
 		private const int SE_NONE = -1;
 
 		private POPUPWINDOW_TYPE popupType;
+		//! 部品をまとめるGameObject(キャンバスいっぱい).
+		private RectTransform rootTransform;
 		private UIWrapImage uiImageBack;
 		private UIWrapImage uiImageWindow;
 		private UIWrapText uiTextTitle;
@@ -224,7 +226,15 @@ namespace Briletro
 
 		protected override void createObjects()
 		{
+			GameObject root = new GameObject("UIPopupWindow");
+			rootTransform = root.AddComponent<RectTransform>();
+			rootTransform.SetParent(uiCanvas.canvasTransform, false);
+			rootTransform.anchorMin = Vector2.zero;
+			rootTransform.anchorMax = Vector2.one;
+			rootTransform.sizeDelta = Vector2.zero;
+
 			uiImageBack = new UIWrapImage(uiCanvas);
+			uiImageBack.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(uiImageBack);
 			uiImageBack.setImage(UIResource.getResource(UIPreset.GetCommonTexture()));
 			uiImageBack.setUVPixel(0, 0, 8, 8);
@@ -234,17 +244,20 @@ namespace Briletro
 			}
 
 			uiImageWindow = new UIWrapImage(uiCanvas, UICanvas.PARTS_TYPE.NINE_PATCH);
+			uiImageWindow.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(uiImageWindow);
 			uiImageWindow.setImage(UIResource.getResource(UIResource.NUM.TITLE_ILLUST_ALPHA));
 			uiImageWindow.setUVPixel(0, 0, 56, 56);
 			uiImageWindow.setNinePatchBorder(27, 27, 27, 27);
 
 			uiTextTitle = new UIWrapText(uiCanvas);
+			uiTextTitle.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(uiTextTitle);
 			uiTextTitle.setFontSize(28);
 			uiTextTitle.setText(title);
 
 			uiTextMessage = new UIWrapText(uiCanvas);
+			uiTextMessage.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(uiTextMessage);
 			uiTextMessage.setFontSize(24);
 			uiTextMessage.setText(message);
@@ -263,22 +276,35 @@ namespace Briletro
 		private void createCommandObjects(Command command, int index)
 		{
 			command.image = new UIWrapImage(uiCanvas, UICanvas.PARTS_TYPE.NINE_PATCH);
+			command.image.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(command.image);
 			command.image.setImage(UIResource.getResource(UIResource.NUM.TITLE_ILLUST_ALPHA));
 			command.image.setUVPixel(0, 0, 56, 56);
 			command.image.setNinePatchBorder(27, 27, 27, 27);
 			command.label = new UIWrapText(uiCanvas);
+			command.label.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(command.label);
 			command.label.setFontSize(24);
 			command.label.setText(command.text);
 			command.button = new UIWrapButton(uiCanvas);
 			command.button.setName("PopupButton" + index);
+			command.button.setParentTransform(rootTransform);
 			addOptionalUIAndInstantiate(command.button);
 			if (getSuspendFlag()) {
 				command.image.setSuspendImmediately();
 				command.label.setSuspendImmediately();
 				command.button.setSuspendImmediately();
 			}
+		}
+
+		protected override void setVisible(bool visible)
+		{
+			rootTransform.gameObject.SetActive(visible);
+		}
+
+		protected override void destroyObjects()
+		{
+			Object.Destroy(rootTransform.gameObject);
 		}
 
 		//! 窓の大きさを文の行数とボタンの数から決めて, 部品を並べる.

@@ -19,6 +19,12 @@ namespace Briletro
 			parts.SetActive(false);
 		}
 
+		//! 部品のGameObjectを, キャンバスいっぱいに広げた別の親の下に移す(位置の意味は変わらない).
+		public void setParentTransform(Transform parent)
+		{
+			parts.rectTransform.SetParent(parent, false);
+		}
+
 		protected override void setVisible(bool visible)
 		{
 			parts.SetActive(visible);
