@@ -5,7 +5,5 @@ namespace Briletro
 	{
 		/// <summary>後から鳴らしたものを優先（古いものを止める）</summary>
 		PreferLast,
-		/// <summary>先に鳴っているものを優先（新しいものは鳴らさない）</summary>
-		PreferFirst,
 	} // enum SoundCueControlType
 } // namespace Briletro

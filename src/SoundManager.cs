@@ -6,8 +6,8 @@ namespace Briletro
 	//! サウンド管理.
 	//! Keeps the state of every playing track (cue, volume, pan, pitch, delay); nothing sounds on
 	//! these machines. A Play call returns the new track's id, 0 when nothing was started. A cue
-	//! plays at most its polyphony at once: with PreferLast the oldest of its tracks stops, with
-	//! PreferFirst the new one is refused. One BGM plays at a time.
+	//! plays at most its polyphony at once, the oldest of its tracks stopping for a new one
+	//! (PreferLast). One BGM plays at a time.
 	//===============================================================
 	public static class SoundManager
 	{
@@ -153,10 +153,8 @@ namespace Briletro
 			else {
 				var playing = _tracks.FindAll(t => t.type == type && t.cueId == cueId);
 				if (playing.Count >= info.polyphony) {
-					if (info.type == SoundCueControlType.PreferFirst) {
-						return 0;
-					}
-					// Tracks are kept in start order, so the first ones found are the oldest.
+					// PreferLast: tracks are kept in start order, so the first ones found are the
+					// oldest and make room.
 					for (int i = 0; i <= playing.Count - info.polyphony; ++i) {
 						_tracks.Remove(playing[i]);
 					}

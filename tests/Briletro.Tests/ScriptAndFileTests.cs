@@ -41,6 +41,37 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void ResumeCommandHoldsTheCoroutineUntilItReportsFalse()
+		{
+			var script = new LuaScript();
+			script.Create();
+			try {
+				script.LoadCoroutinePackage2();
+				script.SetRegister(CommonScriptCommands.Commands);
+				// Lua 5.4 hands an integer yield back as long.
+				script.ExecuteStringBinary(Encoding.UTF8.GetBytes("function cam() coroutine.yield(0, 'rCMD_Hold') WaitMs(100) end"));
+				var scheduler = new CoroutineScheduler(script);
+				bool hold = true;
+				scheduler.RegistResumeCommand("rCMD_Hold", () => hold);
+				scheduler.RegistCoroutine("cam");
+				scheduler.StartCoroutine("cam");
+
+				scheduler.Update(1f);
+				Assert.True(scheduler.IsProcess());
+				hold = false;
+				scheduler.Update(0f);	// the command reports false: the wait ends
+				scheduler.Update(0f);	// resumed, now in WaitMs(100)
+				scheduler.Update(0.1f);
+				Assert.True(scheduler.IsProcess());
+				scheduler.Update(0f);
+				Assert.False(scheduler.IsProcess());
+			}
+			finally {
+				script.Destroy();
+			}
+		}
+
+		[Fact]
 		public void FileWrittenThroughFileManagerReadsBack()
 		{
 			FileManager.Initialize();
