@@ -142,6 +142,7 @@ namespace Briletro
         {
             // With an empty filename array nothing is loaded and the callback is never invoked.
             var res = new UnityEngine.Object[filenames.Length];
+            var handles = new IResource[filenames.Length];
             int count = 0;
 
             for (int i = 0; i < res.Length; i++)
@@ -163,9 +164,8 @@ namespace Briletro
 
                         if (autoUnload)
                         {
-                            foreach (var loaded in res)
+                            foreach (var data in handles)
                             {
-                                var data = (object)loaded as IResource;
                                 ResourceManager.UnloadImmidiate(data);
                                 _cache.Remove(data);
                             }
@@ -175,6 +175,7 @@ namespace Briletro
                     _requestCount--;
                 });
 
+                handles[i] = r;
                 _cache.Add(r);
                 _requestCount++;
             }

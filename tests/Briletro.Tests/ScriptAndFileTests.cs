@@ -149,6 +149,29 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void ResourceLoaderAutoUnloadDropsEveryHandleOnceAllHaveLoaded()
+		{
+			ResourceManager.Initialize();
+			try {
+				IResource kept = ResourceManager.Load("scripts/boot.lua");
+				var loader = new ResourceLoader();
+				int calls = 0;
+				loader.RequestAndAutoUnload(new[] { "scripts/boot.lua", "scripts/boot" }, (res, result) => {
+					calls++;
+					Assert.All(res, Assert.NotNull);
+				});
+				Assert.Equal(2, kept.GetRefCount());
+				ResourceManager.Update();
+				Assert.Equal(1, calls);
+				Assert.True(loader.IsEmpty());
+				Assert.Equal(1, kept.GetRefCount());
+			}
+			finally {
+				ResourceManager.Terminate();
+			}
+		}
+
+		[Fact]
 		public void SoundCuePlaysOneTrackAtATime()
 		{
 			SoundManager.Initialize();
