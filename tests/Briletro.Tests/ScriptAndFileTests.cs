@@ -8,7 +8,7 @@ namespace Briletro.Tests
 	using Assert = Xunit.Assert;
 
 	// The managers are static; tests that start them run one after another.
-	[Collection("Static managers")]
+	[Collection("Engine")]
 	public class ScriptAndFileTests
 	{
 		[Fact]
