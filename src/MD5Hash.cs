@@ -3,7 +3,7 @@ namespace Briletro
 	/// <summary>
 	/// 128-bit MD5 digest held as four words, as the asset manifests store it.
 	/// </summary>
-	public struct MD5Hash
+	public class MD5Hash
 	{
 		public static readonly MD5Hash Empty = new MD5Hash(0, 0, 0, 0);
 
