@@ -44,8 +44,8 @@ namespace UnityPlayer
 
 			List<ScriptLine> script = scriptPath != null ? ReadScript(File.ReadAllLines(scriptPath)) : new List<ScriptLine>();
 			int ran = Run(frames, script, Console.Out);
-			Console.WriteLine("quit after " + ran + " frames");
-			return 0;
+			Console.WriteLine("quit after " + ran + " frames, " + EngineLoop.exceptions.Count + " exceptions");
+			return EngineLoop.exceptions.Count == 0 ? 0 : 1;
 		}
 
 		/// <summary>Starts GameMain and runs frames as the engine does; returns the number of frames run.</summary>

@@ -89,10 +89,12 @@ namespace WebServer
 		public static void Main(string[] args)
 		{
 			using (var server = new WebApiServer(args.Length > 0 ? args[0] : null))
+			using (var stop = new System.Threading.ManualResetEventSlim())
 			{
+				Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
 				server.Start();
-				Console.WriteLine("web API stand-in on http://127.0.0.1:" + server.Port + "/api/ (Enter quits)");
-				Console.ReadLine();
+				Console.WriteLine("web API stand-in on http://127.0.0.1:" + server.Port + "/api/ (Ctrl+C quits)");
+				stop.Wait();
 			}
 		}
 	}

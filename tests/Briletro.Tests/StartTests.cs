@@ -23,6 +23,65 @@ namespace Briletro.Tests
 			}
 		}
 
+		class Probe : IPostUpdateable, IBehaviourLateUpdateable
+		{
+			public List<string> log = new List<string>();
+			public void PostUpdate() => log.Add("post" + Time.frameCount);
+			public void BehaviourLateUpdate() => log.Add("late" + Time.frameCount);
+		}
+
+		[Fact]
+		public void GameMainRunsItsUpdatablesEachFrameAndTerminatesHardwareOnQuit()
+		{
+			EngineLoop.Reset();
+			GameMain main = new GameObject("GameMain").AddComponent<GameMain>();
+			var probe = new Probe();
+			GameMain.Instance.AddPostUpdatable(probe);
+			GameMain.Instance.AddBehaviourLateUpdateable(probe);
+
+			EngineLoop.Frame();
+			EngineLoop.Frame();
+			Assert.Same(main, Hardware.GetEntryPoint());
+			GameMain.Instance.RemovePostUpdatable(probe);
+			GameMain.Instance.RemoveBehaviourLateUpdateable(probe);
+			EngineLoop.Frame();
+			Assert.Equal(new[] { "post1", "late1", "post2", "late2" }, probe.log);
+
+			// Hardware.Terminate stops the input manager, which turns the gyro off.
+			InputManager.SetGyroEnabled(true);
+			EngineLoop.Quit();
+			Assert.False(Input.gyro.enabled);
+			Assert.Empty(EngineLoop.exceptions);
+		}
+
+		[Fact]
+		public void PadEnterAndCancelFollowTheButtonMeaning()
+		{
+			Hardware.SetPadButtonEnter(PadButtonMeaning.CrossIsEnter);
+			Assert.Equal((PadButton.Cross, PadButton.Circle), (Hardware.GetPadButtonEnter(), Hardware.GetPadButtonCancel()));
+			Hardware.SetPadButtonEnter(PadButtonMeaning.CircleIsEnter);
+			Assert.Equal((PadButton.Circle, PadButton.Cross), (Hardware.GetPadButtonEnter(), Hardware.GetPadButtonCancel()));
+		}
+
+		[Fact]
+		public void OrientationWithResolutionCapsTheScaleAndTurnsTheLongSide()
+		{
+			Screen.SetResolution(1920, 1080, true);
+			Hardware.Resize();
+
+			Hardware.SetScreenOrientationWithResolution(ScreenOrientation.Portrait, 720);
+			Assert.Equal((ScreenOrientation.Portrait, 720, 1280), (Screen.orientation, Screen.width, Screen.height));
+			Assert.False(Hardware.IsLandscape());
+
+			// A larger height never raises the resolution above the size Resize read.
+			Hardware.SetScreenOrientationWithResolution(ScreenOrientation.LandscapeLeft, 4000);
+			Assert.Equal((ScreenOrientation.LandscapeLeft, 1920, 1080), (Screen.orientation, Screen.width, Screen.height));
+			Assert.True(Hardware.IsLandscape());
+
+			Screen.SetResolution(1280, 720, true);
+			Hardware.Resize();
+		}
+
 		[Fact]
 		public void WebApiRequestDeliversTheReplyOrTheFailure()
 		{
