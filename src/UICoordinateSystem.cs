@@ -4,7 +4,8 @@ namespace Briletro
 {
 	/// <summary>
 	/// キャンバスの座標系. 短い辺をREFERENCE_SHORT_SIDEに合わせ, 長い辺は画面の縦横比で伸ばす.
-	/// getLeftX/getRightX/getTopY/getBottomYはセーフエリアの外側の幅(キャンバスの単位).
+	/// getLeftX/getRightX/getTopY/getBottomYはセーフエリアの外側の幅(キャンバスの単位). セーフエリアは
+	/// setSafeAreaで画面に対する割合(ScreenSafeAreaのGetLeft/GetRight/GetTop/GetBottom)を受け取る.
 	/// </summary>
 	public class UICoordinateSystem
 	{
@@ -14,6 +15,10 @@ namespace Briletro
 		private int screenHeight;
 		private int width;
 		private int height;
+		private float safeLeft;
+		private float safeRight;
+		private float safeTop;
+		private float safeBottom;
 
 		public UICoordinateSystem()
 		{
@@ -34,6 +39,15 @@ namespace Briletro
 			}
 		}
 
+		//! セーフエリアの外側の幅(画面に対する割合).
+		public void setSafeArea(float left, float right, float top, float bottom)
+		{
+			safeLeft = left;
+			safeRight = right;
+			safeTop = top;
+			safeBottom = bottom;
+		}
+
 		public int getWidth()
 		{
 			return width;
@@ -46,22 +60,22 @@ namespace Briletro
 
 		public int getLeftX()
 		{
-			return (int)(Hardware.screenSafeArea.GetLeft() * width);
+			return (int)(safeLeft * width);
 		}
 
 		public int getRightX()
 		{
-			return (int)(Hardware.screenSafeArea.GetRight() * width);
+			return (int)(safeRight * width);
 		}
 
 		public int getTopY()
 		{
-			return (int)(Hardware.screenSafeArea.GetTop() * height);
+			return (int)(safeTop * height);
 		}
 
 		public int getBottomY()
 		{
-			return (int)(Hardware.screenSafeArea.GetBottom() * height);
+			return (int)(safeBottom * height);
 		}
 
 		//! 実画面のピクセル(左下原点)をキャンバスのx(左上原点)へ.

@@ -1,0 +1,15 @@
+// Stand-in members the UI toolkit (src/) needs that the engine stand-in does not hold yet: the text and image
+// effects Shadow and Outline.
+namespace UnityEngine.UI
+{
+	public partial class Shadow : EventSystems.UIBehaviour
+	{
+		public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f);
+		public Vector2 effectDistance { get; set; } = new Vector2(1f, -1f);
+		public bool useGraphicAlpha { get; set; } = true;
+	}
+
+	public partial class Outline : Shadow
+	{
+	}
+}
