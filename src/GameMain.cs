@@ -56,6 +56,7 @@ namespace Briletro
 			HardwareInitParam param = new HardwareInitParam();
 			param.entryPoint = this;
 			Hardware.Initialize(param);
+			StartPlatformServices();
 
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
@@ -64,6 +65,10 @@ namespace Briletro
 		void Update()
 		{
 			FileManager.Update();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Update();
+			}
 			UrlConnectionManager.Update();
 			UIGlobal.uiManager.update();
 
@@ -101,7 +106,52 @@ namespace Briletro
 
 		void OnApplicationQuit()
 		{
+			StopPlatformServices();
 			Hardware.Terminate();
+		}
+
+		//-----------------------------------------------------------
+		/// @name プラットフォームサービス (platform branch)
+		//-----------------------------------------------------------
+		public Purchaser purchaser = new Purchaser();								//! 課金. The shop sets its listener.
+		public TrackingTool trackingTool = new TrackingTool();						//! 計測.
+		public SocialService socialService = new SocialService();					//! ソーシャル.
+		public CrashReportingTool crashReportingTool = new CrashReportingTool();	//! クラッシュレポート.
+		public Xigncode xigncode = new Xigncode();									//! チート対策, reached through the Java bridge: Android only.
+		public FacebookService facebookService = new FacebookService();
+
+		void StartPlatformServices()
+		{
+			crashReportingTool.Initialize();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Initialize();
+			}
+			trackingTool.Initialize(GlobalData.gameConfigData.GetAppId());
+			facebookService.SetFacebookServiceListener(trackingTool);
+			facebookService.Initialize();
+			socialService.Initialize();
+			purchaser.Initialize();
+		}
+
+		void StopPlatformServices()
+		{
+			purchaser.Terminate();
+			socialService.Terminate();
+			facebookService.Terminate();
+			trackingTool.Terminate();
+			xigncode.Terminate();
+			crashReportingTool.Terminate();
+		}
+
+		void OnApplicationPause(bool pauseStatus)
+		{
+			crashReportingTool.OnApplicationPause(pauseStatus);
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.OnApplicationPause(pauseStatus);
+			}
+			facebookService.OnApplicationPause(pauseStatus);
 		}
 	}
 }
