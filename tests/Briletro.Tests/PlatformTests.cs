@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Briletro;
+using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -34,5 +35,33 @@ public class PlatformTests
 		Assert.Equal(new[] { "setup", "products 0", "failed gem_100", "finish failed gem_100" }, listener.heard);
 		Assert.Equal(StorePurchaseFailureReason.ProductUnavailable, listener.failure);
 		Assert.Null(purchaser.GetProductData("gem_100"));
+	}
+
+	[Fact]
+	public void ReachabilityNamesCarrierDataWwanAndLanWifi()
+	{
+		NetworkReachability before = Application.internetReachability;
+		try
+		{
+			Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+			Assert.Equal(ReachabilityStatus.ReachableViaWWAN, Reachability.GetStatus());
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Assert.Equal(ReachabilityStatus.ReachableViaWiFi, Reachability.GetStatus());
+		}
+		finally
+		{
+			Application.internetReachability = before;
+		}
+	}
+
+	[Fact]
+	public void AchievementInfoListKeepsEachIdOnce()
+	{
+		AchievementInfoList list = new AchievementInfoList();
+		list.Add(3);
+		list.Add(3);
+		list.Add(5);
+		list.Remove(3);
+		Assert.Equal(1, list.GetCount());
 	}
 }
