@@ -12,4 +12,10 @@ namespace UnityEngine
 			set { _safeArea = value; }
 		}
 	}
+
+	public static partial class SystemInfo
+	{
+		//! Held here while neither Rendering.cs nor Extra_start.cs has it.
+		public static string operatingSystem { get; set; } = System.Environment.OSVersion.ToString();
+	}
 }
