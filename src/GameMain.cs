@@ -58,6 +58,7 @@ namespace Briletro
 			HardwareInitParam param = new HardwareInitParam();
 			param.entryPoint = this;
 			Hardware.Initialize(param);
+			StartPlatformServices();
 
 			_screenWidth = Screen.width;
 			_screenHeight = Screen.height;
@@ -86,6 +87,10 @@ namespace Briletro
 			}
 
 			FileManager.Update();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Update();
+			}
 			UrlConnectionManager.Update();
 			UIGlobal.uiManager.update();
 
@@ -123,6 +128,7 @@ namespace Briletro
 
 		void OnApplicationQuit()
 		{
+			StopPlatformServices();
 			Hardware.Terminate();
 		}
 
@@ -135,6 +141,50 @@ namespace Briletro
 			ScreenSafeArea safeArea = Hardware.screenSafeArea;
 			UIGlobal.uiScreen.coords.setSafeArea(safeArea.GetLeft(), safeArea.GetRight(), safeArea.GetTop(), safeArea.GetBottom());
 			UIGlobal.uiScreen.coords.update();
+		}
+
+		//-----------------------------------------------------------
+		/// @name プラットフォームサービス (platform branch)
+		//-----------------------------------------------------------
+		public Purchaser purchaser = new Purchaser();								//! 課金. The shop sets its listener.
+		public TrackingTool trackingTool = new TrackingTool();						//! 計測.
+		public SocialService socialService = new SocialService();					//! ソーシャル.
+		public CrashReportingTool crashReportingTool = new CrashReportingTool();	//! クラッシュレポート.
+		public Xigncode xigncode = new Xigncode();									//! チート対策, reached through the Java bridge: Android only.
+		public FacebookService facebookService = new FacebookService();
+
+		void StartPlatformServices()
+		{
+			crashReportingTool.Initialize();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Initialize();
+			}
+			trackingTool.Initialize(GlobalData.gameConfigData.GetAppId());
+			facebookService.SetFacebookServiceListener(trackingTool);
+			facebookService.Initialize();
+			socialService.Initialize();
+			purchaser.Initialize();
+		}
+
+		void StopPlatformServices()
+		{
+			purchaser.Terminate();
+			socialService.Terminate();
+			facebookService.Terminate();
+			trackingTool.Terminate();
+			xigncode.Terminate();
+			crashReportingTool.Terminate();
+		}
+
+		void OnApplicationPause(bool pauseStatus)
+		{
+			crashReportingTool.OnApplicationPause(pauseStatus);
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.OnApplicationPause(pauseStatus);
+			}
+			facebookService.OnApplicationPause(pauseStatus);
 		}
 	}
 }
