@@ -15,6 +15,8 @@ namespace Briletro
 		private List<IPostUpdateable> _postUpdateables = new List<IPostUpdateable>();						//! 毎フレーム最後に呼ぶもの.
 		private List<IBehaviourLateUpdateable> _lateUpdateables = new List<IBehaviourLateUpdateable>();	//! LateUpdateで呼ぶもの.
 		private IScene _scene;			//! 実行中のシーン.
+		private ScriptContainer _bootScript;	//! 起動スクリプト.
+		private bool _bootScriptStarted;		//! 起動スクリプトのコルーチンを開始したか.
 		private int _screenWidth;		//! 前のフレームの画面の幅.
 		private int _screenHeight;		//! 前のフレームの画面の高さ.
 
@@ -64,6 +66,12 @@ namespace Briletro
 			Hardware.screenSafeArea.Update();
 			ApplyScreenLayout();
 
+			// The boot script's coroutine starts once the file has loaded (see Update).
+			ScriptManager.Initialize();
+			_bootScript = ScriptManager.GetContainer();
+			_bootScript.RegistCoroutine("boot");
+			_bootScript.LoadExecute("boot", new LuaNativeFunctionEntry[0]);
+
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
 		}
@@ -86,7 +94,17 @@ namespace Briletro
 			}
 
 			FileManager.Update();
+			ResourceManager.Update();
 			UrlConnectionManager.Update();
+
+			if (!_bootScriptStarted && !_bootScript.IsLoading)
+			{
+				_bootScript.StartCoroutine("boot");
+				_bootScriptStarted = true;
+			}
+			ScriptManager.Update();
+			EffectManager.Update();
+
 			UIGlobal.uiManager.update();
 
 			if (_scene != null)
@@ -123,6 +141,8 @@ namespace Briletro
 
 		void OnApplicationQuit()
 		{
+			ScriptManager.ReleaseContainer(_bootScript);
+			ScriptManager.Terminate();
 			Hardware.Terminate();
 		}
 
