@@ -11,17 +11,6 @@ namespace UnityEngine
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-	public partial class RuntimeAnimatorController : Object
-	{
-		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-	}
-
-	public partial class Avatar : Object
-	{
-		public bool isValid => true;
-		public bool isHuman { get; set; }
-	}
-
 	public partial class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;
@@ -55,8 +44,6 @@ namespace UnityEngine
 		int m_lastFrame;
 
 		public float speed { get; set; } = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public Avatar avatar { get; set; }
 		public bool applyRootMotion { get; set; }
 		public int layerCount => Math.Max(1, m_layers.Count);
 
@@ -87,14 +74,9 @@ namespace UnityEngine
 			}
 		}
 
-		AnimatorStateInfo Clip(int stateNameHash)
-		{
-			var s = new AnimatorStateInfo { m_FullPath = stateNameHash, m_Name = stateNameHash, m_Length = 1f, m_Speed = 1f };
-			if (runtimeAnimatorController != null)
-				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
-					if (c != null && StringToHash(c.name) == stateNameHash) { s.m_Length = c.length; s.m_Loop = c.isLooping; }
-			return s;
-		}
+		/// <summary>A fresh state: one second long, not looping (there are no clips in the stand-in).</summary>
+		static AnimatorStateInfo Clip(int stateNameHash) =>
+			new AnimatorStateInfo { m_FullPath = stateNameHash, m_Name = stateNameHash, m_Length = 1f, m_Speed = 1f };
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{

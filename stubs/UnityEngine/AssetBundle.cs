@@ -6,17 +6,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public partial class AssetBundleRequest : AsyncOperation
-	{
-		public Object asset { get; internal set; }
-		public Object[] allAssets { get; internal set; } = new Object[0];
-	}
-
-	public partial class AssetBundleCreateRequest : AsyncOperation
-	{
-		public AssetBundle assetBundle { get; internal set; }
-	}
-
 	public partial class AssetBundle : Object
 	{
 		string m_folder;
@@ -33,7 +22,6 @@ namespace UnityEngine
 			string folder = FolderOf(path);
 			return folder == null ? null : new AssetBundle { m_folder = folder, name = Path.GetFileName(path) };
 		}
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
 
 		string FileOf(string name)
 		{
@@ -47,14 +35,6 @@ namespace UnityEngine
 		}
 
 		public bool Contains(string name) => FileOf(name) != null;
-		public string[] GetAllAssetNames()
-		{
-			var names = new List<string>();
-			foreach (string f in Directory.GetFiles(m_folder, "*", SearchOption.AllDirectories))
-				names.Add(Path.GetRelativePath(m_folder, f).Replace('\\', '/').ToLowerInvariant());
-			return names.ToArray();
-		}
-
 		public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
 		public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
 		public Object LoadAsset(string name, Type type)
@@ -66,20 +46,6 @@ namespace UnityEngine
 			asset.name = Path.GetFileNameWithoutExtension(file);
 			return type.IsInstanceOfType(asset) ? asset : null;
 		}
-		public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
-		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
-		public AssetBundleRequest LoadAssetAsync(string name, Type type)
-		{
-			Object a = LoadAsset(name, type);
-			return new AssetBundleRequest { asset = a, allAssets = a != null ? new[] { a } : new Object[0] };
-		}
-		public Object[] LoadAllAssets()
-		{
-			var all = new List<Object>();
-			foreach (string n in GetAllAssetNames()) { Object a = LoadAsset(n); if (a != null) all.Add(a); }
-			return all.ToArray();
-		}
-
 		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine, written from the callers in src/: Canvas, CanvasGroup, CanvasRenderer,
+// Stand-in of the Unity engine, written from the callers in src/: Canvas, CanvasRenderer,
 // RectTransformUtility and the text/sprite types the UI uses. A root canvas in a screen-space mode lays its
 // RectTransform over the screen (overlay: one unit per pixel at z 0; camera: in front of its camera), so that
 // screen points and UI rects can be compared. Nothing renders.
@@ -58,8 +58,6 @@ namespace UnityEngine
 		{
 			if (gameObject == null || !isRootCanvas || m_RenderMode == RenderMode.WorldSpace) return;
 			var rt = (RectTransform)transform;
-			var scaler = GetComponent<UI.CanvasScaler>();
-			if (scaler != null && scaler.enabled) scaleFactor = scaler.ComputeScaleFactor();
 			float sf = scaleFactor > 0f ? scaleFactor : 1f;
 			rt.m_anchorMin = rt.m_anchorMax = Vector2.zero;
 			rt.m_pivot = new Vector2(0.5f, 0.5f);
@@ -81,14 +79,6 @@ namespace UnityEngine
 				rt.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
 			}
 		}
-	}
-
-	public sealed partial class CanvasGroup : Behaviour
-	{
-		public float alpha { get; set; } = 1f;
-		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
-		public bool ignoreParentGroups { get; set; }
 	}
 
 	public sealed partial class CanvasRenderer : Component
@@ -119,14 +109,6 @@ namespace UnityEngine
 		public void Invalidate() {}
 		public int lineCount { get; internal set; }
 		public int characterCount { get; internal set; }
-	}
-
-	public sealed partial class Font : Object
-	{
-		public Font() {}
-		public Font(string name) { this.name = name; }
-		public int fontSize { get; set; }
-		public bool dynamic => true;
 	}
 
 	public sealed partial class Sprite : Object

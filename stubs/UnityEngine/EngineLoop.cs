@@ -75,7 +75,6 @@ namespace UnityEngine
 				if (mb && mb.m_awoken) Send(mb, "OnApplicationQuit");
 			foreach (GameObject go in GameObject.s_all.ToArray())
 				if (go && go.transform.m_parent == null) DestroyNow(go);
-			PlayerPrefs.SaveIfUsed();
 		}
 
 		/// <summary>Sends OnApplicationPause(paused) to live behaviours (the app going to or back from background).</summary>

@@ -107,36 +107,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine
-{
-	public enum TouchScreenKeyboardType { Default = 0, ASCIICapable = 1, NumbersAndPunctuation = 2, URL = 3, NumberPad = 4, PhonePad = 5, NamePhonePad = 6, EmailAddress = 7 }
-}
-
-namespace UnityEngine
-{
-	/// <summary>The on-screen keyboard: Open gives one that the host may type into (text, then done).</summary>
-	public partial class TouchScreenKeyboard
-	{
-		public enum Status { Visible, Done, Canceled, LostFocus }
-
-		public static bool isSupported => true;
-		public static bool hideInput { get; set; }
-		public static bool visible => s_current != null && s_current.status == Status.Visible;
-		static TouchScreenKeyboard s_current;
-
-		public string text { get; set; }
-		public bool active { get; set; } = true;
-		public Status status { get; set; } = Status.Visible;
-		public bool done => status == Status.Done;
-		public bool wasCanceled => status == Status.Canceled;
-		public int characterLimit { get; set; }
-
-		public static TouchScreenKeyboard Open(string text) => Open(text, TouchScreenKeyboardType.Default);
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string textPlaceholder = "", int characterLimit = 0) =>
-			s_current = new TouchScreenKeyboard { text = text ?? "", characterLimit = characterLimit };
-
-		/// <summary>Host: the keyboard on screen now (null when none).</summary>
-		public static TouchScreenKeyboard current => s_current != null && s_current.status == Status.Visible ? s_current : null;
-	}
-}

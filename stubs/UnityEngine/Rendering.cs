@@ -58,8 +58,6 @@ namespace UnityEngine
 		public bool HasPropertyBlock() => m_block != null;
 	}
 
-	public partial class MeshRenderer : Renderer {}
-
 	public partial class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh { get; set; }
@@ -73,12 +71,6 @@ namespace UnityEngine
 		readonly Dictionary<int, float> m_weights = new Dictionary<int, float>();
 		public float GetBlendShapeWeight(int index) => m_weights.TryGetValue(index, out float w) ? w : 0f;
 		public void SetBlendShapeWeight(int index, float value) { m_weights[index] = value; }
-	}
-
-	public sealed partial class MeshFilter : Component
-	{
-		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
 	}
 
 	public sealed partial class Mesh : Object
@@ -129,15 +121,14 @@ namespace UnityEngine
 		public void SetMatrix(int nameID, Matrix4x4 value) => m_values[nameID] = value;
 	}
 
-	/// <summary>Drawing calls: nothing draws; Blit counts its calls (so the host can tell an effect ran).</summary>
+	/// <summary>Drawing calls: nothing draws.</summary>
 	public static partial class Graphics
 	{
-		public static int blitCount { get; private set; }
-		public static void Blit(Texture source, RenderTexture dest) { blitCount++; }
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { blitCount++; }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { blitCount++; }
-		public static void Blit(Texture source, Material mat) { blitCount++; }
-		public static void Blit(Texture source, Material mat, int pass) { blitCount++; }
+		public static void Blit(Texture source, RenderTexture dest) {}
+		public static void Blit(Texture source, RenderTexture dest, Material mat) {}
+		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) {}
+		public static void Blit(Texture source, Material mat) {}
+		public static void Blit(Texture source, Material mat, int pass) {}
 	}
 
 	public static partial class SystemInfo

@@ -143,7 +143,7 @@ namespace Briletro.Tests
 			Assert.True(EngineLoop.Click(go));
 			Assert.Same(go, EngineLoop.ClickAt(new Vector2(Screen.width / 2 + 200f, Screen.height / 2 - 100f)));
 			Assert.Null(EngineLoop.ClickAt(new Vector2(10f, 10f)));
-			canvas.gameObject.AddComponent<CanvasGroup>().interactable = false;
+			button.interactable = false;
 			EngineLoop.Click(go);
 			Assert.Equal(2, clicks);
 		}

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine, written from the callers in src/: the UI graphics (Graphic, MaskableGraphic,
-// RawImage, Image, Text) with VertexHelper. They hold their state; nothing renders.
+// RawImage, Text) with VertexHelper. They hold their state; nothing renders.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -89,40 +89,11 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public partial class Image : MaskableGraphic
-	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
-		[SerializeField] Sprite m_Sprite;
-
-		public Sprite sprite { get => m_Sprite; set { m_Sprite = value; SetAllDirty(); } }
-		public Sprite overrideSprite { get; set; }
-		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-		public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-		float m_FillAmount = 1f;
-		public bool fillClockwise { get; set; } = true;
-		public int fillOrigin { get; set; }
-		public bool fillCenter { get; set; } = true;
-		public bool preserveAspect { get; set; }
-		public override Texture mainTexture => (overrideSprite ?? m_Sprite)?.texture;
-
-		public override void SetNativeSize()
-		{
-			Sprite s = overrideSprite ?? m_Sprite;
-			if (s == null) return;
-			rectTransform.anchorMax = rectTransform.anchorMin;
-			rectTransform.sizeDelta = s.rect.size;
-		}
-	}
-
 	public partial class Text : MaskableGraphic
 	{
 		[SerializeField] string m_Text = "";
 
 		public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
 		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
