@@ -65,7 +65,6 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-		/// <summary>The whole screen (no notch or rounded corners here).</summary>
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
