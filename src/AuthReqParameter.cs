@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Sign-in data that every account request (login, character list, create, delete) carries:
-	/// the method, the token of the sign-in service, the platform and the account's origin.
+	/// Sign-in data that every account request (login, character list, create, delete) carries: the
+	/// method, the token of the sign-in service, the platform and the account's origin.
 	/// </summary>
 	public class AuthReqParameter : ParameterPacketBase
 	{

@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// How an entrant looks: a preset avatar, a human avatar or a monster (by avatarType), and its party member id. A field that is not sent keeps its default.
+	/// How an entrant looks: a preset avatar, a human avatar or a monster (by avatarType), and its
+	/// party member id. A field that is not sent keeps its default.
 	/// </summary>
 	public class AvatarLookPacket : ParameterPacketBase
 	{

@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Asks whether the signed-in account has a character; the server answers with a CharacterListEvent.
+	/// Asks whether the signed-in account has a character; the server answers with a
+	/// CharacterListEvent.
 	/// </summary>
 	public class CharacterListReq : RequestPacketBase
 	{

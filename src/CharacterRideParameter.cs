@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Ride data after a level up (LevelUpEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Ride data after a level up (LevelUpEvent). The files read none of its values yet, so Read
+	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class CharacterRideParameter : ParameterPacketBase
 	{

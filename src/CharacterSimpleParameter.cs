@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Short data of one character in a room search (SearchRoomListEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Short data of one character in a room search (SearchRoomListEvent). The files read none of
+	/// its values yet, so Read steps over every parameter and keeps the reader aligned; Write sends
+	/// an empty record.
 	/// </summary>
 	public class CharacterSimpleParameter : ParameterPacketBase
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Base status of a character after a level up, a job change or a partner build (LevelUpEvent, JobChangeEvent, PartnerBuildStateEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Base status of a character after a level up, a job change or a partner build (LevelUpEvent,
+	/// JobChangeEvent, PartnerBuildStateEvent). The files read none of its values yet, so Read
+	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class CharacterStatusBasePacket : ParameterPacketBase
 	{

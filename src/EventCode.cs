@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Code byte at the head of each server event (SerializedEventBytes.GetEventCode reads the first
-	/// byte of the frame). Invilid is what EventPacketQueue.PeekEventCode answers for an empty queue.
+	/// Code byte at the head of each server event (SerializedEventBytes.GetEventCode reads the
+	/// first byte of the frame). Invilid is what EventPacketQueue.PeekEventCode answers for an
+	/// empty queue.
 	/// </summary>
 	public enum EventCode : byte
 	{

@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Result of the sign-in plugin (GarnorexAuthObject.GetResultCode); Failed until a result arrives.
+	/// Result of the sign-in plugin (GarnorexAuthObject.GetResultCode); Failed until a result
+	/// arrives.
 	/// </summary>
 	public enum GarnorexAuthResultCode
 	{

@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Kind of account the sign-in plugin reports ("Mobile", "GarnorexAccount", "Facebook"; anything else is None).
+	/// Kind of account the sign-in plugin reports ("Mobile", "GarnorexAccount", "Facebook";
+	/// anything else is None).
 	/// </summary>
 	public enum GarnorexAuthState
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One room of a house being edited (HousingRoomsDataEvent, RoomingOpeStartEditing). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One room of a house being edited (HousingRoomsDataEvent, RoomingOpeStartEditing). The files
+	/// read none of its values yet, so Read steps over every parameter and keeps the reader
+	/// aligned; Write sends an empty record.
 	/// </summary>
 	public class HousingEditRoomParameter : ParameterPacketBase
 	{

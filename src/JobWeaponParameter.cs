@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// A job weapon: the unique id of its item and its abilities. A field that is not sent keeps its default.
+	/// A job weapon: the unique id of its item and its abilities. A field that is not sent keeps
+	/// its default.
 	/// </summary>
 	public class JobWeaponParameter : ParameterPacketBase
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// The last answer of one of many partner actions (ManyPartnerActionsEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// The last answer of one of many partner actions (ManyPartnerActionsEvent). The files read
+	/// none of its values yet, so Read steps over every parameter and keeps the reader aligned;
+	/// Write sends an empty record.
 	/// </summary>
 	public class LastQandAParam : ParameterPacketBase
 	{

@@ -1,9 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Login that also tells the client's network version (version 4 on), and, when the game
-	/// server language is set, the language and a further text. The server answers with a
-	/// LoginEvent.
+	/// Login that also tells the client's network version (version 4 on), and, when the game server
+	/// language is set, the language and a further text. The server answers with a LoginEvent.
 	/// </summary>
 	public class LoginReq2 : RequestPacketBase
 	{

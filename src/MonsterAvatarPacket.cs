@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Look of a monster entrant: its master id and its individual values. A field that is not sent keeps its default.
+	/// Look of a monster entrant: its master id and its individual values. A field that is not sent
+	/// keeps its default.
 	/// </summary>
 	public class MonsterAvatarPacket : ParameterPacketBase
 	{

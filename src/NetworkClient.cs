@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Holds the connection to one game server. Connect opens a new PeerConnection (dropping an
-	/// old one at once); the network controllers then drive it through peer.
+	/// Holds the connection to one game server. Connect opens a new PeerConnection (dropping an old
+	/// one at once); the network controllers then drive it through peer.
 	/// </summary>
 	public class NetworkClient
 	{

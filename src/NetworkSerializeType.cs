@@ -1,10 +1,10 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Tag byte in front of each value that NetworkWriter writes and NetworkReader checks.
-	/// An array is ArrayID followed by the element tag (ReadByteArray looks for 0x09 0x01,
-	/// ReadIntArray 0x09 0x03, ReadLongArray 0x09 0x04, ReadFloatArray 0x09 0x05,
-	/// ReadStringArray 0x09 0x08, ReadUIntArray 0x09 0x0C, ReadParameterPacketArray 0x09 0x50).
+	/// Tag byte in front of each value that NetworkWriter writes and NetworkReader checks. An array
+	/// is ArrayID followed by the element tag (ReadByteArray looks for 0x09 0x01, ReadIntArray 0x09
+	/// 0x03, ReadLongArray 0x09 0x04, ReadFloatArray 0x09 0x05, ReadStringArray 0x09 0x08,
+	/// ReadUIntArray 0x09 0x0C, ReadParameterPacketArray 0x09 0x50).
 	/// </summary>
 	public enum NetworkSerializeType : byte
 	{

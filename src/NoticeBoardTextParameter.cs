@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One message of a notice board: who wrote it, the text, and whether the player wrote it. A field that is not sent keeps its default.
+	/// One message of a notice board: who wrote it, the text, and whether the player wrote it. A
+	/// field that is not sent keeps its default.
 	/// </summary>
 	public class NoticeBoardTextParameter : ParameterPacketBase
 	{

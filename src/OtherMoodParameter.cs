@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Mood status of another character (OtherMoodEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Mood status of another character (OtherMoodEvent). The files read none of its values yet, so
+	/// Read steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class OtherMoodParameter : ParameterPacketBase
 	{

@@ -2,8 +2,8 @@ namespace Briletro
 {
 	/// <summary>
 	/// Codes of the top-level parameters of events and requests. They are byte constants (not an
-	/// enum) because NetworkReader.ReadParameterCode returns the code byte and the events compare it
-	/// with these names as well as with plain numbers.
+	/// enum) because NetworkReader.ReadParameterCode returns the code byte and the events compare
+	/// it with these names as well as with plain numbers.
 	/// </summary>
 	public static class ParameterCode
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One part of the big partner-action data (PartnerActionsBigDataEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One part of the big partner-action data (PartnerActionsBigDataEvent). The files read none of
+	/// its values yet, so Read steps over every parameter and keeps the reader aligned; Write sends
+	/// an empty record.
 	/// </summary>
 	public class PartnerActionsBigDataParam : ParameterPacketBase
 	{

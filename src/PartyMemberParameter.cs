@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One member of a party list (PartyListEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One member of a party list (PartyListEvent). The files read none of its values yet, so Read
+	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class PartyMemberParameter : ParameterPacketBase
 	{

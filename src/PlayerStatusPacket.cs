@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Status of one player (StatusEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Status of one player (StatusEvent). The files read none of its values yet, so Read steps
+	/// over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class PlayerStatusPacket : ParameterPacketBase
 	{

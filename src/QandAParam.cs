@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One answer of a partner action (PartnerActionsEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One answer of a partner action (PartnerActionsEvent). The files read none of its values yet,
+	/// so Read steps over every parameter and keeps the reader aligned; Write sends an empty
+	/// record.
 	/// </summary>
 	public class QandAParam : ParameterPacketBase
 	{

@@ -1,7 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One raid in the raid ranking: its id, when it was created, how many joined, whether it was destroyed (0 or 1) and the reward status. A field that is not sent keeps its default.
+	/// One raid in the raid ranking: its id, when it was created, how many joined, whether it was
+	/// destroyed (0 or 1) and the reward status. A field that is not sent keeps its default.
 	/// </summary>
 	public class RaidRankingParameter : ParameterPacketBase
 	{

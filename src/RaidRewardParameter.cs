@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Reward status of one raid (RaidRankingParameter.RewardStatus). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Reward status of one raid (RaidRankingParameter.RewardStatus). The files read none of its
+	/// values yet, so Read steps over every parameter and keeps the reader aligned; Write sends an
+	/// empty record.
 	/// </summary>
 	public class RaidRewardParameter : ParameterPacketBase
 	{

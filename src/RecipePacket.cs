@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One recipe the player knows (RecipeListEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One recipe the player knows (RecipeListEvent). The files read none of its values yet, so
+	/// Read steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class RecipePacket : ParameterPacketBase
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Success rate of one jewel refining (RefiningJewelSuccessRateEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Success rate of one jewel refining (RefiningJewelSuccessRateEvent). The files read none of
+	/// its values yet, so Read steps over every parameter and keeps the reader aligned; Write sends
+	/// an empty record.
 	/// </summary>
 	public class RefiningJewelSuccessRateParameter : ParameterPacketBase
 	{

@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// One showcase entry of an NPC shop with its charge (NpcShopChargeEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// One showcase entry of an NPC shop with its charge (NpcShopChargeEvent). The files read none
+	/// of its values yet, so Read steps over every parameter and keeps the reader aligned; Write
+	/// sends an empty record.
 	/// </summary>
 	public class RewardWithChargeParameter : ParameterPacketBase
 	{

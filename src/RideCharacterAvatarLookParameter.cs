@@ -1,8 +1,9 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Look of the ride an entrant sits on (FieldEntrantEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Look of the ride an entrant sits on (FieldEntrantEvent). The files read none of its values
+	/// yet, so Read steps over every parameter and keeps the reader aligned; Write sends an empty
+	/// record.
 	/// </summary>
 	public class RideCharacterAvatarLookParameter : ParameterPacketBase
 	{

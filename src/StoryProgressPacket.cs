@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Progress of the story (StoryProgressEvent). The files read none of its values yet, so Read steps over every parameter and keeps
-	/// the reader aligned; Write sends an empty record.
+	/// Progress of the story (StoryProgressEvent). The files read none of its values yet, so Read
+	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class StoryProgressPacket : ParameterPacketBase
 	{

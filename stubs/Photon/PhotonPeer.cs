@@ -10,10 +10,10 @@ namespace ExitGames.Client.Photon
 {
 	/// <summary>
 	/// Connect starts a background thread that connects, announces the application and then reads
-	/// the server's messages. Statuses, events and responses are queued and reach the listener
-	/// one by one from DispatchIncomingCommands. Operations are queued by SendOperation and
-	/// written by SendOutgoingCommands. A failed connect reports ExceptionOnConnect (or
-	/// TimeoutDisconnect) and then Disconnect.
+	/// the server's messages. Statuses, events and responses are queued and reach the listener one
+	/// by one from DispatchIncomingCommands. Operations are queued by SendOperation and written by
+	/// SendOutgoingCommands. A failed connect reports ExceptionOnConnect (or TimeoutDisconnect) and
+	/// then Disconnect.
 	/// </summary>
 	public class PhotonPeer
 	{
@@ -140,8 +140,8 @@ namespace ExitGames.Client.Photon
 		}
 
 		/// <summary>
-		/// Closes the connection (or stops a connect in progress) and reports Disconnect.
-		/// Nothing happens when already closed.
+		/// Closes the connection (or stops a connect in progress) and reports Disconnect. Nothing
+		/// happens when already closed.
 		/// </summary>
 		public void Disconnect()
 		{
