@@ -3,7 +3,7 @@ namespace Briletro
 	/// <summary>
 	/// What a trade gives, takes or changes: items, currencies, experience, quotas and learned
 	/// recipes and skills. Read with the codes of TradeDataPacket; casino medals and the item
-	/// storage quota have codes 14 and 15. A field that is not sent stays 0 or null.
+	/// storage quota have codes 14 and 15. A field that is not sent stays 0 or null (items: none).
 	/// </summary>
 	public class TradePacketParameter : ParameterPacketBase
 	{
