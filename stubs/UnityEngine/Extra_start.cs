@@ -1,5 +1,5 @@
 // Engine members that the start branch needs before the engine stand-in has them (written from the
-// callers in src/: InputManager, DeviceInfo, UrlConnection).
+// callers in src/: InputManager, UrlConnection).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -16,11 +16,6 @@ namespace UnityEngine
 	{
 		static readonly Gyroscope s_gyro = new Gyroscope();
 		public static Gyroscope gyro => s_gyro;
-	}
-
-	public static partial class SystemInfo
-	{
-		public static string operatingSystem => Environment.OSVersion.ToString();
 	}
 
 	/// <summary>Form fields for an HTTP POST, encoded as application/x-www-form-urlencoded in data.</summary>
