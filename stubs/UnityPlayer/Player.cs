@@ -1,8 +1,9 @@
 // Stand-in for the engine's player program: what the engine does when the game is launched. It creates
 // the entry GameObject with GameMain and runs frames through EngineLoop until the game quits or the frame
-// count runs out, then quits the engine (OnApplicationQuit, every object destroyed).
+// count runs out, then quits the engine (OnApplicationQuit, every object destroyed). Frames run at the
+// engine's pace, EngineLoop.frameStep apart.
 //
-//   UnityPlayer [--frames N] [--input SCRIPT]
+//   UnityPlayer [--frames N] [--input SCRIPT]     (no --frames: until the game quits or Ctrl+C)
 //
 // The machine has no screen, so an input script stands in for the touch screen. Each line is
 //   FRAME COMMAND [ARGUMENT]      (frames count from 1; '#' starts a comment)
@@ -21,6 +22,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
 using UnityEngine;
 
 namespace UnityPlayer
@@ -43,6 +46,9 @@ namespace UnityPlayer
 			}
 
 			List<ScriptLine> script = scriptPath != null ? ReadScript(File.ReadAllLines(scriptPath)) : new List<ScriptLine>();
+			// Ctrl+C or a TERM signal quits as the game's own quit does: the frame ends, then the engine quits.
+			using var interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, context => { context.Cancel = true; Application.Quit(); });
+			using var terminate = PosixSignalRegistration.Create(PosixSignal.SIGTERM, context => { context.Cancel = true; Application.Quit(); });
 			int ran = Run(frames, script, Console.Out);
 			Console.WriteLine("quit after " + ran + " frames, " + EngineLoop.exceptions.Count + " exceptions");
 			return EngineLoop.exceptions.Count == 0 ? 0 : 1;
@@ -55,6 +61,7 @@ namespace UnityPlayer
 			entry.AddComponent<Briletro.GameMain>();
 
 			var heldKeys = new List<KeyCode>();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
 			int frame = 0;
 			while (!EngineLoop.quitRequested && (frames < 0 || frame < frames))
 			{
@@ -95,6 +102,11 @@ namespace UnityPlayer
 				foreach (KeyCode key in heldKeys) Input.SetKey(key, false);
 				heldKeys.Clear();
 				if (dump) Dump(frame, output);
+
+				// Frames keep the engine's pace (EngineLoop.frameStep), so replies from the servers
+				// arrive after as many frames as on a device.
+				int wait = (int)(frame * EngineLoop.frameStep * 1000f - clock.ElapsedMilliseconds);
+				if (wait > 0) Thread.Sleep(wait);
 			}
 			EngineLoop.Quit();
 			return frame;
