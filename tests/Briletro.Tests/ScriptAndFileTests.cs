@@ -8,7 +8,7 @@ namespace Briletro.Tests
 	using Assert = Xunit.Assert;
 
 	// The managers are static; tests that start them run one after another.
-	[Collection("Static managers")]
+	[Collection("Engine")]
 	public class ScriptAndFileTests
 	{
 		[Fact]
@@ -37,6 +37,37 @@ namespace Briletro.Tests
 				ScriptManager.ReleaseContainer(container);
 				ScriptManager.Terminate();
 				ResourceManager.Terminate();
+			}
+		}
+
+		[Fact]
+		public void ResumeCommandHoldsTheCoroutineUntilItReportsFalse()
+		{
+			var script = new LuaScript();
+			script.Create();
+			try {
+				script.LoadCoroutinePackage2();
+				script.SetRegister(CommonScriptCommands.Commands);
+				// Lua 5.4 hands an integer yield back as long.
+				script.ExecuteStringBinary(Encoding.UTF8.GetBytes("function cam() coroutine.yield(0, 'rCMD_Hold') WaitMs(100) end"));
+				var scheduler = new CoroutineScheduler(script);
+				bool hold = true;
+				scheduler.RegistResumeCommand("rCMD_Hold", () => hold);
+				scheduler.RegistCoroutine("cam");
+				scheduler.StartCoroutine("cam");
+
+				scheduler.Update(1f);
+				Assert.True(scheduler.IsProcess());
+				hold = false;
+				scheduler.Update(0f);	// the command reports false: the wait ends
+				scheduler.Update(0f);	// resumed, now in WaitMs(100)
+				scheduler.Update(0.1f);
+				Assert.True(scheduler.IsProcess());
+				scheduler.Update(0f);
+				Assert.False(scheduler.IsProcess());
+			}
+			finally {
+				script.Destroy();
 			}
 		}
 
@@ -111,6 +142,29 @@ namespace Briletro.Tests
 				ResourceManager.Load("scripts/no_such_script.lua", (p, res, r) => results.Add(r.GetCode()));
 				ResourceManager.Update();
 				Assert.Equal(ResultCode.Failed, results[2]);
+			}
+			finally {
+				ResourceManager.Terminate();
+			}
+		}
+
+		[Fact]
+		public void ResourceLoaderAutoUnloadDropsEveryHandleOnceAllHaveLoaded()
+		{
+			ResourceManager.Initialize();
+			try {
+				IResource kept = ResourceManager.Load("scripts/boot.lua");
+				var loader = new ResourceLoader();
+				int calls = 0;
+				loader.RequestAndAutoUnload(new[] { "scripts/boot.lua", "scripts/boot" }, (res, result) => {
+					calls++;
+					Assert.All(res, Assert.NotNull);
+				});
+				Assert.Equal(2, kept.GetRefCount());
+				ResourceManager.Update();
+				Assert.Equal(1, calls);
+				Assert.True(loader.IsEmpty());
+				Assert.Equal(1, kept.GetRefCount());
 			}
 			finally {
 				ResourceManager.Terminate();
