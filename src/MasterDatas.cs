@@ -51,6 +51,8 @@ namespace Briletro
 		public MasterGroupFinderData masterGroupFinderData = new MasterGroupFinderData();
 		//! 髪型
 		public MasterHairData masterHairData = new MasterHairData();
+		//! ハウジング配置物
+		public MasterHousingObjectData masterHousingObjectData = new MasterHousingObjectData();
 		//! 部屋グレード
 		public MasterHousingNpcuiGradeData masterHousingNpcuiGradeData = new MasterHousingNpcuiGradeData();
 		//! 部屋パーツ
@@ -155,6 +157,7 @@ namespace Briletro
 			result &= masterGemShop.Load(Resources.Load(Folder + "gem_shop"));
 			result &= masterGroupFinderData.Load(Resources.Load(Folder + "group_finder"));
 			result &= masterHairData.Load(Resources.Load(Folder + "hair"));
+			result &= masterHousingObjectData.Load(Resources.Load(Folder + "housing_object"));
 			result &= masterHousingNpcuiGradeData.Load(Resources.Load(Folder + "housing_npcui_grade"));
 			result &= masterHousingRoomData.Load(Resources.Load(Folder + "housing_room"));
 			result &= masterItemData.Load(Resources.Load(Folder + "item"));

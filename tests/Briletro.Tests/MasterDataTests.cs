@@ -51,6 +51,7 @@ namespace Briletro.Tests
 		[InlineData("masterGroupFinderData", 2)]
 		[InlineData("masterHairData", 1)]
 		[InlineData("masterHousingNpcuiGradeData", 3)]
+		[InlineData("masterHousingObjectData", 4)]
 		[InlineData("masterHousingRoomData", 4)]
 		[InlineData("masterItemData", 21001)]
 		[InlineData("masterJobData", 2)]
