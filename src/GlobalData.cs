@@ -82,12 +82,3 @@ namespace Briletro
 		}
 	}
 }
-
-namespace Briletro
-{
-	// net: the client settings (set by the start of the game from the shipped settings file).
-	public static partial class GlobalData
-	{
-		public static GameConfigData gameConfigData;
-	}
-}

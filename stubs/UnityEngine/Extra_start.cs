@@ -18,11 +18,6 @@ namespace UnityEngine
 		public static Gyroscope gyro => s_gyro;
 	}
 
-	public static partial class SystemInfo
-	{
-		public static string operatingSystem => Environment.OSVersion.ToString();
-	}
-
 	/// <summary>Form fields for an HTTP POST, encoded as application/x-www-form-urlencoded in data.</summary>
 	public partial class WWWForm
 	{
