@@ -56,6 +56,11 @@ namespace Briletro
 			parts.setAlphaColor(alpha);
 		}
 
+		public void setColor(Color color)
+		{
+			parts.setColor(color);
+		}
+
 		public void setImage(Object image)
 		{
 			parts.setImage(image);
