@@ -126,6 +126,59 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void LegacyButtonIsPushedForOneFrameAfterAClickAndNotWhileDisabled()
+		{
+			LegacyUIRawImageButton button = new LegacyUIRawImageButton(new LegacyUICreator());
+			button.SetParent(UICanvasManager.getInstance().getCanvas(14).canvasTransform);
+			Click(button.gameObject);
+			Assert.False(button.GetPushedFlag());
+			EngineLoop.Frame();
+			Assert.True(button.GetPushedFlag());
+			EngineLoop.Frame();
+			Assert.False(button.GetPushedFlag());
+
+			// The screen's own setting and the totalized state must both allow it.
+			button.SetEnableControlReserve(false);
+			button.SetEnableControl(true);
+			Click(button.gameObject);
+			EngineLoop.Frame();
+			Assert.False(button.GetPushedFlag());
+			Assert.False(button.GetEnableControl());
+		}
+
+		[Fact]
+		public void SortPopupKeepsTheChoiceOnDecisionAndRestoresItOnClose()
+		{
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(26);
+			var popup = new LegacyUISortFilterPopup(SortFilterTypeCategory.Sort, canvas, new FieldMessageResource(), new LegacyUICreator());
+			popup.InitSortFilter("Sort");
+			popup.AddSortFilter(10, "Lv up");
+			popup.AddSortFilter(20, "Lv down");
+			popup.UpdateItemList();
+			popup.StartOpenAnimation();
+			for (int i = 0; i < 10; i++) EngineLoop.Frame();
+			Assert.Equal(10, popup.GetSelectedType());
+			Transform window = canvas.canvasTransform.Find("SortPopup/PopupWindow");
+
+			LegacyUIPopupWindow.PushedButtonType Press(string path)
+			{
+				Click(window.Find(path).gameObject);
+				EngineLoop.Frame();
+				popup.Update();
+				return popup.GetPushedButtonType();
+			}
+
+			Assert.Equal(LegacyUIPopupWindow.PushedButtonType.None, Press("Item1"));
+			Assert.Equal(LegacyUIPopupWindow.PushedButtonType.Decision, Press("Button0"));
+			Assert.Equal(20, popup.GetSelectedType());
+
+			Press("Item0");
+			Assert.Equal(10, popup.GetSelectedType());
+			Assert.Equal(LegacyUIPopupWindow.PushedButtonType.Cancel, Press("CloseButton"));
+			Assert.Equal(20, popup.GetSelectedType());
+		}
+
+		[Fact]
 		public void CanvasIdsOfEveryCallerNameOneCanvas()
 		{
 			UICanvasManager manager = UICanvasManager.getInstance();
