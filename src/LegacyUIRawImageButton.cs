@@ -227,6 +227,11 @@ namespace Briletro
 			baseImage.SetColor(enable ? color : color * UIGlobal.DISABLED_COLOR);
 		}
 
+		public void SetEnableControlColor(bool enable)
+		{
+			SetEnableControlColor(enable, UIGlobal.IMAGE_COLOR_WHITE);
+		}
+
 		public void SetEnableControlAndColor(bool enable)
 		{
 			SetEnableControl(enable);
