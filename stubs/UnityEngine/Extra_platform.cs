@@ -11,5 +11,11 @@ namespace UnityEngine
 			get { return _safeArea ?? new Rect(0, 0, width, height); }
 			set { _safeArea = value; }
 		}
+
+		//! Host hook: the safe area follows the whole screen again.
+		public static void ResetSafeArea()
+		{
+			_safeArea = null;
+		}
 	}
 }

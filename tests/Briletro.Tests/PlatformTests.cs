@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 using Assert = Xunit.Assert;
 
+[Collection("Engine")]
 public class PlatformTests
 {
 	class StoreListener : IStorePurchaseListener
@@ -63,5 +64,34 @@ public class PlatformTests
 		list.Add(5);
 		list.Remove(3);
 		Assert.Equal(1, list.GetCount());
+	}
+
+	[Fact]
+	public void ScreenSafeAreaGivesEachInsetAsAShareOfTheScreen()
+	{
+		int width = Screen.width, height = Screen.height;
+		try
+		{
+			Screen.width = 1920;
+			Screen.height = 1080;
+			Hardware.Resize();
+			// A notch of 120 px on the left, 90 px cut on the right, 50 px at the top.
+			Screen.safeArea = new Rect(120, 0, 1710, 1030);
+			ScreenSafeArea safeArea = new ScreenSafeArea();
+
+			Assert.True(safeArea.Update());
+			Assert.Equal(0.0625f, safeArea.GetLeft(), 4);
+			Assert.Equal(90f / 1920f, safeArea.GetRight(), 4);
+			Assert.Equal(50f / 1080f, safeArea.GetTop(), 4);
+			Assert.Equal(0f, safeArea.GetBottom(), 4);
+			Assert.False(safeArea.Update());
+		}
+		finally
+		{
+			Screen.ResetSafeArea();
+			Screen.width = width;
+			Screen.height = height;
+			Hardware.Resize();
+		}
 	}
 }
