@@ -22,20 +22,27 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void PurchaseThroughTheStoreEndsUnpaid()
+	public void GameMainStartsTheServicesAndAPurchaseEndsUnpaid()
 	{
-		Purchaser purchaser = new Purchaser();
+		EngineLoop.Reset();
+		new GameObject("GameMain").AddComponent<GameMain>();
+		EngineLoop.Frame();
+		Purchaser purchaser = GameMain.Instance.purchaser;
+		Assert.True(SmartBeat.SmartBeat.initialized);
+		Assert.True(purchaser.IsReady() && purchaser.IsSupport());
+
 		StoreListener listener = new StoreListener();
 		purchaser.SetStorePurchaseListener(listener);
-		purchaser.Initialize();
 		purchaser.RetrieveProducts(new[] { "gem_100" }, new string[0]);
 		purchaser.Purchase("gem_100");
 		purchaser.FinishTransaction("gem_100", null);
+		EngineLoop.Quit();
 
-		Assert.True(purchaser.IsReady() && purchaser.IsSupport());
-		Assert.Equal(new[] { "setup", "products 0", "failed gem_100", "finish failed gem_100" }, listener.heard);
+		Assert.Equal(new[] { "products 0", "failed gem_100", "finish failed gem_100" }, listener.heard);
 		Assert.Equal(StorePurchaseFailureReason.ProductUnavailable, listener.failure);
 		Assert.Null(purchaser.GetProductData("gem_100"));
+		Assert.False(purchaser.IsReady());
+		Assert.Empty(EngineLoop.exceptions);
 	}
 
 	[Fact]
