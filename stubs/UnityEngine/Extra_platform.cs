@@ -11,11 +11,11 @@ namespace UnityEngine
 			get { return _safeArea ?? new Rect(0, 0, width, height); }
 			set { _safeArea = value; }
 		}
-	}
 
-	public static partial class SystemInfo
-	{
-		//! Held here while neither Rendering.cs nor Extra_start.cs has it.
-		public static string operatingSystem { get; set; } = System.Environment.OSVersion.ToString();
+		//! Host hook: the safe area follows the whole screen again.
+		public static void ResetSafeArea()
+		{
+			_safeArea = null;
+		}
 	}
 }
