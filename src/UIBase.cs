@@ -97,10 +97,10 @@ namespace Briletro
 			createObjects();
 			instantiatedFlag = true;
 			if (suspendFlag) {
-				setVisible(false);
+				showObjects(false);
 				return;
 			}
-			setVisible(true);
+			showObjects(true);
 			startOpenAnimation();
 			afterInstantiateOrResume(true);
 		}
@@ -154,7 +154,7 @@ namespace Briletro
 		}
 
 		//! 表示を切り替える(派生クラスが自分のオブジェクトに反映する).
-		protected virtual void setVisible(bool visible)
+		protected virtual void showObjects(bool visible)
 		{
 		}
 
@@ -283,7 +283,7 @@ namespace Briletro
 		{
 			closingFlag = false;
 			if (instantiatedFlag) {
-				setVisible(false);
+				showObjects(false);
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace Briletro
 				}
 			}
 			if (instantiatedFlag && wasSuspended) {
-				setVisible(true);
+				showObjects(true);
 				startOpenAnimation();
 				afterInstantiateOrResume(false);
 			}

@@ -297,7 +297,7 @@ namespace Briletro
 			}
 		}
 
-		protected override void setVisible(bool visible)
+		protected override void showObjects(bool visible)
 		{
 			rootTransform.gameObject.SetActive(visible);
 		}

@@ -37,7 +37,7 @@ namespace Briletro
 			effect = null;
 		}
 
-		protected override void setVisible(bool visible)
+		protected override void showObjects(bool visible)
 		{
 			effect.gameObject.SetActive(visible);
 		}

@@ -26,7 +26,7 @@ namespace Briletro
 			parts.rectTransform.SetParent(parent, false);
 		}
 
-		protected override void setVisible(bool visible)
+		protected override void showObjects(bool visible)
 		{
 			parts.SetActive(visible);
 		}
