@@ -1,5 +1,5 @@
 // Engine members that the start branch needs before the engine stand-in has them (written from the
-// callers in src/: InputManager, UrlConnection).
+// callers in src/: InputManager, DeviceInfo, UrlConnection).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -16,6 +16,12 @@ namespace UnityEngine
 	{
 		static readonly Gyroscope s_gyro = new Gyroscope();
 		public static Gyroscope gyro => s_gyro;
+	}
+
+	public static partial class SystemInfo
+	{
+		//! The machine's system; a test may set an Android one ("Android OS 10 / API-29 ...").
+		public static string operatingSystem { get; set; } = Environment.OSVersion.ToString();
 	}
 
 	/// <summary>Form fields for an HTTP POST, encoded as application/x-www-form-urlencoded in data.</summary>

@@ -25,9 +25,9 @@ public class PlatformTests
 	public void GameMainStartsTheServicesAndAPurchaseEndsUnpaid()
 	{
 		EngineLoop.Reset();
-		new GameObject("GameMain").AddComponent<GameMain>();
+		GameMain main = new GameObject("GameMain").AddComponent<GameMain>();
 		EngineLoop.Frame();
-		Purchaser purchaser = GameMain.Instance.purchaser;
+		Purchaser purchaser = main.purchaser;
 		Assert.True(SmartBeat.SmartBeat.initialized);
 		Assert.True(purchaser.IsReady() && purchaser.IsSupport());
 

@@ -34,16 +34,18 @@ namespace Briletro.Tests
 		public void GameMainRunsItsUpdatablesEachFrameAndTerminatesHardwareOnQuit()
 		{
 			EngineLoop.Reset();
+			// GameMain.Instance stays null for the rest of the process once a GameMain is destroyed
+			// (SingletonBehaviour), as by an earlier test's quit, so the component is used directly.
 			GameMain main = new GameObject("GameMain").AddComponent<GameMain>();
 			var probe = new Probe();
-			GameMain.Instance.AddPostUpdatable(probe);
-			GameMain.Instance.AddBehaviourLateUpdateable(probe);
+			main.AddPostUpdatable(probe);
+			main.AddBehaviourLateUpdateable(probe);
 
 			EngineLoop.Frame();
 			EngineLoop.Frame();
 			Assert.Same(main, Hardware.GetEntryPoint());
-			GameMain.Instance.RemovePostUpdatable(probe);
-			GameMain.Instance.RemoveBehaviourLateUpdateable(probe);
+			main.RemovePostUpdatable(probe);
+			main.RemoveBehaviourLateUpdateable(probe);
 			EngineLoop.Frame();
 			Assert.Equal(new[] { "post1", "late1", "post2", "late2" }, probe.log);
 
