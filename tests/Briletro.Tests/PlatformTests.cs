@@ -74,26 +74,27 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void ScreenSafeAreaReportsAChangeOnlyWhenTheAreaMoves()
+	public void ScreenSafeAreaGivesEachInsetAsAShareOfTheScreen()
 	{
 		int width = Screen.width, height = Screen.height;
 		try
 		{
 			Screen.SetResolution(1920, 1080, true);
 			Hardware.Resize();
+			// A notch of 120 px on the left, 90 px cut on the right, 50 px at the top.
+			Screen.safeArea = new Rect(120, 0, 1710, 1030);
 			ScreenSafeArea safeArea = new ScreenSafeArea();
-			Assert.True(safeArea.Update());
-			Assert.False(safeArea.Update());
-			// The stand-in's safe area is the whole screen: no inset on any side.
-			Assert.Equal(new[] { 0f, 0f, 0f, 0f }, new[] { safeArea.GetLeft(), safeArea.GetRight(), safeArea.GetTop(), safeArea.GetBottom() });
 
-			Screen.SetResolution(1280, 720, true);
-			Hardware.Resize();
 			Assert.True(safeArea.Update());
-			Assert.Equal(0f, safeArea.GetRight());
+			Assert.Equal(0.0625f, safeArea.GetLeft(), 4);
+			Assert.Equal(90f / 1920f, safeArea.GetRight(), 4);
+			Assert.Equal(50f / 1080f, safeArea.GetTop(), 4);
+			Assert.Equal(0f, safeArea.GetBottom(), 4);
+			Assert.False(safeArea.Update());
 		}
 		finally
 		{
+			Screen.ResetSafeArea();
 			Screen.SetResolution(width, height, true);
 			Hardware.Resize();
 		}
