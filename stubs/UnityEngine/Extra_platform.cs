@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		static Rect? _safeArea;
 
-		//! The part of the screen clear of notches and rounded corners; the whole screen unless set.
+		//! The part of the screen clear of notches and rounded corners; the whole screen unless the host sets one.
 		public static Rect safeArea
 		{
 			get { return _safeArea ?? new Rect(0, 0, width, height); }

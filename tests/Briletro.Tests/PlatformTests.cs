@@ -79,8 +79,7 @@ public class PlatformTests
 		int width = Screen.width, height = Screen.height;
 		try
 		{
-			Screen.width = 1920;
-			Screen.height = 1080;
+			Screen.SetResolution(1920, 1080, true);
 			Hardware.Resize();
 			// A notch of 120 px on the left, 90 px cut on the right, 50 px at the top.
 			Screen.safeArea = new Rect(120, 0, 1710, 1030);
@@ -96,8 +95,7 @@ public class PlatformTests
 		finally
 		{
 			Screen.ResetSafeArea();
-			Screen.width = width;
-			Screen.height = height;
+			Screen.SetResolution(width, height, true);
 			Hardware.Resize();
 		}
 	}
