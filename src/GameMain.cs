@@ -15,6 +15,8 @@ namespace Briletro
 		private List<IPostUpdateable> _postUpdateables = new List<IPostUpdateable>();						//! 毎フレーム最後に呼ぶもの.
 		private List<IBehaviourLateUpdateable> _lateUpdateables = new List<IBehaviourLateUpdateable>();	//! LateUpdateで呼ぶもの.
 		private IScene _scene;			//! 実行中のシーン.
+		private ScriptContainer _bootScript;	//! 起動スクリプト.
+		private bool _bootScriptStarted;		//! 起動スクリプトのコルーチンを開始したか.
 		private int _screenWidth;		//! 前のフレームの画面の幅.
 		private int _screenHeight;		//! 前のフレームの画面の高さ.
 
@@ -58,11 +60,18 @@ namespace Briletro
 			HardwareInitParam param = new HardwareInitParam();
 			param.entryPoint = this;
 			Hardware.Initialize(param);
+			StartPlatformServices();
 
 			_screenWidth = Screen.width;
 			_screenHeight = Screen.height;
 			Hardware.screenSafeArea.Update();
 			ApplyScreenLayout();
+
+			// The boot script's coroutine starts once the file has loaded (see Update).
+			ScriptManager.Initialize();
+			_bootScript = ScriptManager.GetContainer();
+			_bootScript.RegistCoroutine("boot");
+			_bootScript.LoadExecute("boot", new LuaNativeFunctionEntry[0]);
 
 			// The title flow becomes the first scene once it is written; until then none runs.
 			_scene = null;
@@ -86,7 +95,21 @@ namespace Briletro
 			}
 
 			FileManager.Update();
+			ResourceManager.Update();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Update();
+			}
 			UrlConnectionManager.Update();
+
+			if (!_bootScriptStarted && !_bootScript.IsLoading)
+			{
+				_bootScript.StartCoroutine("boot");
+				_bootScriptStarted = true;
+			}
+			ScriptManager.Update();
+			EffectManager.Update();
+
 			UIGlobal.uiManager.update();
 
 			if (_scene != null)
@@ -123,6 +146,9 @@ namespace Briletro
 
 		void OnApplicationQuit()
 		{
+			StopPlatformServices();
+			ScriptManager.ReleaseContainer(_bootScript);
+			ScriptManager.Terminate();
 			Hardware.Terminate();
 		}
 
@@ -135,6 +161,50 @@ namespace Briletro
 			ScreenSafeArea safeArea = Hardware.screenSafeArea;
 			UIGlobal.uiScreen.coords.setSafeArea(safeArea.GetLeft(), safeArea.GetRight(), safeArea.GetTop(), safeArea.GetBottom());
 			UIGlobal.uiScreen.coords.update();
+		}
+
+		//-----------------------------------------------------------
+		/// @name プラットフォームサービス (platform branch)
+		//-----------------------------------------------------------
+		public Purchaser purchaser = new Purchaser();								//! 課金. The shop sets its listener.
+		public TrackingTool trackingTool = new TrackingTool();						//! 計測.
+		public SocialService socialService = new SocialService();					//! ソーシャル.
+		public CrashReportingTool crashReportingTool = new CrashReportingTool();	//! クラッシュレポート.
+		public Xigncode xigncode = new Xigncode();									//! チート対策, reached through the Java bridge: Android only.
+		public FacebookService facebookService = new FacebookService();
+
+		void StartPlatformServices()
+		{
+			crashReportingTool.Initialize();
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.Initialize();
+			}
+			trackingTool.Initialize(GlobalData.gameConfigData.GetAppId());
+			facebookService.SetFacebookServiceListener(trackingTool);
+			facebookService.Initialize();
+			socialService.Initialize();
+			purchaser.Initialize();
+		}
+
+		void StopPlatformServices()
+		{
+			purchaser.Terminate();
+			socialService.Terminate();
+			facebookService.Terminate();
+			trackingTool.Terminate();
+			xigncode.Terminate();
+			crashReportingTool.Terminate();
+		}
+
+		void OnApplicationPause(bool pauseStatus)
+		{
+			crashReportingTool.OnApplicationPause(pauseStatus);
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				xigncode.OnApplicationPause(pauseStatus);
+			}
+			facebookService.OnApplicationPause(pauseStatus);
 		}
 	}
 }
