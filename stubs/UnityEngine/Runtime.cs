@@ -65,8 +65,20 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-		/// <summary>The whole screen (no notch or rounded corners here).</summary>
-		public static Rect safeArea => new Rect(0f, 0f, width, height);
+		static Rect? _safeArea;
+
+		//! The part of the screen clear of notches and rounded corners; the whole screen unless the host sets one.
+		public static Rect safeArea
+		{
+			get { return _safeArea ?? new Rect(0, 0, width, height); }
+			set { _safeArea = value; }
+		}
+
+		//! Host hook: the safe area follows the whole screen again.
+		public static void ResetSafeArea()
+		{
+			_safeArea = null;
+		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
