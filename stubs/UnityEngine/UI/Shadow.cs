@@ -1,5 +1,5 @@
-// Stand-in members the UI toolkit (src/) needs that the engine stand-in does not hold yet: the text and image
-// effects Shadow and Outline.
+// Stand-in of the Unity engine, written from the callers in src/: the text and image effects Shadow and
+// Outline. They hold their colour and distance; nothing renders.
 namespace UnityEngine.UI
 {
 	public partial class Shadow : EventSystems.UIBehaviour
