@@ -28,5 +28,19 @@ namespace Briletro
 			}
 			return item.GetItemData(masterDatas);
 		}
+	
+		/// <summary>
+		/// 割合 (percent) of value, rounded up: 10% of 15 gives 2; a negative result rounds towards 0.
+		/// </summary>
+		public static int PercentageCeil(int percentage, int value)
+		{
+			long product = (long)value * percentage;
+			long result = product / 100;
+			if (product % 100 > 0)
+			{
+				result++;
+			}
+			return (int)result;
+		}
 	}
 }
