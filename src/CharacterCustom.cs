@@ -3,11 +3,11 @@ using UnityEngine;
 namespace Briletro
 {
 	/// <summary>
-	/// キャラクターのカスタマイズ: for now only the default dyeing color that items start with.
+	/// Shared values of the character customisers (HumanCustom, MonsterCustom, dye data): so far the
+	/// colour a dye slot holds when nothing is set (white, which leaves the texture as it is).
 	/// </summary>
-	public partial class CharacterCustom
+	public static class CharacterCustom
 	{
-		//! 染色なしの色 (白 = 元の色のまま)
-		public static readonly Color32 ColorsDefaultColor = new Color32(255, 255, 255, 255);
+		public static readonly Color ColorsDefaultColor = Color.white;
 	}
 }
