@@ -1,5 +1,5 @@
-// Engine members that the start branch needs before the engine stand-in has them (written from the
-// callers in src/: InputManager, DeviceInfo, UrlConnection).
+// Stand-in of the Unity engine, written from the callers in src/ (InputManager, DeviceInfo, UrlConnection): the
+// gyroscope (there is none; it keeps its switch), SystemInfo.operatingSystem and WWWForm.
 using System;
 using System.Collections.Generic;
 using System.Text;
