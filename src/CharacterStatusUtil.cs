@@ -28,5 +28,13 @@ namespace Briletro
 			}
 			return item.GetItemData(masterDatas);
 		}
+
+		/// <summary>
+		/// コアのアビリティID: from the core item and its buildup value; 0 when there is none.
+		/// </summary>
+		public static int GetCoreAbilityId(ItemData equipCoreItemData, int buildupValue, MasterDatas masterDatas)
+		{
+			return masterDatas.masterEquipSlotCoreAbilityData.GetAbilityId(equipCoreItemData.id, buildupValue);
+		}
 	}
 }

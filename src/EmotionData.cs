@@ -11,5 +11,7 @@ namespace Briletro
 		public int emotionScriptId;
 		public bool lockFlag;
 		public int bitNum;
+		//! チャットで打つコマンド("/"で始まる)
+		public string command;
 	}
 }

@@ -120,5 +120,8 @@ namespace Briletro
 		TryEnterHouseRoom = 110,
 		// Named by DresserDividedTransEvent.
 		DresserDividedTrans = 111,
+		// Named by CommunityContactBlockEvent and EnterFieldEvent.
+		CommunityContactBlock = 112,
+		EnterField = 113,
 	}
 }

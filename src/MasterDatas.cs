@@ -41,6 +41,8 @@ namespace Briletro
 		public MasterEmotionData masterEmotionData = new MasterEmotionData();
 		//! 装備パッシブ名
 		public MasterEquipPassiveData masterEquipPassiveData = new MasterEquipPassiveData();
+		//! コアの強化値ごとのアビリティ
+		public MasterEquipSlotCoreAbilityData masterEquipSlotCoreAbilityData = new MasterEquipSlotCoreAbilityData();
 		//! 顔
 		public MasterFaceData masterFaceData = new MasterFaceData();
 		//! ガチャのアバター表示
@@ -152,6 +154,7 @@ namespace Briletro
 			result &= masterDailyBannerData.Load(Resources.Load(Folder + "daily_banner"));
 			result &= masterEmotionData.Load(Resources.Load(Folder + "emotion"));
 			result &= masterEquipPassiveData.Load(Resources.Load(Folder + "equip_passive"));
+			result &= masterEquipSlotCoreAbilityData.Load(Resources.Load(Folder + "equip_slot_core_ability"));
 			result &= masterFaceData.Load(Resources.Load(Folder + "face"));
 			result &= masterGachaAvatar.Load(Resources.Load(Folder + "gacha_avatar"));
 			result &= masterGemShop.Load(Resources.Load(Folder + "gem_shop"));

@@ -29,7 +29,7 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// Reads a length int and a version int; only version 1 is parsed.
+		/// Reads a length int and a version int; versions 1 and 2 (with the chat command) are parsed.
 		/// </summary>
 		public bool LoadBinary(byte[] data)
 		{
@@ -42,6 +42,10 @@ namespace Briletro
 			{
 			case 1:
 				LoadForVersion1(stream, out this.records);
+				break;
+
+			case 2:
+				LoadForVersion2(stream, out this.records);
 				break;
 
 			default:
@@ -79,6 +83,27 @@ namespace Briletro
 				data.emotionScriptId = stream.ReadInt();
 				data.lockFlag = stream.ReadBool();
 				data.bitNum = stream.ReadInt();
+				recs[i] = data;
+			}
+
+			records = recs;
+		}
+
+		private static void LoadForVersion2(ByteArrayInputStream stream, out EmotionData[] records)
+		{
+			int recsLength = stream.ReadInt();
+			EmotionData[] recs = new EmotionData[recsLength];
+			for (int i = 0; i < recsLength; i++)
+			{
+				EmotionData data = new EmotionData();
+				data.id = stream.ReadInt();
+				data.fileName = stream.ReadCompressedUTF8();
+				data.iconFileName = stream.ReadCompressedUTF8();
+				data.animGroupId = stream.ReadInt();
+				data.emotionScriptId = stream.ReadInt();
+				data.lockFlag = stream.ReadBool();
+				data.bitNum = stream.ReadInt();
+				data.command = stream.ReadCompressedUTF8();
 				recs[i] = data;
 			}
 
