@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// The characters present on the field, in the order they came in; the target menu walks them
+	/// by index. RemoveCharacter takes one off the field and destroys its object.
+	/// </summary>
+	public class CharacterManager
+	{
+		private List<Character> _characters = new List<Character>();
+
+		public int GetCharacterCount()
+		{
+			return _characters.Count;
+		}
+
+		public Character GetCharacterByIndex(int index)
+		{
+			return _characters[index];
+		}
+
+		public void RemoveCharacter(Character character)
+		{
+			if (character == null || !_characters.Remove(character))
+			{
+				return;
+			}
+			Object.Destroy(character.selfTransform.gameObject);
+		}
+	}
+}

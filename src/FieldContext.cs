@@ -1,0 +1,41 @@
+using System;
+
+namespace Briletro
+{
+	/// <summary>
+	/// What the field scene shares with the screens it hosts: the outgoing requests (sendBuffer),
+	/// the connecting icon, the message tables, the characters and the server's clock.
+	/// </summary>
+	public class FieldContext
+	{
+		public NetworkCommandBuffer sendBuffer;
+
+		public LegacyUIConnectingIcon connectingIcon;
+
+		public FieldMessageResource messageResource;
+
+		public CharacterManager characterManager;
+
+		public Sound3dListener soundListener;
+
+		/// <summary>
+		/// The server's present time, kept by the field from the server's clock.
+		/// </summary>
+		public DateTime serverDateTime;
+
+		/// <summary>
+		/// Set while a screen leaves the app (web view, purchase) so a lost connection is not
+		/// taken as a network error; the screen clears it on return.
+		/// </summary>
+		public bool networkErrorCheckDisabled;
+
+		/// <summary>
+		/// The time of day on the field in hours, 0 to under 24: the integer part is the hour and
+		/// the fraction the part of the hour, for example 13:30 gives 13.5.
+		/// </summary>
+		public float GetCurrentDayNightTime()
+		{
+			return (float)serverDateTime.TimeOfDay.TotalHours;
+		}
+	}
+}

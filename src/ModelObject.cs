@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// The model of a character: the GameObject that holds its renderers. SetColor tints every
+	/// material under it through "_Color" (white is the model's own colour).
+	/// </summary>
+	public class ModelObject : MonoBehaviour
+	{
+		private static readonly int ColorId = Shader.PropertyToID("_Color");
+
+		private Color _color = new Color(1f, 1f, 1f, 1f);
+
+		public Color GetColor()
+		{
+			return _color;
+		}
+
+		public void SetColor(Color color)
+		{
+			_color = color;
+			foreach (Renderer renderer in GetComponentsInChildren<Renderer>(true))
+			{
+				foreach (Material material in renderer.materials)
+				{
+					if (material != null)
+					{
+						material.SetColor(ColorId, color);
+					}
+				}
+			}
+		}
+	}
+}

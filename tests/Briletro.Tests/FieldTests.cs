@@ -1,0 +1,46 @@
+using System;
+using Briletro;
+using UnityEngine;
+using Xunit;
+
+namespace Briletro.Tests
+{
+	using Assert = Xunit.Assert;
+
+	/// The field's shared context and the character commands that read it.
+	[Collection("Engine")]
+	public class FieldTests : IDisposable
+	{
+		public FieldTests()
+		{
+			EngineLoop.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+		}
+
+		[Fact]
+		public void ClockHandsTurnTheCharacterByTheDayNightTime()
+		{
+			var context = new FieldContext();
+			var chara = new Character("clock");
+			// 3:30:45 on the field: the hour hand steps by whole minutes, the minute hand by whole seconds.
+			context.serverDateTime = new DateTime(2026, 1, 1, 3, 30, 45);
+
+			var hour = new CharacterClockHourHandCommand(chara, context);
+			hour.Start();
+			Assert.Equal(360f - 3.5f * 30f, chara.Rotation.eulerAngles.y, 2);
+
+			var minute = new CharacterClockMinuteHandCommand(chara, context);
+			minute.Start();
+			Assert.Equal(360f - 30.75f * 6f, chara.Rotation.eulerAngles.y, 2);
+
+			// Update follows the clock as it moves on.
+			context.serverDateTime = new DateTime(2026, 1, 1, 9, 0, 0);
+			hour.Update();
+			Assert.Equal(360f - 9f * 30f, chara.Rotation.eulerAngles.y, 2);
+		}
+	}
+}
