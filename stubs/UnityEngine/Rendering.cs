@@ -134,7 +134,6 @@ namespace UnityEngine
 	public static partial class SystemInfo
 	{
 		public static bool supportsImageEffects => true;
-		public static string operatingSystem => System.Environment.OSVersion.ToString();
 		public static bool supportsRenderTextures => true;
 		public static bool supportsComputeShaders => true;
 		public static int graphicsShaderLevel => 50;

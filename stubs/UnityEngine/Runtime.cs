@@ -65,8 +65,6 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-		/// <summary>The whole screen (no notch or rounded corners here).</summary>
-		public static Rect safeArea => new Rect(0f, 0f, width, height);
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
