@@ -1,7 +1,7 @@
-// Plain stand-in of the Android sign-in plugin: this machine has no account service, so it answers as the
-// plugin does when the service cannot be reached. Login reports "ERROR_NETWORK", the id and token stay empty,
-// the account type and state are unknown (""), token checks answer "false", and the account menu closes at
-// once. Answers go to the callback GameObject named in Initialize, by method name, as the plugin's messages do.
+// Plain stand-in of the Android sign-in plugin: no account service is asked. Login signs the device in as a
+// mobile account with an id and a token made on the spot (new for each run, checked by nothing here), token
+// checks answer for that sign-in, and the account menu closes at once. Answers go to the callback GameObject
+// named in Initialize, by method name, as the plugin's messages do.
 using System.Reflection;
 using UnityEngine;
 
@@ -16,6 +16,8 @@ namespace com.garnorex.auth
 		public static string officialSiteUrl;
 		public static string contactSiteUrl;
 		public static bool ignoreMaintecheck;
+		static string garnorexId = string.Empty;
+		static string garnorexToken = string.Empty;
 
 		public static void Initialize(string langCode, string callbackObjectName, string questionUrl, string resourcePath)
 		{
@@ -42,27 +44,30 @@ namespace com.garnorex.auth
 
 		public static string GetGarnorexId()
 		{
-			return string.Empty;
+			return garnorexId;
 		}
 
 		public static string GetGarnorexToken()
 		{
-			return string.Empty;
+			return garnorexToken;
 		}
 
 		public static void Login()
 		{
-			Send("OnAuthFinish", "ERROR_NETWORK");
+			garnorexId = System.Guid.NewGuid().ToString("N");
+			garnorexToken = System.Guid.NewGuid().ToString("N");
+			Send("OnAuthFinish", "SUCCESS");
 		}
 
 		public static void CheckToken()
 		{
-			Send("OnCheckToken", "false");
+			Send("OnCheckToken", IsSignedIn() ? "true" : "false");
 		}
 
 		public static void RefreshToken()
 		{
-			Send("OnRefreshToken", "false");
+			if (IsSignedIn()) garnorexToken = System.Guid.NewGuid().ToString("N");
+			Send("OnRefreshToken", IsSignedIn() ? "true" : "false");
 		}
 
 		public static void ShowMenu()
@@ -77,12 +82,17 @@ namespace com.garnorex.auth
 
 		public static string GetAuthenticationType()
 		{
-			return string.Empty;
+			return IsSignedIn() ? "android" : string.Empty;
 		}
 
 		public static string GetAuthenticationState()
 		{
-			return string.Empty;
+			return IsSignedIn() ? "Mobile" : string.Empty;
+		}
+
+		static bool IsSignedIn()
+		{
+			return garnorexId.Length > 0;
 		}
 
 		//! The plugin's message to the callback object: the named method (public or not) of each of its behaviours.
