@@ -56,5 +56,30 @@ namespace Briletro.Tests
 				EngineLoop.Reset();
 			}
 		}
-	}
+	
+		[Fact]
+		public void MigrationWithAgreedTermsEndsWhenTheSignInFindsNoAccountService()
+		{
+			EngineLoop.Reset();
+			Hardware.Initialize(new HardwareInitParam { entryPoint = new GameObject("Main").AddComponent<EntryPoint>() });
+			try
+			{
+				var saveData = new SaveData();
+				saveData.configData.SetAgreeTermsVersion(1);
+				var icon = new LegacyUIConnectingIcon(new GameObject("Canvas").transform);
+				var migration = new TitleMigration();
+				migration.Start(new TitleTerms(), new Authenticate(), icon, null, saveData, new GameConfigData(), null);
+				for (int i = 0; i < 5 && !migration.IsFinished(); i++) migration.Update();
+
+				// The terms are skipped, the sign-in answers a network error: the flow ends with the icon hidden.
+				Assert.True(migration.IsFinished());
+				Assert.Null(GameObject.Find("ConnectingIcon"));
+			}
+			finally
+			{
+				Hardware.Terminate();
+				EngineLoop.Reset();
+			}
+		}
+}
 }
