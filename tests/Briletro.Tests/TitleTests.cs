@@ -58,7 +58,7 @@ namespace Briletro.Tests
 		}
 	
 		[Fact]
-		public void MigrationWithAgreedTermsEndsWhenTheSignInFindsNoAccountService()
+		public void MigrationWithAgreedTermsSignsInAndEndsWhenTheAccountMenuCloses()
 		{
 			EngineLoop.Reset();
 			Hardware.Initialize(new HardwareInitParam { entryPoint = new GameObject("Main").AddComponent<EntryPoint>() });
@@ -71,7 +71,7 @@ namespace Briletro.Tests
 				migration.Start(new TitleTerms(), new Authenticate(), icon, null, saveData, new GameConfigData(), null);
 				for (int i = 0; i < 5 && !migration.IsFinished(); i++) migration.Update();
 
-				// The terms are skipped, the sign-in answers a network error: the flow ends with the icon hidden.
+				// The terms are skipped, the sign-in succeeds and the account menu closes: the flow ends with the icon hidden.
 				Assert.True(migration.IsFinished());
 				Assert.Null(GameObject.Find("ConnectingIcon"));
 			}
