@@ -12,6 +12,27 @@ namespace Briletro
 
 		public ModelObject modelObject;
 
+		/// <summary>
+		/// The id the server knows the character by; a user's is its character id.
+		/// </summary>
+		public int NetworkId;
+
+		/// <summary>
+		/// IsMy: played on this device. IsLeader: the player's own leader. IsPartner: the leader's
+		/// partner that follows it.
+		/// </summary>
+		public bool IsMy;
+		public bool IsLeader;
+		public bool IsPartner;
+
+		/// <summary>
+		/// True for a character that is gone: none, or its object destroyed.
+		/// </summary>
+		public static bool IsNullOrDestroy(Character character)
+		{
+			return character == null || character.selfTransform == null;
+		}
+
 		public Character(string name)
 		{
 			selfTransform = new GameObject(name).transform;

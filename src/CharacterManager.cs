@@ -21,6 +21,24 @@ namespace Briletro
 			return _characters[index];
 		}
 
+		public Character GetLeaderCharacter()
+		{
+			return _characters.Find(c => c.IsLeader);
+		}
+
+		public Character GetPartner()
+		{
+			return _characters.Find(c => c.IsPartner);
+		}
+
+		/// <summary>
+		/// The character with this id (the character id of a user), or null when it is not here.
+		/// </summary>
+		public Character GetUserById(int characterId)
+		{
+			return _characters.Find(c => c.NetworkId == characterId);
+		}
+
 		public void RemoveCharacter(Character character)
 		{
 			if (character == null || !_characters.Remove(character))
