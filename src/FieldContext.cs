@@ -6,7 +6,7 @@ namespace Briletro
 	/// What the field scene shares with the screens it hosts: the outgoing requests (sendBuffer),
 	/// the connecting icon, the message tables, the characters and the server's clock.
 	/// </summary>
-	public class FieldContext
+	public partial class FieldContext
 	{
 		public NetworkCommandBuffer sendBuffer;
 
@@ -37,5 +37,11 @@ namespace Briletro
 		{
 			return (float)serverDateTime.TimeOfDay.TotalHours;
 		}
+	}
+
+	// Added by the chat helper: the field's chat log, which screens and the information banner write to.
+	public partial class FieldContext
+	{
+		public UILogWindowController uiLogWindowController = new UILogWindowController();
 	}
 }
