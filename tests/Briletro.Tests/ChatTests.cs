@@ -1,13 +1,35 @@
 using System.Linq;
 using Briletro;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Briletro.Tests
 {
 	using Assert = Xunit.Assert;
 
+	[Collection("Engine")]
 	public class ChatTests
 	{
+		[Fact]
+		public void ServerNoticeScrollsInTheBannerAndGoesToTheLog()
+		{
+			EngineLoop.Reset();
+			UICanvasManager.getInstance().deleteAll();
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD);
+			var fieldContext = new FieldContext();
+			var banner = new UIInformationMessage(canvas, fieldContext, new LegacyUICreator());
+
+			banner.AddServerMessage("Maintenance at noon", ServerMessageType.ServerSystem, 0);
+
+			Text text = canvas.canvasTransform.GetComponentsInChildren<Text>().Single(t => t.text == "Maintenance at noon");
+			Assert.True(text.gameObject.activeSelf);
+			Assert.Equal(Color.yellow, text.color);
+			LogWindowMessage line = fieldContext.uiLogWindowController.messageList.records.Single();
+			Assert.Equal(ChatType.Announce, line.speakType);
+			Assert.Equal("Maintenance at noon", line.message);
+		}
+
 		[Fact]
 		public void LogKeepsLinesInOrderUpToItsLimit()
 		{
