@@ -28,6 +28,14 @@ namespace Briletro
 			}
 			return item.GetItemData(masterDatas);
 		}
+
+		/// <summary>
+		/// コアのアビリティID: from the core item and its buildup value; 0 when there is none.
+		/// </summary>
+		public static int GetCoreAbilityId(ItemData equipCoreItemData, int buildupValue, MasterDatas masterDatas)
+		{
+			return masterDatas.masterEquipSlotCoreAbilityData.GetAbilityId(equipCoreItemData.id, buildupValue);
+		}
 	
 		/// <summary>
 		/// 割合 (percent) of value, rounded up: 10% of 15 gives 2; a negative result rounds towards 0.
@@ -41,14 +49,6 @@ namespace Briletro
 				result++;
 			}
 			return (int)result;
-		}
-
-		/// <summary>
-		/// コアのアビリティID: from the core item and its buildup value; 0 when there is none.
-		/// </summary>
-		public static int GetCoreAbilityId(ItemData equipCoreItemData, int buildupValue, MasterDatas masterDatas)
-		{
-			return masterDatas.masterEquipSlotCoreAbilityData.GetAbilityId(equipCoreItemData.id, buildupValue);
 		}
 	}
 }

@@ -81,4 +81,10 @@ namespace Briletro
 			return shadow;
 		}
 	}
+
+	public static partial class GlobalData
+	{
+		//! ゲームメインで使用するユーザーのデータ
+		public static UserData userData = new UserData();
+	}
 }
