@@ -28,5 +28,27 @@ namespace Briletro
 			}
 			return item.GetItemData(masterDatas);
 		}
+	
+		/// <summary>
+		/// 割合 (percent) of value, rounded up: 10% of 15 gives 2; a negative result rounds towards 0.
+		/// </summary>
+		public static int PercentageCeil(int percentage, int value)
+		{
+			long product = (long)value * percentage;
+			long result = product / 100;
+			if (product % 100 > 0)
+			{
+				result++;
+			}
+			return (int)result;
+		}
+
+		/// <summary>
+		/// コアのアビリティID: from the core item and its buildup value; 0 when there is none.
+		/// </summary>
+		public static int GetCoreAbilityId(ItemData equipCoreItemData, int buildupValue, MasterDatas masterDatas)
+		{
+			return masterDatas.masterEquipSlotCoreAbilityData.GetAbilityId(equipCoreItemData.id, buildupValue);
+		}
 	}
 }
