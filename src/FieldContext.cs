@@ -16,6 +16,11 @@ namespace Briletro
 
 		public CharacterManager characterManager;
 
+		/// <summary>
+		/// The chat and system log of the field; screens add their notices to it.
+		/// </summary>
+		public UILogWindowController uiLogWindowController;
+
 		public Sound3dListener soundListener;
 
 		/// <summary>
