@@ -52,5 +52,51 @@ namespace Briletro.Tests
 			list.RemoveBlockData(7);
 			Assert.False(list.IsContains(7));
 		}
+
+		[Fact]
+		public void InventoryCurrenciesComeFromTheEventAndWalletsStayInRange()
+		{
+			var bytes = Framed(EventCode.InventoryAllGet, w =>
+			{
+				w.WriteParameterCount(3);
+				w.WriteParameterCode(41); w.WritePackInt32(1200);
+				w.WriteParameterCode(242); w.WritePackInt32(-5);
+				w.WriteParameterCode(2); w.WritePackInt32(int.MaxValue - 5);
+			});
+			var queue = new EventPacketQueue();
+			queue.Add(new SerializedEventBytes(bytes));
+			var user = new UserData();
+			user.inventory.FromPacket(queue.PopEventPacket<InventoryAllGetEvent>(EventCode.InventoryAllGet));
+
+			Assert.Equal(1200, user.inventory.gold.money);
+			Assert.Equal(0, user.inventory.kariGold.money);
+			user.inventory.likePoint.Add(100);
+			Assert.Equal(int.MaxValue, user.inventory.likePoint.money);
+			user.inventory.gold.Remove(5000);
+			Assert.Equal(0, user.inventory.gold.money);
+			Assert.False(user.inventory.gold.Check(1));
+		}
+
+		[Fact]
+		public void JobChangeAnywhereNeedsNetworkVersion43()
+		{
+			var bytes = Framed(EventCode.EnterField, w =>
+			{
+				w.WriteParameterCount(1);
+				w.WriteParameterCode(1); w.WriteBool(true);
+			});
+			var queue = new EventPacketQueue();
+			queue.Add(new SerializedEventBytes(bytes));
+			var packet = queue.PopEventPacket<EnterFieldEvent>(EventCode.EnterField);
+
+			var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "textdata_config43.json");
+			System.IO.File.WriteAllText(path, "{ \"clientNetworkVersion\": 43 }");
+			var course = new CourseManager();
+			course.OnRecvEnterFieldEvent(packet, new GameConfigData(path));
+			Assert.True(course.isEnableJobChange());
+			// The shipped settings are of an older network version.
+			course.OnRecvEnterFieldEvent(packet, GlobalData.gameConfigData);
+			Assert.False(course.isEnableJobChange());
+		}
 	}
 }
