@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// A character on the field. Its place and facing are those of selfTransform, its own
+	/// GameObject; the model (modelObject) is put under it when loaded and is null until then.
+	/// </summary>
+	public class Character
+	{
+		public Transform selfTransform;
+
+		public ModelObject modelObject;
+
+		/// <summary>
+		/// The id the server knows the character by; a user's is its character id.
+		/// </summary>
+		public int NetworkId;
+
+		/// <summary>
+		/// IsMy: played on this device. IsLeader: the player's own leader. IsPartner: the leader's
+		/// partner that follows it.
+		/// </summary>
+		public bool IsMy;
+		public bool IsLeader;
+		public bool IsPartner;
+
+		/// <summary>
+		/// True for a character that is gone: none, or its object destroyed.
+		/// </summary>
+		public static bool IsNullOrDestroy(Character character)
+		{
+			return character == null || character.selfTransform == null;
+		}
+
+		public Character(string name)
+		{
+			selfTransform = new GameObject(name).transform;
+		}
+
+		public Vector3 Position
+		{
+			get { return selfTransform.position; }
+			set { selfTransform.position = value; }
+		}
+
+		public Quaternion Rotation
+		{
+			get { return selfTransform.rotation; }
+			set { selfTransform.rotation = value; }
+		}
+	}
+}
