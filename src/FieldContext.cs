@@ -19,7 +19,7 @@ namespace Briletro
 		/// <summary>
 		/// The chat and system log of the field; screens add their notices to it.
 		/// </summary>
-		public UILogWindowController uiLogWindowController;
+		public UILogWindowController uiLogWindowController = new UILogWindowController();
 
 		public Sound3dListener soundListener;
 
@@ -42,11 +42,5 @@ namespace Briletro
 		{
 			return (float)serverDateTime.TimeOfDay.TotalHours;
 		}
-	}
-
-	// Added by the chat helper: the field's chat log, which screens and the information banner write to.
-	public partial class FieldContext
-	{
-		public UILogWindowController uiLogWindowController = new UILogWindowController();
 	}
 }
