@@ -77,6 +77,18 @@ namespace Briletro
 		}
 
 		/// <summary>
+		/// _storyProgressSeparationの有効状況によりUsableかSaveData.flagsで解放済みかを取得
+		/// </summary>
+		public bool IsEmotionUnlock(EmotionData emotionData, SaveData saveData)
+		{
+			if (_storyProgressSeparation || emotionData == null || !emotionData.lockFlag)
+			{
+				return IsEmotionUnlock(emotionData);
+			}
+			return saveData.IsEmotionUnlockFlag(emotionData.bitNum);
+		}
+
+		/// <summary>
 		/// Usable or SaveData.flagsの追加<br />
 		/// _storyProgressSeparationの有効状況により変化
 		/// </summary>

@@ -20,6 +20,22 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void LockedEmotionUnlocksByTheUsableListOrTheSaveFlagAsTheStoryModeSays()
+		{
+			var emotion = new EmotionData { id = 7, lockFlag = true, bitNum = 3 };
+			var saveData = new SaveData();
+			var usable = new UsableEmotionDataList();
+
+			usable.SetUsableEmotionIds(new[] { 7 }, false);
+			Assert.False(usable.IsEmotionUnlock(emotion, saveData));
+			saveData.SetEmotionUnlockFlag(3, true);
+			Assert.True(usable.IsEmotionUnlock(emotion, saveData));
+
+			usable.SetUsableEmotionIds(new int[0], true);
+			Assert.False(usable.IsEmotionUnlock(emotion, saveData));
+		}
+
+		[Fact]
 		public void BlockListIsReplacedFromTheEventAndKeepsItsCap()
 		{
 			var blocked = new[] {
