@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenlalio.NetworkLib;
 
 namespace Briletro
 {
