@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDataEnum;
 
 namespace Briletro {
     public class UIEquipItemStatusItemData {
