@@ -61,5 +61,33 @@ namespace Briletro
 			rideStatus = null;
 			return false;
 		}
+
+		//! サーバーの一覧で置き換える (一覧のない回答は何も変えない)
+		public void FromPacket(CharacterRideEvent packet)
+		{
+			if (packet.RideList == null)
+			{
+				return;
+			}
+			_rideStatusList.Clear();
+			activeRideStatus = null;
+			for (int i = 0; i < packet.RideList.Length; i++)
+			{
+				var param = packet.RideList[i];
+				var status = new CharacterRideStatus();
+				status.rideMasterId = param.RideMasterId;
+				status.level = param.Level;
+				status.exp = param.Exp;
+				status.limitBreakCount = param.LimitBreakCount;
+				status.nowLookId = param.NowLookId;
+				status.rideActive = param.RideActive;
+				_rideStatusList.Add(status);
+				if (status.rideActive)
+				{
+					activeRideStatus = status;
+				}
+			}
+			_syncRequired = false;
+		}
 	}
 }

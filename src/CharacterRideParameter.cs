@@ -1,11 +1,18 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Ride data after a level up (LevelUpEvent). The files read none of its values yet, so Read
-	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
+	/// One ride the user holds (CharacterRideEvent's ride list, LevelUpEvent's ride after a level
+	/// up). Unknown codes are stepped over to keep the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class CharacterRideParameter : ParameterPacketBase
 	{
+		public int RideMasterId;
+		public int Level;
+		public int Exp;
+		public int LimitBreakCount;
+		public int NowLookId;
+		public bool RideActive;
+
 		public CharacterRideParameter() { }
 
 		public override void Read(NetworkReader reader)
@@ -14,8 +21,16 @@ namespace Briletro
 			int parameterCount = reader.ReadParameterCount();
 			for (int i = 0; i < parameterCount; i++)
 			{
-				reader.ReadParameterCode();
-				reader.SkipParameter();
+				switch (reader.ReadParameterCode())
+				{
+					case 0: RideMasterId = reader.ReadPackInt32(); break;
+					case 1: Level = reader.ReadPackInt32(); break;
+					case 2: Exp = reader.ReadPackInt32(); break;
+					case 3: LimitBreakCount = reader.ReadPackInt32(); break;
+					case 4: NowLookId = reader.ReadPackInt32(); break;
+					case 5: RideActive = reader.ReadBool(); break;
+					default: reader.SkipParameter(); break;
+				}
 			}
 		}
 

@@ -123,5 +123,7 @@ namespace Briletro
 		// Named by CommunityContactBlockEvent and EnterFieldEvent.
 		CommunityContactBlock = 112,
 		EnterField = 113,
+		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
+		CharacterRide = 114,
 	}
 }
