@@ -29,7 +29,7 @@ namespace Briletro
 		private int uvX, uvY, uvWidth, uvHeight;
 		private bool hasUVPixel;
 
-		public LegacyUIRawImage(ImageType type) : this(type, null)
+		public LegacyUIRawImage(ImageType type) : this(type, (LegacyUICreator)null)
 		{
 		}
 
@@ -219,6 +219,12 @@ namespace Briletro
 				Object.Destroy(gameObject);
 				gameObject = null;
 			}
+		}
+
+		//! 複製したGameObjectのRawImageを種類を付けて包む.
+		public LegacyUIRawImage(ImageType type, RawImage image) : this(image)
+		{
+			imageType = type;
 		}
 	}
 }

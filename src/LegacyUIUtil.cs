@@ -51,5 +51,24 @@ namespace Briletro
 			text.SetShadowOffset(UIGlobal.SHADOW_OFFSET);
 			return text;
 		}
+
+		//! アイテムのアイコンの種別. The icon types known are only ItemIconType.None, so every
+		//! item has no icon of its own.
+		public static ItemIconType GetItemIcon(ItemData itemData, MasterDatas masterDatas)
+		{
+			return ItemIconType.None;
+		}
+
+		//! 種別のアイコンを画像に出す. false = 出せる絵が無い (呼び出し側は画像を隠す); no type has an atlas place yet.
+		public static bool SetItemIcon(ItemIconType iconType, LegacyUIRawImage image)
+		{
+			return false;
+		}
+
+		//! 素材の分類のアイコンを画像に出す. false = 出せる絵が無い.
+		public static bool SetItemIconByMaterialCategory(MaterialCategory category, LegacyUIRawImage image)
+		{
+			return false;
+		}
 	}
 }

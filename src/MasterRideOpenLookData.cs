@@ -77,6 +77,7 @@ namespace Briletro
 				data.avatarLookId = stream.ReadInt();
 				data.itemId = stream.ReadInt();
 				data.itemCount = stream.ReadInt();
+				data.name = stream.ReadCompressedUTF16();
 				recs[i] = data;
 			}
 

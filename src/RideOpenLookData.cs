@@ -9,5 +9,7 @@ namespace Briletro
 		public int avatarLookId;
 		public int itemId;
 		public int itemCount;
+		//! 見た目の名前
+		public string name;
 	}
 }
