@@ -49,5 +49,18 @@ namespace Briletro
 			get { return selfTransform.rotation; }
 			set { selfTransform.rotation = value; }
 		}
+
+		/// <summary>
+		/// The action event the character was handed by a trigger, and the field it runs on; null
+		/// until a trigger sets them.
+		/// </summary>
+		public MapActionEventData characterActionEventData;
+		public FieldMain characterActionEventField;
+
+		public void SetCharacterActionEvent(MapActionEventData data, FieldMain field)
+		{
+			characterActionEventData = data;
+			characterActionEventField = field;
+		}
 	}
 }

@@ -42,5 +42,10 @@ namespace Briletro
 		{
 			return (float)serverDateTime.TimeOfDay.TotalHours;
 		}
+
+		/// <summary>
+		/// The field's triggers (world helper).
+		/// </summary>
+		public TriggerManager triggerManager = new TriggerManager();
 	}
 }

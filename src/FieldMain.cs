@@ -20,5 +20,32 @@ namespace Briletro
 		{
 			return fieldContext.characterManager.GetLeaderCharacter();
 		}
+
+		/// <summary>
+		/// The map change the field has been asked for, run on its next map load.
+		/// </summary>
+		public enum MapChangeRequest
+		{
+			None,
+			GroupBattleEnter,
+			HousingRoom,
+		}
+		public MapChangeRequest mapChangeRequest;
+		public int mapChangeHousingCharacterId;
+		public int mapChangeHousingRoomId;
+		public int mapChangeHousingPortalId;
+
+		public void MapChangeForGroupBattleEnter()
+		{
+			mapChangeRequest = MapChangeRequest.GroupBattleEnter;
+		}
+
+		public void MapChangeForHousingRoom(int characterId, int roomId, int portalId)
+		{
+			mapChangeRequest = MapChangeRequest.HousingRoom;
+			mapChangeHousingCharacterId = characterId;
+			mapChangeHousingRoomId = roomId;
+			mapChangeHousingPortalId = portalId;
+		}
 	}
 }
