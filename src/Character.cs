@@ -62,5 +62,15 @@ namespace Briletro
 			characterActionEventData = data;
 			characterActionEventField = field;
 		}
+
+		/// <summary>
+		/// The character's shadow while the shadow manager keeps one for it, else null.
+		/// </summary>
+		public CharacterShadow shadow;
+
+		/// <summary>
+		/// The normal of the ground under the character; up on flat ground.
+		/// </summary>
+		public Vector3 groundNormal = Vector3.up;
 	}
 }

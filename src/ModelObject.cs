@@ -31,5 +31,28 @@ namespace Briletro
 				}
 			}
 		}
+
+		/// <summary>
+		/// The hips and feet bones, set when the skeleton is loaded; until then the positions are
+		/// the model's own.
+		/// </summary>
+		public Transform hipsBone;
+		public Transform leftFootBone;
+		public Transform rightFootBone;
+
+		public Vector3 GetHipsPosition()
+		{
+			return hipsBone != null ? hipsBone.position : transform.position;
+		}
+
+		public Vector3 GetLeftFootPosition()
+		{
+			return leftFootBone != null ? leftFootBone.position : transform.position;
+		}
+
+		public Vector3 GetRightFootPosition()
+		{
+			return rightFootBone != null ? rightFootBone.position : transform.position;
+		}
 	}
 }

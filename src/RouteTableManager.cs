@@ -245,5 +245,17 @@ namespace Briletro
       }
       return -1;
     }
+
+    /// <summary>
+    /// An entry of the route search: the map, the entry it was reached from, and the cost so far.
+    /// </summary>
+    private class RoutePointNode
+    {
+      public RoutePoint basePoint;
+
+      public RouteTableManager.RoutePointNode parentNode;
+
+      public int totalCost;
+    }
   }
 }
