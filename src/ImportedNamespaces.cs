@@ -4,10 +4,6 @@ namespace CidLib.Define
 {
 }
 
-namespace MathUtil
-{
-}
-
 namespace Assets.Scripts.Common.Catalog
 {
 }
