@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using Briletro;
 using UnityEngine;
 using Xunit;
@@ -43,6 +45,31 @@ namespace Briletro.Tests
 			Assert.Equal(5, field.mapChangeHousingRoomId);
 			Assert.Equal(2, field.mapChangeHousingPortalId);
 			Assert.Equal(0, field.mapChangeHousingCharacterId);
+		}
+
+		[Fact]
+		public void RouteTableTakesTheCheapestWayAndListsItGoalFirst()
+		{
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			// Map 1 links to 2 (cost 1) and straight to 3 (cost 5); 2 links to 3 (cost 1); 3 back to 1.
+			int[,] links = { { 1, 1, 2 }, { 1, 5, 3 }, { 2, 1, 3 }, { 3, 1, 1 } };
+			writer.Write(0);
+			writer.Write(1);
+			writer.Write(links.GetLength(0));
+			for (int i = 0; i < links.GetLength(0); i++)
+			{
+				writer.Write(links[i, 0]);
+				writer.Write((byte)0);
+				writer.Write((byte)links[i, 1]);
+				writer.Write(links[i, 2]);
+			}
+			var routes = new RouteTableManager();
+			Assert.True(routes.LoadBinary(stream.ToArray()));
+
+			Assert.True(routes.GetRoute(1, 3, out List<int> route));
+			Assert.Equal(new[] { 3, 2, 1 }, route);
+			Assert.False(routes.GetRoute(9, 3, out route));
 		}
 	}
 }
