@@ -49,5 +49,28 @@ namespace Briletro
 			get { return selfTransform.rotation; }
 			set { selfTransform.rotation = value; }
 		}
+
+		/// <summary>
+		/// The action event the character was handed by a trigger, and the field it runs on; null
+		/// until a trigger sets them.
+		/// </summary>
+		public MapActionEventData characterActionEventData;
+		public FieldMain characterActionEventField;
+
+		public void SetCharacterActionEvent(MapActionEventData data, FieldMain field)
+		{
+			characterActionEventData = data;
+			characterActionEventField = field;
+		}
+
+		/// <summary>
+		/// The character's shadow while the shadow manager keeps one for it, else null.
+		/// </summary>
+		public CharacterShadow shadow;
+
+		/// <summary>
+		/// The normal of the ground under the character; up on flat ground.
+		/// </summary>
+		public Vector3 groundNormal = Vector3.up;
 	}
 }
