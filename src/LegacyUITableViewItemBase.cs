@@ -38,5 +38,11 @@ namespace Briletro
 		{
 			rectTransform.SetAnchor(anchor);
 		}
+
+		//! 表示中か(一覧の行は使わない間GameObjectごと隠す).
+		public bool IsActive()
+		{
+			return gameObject != null && gameObject.activeSelf;
+		}
 	}
 }

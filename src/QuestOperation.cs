@@ -1,10 +1,12 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Quest operation a reply answers (QuestOperationEvent), read as a byte; the files name no
-	/// value.
+	/// Quest operation a request asks for (QuestOperationReq) and its reply answers
+	/// (QuestOperationEvent), as a byte.
 	/// </summary>
 	public enum QuestOperation : byte
 	{
+		Offer = 1,
+		Cancel = 2,
 	}
 }

@@ -25,5 +25,6 @@ namespace Briletro
 		TryPvPBattle = 16,
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
+		QuestOperation = 19,
 	}
 }

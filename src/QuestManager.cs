@@ -1,0 +1,26 @@
+namespace Briletro
+{
+	/// <summary>
+	/// The field's quest requests: SetOffer takes a quest, Cancel gives it up. Both go out at once
+	/// through the field's sendBuffer; the server's answer comes back as a QuestOperationEvent.
+	/// </summary>
+	public class QuestManager
+	{
+		private NetworkCommandBuffer _sendBuffer;
+
+		public QuestManager(NetworkCommandBuffer sendBuffer)
+		{
+			_sendBuffer = sendBuffer;
+		}
+
+		public void SetOffer(int questId)
+		{
+			_sendBuffer.Send(new QuestOperationReq(QuestOperation.Offer, questId));
+		}
+
+		public void Cancel(int questId)
+		{
+			_sendBuffer.Send(new QuestOperationReq(QuestOperation.Cancel, questId));
+		}
+	}
+}
