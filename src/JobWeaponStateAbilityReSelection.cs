@@ -423,7 +423,7 @@ namespace Briletro
         void RecvReSelectionStart(JobWeaponEvent packet)
         {
             _context.fieldContext.connectingIcon.Hide();
-            if (packet.Result != ResultCode.None)
+            if (packet.Result != JobWeaponResult.Success)
             {
                 _uiMenu.CreateOKPopup("TODO:", "TODO:通信失敗");
                 return;
@@ -461,7 +461,7 @@ namespace Briletro
         {
             _context.fieldContext.connectingIcon.Hide();
 
-            if (packet.Result != ResultCode.None)
+            if (packet.Result != JobWeaponResult.Success)
             {
                 _uiMenu.CreateOKPopup("TODO:", "TODO:通信失敗");
                 return;

@@ -541,7 +541,7 @@ namespace Briletro
 			// The connecting icon is hidden on every reply, success or failure.
 			_context.fieldContext.connectingIcon.Hide();
 
-			if (packet.Result != JobResult.Ok)
+			if (packet.Result != JobWeaponResult.Success)
 			{
 				// 失敗したので結果表示
 				_uiMenu.CreateOKPopup("TODO:結果", "通信失敗");

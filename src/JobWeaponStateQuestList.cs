@@ -237,7 +237,7 @@ namespace Briletro
 		{
 			// The connecting icon is never shown on this screen, so there is nothing to hide on
 			// the reply.
-			if (packet.Result != JobResult.Ok)
+			if (packet.Result != JobWeaponResult.Success)
 			{
 				// 失敗したので結果表示
 				_uiMenu.CreateOKPopup(string.Empty, "受注に失敗しました");
