@@ -13,5 +13,8 @@ namespace Briletro
 		public EquipData equipData = new EquipData(EquipMax);
 		public EquipData subEquipData = new EquipData(EquipMax);
 		public EquipData avatarData = new EquipData(EquipMax);
+
+		//! 習得スキルとスキルデッキ (スキルメニュー).
+		public StatusSkill statusSkill = new StatusSkill();
 	}
 }
