@@ -38,5 +38,25 @@ namespace Briletro
 		{
 			rectTransform.SetAnchor(anchor);
 		}
+
+		//! 呼び出し側が付ける番号 (スキルのユニークidなど).
+		public int tag;
+
+		public void SetActive(bool active)
+		{
+			gameObject.SetActive(active);
+		}
+
+		public bool IsActive()
+		{
+			return gameObject.activeSelf;
+		}
+
+		//! 親の左上を基準に置く (x右, y下がマイナス).
+		public void SetPosition2(float x, float y)
+		{
+			rectTransform.SetAnchor(RectTransformAnchor.TopLeft);
+			rectTransform.anchoredPosition = new Vector2(x, y);
+		}
 	}
 }

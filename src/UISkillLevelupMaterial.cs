@@ -64,7 +64,7 @@ namespace Briletro {
 					item.Duplicate ( content, go );
 				}
 				
-				_scrollArea.AddScrollItem( item as LegacyUITableViewItemBase );
+				_scrollArea.AddScrollItem( item );
 			}
 		}
 
