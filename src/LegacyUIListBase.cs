@@ -415,5 +415,13 @@ namespace Briletro
 				}
 			}
 		}
+
+		//! perLine 列 rows 行の格子の一覧として作り直す (count はデータ数).
+		public void InitList(int perLine, int rows, int count)
+		{
+			_scrollArea.Init(perLine, rows);
+			fillItems();
+			InitScrollBar();
+		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Briletro
 		}
 
 		//! 画面の点(ピクセル)がRectTransformの中にあるか.
-		public static bool RectangleContainsScreenPoint(RectTransform rectTransform, Vector2 screenPoint, Camera camera)
+		public static bool RectangleContainsScreenPoint(this RectTransform rectTransform, Vector2 screenPoint, Camera camera)
 		{
 			return RectTransformUtility.RectangleContainsScreenPoint(rectTransform, screenPoint, camera);
 		}

@@ -50,5 +50,10 @@ namespace Briletro
 			}
 			return max;
 		}
+
+		//! 属性 (スキル詳細). スキルマスタの表にはまだ無く, 既定値のまま.
+		public ElementalType elementalType;
+		//! 対象範囲 (スキル詳細). スキルマスタの表にはまだ無く, 既定値のまま.
+		public SelectType selectType;
 	}
 }
