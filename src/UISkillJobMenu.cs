@@ -99,7 +99,7 @@ namespace Briletro
 		{
 			// When closed, the panel is hidden. When open, it is sized to the window area and
 			// placed below the header.
-			if(_window.GetStatus() == UIExpandWindow.Status.CLOSE)
+			if(_window.GetStatus() == UIExpandWindow.WindowStatus.Close)
 			{
 				if(_jobDetail.IsActive())
 				{
