@@ -44,5 +44,20 @@ namespace Briletro
 		{
 			return gameObject != null && gameObject.activeSelf;
 		}
+
+		//! 呼び出し側が付ける番号 (スキルのユニークidなど).
+		public int tag;
+
+		public void SetActive(bool active)
+		{
+			gameObject.SetActive(active);
+		}
+
+		//! 親の左上を基準に置く (x右, y下がマイナス).
+		public void SetPosition2(float x, float y)
+		{
+			rectTransform.SetAnchor(RectTransformAnchor.TopLeft);
+			rectTransform.anchoredPosition = new Vector2(x, y);
+		}
 	}
 }
