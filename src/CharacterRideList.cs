@@ -81,6 +81,7 @@ namespace Briletro
 				status.limitBreakCount = param.LimitBreakCount;
 				status.nowLookId = param.NowLookId;
 				status.rideActive = param.RideActive;
+				status.openLookIds = param.OpenLookIds ?? new int[0];
 				_rideStatusList.Add(status);
 				if (status.rideActive)
 				{

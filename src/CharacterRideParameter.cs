@@ -12,6 +12,7 @@ namespace Briletro
 		public int LimitBreakCount;
 		public int NowLookId;
 		public bool RideActive;
+		public int[] OpenLookIds;
 
 		public CharacterRideParameter() { }
 
@@ -29,6 +30,7 @@ namespace Briletro
 					case 3: LimitBreakCount = reader.ReadPackInt32(); break;
 					case 4: NowLookId = reader.ReadPackInt32(); break;
 					case 5: RideActive = reader.ReadBool(); break;
+					case 6: OpenLookIds = reader.ReadIntArray(); break;
 					default: reader.SkipParameter(); break;
 				}
 			}

@@ -13,10 +13,18 @@ namespace Briletro
 		public int nowLookId;
 		//! 騎乗キャラクターとして選択中か
 		public bool rideActive;
+		//! 解放した見た目ID (初期の見た目は含まない)
+		public int[] openLookIds = new int[0];
 
 		public bool IsRideActive()
 		{
 			return rideActive;
+		}
+
+		//! その見た目を解放しているか
+		public bool IsOpenLook(int lookId)
+		{
+			return System.Array.IndexOf(openLookIds, lookId) >= 0;
 		}
 	}
 }

@@ -44,5 +44,120 @@ namespace Briletro
 			req.RemoveItemUniqueId = itemUniqueId;
 			Send(req);
 		}
+
+		// ---- menus: skill menu, job weapon menu, ride screens ----
+
+		/// <summary>
+		/// Asks for the jobs the player may take; answered by JobListEvent.
+		/// </summary>
+		public void SendAvailableJob()
+		{
+			Send(new AvailableJobReq());
+		}
+
+		/// <summary>
+		/// Saves the character's deck at the index left and selects the one chosen.
+		/// </summary>
+		public void SendDeckChoice(int characterId, int beforeDeckIndex, int afterDeckIndex, SkillDeck skillDeck)
+		{
+			DeckChoiceReq req = new DeckChoiceReq();
+			req.CharacterId = characterId;
+			req.BeforeDeckIndex = beforeDeckIndex;
+			req.AfterDeckIndex = afterDeckIndex;
+			req.Deck = new SkillDeckPacket { name = skillDeck.deckName, autoSkillId = skillDeck.autoSkillId, skillIds = skillDeck.skillIds };
+			Send(req);
+		}
+
+		/// <summary>
+		/// Asks what levelling the skill up costs; answered by TradeEvent.
+		/// </summary>
+		public void SendSkillLevelUpTrade(int characterId, int uniqueSkillId)
+		{
+			Send(new SkillLevelUpReq { CharacterId = characterId, UniqueSkillId = uniqueSkillId });
+		}
+
+		/// <summary>
+		/// Levels the skill up, spending its cost; answered by InventoryUpdateEvent.
+		/// </summary>
+		public void SendSkillLevelUpInventory(int characterId, int uniqueSkillId)
+		{
+			Send(new SkillLevelUpReq { CharacterId = characterId, UniqueSkillId = uniqueSkillId, Confirm = true });
+		}
+
+		public void SendJobWeaponBuild(long weaponUniqueId, int passiveGroupId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Build) { WeaponUniqueId = weaponUniqueId, PassiveGroupId = passiveGroupId });
+		}
+
+		public void SendJobWeaponReceive(int itemMasterId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Receive) { ItemMasterId = itemMasterId });
+		}
+
+		public void SendJobWeaponDiscard(long weaponUniqueId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Discard) { WeaponUniqueId = weaponUniqueId });
+		}
+
+		public void SendJobWeaponReSelectionStart(long weaponUniqueId, int abilityIndex, int selectionGroup)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.ReSelectionStart) { WeaponUniqueId = weaponUniqueId, AbilityIndex = abilityIndex, SelectionGroup = selectionGroup });
+		}
+
+		public void SendJobWeaponReSelectionConfirm(int abilityEffectId, int abilityIndex)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.ReSelectionAbilityConfirm) { AbilityEffectId = abilityEffectId, AbilityIndex = abilityIndex });
+		}
+
+		public void SendCharacterRideListReq()
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetCharacterList));
+		}
+
+		public void SendCharacterRideActive(int rideMasterId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.SetActive) { RideMasterId = rideMasterId });
+		}
+
+		/// <summary>
+		/// Mounts the ride, or dismounts when it is the one ridden now.
+		/// </summary>
+		public void SendCharacterRideStart(int rideMasterId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.StartRiding) { RideMasterId = rideMasterId });
+		}
+
+		public void SendCharacterRideOpen(int rideMasterId, long itemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.OpenRideCharacter) { RideMasterId = rideMasterId, ItemUniqueIds = new[] { itemUniqueId } });
+		}
+
+		public void SendCharacterRideLimitBreak(int rideMasterId, long[] itemUniqueIds)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.LimitBreak) { RideMasterId = rideMasterId, ItemUniqueIds = itemUniqueIds });
+		}
+
+		public void SendCharacterRideLookOpen(int rideMasterId, int rideLookId, long itemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.OpenLookRideCharacter) { RideMasterId = rideMasterId, RideLookId = rideLookId, ItemUniqueIds = new[] { itemUniqueId } });
+		}
+
+		public void SendCharacterRideLookChange(int rideMasterId, int rideLookId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.SetLookRideCharacter) { RideMasterId = rideMasterId, RideLookId = rideLookId });
+		}
+
+		/// <summary>
+		/// Takes the ride harvest; the item given up for it, when there is one, goes with it.
+		/// </summary>
+		public void SendCharacterRideGetHarvestReq()
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem));
+		}
+
+		public void SendCharacterRideGetHarvestReq(long lostItemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
+		}
 	}
 }
