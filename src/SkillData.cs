@@ -55,5 +55,19 @@ namespace Briletro
 		public ElementalType elementalType;
 		//! 対象範囲 (スキル詳細). スキルマスタの表にはまだ無く, 既定値のまま.
 		public SelectType selectType;
+		//! 攻撃力 (レベル1). スキルマスタの表にはまだ無く, 既定値のまま.
+		public int attackValue;
+
+		//! 詠唱時間 (秒)
+		public float GetCastTime()
+		{
+			return castMsTime / 1000.0f;
+		}
+
+		//! 発動までの時間 (秒)
+		public float GetEffectTime()
+		{
+			return readyMsTime / 1000.0f;
+		}
 	}
 }
