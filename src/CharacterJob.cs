@@ -6,8 +6,8 @@ namespace Briletro
 	public class CharacterJob
 	{
 		public CharacterJobStatus[] jobList = new CharacterJobStatus[0];
-		//! 一覧を受け取り直したか (画面が読んだら false に戻す)
-		public bool updateJobList;
+		//! 一覧をサーバーに取り直すか (画面が要求の前に true にし, 受け取ると false)
+		public bool updateJobList = true;
 
 		public void FromPacket(JobListEvent packet)
 		{
@@ -21,7 +21,7 @@ namespace Briletro
 				status.jobExp = packet.JobList[i].JobExp;
 				this.jobList[i] = status;
 			}
-			this.updateJobList = true;
+			this.updateJobList = false;
 		}
 
 		//! ジョブの状態; null when the job is not in the list.
