@@ -1,0 +1,151 @@
+namespace Briletro
+{
+	/// <summary>
+	/// Enters the field's modes (FieldMain.sceneDirector). Each Transition*Mode starts the screen
+	/// (IScene) that its mode hosts and hands it to FieldMain.ChangeMode, which refuses it (false)
+	/// unless the field UI may be operated. A mode whose screen is not written yet is entered without
+	/// one. To wire a screen: create it, call its Start(...) and pass it instead of null.
+	/// </summary>
+	public class FieldSceneDirector
+	{
+		private FieldMain _field;
+
+		public FieldSceneDirector(FieldMain field)
+		{
+			_field = field;
+		}
+
+		private FieldContext Context
+		{
+			get { return _field.fieldContext; }
+		}
+
+		public bool TransitionSystemMenuMode()
+		{
+			return _field.ChangeMode(FieldState.SystemMenuMode, null);
+		}
+
+		public bool TransitionStatusMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.StatusMenuMode, null);
+		}
+
+		public bool TransitionSkillMenuMode()
+		{
+			return _field.ChangeMode(FieldState.SkillMenuMode, null);
+		}
+
+		public bool TransitionItemMenuMode()
+		{
+			return _field.ChangeMode(FieldState.ItemMenuMode, null);
+		}
+
+		public bool TransitionWebShopMode(bool fromMenu, WebShopBootType bootType, int productId)
+		{
+			return _field.ChangeMode(FieldState.WebShopMode, null);
+		}
+
+		public bool TransitionCommunityMenuMode()
+		{
+			return _field.ChangeMode(FieldState.CommunityMenuMode, null);
+		}
+
+		public bool TransitionBondMenuMode(bool fromMenu, bool create)
+		{
+			return _field.ChangeMode(FieldState.BondMenuMode, null);
+		}
+
+		public bool TransitionLogoutMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.LogoutMenuMode, null);
+		}
+
+		public bool TransitionChangePlayModeMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.ChangePlayModeMenuMode, null);
+		}
+
+		public bool TransitionWorldMapMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.WorldMapMenuMode, null);
+		}
+
+		public bool TransitionScreenshotMode(ScreenshotType type)
+		{
+			return _field.ChangeMode(FieldState.ScreenshotMode, null);
+		}
+
+		public bool TransitionHelpMenuMode(HelpType helpType)
+		{
+			return _field.ChangeMode(FieldState.HelpMenuMode, null);
+		}
+
+		public bool TransitionConfigMenuMode()
+		{
+			return _field.ChangeMode(FieldState.ConfigMenuMode, null);
+		}
+
+		public bool TransitionPartnerPresentMenuMode()
+		{
+			return _field.ChangeMode(FieldState.PartnerPresent, null);
+		}
+
+		public bool TransitionPartnerBuildUpMode()
+		{
+			return _field.ChangeMode(FieldState.PartnerBuildup, null);
+		}
+
+		public bool TransitionItemSynthesisMenuMode()
+		{
+			return _field.ChangeMode(FieldState.ItemSynthesisMenuMode, null);
+		}
+
+		public bool TransitionQuestMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.QuestMenuMode, null);
+		}
+
+		/// <summary>
+		/// FieldState has no state of its own for the achievements; they are a page of the quest menu.
+		/// </summary>
+		public bool TransitionAchieveMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.QuestMenuMode, null);
+		}
+
+		public bool TransitionPresentBoxMenuMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.PresentBoxMenuMode, null);
+		}
+
+		public bool TransitionFriendListMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.FriendListMode, null);
+		}
+
+		public bool TransitionDictionarySelectMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.DictionarySelect, null);
+		}
+
+		public bool TransitionVRSelectMode(bool fromMenu)
+		{
+			return _field.ChangeMode(FieldState.VRSelect, null);
+		}
+
+		public bool TransitionAlbumMode()
+		{
+			return _field.ChangeMode(FieldState.AlbumMode, null);
+		}
+
+		public bool TransitionRaidRewardMenuMode(bool fromMenu, long raidId)
+		{
+			return _field.ChangeMode(FieldState.RaidRewardMenuMode, null);
+		}
+
+		public bool TransitionTargetOPCMenuMode(int networkId, string name, int level)
+		{
+			return _field.ChangeMode(FieldState.TargetOPCMenuMode, null);
+		}
+	}
+}
