@@ -11,3 +11,12 @@ namespace Assets.Scripts.Common.Catalog
 namespace Assets.Scripts.Field.Resource
 {
 }
+
+// status: imported by StatusMenuStateEquip and UIEquipAdjustMenuStandardPositionItemList.
+namespace Wizard
+{
+}
+
+namespace MainData
+{
+}
