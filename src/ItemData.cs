@@ -109,5 +109,12 @@ namespace Briletro
 			}
 			return EquipsIndex.None;
 		}
+
+		// shop: read by the lottery/gacha reward rows and the partner build-up filter; the item
+		// master does not carry them yet, so they keep their defaults.
+		//! 覚醒種別
+		public ItemAwakenType awakenType;
+		//! 使用時の効果
+		public ItemEffectInfo[] itemEffects = new ItemEffectInfo[0];
 	}
 }

@@ -423,5 +423,11 @@ namespace Briletro
 			fillItems();
 			InitScrollBar();
 		}
+
+		//! 表示部品(スクロール領域の棒と矢印)を今の大きさに合わせて配置し直す.
+		public void LocateObjects()
+		{
+			locateParts();
+		}
 	}
 }

@@ -73,7 +73,7 @@ namespace Briletro
 			{
 				ShopBannerData data = new ShopBannerData();
 				data.id = stream.ReadInt();
-				data.bannerCategory = stream.ReadInt();
+				data.bannerCategory = (ShopBannerCategory)stream.ReadInt();
 				data.viewId = stream.ReadInt();
 				data.bannerId = stream.ReadInt();
 				data.beginTime = stream.ReadCompressedUTF8();

@@ -5,7 +5,7 @@ namespace Briletro
 	/// </summary>
 	public class ShopBannerData : IdData
 	{
-		public int bannerCategory;
+		public ShopBannerCategory bannerCategory;
 		public int viewId;
 		public int bannerId;
 		public string beginTime;
