@@ -10,7 +10,7 @@ namespace Briletro
 	/// </summary>
 	public class LegacyUIBlackSmithBuildStatusData
 	{
-		public LegacyUIBlackSmithBuildEquipStatus.StatusType _statusType;
+		public LegacyUIBuildEquipStatus.StatusType _statusType;
 		private FieldMessageResource _message;
 		public bool isChangeStatus;
 
@@ -116,31 +116,31 @@ namespace Briletro
 
 		}
 
-		public void SetType(LegacyUIBlackSmithBuildEquipStatus.StatusType statusType)
+		public void SetType(LegacyUIBuildEquipStatus.StatusType statusType)
 		{
 			_statusType = statusType;
 			switch (statusType)
 			{
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.Level:
+				case LegacyUIBuildEquipStatus.StatusType.Level:
 					texts[0].text = _message.blacksmithMessage.GetMessage(13);
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.LimitLevel:
+				case LegacyUIBuildEquipStatus.StatusType.LimitLevel:
 					texts[0].text =	_message.blacksmithMessage.GetMessage(14);
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.HitPoint:
+				case LegacyUIBuildEquipStatus.StatusType.HitPoint:
 					texts[0].text = _message.blacksmithMessage.GetMessage(15);
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.Attack:
+				case LegacyUIBuildEquipStatus.StatusType.Attack:
 					texts[0].text = _message.blacksmithMessage.GetMessage(16);
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.MagicAttack:
+				case LegacyUIBuildEquipStatus.StatusType.MagicAttack:
 					texts[0].text = _message.blacksmithMessage.GetMessage(32);
 					
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.Defense:
+				case LegacyUIBuildEquipStatus.StatusType.Defense:
 					texts[0].text = _message.blacksmithMessage.GetMessage(17);
 					break;
-				case LegacyUIBlackSmithBuildEquipStatus.StatusType.MagicDefense:
+				case LegacyUIBuildEquipStatus.StatusType.MagicDefense:
 					texts[0].text = _message.blacksmithMessage.GetMessage(33);
 					
 					break;
@@ -158,7 +158,7 @@ namespace Briletro
 			{
 				texts[2].enabled = true;
 				// For LimitLevel the difference text is never shown, only the arrow.
-				if (_statusType != LegacyUIBlackSmithBuildEquipStatus.StatusType.LimitLevel)
+				if (_statusType != LegacyUIBuildEquipStatus.StatusType.LimitLevel)
 				{
 					texts[4].text = TextUtil.Replace(_message.blacksmithMessage.GetMessage(12), (_afterValue - baseValue).ToString());
 					texts[4].enabled = true;
@@ -188,7 +188,7 @@ namespace Briletro
 			if (_baseValue < _afterValue)
 			{
 
-				if (_statusType != LegacyUIBlackSmithBuildEquipStatus.StatusType.LimitLevel)
+				if (_statusType != LegacyUIBuildEquipStatus.StatusType.LimitLevel)
 				{
 
 					texts[4].text = TextUtil.Replace(_message.blacksmithMessage.GetMessage(12), (_afterValue - _baseValue).ToString());
@@ -241,7 +241,7 @@ namespace Briletro
 				{
 					texts[i].enabled = isActive;
 				}
-				if (_statusType == LegacyUIBlackSmithBuildEquipStatus.StatusType.LimitLevel)
+				if (_statusType == LegacyUIBuildEquipStatus.StatusType.LimitLevel)
 				{
 					texts[4].enabled = false;
 				}
