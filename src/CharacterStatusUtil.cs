@@ -50,5 +50,17 @@ namespace Briletro
 			}
 			return (int)result;
 		}
+	
+		// ---- menus: job weapon status ----
+
+		/// <summary>
+		/// 装備の強化段階でのステータス: what the equipment adds at its buildup. The master tables
+		/// hold no equipment stats yet (ItemData.equipLevelupId names a table not shipped), so
+		/// every value is 0.
+		/// </summary>
+		public static CharacterStatusEquipParameter GetEquipLevelupState(UniqueItemData uniqueItemData, MasterDatas masterDatas)
+		{
+			return new CharacterStatusEquipParameter();
+		}
 	}
 }
