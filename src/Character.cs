@@ -72,5 +72,133 @@ namespace Briletro
 		/// The normal of the ground under the character; up on flat ground.
 		/// </summary>
 		public Vector3 groundNormal = Vector3.up;
+	
+		// ---- movement (world) ----
+
+		//! 歩き/走りの速さ(m/秒)
+		public const float WalkSpeed = 2.0f;
+		public const float RunSpeed = 6.0f;
+
+		//! 目標位置に着いたとみなす距離
+		public const float ArrivedLength = 0.1f;
+
+		//! 体の半径 (スケール1のとき)
+		public float bodySize = 0.3f;
+
+		//! オートラン中か
+		public bool isAutoRun;
+
+		/// <summary>
+		/// What moves this character each frame (input, trace), or null; dropped when its Update
+		/// returns false.
+		/// </summary>
+		public MoveDecisionBase moveDecision;
+
+		CharacterMotionStateType _motionState = CharacterMotionStateType.Idle;
+		CharacterMotionStateType _nextMotion = CharacterMotionStateType.None;
+		Vector3 _nextPosition;
+		Quaternion _nextRotation = Quaternion.identity;
+		bool _hasNextPosition;
+		bool _hasNextRotation;
+
+		public CharacterMotionStateType GetMotionState()
+		{
+			return _motionState;
+		}
+
+		/// <summary>
+		/// The motion taken on the next UpdateMove; None leaves the present one.
+		/// </summary>
+		public void SetNextMotion(CharacterMotionStateType motion)
+		{
+			if (motion != CharacterMotionStateType.None)
+			{
+				_nextMotion = motion;
+			}
+		}
+
+		/// <summary>
+		/// The place the character walks or runs to, at the speed of its motion.
+		/// </summary>
+		public void SetNextPosition(Vector3 position)
+		{
+			_nextPosition = position;
+			_hasNextPosition = true;
+		}
+
+		public void SetNextRotation(Quaternion rotation)
+		{
+			_nextRotation = rotation;
+			_hasNextRotation = true;
+		}
+
+		public void InputNextStatus(Vector3 position, Quaternion rotation)
+		{
+			SetNextPosition(position);
+			SetNextRotation(rotation);
+		}
+
+		/// <summary>
+		/// True when no next place is set or the character stands on it (ground distance).
+		/// </summary>
+		public bool IsArrivedNextPosition()
+		{
+			if (!_hasNextPosition)
+			{
+				return true;
+			}
+			Vector3 diff = _nextPosition - Position;
+			diff.y = 0f;
+			return diff.magnitude <= ArrivedLength;
+		}
+
+		public float GetBodySizeAtScale()
+		{
+			return bodySize * selfTransform.localScale.x;
+		}
+
+		/// <summary>
+		/// One frame of movement: runs moveDecision, takes the asked motion, turns to the next
+		/// rotation and steps toward the next place at the motion's speed. A walk or run that
+		/// has arrived turns to Idle.
+		/// </summary>
+		public void UpdateMove(float deltaTime)
+		{
+			if (moveDecision != null && !moveDecision.Update())
+			{
+				moveDecision.Finalization();
+				moveDecision = null;
+			}
+			if (_nextMotion != CharacterMotionStateType.None)
+			{
+				_motionState = _nextMotion;
+				_nextMotion = CharacterMotionStateType.None;
+			}
+			if (_hasNextRotation)
+			{
+				Rotation = _nextRotation;
+				_hasNextRotation = false;
+			}
+			float speed = 0f;
+			if (_motionState == CharacterMotionStateType.Walk)
+			{
+				speed = WalkSpeed;
+			}
+			else if (_motionState == CharacterMotionStateType.Run)
+			{
+				speed = RunSpeed;
+			}
+			if (_hasNextPosition && speed > 0f)
+			{
+				Vector3 target = _nextPosition;
+				target.y = Position.y;
+				Position = Vector3.MoveTowards(Position, target, speed * deltaTime);
+			}
+			if (IsArrivedNextPosition() && (_motionState == CharacterMotionStateType.Walk || _motionState == CharacterMotionStateType.Run))
+			{
+				_hasNextPosition = false;
+				_motionState = CharacterMotionStateType.Idle;
+			}
+		}
 	}
 }
