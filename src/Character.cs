@@ -200,5 +200,25 @@ namespace Briletro
 				_motionState = CharacterMotionStateType.Idle;
 			}
 		}
+	
+		// ---- model and battle (world) ----
+
+		/// <summary>
+		/// True once the model is loaded and put under the character.
+		/// </summary>
+		public bool IsModelReady()
+		{
+			return modelObject != null;
+		}
+
+		public Vector3 GetPosition()
+		{
+			return Position;
+		}
+
+		/// <summary>
+		/// What the character does in battle: the one it looks at.
+		/// </summary>
+		public CharacterBattleContext battleContext = new CharacterBattleContext();
 	}
 }

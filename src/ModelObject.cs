@@ -54,5 +54,15 @@ namespace Briletro
 		{
 			return rightFootBone != null ? rightFootBone.position : transform.position;
 		}
+	
+		/// <summary>
+		/// The head bone, set with the skeleton like the hips; until then the model's own place.
+		/// </summary>
+		public Transform headBone;
+
+		public Vector3 GetHeadPosition()
+		{
+			return headBone != null ? headBone.position : transform.position;
+		}
 	}
 }
