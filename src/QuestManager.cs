@@ -22,5 +22,13 @@ namespace Briletro
 		{
 			_sendBuffer.Send(new QuestOperationReq(QuestOperation.Cancel, questId));
 		}
+	
+		/// <summary>
+		/// Tells the server the player stepped into the trigger triggerId of quest questId.
+		/// </summary>
+		public void TriggerInEvent(int questId, int triggerId)
+		{
+			_sendBuffer.Send(new QuestTriggerInReq(questId, triggerId));
+		}
 	}
 }

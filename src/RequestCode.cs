@@ -26,5 +26,8 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }
