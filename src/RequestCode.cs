@@ -45,5 +45,8 @@ namespace Briletro
 		JobWeaponDiscard = 94,
 		JobWeaponReSelectionStart = 95,
 		JobWeaponReSelectionConfirm = 96,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }
