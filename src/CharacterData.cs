@@ -11,5 +11,8 @@ namespace Briletro
 		public int favorability;
 		public CharacterStatus status = new CharacterStatus();
 		public CharacterInventory inventory = new CharacterInventory();
+	
+		// models: 見た目 (ヒューマンアバター)
+		public HumanAvatarData humanAvatar = new HumanAvatarData();
 	}
 }

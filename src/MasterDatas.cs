@@ -199,5 +199,8 @@ namespace Briletro
 			result &= masterWeaponFamilyRelationData.Load(Resources.Load(Folder + "weapon_family_relation"));
 			return result;
 		}
+	
+		// models: コーディネート (no table shipped yet; empty until loaded)
+		public MasterCoordinateData masterCoordinateData = new MasterCoordinateData();
 	}
 }
