@@ -36,5 +36,20 @@ namespace Briletro
 		{
 			isFieldCamera = enabled;
 		}
+	
+		// ---- menus: the ride harvest icon ----
+
+		/// <summary>
+		/// The character's head in viewport coordinates (0-1 across the screen), moved by offsetX
+		/// and offsetY in world units; without a camera it is the middle of the screen. The head
+		/// is the model's head, or the character's place when no model is loaded.
+		/// </summary>
+		public static void GetHeadViewPosition(Character character, float offsetX, float offsetY, out Vector3 pos)
+		{
+			Vector3 head = character.modelObject != null ? character.modelObject.GetHeadPosition() : character.GetPosition();
+			head += new Vector3(offsetX, offsetY, 0f);
+			Camera camera = Camera;
+			pos = camera != null ? camera.WorldToViewportPoint(head) : new Vector3(0.5f, 0.5f, 0f);
+		}
 	}
 }
