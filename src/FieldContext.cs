@@ -47,5 +47,15 @@ namespace Briletro
 		/// The field's triggers (world helper).
 		/// </summary>
 		public TriggerManager triggerManager = new TriggerManager();
+
+		/// <summary>
+		/// The field's own UI: side panel, shop banner, harvest icon (built by FieldMain.Start).
+		/// </summary>
+		public UIField uiField;
+
+		/// <summary>
+		/// Whether the player is in a group battle.
+		/// </summary>
+		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
 	}
 }

@@ -31,9 +31,14 @@ namespace Briletro
 
 		public FieldResource fieldResource;
 
+		//! The main menu of the side panel, open while the field runs.
+		private ImproveSidePanelMainMenu _sideMainMenu;
+
 		private FieldState _state = FieldState.None;
 		//! The screen that the current mode hosts, or null.
 		private IScene _modeScene;
+		//! The field's menu title, shown (with its back button) by a mode whose screen is not written yet.
+		private UIFieldMenuTitle _uiMenuTitle;
 		private bool _finished;
 
 		public FieldMain(FieldContext fieldContext)
@@ -58,6 +63,12 @@ namespace Briletro
 				fieldContext.characterManager = new CharacterManager();
 			}
 			fieldResource.Load();
+
+			LegacyUICreator uiCreator = new LegacyUICreator();
+			fieldContext.uiField = new UIField(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD), uiCreator, fieldResource);
+			UIGlobal.uiManager.instantiateAndAdd(fieldContext.uiField);
+			_sideMainMenu = new ImproveSidePanelMainMenu(this, fieldContext.uiField, fieldContext.messageResource);
+			_sideMainMenu.Open(fieldContext.uiField.uiImproveSidePanel);
 			_state = FieldState.WalkStart;
 		}
 
@@ -83,9 +94,10 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// Enters a mode that hosts scene (already started by the caller; null for a mode without a
-		/// screen). Refused (false) unless the field UI may be operated. A screen that the system
-		/// menu hosted gives way to the new one.
+		/// Enters a mode that hosts scene (already started by the caller). Refused (false) unless the
+		/// field UI may be operated. A screen that the system menu hosted gives way to the new one.
+		/// A mode whose screen is not written yet (scene null) shows the field's menu title with the
+		/// mode's name; its back button leaves the mode.
 		/// </summary>
 		public bool ChangeMode(FieldState mode, IScene scene)
 		{
@@ -101,8 +113,17 @@ namespace Briletro
 			{
 				_modeScene.Destroy();
 			}
+			DestroyMenuTitle();
 			_state = mode;
 			_modeScene = scene;
+			fieldContext.uiField.SetFullScreen(mode != FieldState.SystemMenuMode);
+			if (scene == null)
+			{
+				_uiMenuTitle = new UIFieldMenuTitle(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU));
+				UIGlobal.uiManager.instantiateAndAdd(_uiMenuTitle);
+				_uiMenuTitle.setClosingButton(true);
+				_uiMenuTitle.setText(mode.ToString());
+			}
 			return true;
 		}
 
@@ -111,6 +132,7 @@ namespace Briletro
 		/// </summary>
 		public void ReturnToWalk()
 		{
+			DestroyMenuTitle();
 			if (_modeScene != null)
 			{
 				IScene scene = _modeScene;
@@ -127,6 +149,9 @@ namespace Briletro
 			case FieldState.None:
 				break;
 			case FieldState.WalkStart:
+				// Back on the field: its UI may be operated again.
+				fieldContext.uiField.SetFullScreen(false);
+				fieldContext.uiField.uiImproveSidePanel.TotalizedEnableStatedChanged(true);
 				_state = FieldState.WalkNormal;
 				break;
 			case FieldState.WalkNormal:
@@ -137,15 +162,27 @@ namespace Briletro
 			}
 		}
 
+		private void DestroyMenuTitle()
+		{
+			if (_uiMenuTitle != null)
+			{
+				_uiMenuTitle.setDestroyImmediately();
+				_uiMenuTitle = null;
+			}
+		}
+
 		/// <summary>
 		/// Runs the hosted screen until it is finished, then goes back to walking. A mode without a
-		/// screen is left at once.
+		/// screen is left by the menu title's back button.
 		/// </summary>
 		private void UpdateMode()
 		{
 			if (_modeScene == null)
 			{
-				ReturnToWalk();
+				if (_uiMenuTitle == null || _uiMenuTitle.getPushedBackButton())
+				{
+					ReturnToWalk();
+				}
 				return;
 			}
 			_modeScene.Update();
@@ -170,10 +207,16 @@ namespace Briletro
 
 		public void Destroy()
 		{
+			DestroyMenuTitle();
 			if (_modeScene != null)
 			{
 				_modeScene.Destroy();
 				_modeScene = null;
+			}
+			if (fieldContext.uiField != null)
+			{
+				fieldContext.uiField.setDestroyImmediately();
+				fieldContext.uiField = null;
 			}
 			fieldResource.Unload();
 			_state = FieldState.Release;

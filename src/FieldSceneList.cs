@@ -1,9 +1,22 @@
 namespace Briletro
 {
 	/// <summary>
-	/// The players of the field's own scripts and tutorials (FieldMain.sceneList).
+	/// The players of the field's own scripts and tutorials (FieldMain.sceneList). A tutorial runs
+	/// while its context is set.
 	/// </summary>
 	public class FieldSceneList
 	{
+		public FieldTutorialContext gachaTutorial;
+		public FieldTutorialContext avatarTutorial;
+
+		public bool IsGachaTutorialRun()
+		{
+			return gachaTutorial != null;
+		}
+
+		public bool IsAvatarTutorialRun()
+		{
+			return avatarTutorial != null;
+		}
 	}
 }

@@ -21,6 +21,21 @@ namespace UnityEngine
 	public partial class Texture2D : Texture
 	{
 		Color[] m_pixels;
+		static Texture2D s_white;
+
+		/// <summary>A 4x4 white texture, as Unity's.</summary>
+		public static Texture2D whiteTexture
+		{
+			get
+			{
+				if (s_white == null)
+				{
+					s_white = new Texture2D(4, 4);
+					for (int i = 0; i < s_white.m_pixels.Length; i++) s_white.m_pixels[i] = Color.white;
+				}
+				return s_white;
+			}
+		}
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true, false) {}
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height, textureFormat, mipChain, false) {}

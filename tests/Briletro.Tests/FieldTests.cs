@@ -42,5 +42,51 @@ namespace Briletro.Tests
 			hour.Update();
 			Assert.Equal(360f - 9f * 30f, chara.Rotation.eulerAngles.y, 2);
 		}
+	
+		static FieldMain StartField()
+		{
+			SoundManager.Initialize();
+			ResourceManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			return field;
+		}
+
+		static void Frame(FieldMain field)
+		{
+			EngineLoop.Frame();
+			UIGlobal.uiManager.update();
+			field.Update();
+		}
+
+		static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				{
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		[Fact]
+		public void SideMenuSystemButtonEntersTheSystemMenuMode()
+		{
+			FieldMain field = StartField();
+			Frame(field);
+			Assert.Equal(FieldState.WalkNormal, field.GetState());
+
+			Assert.True(EngineLoop.Click(Find("SideMenuButton5")));
+			Frame(field);
+			Frame(field);
+			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
+		}
 	}
 }

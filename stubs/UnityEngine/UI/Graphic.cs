@@ -79,7 +79,8 @@ namespace UnityEngine.UI
 
 		public Texture texture { get => m_Texture; set { m_Texture = value; SetVerticesDirty(); } }
 		public Rect uvRect { get => m_UVRect; set { m_UVRect = value; SetVerticesDirty(); } }
-		public override Texture mainTexture => m_Texture;
+		// As Unity's: without a texture the raw image draws the white texture.
+		public override Texture mainTexture => m_Texture != null ? m_Texture : Texture2D.whiteTexture;
 
 		public override void SetNativeSize()
 		{
