@@ -5,7 +5,7 @@ namespace Briletro
 	///
 	/// Starting it (the title flow does this once the player has logged in):
 	///   FieldMain field = new FieldMain(fieldContext);   // fieldContext.sendBuffer on the logged-in connection
-	///   field.Start();                                   // builds the field's UI and starts walking
+	///   field.Start(networkClient);                      // the logged-in connection: builds the field's UI, starts walking
 	///   then run it as the current IScene: Update each frame until IsFinished, then Destroy.
 	/// Start fills in what the context does not hold yet (message tables, characters, the field UI).
 	///
@@ -31,6 +31,12 @@ namespace Briletro
 
 		public FieldResource fieldResource;
 
+		/// <summary>
+		/// The field's side of the connection: hands the server's events to the hosted screen and
+		/// to the receivers added to it.
+		/// </summary>
+		public FieldNetwork netField;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -50,10 +56,20 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// Builds what the field needs and starts walking.
+		/// Builds what the field needs and starts walking, without a connection.
 		/// </summary>
 		public void Start()
 		{
+			Start(null);
+		}
+
+		/// <summary>
+		/// Builds what the field needs and starts walking; the server's events come in through
+		/// networkClient.
+		/// </summary>
+		public void Start(NetworkClient networkClient)
+		{
+			netField = new FieldNetwork(networkClient);
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();
@@ -144,6 +160,10 @@ namespace Briletro
 
 		public void Update()
 		{
+			if (netField != null)
+			{
+				netField.Update(_modeScene);
+			}
 			switch (_state)
 			{
 			case FieldState.None:

@@ -88,5 +88,61 @@ namespace Briletro.Tests
 			Frame(field);
 			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
 		}
+	
+		class Screen : IScene
+		{
+			public int updates;
+			public int finishAfter = 2;
+			public bool destroyed;
+			public string received;
+			public void Update() { updates++; }
+			public bool IsFinished() { return updates >= finishAfter; }
+			public void Destroy() { destroyed = true; }
+			public void OnRecvInventoryUpdateEvent(InventoryUpdateEvent packet) { received = "plain"; }
+			public void OnRecvInventoryUpdateEventForHarvest(InventoryUpdateEvent packet) { received = "harvest"; }
+		}
+
+		[Fact]
+		public void HostedScreenRunsUntilFinishedAndOtherModesWaitMeanwhile()
+		{
+			FieldMain field = StartField();
+			Frame(field);
+			var screen = new Screen();
+			Assert.True(field.ChangeMode(FieldState.SkillMenuMode, screen));
+			Assert.False(field.IsUIFieldControlEnabled());
+
+			// A second menu is refused while the first runs, and its screen is destroyed.
+			var refused = new Screen();
+			Assert.False(field.ChangeMode(FieldState.ItemMenuMode, refused));
+			Assert.True(refused.destroyed);
+			Assert.False(field.sceneDirector.TransitionStatusMenuMode(true));
+			Assert.Equal(FieldState.SkillMenuMode, field.GetState());
+
+			Frame(field);
+			Assert.False(screen.destroyed);
+			Frame(field);
+			Assert.True(screen.destroyed);
+			Assert.Null(field.GetModeScene());
+			Frame(field);
+			Assert.Equal(FieldState.WalkNormal, field.GetState());
+			Assert.True(field.IsUIFieldControlEnabled());
+		}
+
+		[Fact]
+		public void EventGoesToTheHandlerNamedAfterItsTrade()
+		{
+			var screen = new Screen();
+			var packet = new InventoryUpdateEvent();
+			packet.tradeType = TradeType.Harvest;
+			Assert.True(FieldNetwork.HandTo(screen, packet));
+			Assert.Equal("harvest", screen.received);
+
+			// A trade without a handler of its own goes to the plain one.
+			packet.tradeType = TradeType.DropChest;
+			Assert.True(FieldNetwork.HandTo(screen, packet));
+			Assert.Equal("plain", screen.received);
+
+			Assert.False(FieldNetwork.HandTo(new object(), packet));
+		}
 	}
 }
