@@ -125,5 +125,12 @@ namespace Briletro
 		EnterField = 113,
 		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
 		CharacterRide = 114,
+		// title: walking and presence (115-129).
+		BondInviteResponse = 115,
+		DealingState = 116,
+		DealingRefusal = 117,
+		ApplyPvPBattle = 118,
+		ApplyPvPBattleInfo = 119,
+		BattleEntrant = 120,
 	}
 }

@@ -44,5 +44,40 @@ namespace Briletro
 			req.RemoveItemUniqueId = itemUniqueId;
 			Send(req);
 		}
+
+		//-----------------------------------------------------------
+		// title: walking and presence
+		//-----------------------------------------------------------
+		/// <summary>
+		/// The player's new place; others see it as a MoveEvent.
+		/// </summary>
+		public void SendMove(UnityEngine.Vector3 position, float rotationY, MoveInterpolation moveMode)
+		{
+			Send(new MoveReq(new Vector3Parameter(position.x, position.y, position.z), rotationY, moveMode));
+		}
+
+		/// <summary>
+		/// Moves the trade on to the state (Cancel with id 0 cancels the current one).
+		/// </summary>
+		public void SendDealingProgress(int dealingId, DealingState state)
+		{
+			Send(new DealingProgressReq(dealingId, state));
+		}
+
+		/// <summary>
+		/// Offers the items and money in the trade.
+		/// </summary>
+		public void SendDealingItemChoice(int dealingId, TradePacketParameter tradeDataPacket)
+		{
+			Send(new DealingItemChoiceReq(dealingId, tradeDataPacket));
+		}
+
+		/// <summary>
+		/// Joins (accept) or declines the bond that invited this player.
+		/// </summary>
+		public void SendBondConfirm(int bondId, bool accept)
+		{
+			Send(new BondConfirmReq(bondId, accept));
+		}
 	}
 }

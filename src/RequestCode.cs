@@ -26,5 +26,10 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// title: walking and presence (20-39).
+		Move = 20,
+		DealingProgress = 21,
+		DealingItemChoice = 22,
+		BondConfirm = 23,
 	}
 }
