@@ -6,7 +6,7 @@ namespace Briletro
 	/// A character on the field. Its place and facing are those of selfTransform, its own
 	/// GameObject; the model (modelObject) is put under it when loaded and is null until then.
 	/// </summary>
-	public class Character
+	public partial class Character
 	{
 		public Transform selfTransform;
 
@@ -200,5 +200,12 @@ namespace Briletro
 				_motionState = CharacterMotionStateType.Idle;
 			}
 		}
+	}
+
+	// title: presence (ServerFollowCharacterBrain, UIFieldTargetMenu).
+	public partial class Character
+	{
+		//! 追従先キャラクタのネットワークID (EntrantCharacter.parentObjectId); 0: none.
+		public int parentCharacterId;
 	}
 }
