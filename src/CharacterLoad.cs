@@ -261,9 +261,9 @@ namespace Briletro
 				// loads this started, then initialises the model and stops.
 				if(_step == 0)
 				{
-					// Equip and accessory preview only run for the None or Avatar list types;
-					// status is recalculated only for None or SubEquip, so None does both.
-					if(_menuContext.itemListEquipType == ItemEquipType.None || _menuContext.itemListEquipType == ItemEquipType.Avatar)
+					// Equip and accessory preview only run for the Equip or Avatar list types;
+					// status is recalculated only for Equip or SubEquip, so Equip does both.
+					if(_menuContext.itemListEquipType == ItemEquipType.Equip || _menuContext.itemListEquipType == ItemEquipType.Avatar)
 					{
 						// A null selection leaves the equipment unchanged, but the avatar is still
 						// refreshed.
@@ -287,7 +287,7 @@ namespace Briletro
 						}
 					}
 
-					if(_menuContext.itemListEquipType == ItemEquipType.None || _menuContext.itemListEquipType == ItemEquipType.SubEquip)
+					if(_menuContext.itemListEquipType == ItemEquipType.Equip || _menuContext.itemListEquipType == ItemEquipType.SubEquip)
 					{
 						_menuMain.CalculateCharacterStatus();
 					}

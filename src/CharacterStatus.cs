@@ -16,5 +16,40 @@ namespace Briletro
 
 		//! 習得スキルとスキルデッキ (スキルメニュー).
 		public StatusSkill statusSkill = new StatusSkill();
+
+		//! @name ステータスメニュー (status)
+		//@{
+		//! 計算済みのステータス (CalculateParameterAll).
+		public CharacterStatusParameter parameter = new CharacterStatusParameter();
+		//! 二刀流のパッシブを持つか (サーバーのステータスが決める).
+		public bool dualWeaponPassive;
+
+		public bool HasDualWeaponPassive()
+		{
+			return dualWeaponPassive;
+		}
+
+		/// <summary>
+		/// ステータスの計算 into parameter: the base values of the job at its level from the job
+		/// status master (the items' own values have no master table yet).
+		/// </summary>
+		public void CalculateParameterAll(MasterDatas masterDatas, SaveData saveData, ItemBag bag)
+		{
+			parameter.Calculate(this, masterDatas, bag);
+		}
+
+		/// <summary>
+		/// ジョブのパッシブが今のジョブで有効か: a skill bound to no job works for every job; one
+		/// limited to a job family only while the current job belongs to it.
+		/// </summary>
+		public bool CheckJobPassive(SkillData skill)
+		{
+			if (skill.jobLimit == 0)
+			{
+				return true;
+			}
+			return GlobalData.masterDatas.masterJobFamilyRelationData.CheckUsableJob(skill.jobLimit, growth.jobId);
+		}
+		//@}
 	}
 }

@@ -125,5 +125,7 @@ namespace Briletro
 		EnterField = 113,
 		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
 		CharacterRide = 114,
+		// status (145-159): the reply to an equipment change (EquipReq).
+		Equip = 145,
 	}
 }

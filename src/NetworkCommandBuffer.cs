@@ -44,5 +44,44 @@ namespace Briletro
 			req.RemoveItemUniqueId = itemUniqueId;
 			Send(req);
 		}
+
+		//! @name status: the status menu's requests
+		//@{
+		//! 通常装備の変更 (EventCode.Equip で答える).
+		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
+		}
+
+		public void SendMoodChange(string message)
+		{
+			Send(new MoodChangeReq(message));
+		}
+
+		public void SendDresserDividedTransReq(int characterId, int partsIndex)
+		{
+			Send(new DresserDividedTransReq(characterId, partsIndex));
+		}
+
+		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
+		{
+			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
+		}
+
+		public void SendCustomize(UniqueItemData uniqueItemData)
+		{
+			Send(new CustomizeReq(uniqueItemData.ToPacket()));
+		}
+		//@}
 	}
 }

@@ -26,5 +26,10 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
+		MoodChange = 60,
+		DresserDividedTrans = 61,
+		ItemUseInventory = 62,
+		Customize = 63,
 	}
 }

@@ -40,5 +40,9 @@ namespace Briletro
         public CharacterStatus currentCharacterStatus;
         public CharacterData currentCharacterData;
         public EquipData prevEquipData;
+        /// <summary>
+        /// The head avatar button of StatusMenuUI, whose label EquipModelLoader sets.
+        /// </summary>
+        public LegacyUIRawImageButton visibleHeadButton;
     }
 }

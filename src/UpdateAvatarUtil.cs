@@ -36,4 +36,64 @@ namespace Briletro
 			}
 		}
 	}
+	//! status: what the status menu asks of an item's look.
+	public static partial class UpdateAvatarUtil
+	{
+		/// <summary>
+		/// アバターとしての種類 of an item, from its category: weapons and shields, head gear, tops
+		/// (and the one-piece sets), bottoms, accessories; None for what is not worn.
+		/// </summary>
+		public static UpdateAvatar.AvatarDataCategory GetAvatarCategory(ItemData itemData)
+		{
+			ItemCategory category = itemData.itemCategory;
+			if ((category >= ItemCategory.Sword && category <= ItemCategory.DualWeapon) || category == ItemCategory.Shield)
+			{
+				return UpdateAvatar.AvatarDataCategory.Weapon;
+			}
+			switch (category)
+			{
+			case ItemCategory.HalfHelm:
+			case ItemCategory.FullFace:
+			case ItemCategory.Helm:
+			case ItemCategory.HeadAccessory:
+				return UpdateAvatar.AvatarDataCategory.Head;
+			case ItemCategory.Top:
+			case ItemCategory.Body:
+			case ItemCategory.Set:
+			case ItemCategory.FullSet:
+			case ItemCategory.Suits:
+			case ItemCategory.Hands:
+				return UpdateAvatar.AvatarDataCategory.Top;
+			case ItemCategory.Bottom:
+				return UpdateAvatar.AvatarDataCategory.Bottom;
+			case ItemCategory.Accessory:
+				return UpdateAvatar.AvatarDataCategory.Accessory;
+			}
+			return UpdateAvatar.AvatarDataCategory.None;
+		}
+
+		/// <summary>
+		/// 既定の染色色: the colour palette id of one sub colour of the item's look (the armor or
+		/// bottom record of its display id); 0 where the look has none.
+		/// </summary>
+		public static int GetAvatarColorId(ItemData itemData, int displayId, MasterDatas masterDatas, int subColorIndex)
+		{
+			AvatarArmorData armorData = null;
+			switch (GetAvatarCategory(itemData))
+			{
+			case UpdateAvatar.AvatarDataCategory.Top:
+			case UpdateAvatar.AvatarDataCategory.Head:
+				armorData = masterDatas.masterAvatarArmorData.GetById(displayId);
+				break;
+			case UpdateAvatar.AvatarDataCategory.Bottom:
+				armorData = masterDatas.masterAvatarBottomData.GetById(displayId);
+				break;
+			}
+			if (armorData == null || armorData.subColorIds == null || subColorIndex < 0 || subColorIndex >= armorData.subColorIds.Length)
+			{
+				return 0;
+			}
+			return armorData.subColorIds[subColorIndex];
+		}
+	}
 }
