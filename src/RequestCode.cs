@@ -31,5 +31,8 @@ namespace Briletro
 		DresserDividedTrans = 61,
 		ItemUseInventory = 62,
 		Customize = 63,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }
