@@ -73,8 +73,10 @@ namespace Briletro
 			_bootScript.RegistCoroutine("boot");
 			_bootScript.LoadExecute("boot", new LuaNativeFunctionEntry[0]);
 
-			// The title flow becomes the first scene once it is written; until then none runs.
-			_scene = null;
+			// The first scene is the title flow; after the login it hands over to the field.
+			TitleMain title = new TitleMain(GlobalData.saveData, GlobalData.gameConfigData, pushTool);
+			title.Start();
+			_scene = title;
 		}
 
 		void Update()
@@ -117,8 +119,10 @@ namespace Briletro
 				_scene.Update();
 				if (_scene.IsFinished())
 				{
+					TitleMain title = _scene as TitleMain;
+					IScene next = (title != null) ? title.nextScene : null;
 					_scene.Destroy();
-					_scene = null;
+					_scene = next;
 				}
 			}
 
@@ -172,6 +176,7 @@ namespace Briletro
 		public CrashReportingTool crashReportingTool = new CrashReportingTool();	//! クラッシュレポート.
 		public Xigncode xigncode = new Xigncode();									//! チート対策, reached through the Java bridge: Android only.
 		public FacebookService facebookService = new FacebookService();
+		public PushTool pushTool = new PushTool();									//! プッシュ通知. The title starts it once signed in.
 
 		void StartPlatformServices()
 		{
@@ -190,6 +195,7 @@ namespace Briletro
 		void StopPlatformServices()
 		{
 			purchaser.Terminate();
+			pushTool.Terminate();
 			socialService.Terminate();
 			facebookService.Terminate();
 			trackingTool.Terminate();
