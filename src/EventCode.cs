@@ -127,5 +127,12 @@ namespace Briletro
 		CharacterRide = 114,
 		// status (145-159): the reply to an equipment change (EquipReq).
 		Equip = 145,
+		// title: walking and presence (115-129).
+		BondInviteResponse = 115,
+		DealingState = 116,
+		DealingRefusal = 117,
+		ApplyPvPBattle = 118,
+		ApplyPvPBattleInfo = 119,
+		BattleEntrant = 120,
 	}
 }

@@ -34,5 +34,10 @@ namespace Briletro
 
 		// world (180-230)
 		QuestTriggerIn = 180,
+		// title: walking and presence (20-39).
+		Move = 20,
+		DealingProgress = 21,
+		DealingItemChoice = 22,
+		BondConfirm = 23,
 	}
 }
