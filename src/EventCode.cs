@@ -125,6 +125,8 @@ namespace Briletro
 		EnterField = 113,
 		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
 		CharacterRide = 114,
+		// status (145-159): the reply to an equipment change (EquipReq).
+		Equip = 145,
 		// title: walking and presence (115-129).
 		BondInviteResponse = 115,
 		DealingState = 116,

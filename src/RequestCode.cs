@@ -49,6 +49,12 @@ namespace Briletro
 		// world (180-230)
 		QuestTriggerIn = 180,
 
+		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
+		MoodChange = 60,
+		DresserDividedTrans = 61,
+		ItemUseInventory = 62,
+		Customize = 63,
+
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
