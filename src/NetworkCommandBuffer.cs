@@ -45,6 +45,79 @@ namespace Briletro
 			Send(req);
 		}
 
+		//! @name status: the status menu's requests
+		//@{
+		//! 通常装備の変更 (EventCode.Equip で答える).
+		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
+		}
+
+		public void SendMoodChange(string message)
+		{
+			Send(new MoodChangeReq(message));
+		}
+
+		public void SendDresserDividedTransReq(int characterId, int partsIndex)
+		{
+			Send(new DresserDividedTransReq(characterId, partsIndex));
+		}
+
+		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
+		{
+			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
+		}
+
+		public void SendCustomize(UniqueItemData uniqueItemData)
+		{
+			Send(new CustomizeReq(uniqueItemData.ToPacket()));
+		}
+		//@}
+		//-----------------------------------------------------------
+		// title: walking and presence
+		//-----------------------------------------------------------
+		/// <summary>
+		/// The player's new place; others see it as a MoveEvent.
+		/// </summary>
+		public void SendMove(UnityEngine.Vector3 position, float rotationY, MoveInterpolation moveMode)
+		{
+			Send(new MoveReq(new Vector3Parameter(position.x, position.y, position.z), rotationY, moveMode));
+		}
+
+		/// <summary>
+		/// Moves the trade on to the state (Cancel with id 0 cancels the current one).
+		/// </summary>
+		public void SendDealingProgress(int dealingId, DealingState state)
+		{
+			Send(new DealingProgressReq(dealingId, state));
+		}
+
+		/// <summary>
+		/// Offers the items and money in the trade.
+		/// </summary>
+		public void SendDealingItemChoice(int dealingId, TradePacketParameter tradeDataPacket)
+		{
+			Send(new DealingItemChoiceReq(dealingId, tradeDataPacket));
+		}
+
+		/// <summary>
+		/// Joins (accept) or declines the bond that invited this player.
+		/// </summary>
+		public void SendBondConfirm(int bondId, bool accept)
+		{
+			Send(new BondConfirmReq(bondId, accept));
+		}
+
 		// ---- menus: skill menu, job weapon menu, ride screens ----
 
 		/// <summary>
@@ -158,80 +231,6 @@ namespace Briletro
 		public void SendCharacterRideGetHarvestReq(long lostItemUniqueId)
 		{
 			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
-		}
-
-
-		//! @name status: the status menu's requests
-		//@{
-		//! 通常装備の変更 (EventCode.Equip で答える).
-		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
-		}
-
-		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
-		}
-
-		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
-		}
-
-		public void SendMoodChange(string message)
-		{
-			Send(new MoodChangeReq(message));
-		}
-
-		public void SendDresserDividedTransReq(int characterId, int partsIndex)
-		{
-			Send(new DresserDividedTransReq(characterId, partsIndex));
-		}
-
-		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
-		{
-			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
-		}
-
-		public void SendCustomize(UniqueItemData uniqueItemData)
-		{
-			Send(new CustomizeReq(uniqueItemData.ToPacket()));
-		}
-		//@}
-		//-----------------------------------------------------------
-		// title: walking and presence
-		//-----------------------------------------------------------
-		/// <summary>
-		/// The player's new place; others see it as a MoveEvent.
-		/// </summary>
-		public void SendMove(UnityEngine.Vector3 position, float rotationY, MoveInterpolation moveMode)
-		{
-			Send(new MoveReq(new Vector3Parameter(position.x, position.y, position.z), rotationY, moveMode));
-		}
-
-		/// <summary>
-		/// Moves the trade on to the state (Cancel with id 0 cancels the current one).
-		/// </summary>
-		public void SendDealingProgress(int dealingId, DealingState state)
-		{
-			Send(new DealingProgressReq(dealingId, state));
-		}
-
-		/// <summary>
-		/// Offers the items and money in the trade.
-		/// </summary>
-		public void SendDealingItemChoice(int dealingId, TradePacketParameter tradeDataPacket)
-		{
-			Send(new DealingItemChoiceReq(dealingId, tradeDataPacket));
-		}
-
-		/// <summary>
-		/// Joins (accept) or declines the bond that invited this player.
-		/// </summary>
-		public void SendBondConfirm(int bondId, bool accept)
-		{
-			Send(new BondConfirmReq(bondId, accept));
 		}
 	}
 }

@@ -26,6 +26,11 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
+		MoodChange = 60,
+		DresserDividedTrans = 61,
+		ItemUseInventory = 62,
+		Customize = 63,
 		// menus (80-109): the skill, job weapon and ride screens. Each operation has its own code,
 		// so the server stand-in can answer each with its own events.
 		CharacterRideGetList = 80,
@@ -48,12 +53,6 @@ namespace Briletro
 
 		// world (180-230)
 		QuestTriggerIn = 180,
-
-		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
-		MoodChange = 60,
-		DresserDividedTrans = 61,
-		ItemUseInventory = 62,
-		Customize = 63,
 
 		// title: walking and presence (20-39).
 		Move = 20,
