@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Briletro;
 using Briletro.GameServer;
@@ -79,6 +80,111 @@ namespace Briletro.Tests
 			{
 				Hardware.Terminate();
 				EngineLoop.Reset();
+			}
+		}
+
+		/// Runs GameMain's frames, the game's own title flow, with a fresh save and the settings pointing
+		/// at the given server port (0: no server).
+		sealed class GameRun : IDisposable
+		{
+			readonly string _folder = Path.Combine(Path.GetTempPath(), "briletro-title-" + Guid.NewGuid().ToString("N"));
+			readonly string _previousPath = Application.persistentDataPath;
+			readonly SaveData _previousSave = GlobalData.saveData;
+			readonly GameConfigData _previousConfig = GlobalData.gameConfigData;
+			public readonly GameMain main;
+
+			public GameRun(int port)
+			{
+				EngineLoop.Reset();
+				UICanvasManager.getInstance().deleteAll();
+				UIGlobal.uiManager = new UIManager();
+				Directory.CreateDirectory(_folder);
+				Application.persistentDataPath = _folder;
+				GlobalData.saveData = SaveData.Load();
+				string config = Path.Combine(_folder, "GameConfig.json");
+				File.WriteAllText(config, "{ \"clientNetworkVersion\": 4, \"gameServers\": [ { \"host\": \"127.0.0.1:" + port + "\" } ], \"urls\": { \"terms\": \"http://127.0.0.1:8080/terms\" } }");
+				GlobalData.gameConfigData = new GameConfigData(config);
+				main = new GameObject("GameMain").AddComponent<GameMain>();
+			}
+
+			public IScene Scene => (IScene)typeof(GameMain).GetField("_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+
+			/// Runs frames until the object at path shows, clicks it, and runs frames until it has gone.
+			public void Click(string path)
+			{
+				GameObject target = null;
+				Until(() => (target = GameObject.Find(path)) != null);
+				Assert.True(target != null, "not shown: " + path);
+				EngineLoop.Click(target);
+				Until(() => GameObject.Find(path) != target);
+			}
+
+			public void Until(Func<bool> done)
+			{
+				var until = DateTime.UtcNow.AddSeconds(10);
+				while (!done() && DateTime.UtcNow < until) { EngineLoop.Frame(); Thread.Sleep(2); }
+			}
+
+			public void Dispose()
+			{
+				EngineLoop.Quit();
+				EngineLoop.Reset();
+				GlobalData.saveData = _previousSave;
+				GlobalData.gameConfigData = _previousConfig;
+				Application.persistentDataPath = _previousPath;
+				Directory.Delete(_folder, true);
+			}
+		}
+
+		const string Popup = "UICanvasRoot/UICanvas26/UIPopupWindow/";
+
+		[Fact]
+		public void TitleFlowAgreesSignsInCreatesTheMissingCharacterLogsInAndStartsTheField()
+		{
+			var settings = Path.Combine(AppContext.BaseDirectory, "GameServer.NewAccount.json");
+			var json = File.ReadAllText(settings).Replace("5055", "0");
+			var copy = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(copy, json.Replace("\"replies.new-account.json\"", System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.new-account.json"))));
+			var server = new StandInServer(copy);
+			File.Delete(copy);
+			server.Start();
+			try
+			{
+				using (var run = new GameRun(server.Port))
+				{
+					// Terms (agree), then the popup that names the character to be created (OK).
+					run.Click(Popup + "PopupButton2");
+					run.Click(Popup + "PopupButton0");
+					run.Until(() => run.Scene is FieldMain);
+
+					FieldMain field = Assert.IsType<FieldMain>(run.Scene);
+					run.Until(() => field.GetState() == FieldState.WalkNormal);
+					Assert.Equal(FieldState.WalkNormal, field.GetState());
+					// Character list, create, login: one request each; the agreement is saved.
+					Assert.Equal(3, server.Answered);
+					Assert.Equal(1, GlobalData.saveData.configData.GetAgreeTermsVersion());
+					Assert.True(run.main.pushTool.IsReady());
+					Assert.Empty(EngineLoop.exceptions);
+				}
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void DecliningTheTermsEndsTheTitleFlowWithoutSigningIn()
+		{
+			using (var run = new GameRun(0))
+			{
+				run.Click(Popup + "PopupButton3");
+				run.Until(() => run.Scene == null);
+
+				Assert.Null(run.Scene);
+				Assert.Null(run.main.GetComponent<GarnorexAuthObject>());
+				Assert.False(run.main.pushTool.IsReady());
+				Assert.Equal(0, GlobalData.saveData.configData.GetAgreeTermsVersion());
 			}
 		}
 }
