@@ -220,5 +220,10 @@ namespace Briletro
 		/// What the character does in battle: the one it looks at.
 		/// </summary>
 		public CharacterBattleContext battleContext = new CharacterBattleContext();
+
+		/// <summary>
+		/// The script an NPC runs when talked to or approached (0: none).
+		/// </summary>
+		public int scriptId;
 	}
 }

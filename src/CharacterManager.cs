@@ -47,5 +47,26 @@ namespace Briletro
 			}
 			Object.Destroy(character.selfTransform.gameObject);
 		}
+	
+		// ---- world helper ----
+
+		public void AddCharacter(Character character)
+		{
+			_characters.Add(character);
+		}
+
+		/// <summary>
+		/// One frame of every character's movement.
+		/// </summary>
+		public void Update(float deltaTime)
+		{
+			foreach (Character character in _characters.ToArray())
+			{
+				if (!Character.IsNullOrDestroy(character))
+				{
+					character.UpdateMove(deltaTime);
+				}
+			}
+		}
 	}
 }

@@ -47,5 +47,10 @@ namespace Briletro
 		/// The field's triggers (world helper).
 		/// </summary>
 		public TriggerManager triggerManager = new TriggerManager();
+	
+		/// <summary>
+		/// The object tables of the present map (world helper).
+		/// </summary>
+		public MapObjectResource mapObjectResource = new MapObjectResource();
 	}
 }

@@ -122,6 +122,7 @@ namespace Briletro
 
 		public void Update()
 		{
+			UpdateWorld();
 			switch (_state)
 			{
 			case FieldState.None:
@@ -217,6 +218,55 @@ namespace Briletro
 			mapChangeHousingCharacterId = characterId;
 			mapChangeHousingRoomId = roomId;
 			mapChangeHousingPortalId = portalId;
+		}
+	
+		// ---- the map, its triggers and scripts (world helper) ----
+
+		public MapManager mapManager = MapManager.GetInstance();
+
+		public MapScriptPlayer mapScriptPlayer = new MapScriptPlayer();
+
+		/// <summary>
+		/// Makes mapId the field's map: its record, its script, and its map triggers, which run
+		/// the map script's TriggerIn with their id when the leader steps in.
+		/// </summary>
+		public void LoadMap(int mapId)
+		{
+			mapManager.Load(mapId, GlobalData.masterDatas.masterMapData);
+			mapScriptPlayer.Load(mapId);
+			fieldContext.mapObjectResource.Load(mapId, GlobalData.masterDatas);
+			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
+			{
+				if (data.triggerType != MapTriggerType.Map)
+				{
+					continue;
+				}
+				MapTrigger trigger = new MapTrigger(mapScriptPlayer);
+				trigger.SetTriggerId(data.id);
+				trigger.SetPosition(data.position);
+				trigger.SetRotation(UnityEngine.Quaternion.AngleAxis(data.rotationY, UnityEngine.Vector3.up));
+				trigger.SetRadius(data.radius);
+				fieldContext.triggerManager.Add(trigger);
+			}
+		}
+
+		/// <summary>
+		/// Each frame: the characters move, the scripts run, and while walking the leader's
+		/// place is checked against the triggers.
+		/// </summary>
+		private void UpdateWorld()
+		{
+			CharacterManager characterManager = fieldContext.characterManager;
+			if (characterManager != null)
+			{
+				characterManager.Update(UnityEngine.Time.deltaTime);
+				if (_state == FieldState.WalkNormal)
+				{
+					fieldContext.triggerManager.Update(characterManager.GetLeaderCharacter());
+				}
+			}
+			mapScriptPlayer.Update();
+			sceneList.Update();
 		}
 	}
 }
