@@ -200,6 +200,31 @@ namespace Briletro
 				_motionState = CharacterMotionStateType.Idle;
 			}
 		}
+	
+		// ---- model and battle (world) ----
+
+		/// <summary>
+		/// True once the model is loaded and put under the character.
+		/// </summary>
+		public bool IsModelReady()
+		{
+			return modelObject != null;
+		}
+
+		public Vector3 GetPosition()
+		{
+			return Position;
+		}
+
+		/// <summary>
+		/// What the character does in battle: the one it looks at.
+		/// </summary>
+		public CharacterBattleContext battleContext = new CharacterBattleContext();
+
+		/// <summary>
+		/// The script an NPC runs when talked to or approached (0: none).
+		/// </summary>
+		public int scriptId;
 	}
 
 	// title: presence (ServerFollowCharacterBrain, UIFieldTargetMenu).
