@@ -15,7 +15,7 @@ namespace Briletro
 	/// goes back to walking. A mode is entered only while the field UI may be operated
 	/// (IsUIFieldControlEnabled): walking, or the system menu, whose items lead on to other modes.
 	/// </summary>
-	public class FieldMain : IScene
+	public partial class FieldMain : IScene
 	{
 		public FieldContext fieldContext;
 
@@ -85,6 +85,7 @@ namespace Briletro
 			UIGlobal.uiManager.instantiateAndAdd(fieldContext.uiField);
 			_sideMainMenu = new ImproveSidePanelMainMenu(this, fieldContext.uiField, fieldContext.messageResource);
 			_sideMainMenu.Open(fieldContext.uiField.uiImproveSidePanel);
+			StartPresence();
 			_state = FieldState.WalkStart;
 		}
 
@@ -164,6 +165,7 @@ namespace Briletro
 			{
 				netField.Update(_modeScene);
 			}
+			UpdatePresence();
 			UpdateWorld();
 			switch (_state)
 			{
@@ -330,6 +332,129 @@ namespace Briletro
 			}
 			mapScriptPlayer.Update();
 			sceneList.Update();
+		}
+	}
+
+	// ---- walking and presence (title helper) ----
+	public partial class FieldMain
+	{
+		public NetworkControllerForWalk netWalk;
+		public NetworkControllerForDealing netDealing;
+		public NetworkControllerForDuel netDuel;
+		public NetworkControllerForBondInvite netBondInvite;
+		private FieldNetworkBondInviteUpdater _bondInviteUpdater;
+		//! 他のキャラクタに付いて歩くキャラクタ(入場者のparentObjectId)の頭脳.
+		private System.Collections.Generic.Dictionary<Character, ServerFollowCharacterBrain> _followBrains = new System.Collections.Generic.Dictionary<Character, ServerFollowCharacterBrain>();
+
+		/// <summary>
+		/// The controllers of the others on the field: walking (its own queue, popped each frame),
+		/// trading and duels (their events handed to them by netField), bond invites (drained by
+		/// the updater into the field's receiver).
+		/// </summary>
+		private void StartPresence()
+		{
+			netWalk = new NetworkControllerForWalk(fieldContext.sendBuffer);
+			netDealing = new NetworkControllerForDealing(fieldContext.sendBuffer);
+			netDuel = new NetworkControllerForDuel();
+			netBondInvite = new NetworkControllerForBondInvite();
+			netField.walkReceiveBuffer = netWalk.receiveBuffer;
+			netField.AddReceiver(netDealing);
+			netField.AddReceiver(netDuel);
+			_bondInviteUpdater = new FieldNetworkBondInviteUpdater(this, new FieldNetworkReceiver(this));
+		}
+
+		/// <summary>
+		/// Each frame: entrants come onto the field as characters (a follower with its brain),
+		/// leavers go, movers walk to their new place; the leader's own moves are sent; a bond
+		/// invite opens BondAcceptInviteMode while the field may be operated.
+		/// </summary>
+		private void UpdatePresence()
+		{
+			if (netWalk == null)
+			{
+				return;
+			}
+			_bondInviteUpdater.Update();
+			CharacterManager characterManager = fieldContext.characterManager;
+			bool popped = true;
+			while (popped)
+			{
+				popped = false;
+				EntrantCharacter entrant = netWalk.PopEntrantEventForField();
+				if (entrant != null)
+				{
+					popped = true;
+					AddEntrant(entrant);
+				}
+				FieldLeavingEvent leaving = netWalk.PopFieldLeavingEvent();
+				if (leaving != null)
+				{
+					popped = true;
+					Character character = characterManager.GetUserById(leaving.objectId);
+					if (character != null)
+					{
+						_followBrains.Remove(character);
+						characterManager.RemoveCharacter(character);
+					}
+				}
+				MoveEvent move = netWalk.PopMoveEvent();
+				if (move != null)
+				{
+					popped = true;
+					Character character = characterManager.GetUserById(move.objectId);
+					if (character != null && move.position != null)
+					{
+						character.InputNextStatus(new UnityEngine.Vector3(move.position.x, move.position.y, move.position.z), UnityEngine.Quaternion.Euler(0f, move.rotationY, 0f));
+						character.SetNextMotion(CharacterMotionStateType.Walk);
+					}
+				}
+				// The battle flags only update the entrants kept for a resume; field changes have
+				// no handler here.
+				popped |= netWalk.PopEntrantBattleChangedEvent() != null;
+				popped |= netWalk.PopAbleToEnterBattleEvent() != null;
+				popped |= netWalk.PopReplaceFieldEvent() != null;
+				popped |= netWalk.PopExitFieldEvent() != null;
+			}
+			foreach (ServerFollowCharacterBrain brain in new System.Collections.Generic.List<ServerFollowCharacterBrain>(_followBrains.Values))
+			{
+				brain.Update(UnityEngine.Time.deltaTime);
+			}
+
+			// A field started without a connection (no sendBuffer) sends nothing.
+			Character leader = GetLeaderCharacter();
+			if (leader != null && _state == FieldState.WalkNormal && fieldContext.sendBuffer != null)
+			{
+				netWalk.SendMove(leader.Position, leader.Rotation.eulerAngles.y, default(MoveInterpolation));
+			}
+			netDealing.update();
+
+			if (netBondInvite.isInvited())
+			{
+				FieldBondAcceptInviteScene scene = new FieldBondAcceptInviteScene();
+				scene.Start(fieldContext, netBondInvite);
+				ChangeMode(FieldState.BondAcceptInviteMode, scene);
+			}
+		}
+
+		private void AddEntrant(EntrantCharacter entrant)
+		{
+			CharacterManager characterManager = fieldContext.characterManager;
+			Character character = characterManager.GetUserById(entrant.objectId);
+			if (character == null)
+			{
+				character = new Character(entrant.name);
+				character.NetworkId = entrant.objectId;
+				characterManager.AddCharacter(character);
+			}
+			character.Position = entrant.position;
+			character.Rotation = UnityEngine.Quaternion.Euler(0f, entrant.rotationY, 0f);
+			character.parentCharacterId = entrant.parentObjectId;
+			if (entrant.parentObjectId != 0 && !_followBrains.ContainsKey(character))
+			{
+				ServerFollowCharacterBrain brain = new ServerFollowCharacterBrain();
+				brain.Start(character, characterManager);
+				_followBrains.Add(character, brain);
+			}
 		}
 	}
 }

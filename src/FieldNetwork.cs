@@ -13,7 +13,7 @@ namespace Briletro
 	/// one class, the one named after the event's trade (OnRecvInventoryUpdateEventForHarvest for a
 	/// harvest) is taken, else the one named after the class alone (OnRecvInventoryUpdateEvent).
 	/// </summary>
-	public class FieldNetwork
+	public partial class FieldNetwork
 	{
 		public EventPacketQueue receiveBuffer = new EventPacketQueue();
 
@@ -50,7 +50,11 @@ namespace Briletro
 			}
 			while (receiveBuffer.EventList.Count > 0)
 			{
-				Dispatch(receiveBuffer.PopEvent(), modeScene);
+				SerializedEventBytes eventBytes = receiveBuffer.PopEvent();
+				if (!Route(eventBytes))
+				{
+					Dispatch(eventBytes, modeScene);
+				}
 			}
 			if (peer != null)
 			{
@@ -172,6 +176,49 @@ namespace Briletro
 			}
 			TradeType tradeType = (TradeType)field.GetValue(packet);
 			return tradeType == TradeType.None ? null : tradeType.ToString();
+		}
+	}
+
+	// ---- walking and presence (title helper) ----
+	public partial class FieldNetwork
+	{
+		/// <summary>
+		/// The bond invite events, drained by FieldNetworkBondInviteUpdater.
+		/// </summary>
+		public EventPacketQueue bondInviteReceiveBuffer = new EventPacketQueue();
+
+		/// <summary>
+		/// The queue of the field's NetworkControllerForWalk (entrants, leavings, moves, battle
+		/// flags, field changes), which the field pops in order; null: those events are dispatched.
+		/// </summary>
+		public EventPacketQueue walkReceiveBuffer;
+
+		/// <summary>
+		/// Puts an event that has its own queue there; false for the others.
+		/// </summary>
+		private bool Route(SerializedEventBytes eventBytes)
+		{
+			switch (eventBytes.GetEventCode())
+			{
+			case EventCode.BondInvite:
+			case EventCode.BondConfirm:
+				bondInviteReceiveBuffer.Add(eventBytes);
+				return true;
+			case EventCode.FieldEntrant:
+			case EventCode.FieldLeaving:
+			case EventCode.Move:
+			case EventCode.EntrantBattleChanged:
+			case EventCode.AbleToEnterBattle:
+			case EventCode.ReplaceField:
+			case EventCode.ExitField:
+				if (walkReceiveBuffer == null)
+				{
+					return false;
+				}
+				walkReceiveBuffer.Add(eventBytes);
+				return true;
+			}
+			return false;
 		}
 	}
 }

@@ -191,7 +191,7 @@ namespace Briletro
 						fieldContext.sendBuffer = new NetworkCommandBuffer(_login.networkClient);
 						fieldContext.connectingIcon = _connectingIcon;
 						FieldMain field = new FieldMain(fieldContext);
-						field.Start();
+						field.Start(_login.networkClient);
 						nextScene = field;
 						_login = null;
 						_step = Step.Finished;
