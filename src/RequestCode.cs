@@ -59,5 +59,8 @@ namespace Briletro
 		DealingProgress = 21,
 		DealingItemChoice = 22,
 		BondConfirm = 23,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }
