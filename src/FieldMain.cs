@@ -15,7 +15,7 @@ namespace Briletro
 	/// goes back to walking. A mode is entered only while the field UI may be operated
 	/// (IsUIFieldControlEnabled): walking, or the system menu, whose items lead on to other modes.
 	/// </summary>
-	public class FieldMain : IScene
+	public partial class FieldMain : IScene
 	{
 		public FieldContext fieldContext;
 
@@ -45,6 +45,8 @@ namespace Briletro
 		private IScene _modeScene;
 		//! The field's menu title, shown (with its back button) by a mode whose screen is not written yet.
 		private UIFieldMenuTitle _uiMenuTitle;
+		//! SystemMenuMode is hosted by the system menu's side panel (FieldMain.SystemMenu.cs), which leaves it.
+		private bool _sidePanelHosted;
 		private bool _finished;
 
 		public FieldMain(FieldContext fieldContext)
@@ -81,7 +83,7 @@ namespace Briletro
 			fieldResource.Load();
 
 			LegacyUICreator uiCreator = new LegacyUICreator();
-			fieldContext.uiField = new UIField(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD), uiCreator, fieldResource);
+			fieldContext.uiField = new UIField(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD), uiCreator, this);
 			UIGlobal.uiManager.instantiateAndAdd(fieldContext.uiField);
 			_sideMainMenu = new ImproveSidePanelMainMenu(this, fieldContext.uiField, fieldContext.messageResource);
 			_sideMainMenu.Open(fieldContext.uiField.uiImproveSidePanel);
@@ -133,7 +135,12 @@ namespace Briletro
 			_state = mode;
 			_modeScene = scene;
 			fieldContext.uiField.SetFullScreen(mode != FieldState.SystemMenuMode);
-			if (scene == null)
+			_sidePanelHosted = false;
+			if (mode == FieldState.SystemMenuMode)
+			{
+				OpenSystemMenu(ref _sidePanelHosted);
+			}
+			if (scene == null && !_sidePanelHosted)
 			{
 				_uiMenuTitle = new UIFieldMenuTitle(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU));
 				UIGlobal.uiManager.instantiateAndAdd(_uiMenuTitle);
@@ -149,6 +156,7 @@ namespace Briletro
 		public void ReturnToWalk()
 		{
 			DestroyMenuTitle();
+			_sidePanelHosted = false;
 			if (_modeScene != null)
 			{
 				IScene scene = _modeScene;
@@ -182,6 +190,9 @@ namespace Briletro
 			}
 		}
 
+		//! Opens the system menu's side panel where it is in the build (FieldMain.SystemMenu.cs).
+		partial void OpenSystemMenu(ref bool opened);
+
 		private void DestroyMenuTitle()
 		{
 			if (_uiMenuTitle != null)
@@ -199,6 +210,10 @@ namespace Briletro
 		{
 			if (_modeScene == null)
 			{
+				if (_sidePanelHosted)
+				{
+					return;
+				}
 				if (_uiMenuTitle == null || _uiMenuTitle.getPushedBackButton())
 				{
 					ReturnToWalk();

@@ -97,5 +97,11 @@ namespace Briletro
 			}
 			return RectTransformExtension.RectangleContainsScreenPoint(rectTransform, e.position, e.pressEventCamera);
 		}
+	
+		//! The button's transform (the tutorial guide points at it).
+		public RectTransform GetTransform()
+		{
+			return rectTransform;
+		}
 	}
 }

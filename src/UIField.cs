@@ -2,22 +2,25 @@ namespace Briletro
 {
 	/// <summary>
 	/// The field's own UI (FieldContext.uiField): the side panel with the main menu
-	/// (uiImproveSidePanel), and the shop banner beside it. The field
+	/// (uiImproveSidePanel), the shop banner beside it and the
+	/// system menu's side panel (UIField.SidePanel.cs). The field
 	/// builds it at its start and tells it when a screen covers the field (SetFullScreen).
 	/// </summary>
-	public class UIField : UIControllable
+	public partial class UIField : UIControllable
 	{
 		public ImproveUISidePanelController uiImproveSidePanel;
 		public UIShopBanner uiShopBanner;
 
 		private LegacyUICreator _uiCreator;
-		private FieldResource _fieldResource;
+		private FieldMain _field;
+		private FieldMessageResource _message;
 		private bool _fullScreen;
 
-		public UIField(UICanvas uiCanvas, LegacyUICreator uiCreator, FieldResource fieldResource) : base(uiCanvas)
+		public UIField(UICanvas uiCanvas, LegacyUICreator uiCreator, FieldMain field) : base(uiCanvas)
 		{
 			_uiCreator = uiCreator;
-			_fieldResource = fieldResource;
+			_field = field;
+			_message = field.fieldContext.messageResource;
 		}
 
 		protected override void createObjects()
@@ -25,6 +28,7 @@ namespace Briletro
 			UICanvas menuCanvas = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU);
 			uiImproveSidePanel = new ImproveUISidePanelController(menuCanvas, _uiCreator);
 			uiShopBanner = new UIShopBanner(menuCanvas, _uiCreator);
+			CreateSidePanel();
 		}
 
 		protected override void destroyObjects()
@@ -42,6 +46,9 @@ namespace Briletro
 		{
 			uiImproveSidePanel.Update();
 		}
+
+		//! Builds the system menu's side panel where it is in the build (UIField.SidePanel.cs).
+		partial void CreateSidePanel();
 
 		/// <summary>
 		/// Whether a screen covers the whole field now; the field's own icons stay hidden meanwhile.

@@ -83,12 +83,12 @@ namespace Briletro.Tests
 			Frame(field);
 			Assert.Equal(FieldState.WalkNormal, field.GetState());
 
+			// The side menu's System button opens the system menu.
 			Assert.True(EngineLoop.Click(Find("SideMenuButton5")));
-			Frame(field);
-			Frame(field);
+			for (int i = 0; i < 10; i++) Frame(field);
 			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
 		}
-	
+
 		class Screen : IScene
 		{
 			public int updates;
