@@ -58,6 +58,7 @@ namespace Briletro
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
 	
+
 		/// <summary>
 		/// The object tables of the present map (world helper).
 		/// </summary>

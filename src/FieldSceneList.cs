@@ -20,6 +20,7 @@ namespace Briletro
 		}
 
 			// ---- script players (world helper) ----
+		// ---- script players (world helper) ----
 
 		//! NPCの会話スクリプト
 		public ActorScriptPlayer actorScriptPlayer = new ActorScriptPlayer(new ScriptEventPlayer(null));
