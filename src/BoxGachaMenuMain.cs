@@ -834,7 +834,7 @@ namespace Briletro
 		/// rewards are multiplied by the drawn stack. Entries with itemId 0 add no item line; their
 		/// zell goes into gold.
 		/// </summary>
-		private TradeData CreateTradeData(BoxGachaItemLineupData lineup, BoxGachaItemMstIdWithStackParameter[] statusList)
+		private TradeData CreateTradeData(BoxGachaLineupData lineup, BoxGachaItemMstIdWithStackParameter[] statusList)
 		{
 			TradeData result = new TradeData();
 			List<UniqueItemData> list = new List<UniqueItemData>();

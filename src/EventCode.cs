@@ -125,5 +125,9 @@ namespace Briletro
 		EnterField = 113,
 		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
 		CharacterRide = 114,
+		// shop (180-199): box gacha.
+		BoxGachaItemGet = 180,
+		BoxGachaReset = 181,
+		BoxGachaItemList = 182,
 	}
 }

@@ -44,5 +44,66 @@ namespace Briletro
 			req.RemoveItemUniqueId = itemUniqueId;
 			Send(req);
 		}
+
+		// shop: box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+
+		/// <summary>
+		/// Draws orderCount times from the box; answered by BoxGachaItemGetEvent (then an
+		/// InventoryUpdateEvent on success).
+		/// </summary>
+		public void SendBoxGachaItemGet(int boxGachaId, int orderCount)
+		{
+			BoxGachaReq req = new BoxGachaReq(RequestCode.BoxGachaItemGet, boxGachaId);
+			req.OrderCount = orderCount;
+			Send(req);
+		}
+
+		//! 箱を元に戻す; answered by BoxGachaResetEvent.
+		public void SendBoxGachaReset(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaReset, boxGachaId));
+		}
+
+		//! 箱の中身を聞く; answered by BoxGachaItemListEvent.
+		public void SendBoxGachaItemList(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaItemList, boxGachaId));
+		}
+
+		//! クエスト報酬の交換内容を聞く; answered by TradeEvent.
+		public void SendQuestRewardTrade(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardTrade, questRewardId));
+		}
+
+		//! クエスト報酬を受け取る; answered by InventoryUpdateEvent.
+		public void SendQuestRewardInventory(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardInventory, questRewardId));
+		}
+
+		//! 宝箱を開けて中身を受け取る; answered by InventoryUpdateEvent.
+		public void SendDropChestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.DropChestInventory, tradeId));
+		}
+
+		//! 採取物を受け取る; answered by InventoryUpdateEvent.
+		public void SendHarvestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.HarvestInventory, tradeId));
+		}
+
+		//! 宝物を受け取る; answered by InventoryUpdateEvent.
+		public void SendTreasureInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.TreasureInventory, tradeId));
+		}
+
+		//! 届いたサプライズアイテムを受け取る (the oldest one); answered by InventoryUpdateEvent.
+		public void SendGetSurpriseItemPresent()
+		{
+			Send(new TradeIdReq(RequestCode.GetSurpriseItemPresent, 0));
+		}
 	}
 }

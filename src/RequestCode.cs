@@ -26,5 +26,15 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+		BoxGachaItemGet = 110,
+		BoxGachaReset = 111,
+		BoxGachaItemList = 112,
+		QuestRewardTrade = 113,
+		QuestRewardInventory = 114,
+		DropChestInventory = 115,
+		HarvestInventory = 116,
+		TreasureInventory = 117,
+		GetSurpriseItemPresent = 118,
 	}
 }

@@ -153,7 +153,7 @@ namespace Briletro
 			UIGlobal.uiManager.instantiateAndAdd (_uiObserver);			
 			
 			//システムメニュー作成
-			_uiSideMenu = new LegacyUISideMenu (UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.SYSTEM_MENU) );
+			_uiSideMenu = new LegacyUISideMenu (UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.SYSTEM_MENU), new LegacyUICreator() );
 			_uiSideMenu.SetTitleButton (_message.fieldMessage.GetMessage(1013), LegacyUIMenuButtonType.Normal);
 
 			_uiSideMenu.pointerUpCallBack = OnPointerUpMenu;
@@ -352,14 +352,14 @@ namespace Briletro
 			// or trade window is shown.
 			if(_state == StateId.CheckDoneReward)
 			{
-				if(tradeData.responseCode != TradeResponseCode.Success)
+				if(tradeData.responseCode != TradeEventResponseCode.OK)
 				{
 					doneRewardList.Add(selectedReward);
 				}
 				waitRewardCheck = false;
 				return;
 			}
-			if(tradeData.responseCode != TradeResponseCode.Success)
+			if(tradeData.responseCode != TradeEventResponseCode.OK)
 			{
 				if(_uiAlert == null)
 				{
@@ -378,7 +378,7 @@ namespace Briletro
 			if(_trade == null)
 			{
 				// The trade window is created once and reused with resume on later trades.
-				_trade = new UIFieldTrade(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_SELECT_LIST), _message);
+				_trade = new UIFieldTrade(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_SELECT_LIST), _message, GlobalData.masterDatas);
 				UIGlobal.uiManager.instantiateAndAdd(_trade);
 				
 			}

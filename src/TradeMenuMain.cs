@@ -202,7 +202,7 @@ namespace Briletro{
         }
 
         private void InventoryDidFinish(InventoryUpdateEvent packet) {
-            if(packet.responseCode == InventoryUpdateResponseCode.Ok){
+            if(packet.responseCode == InventoryUpdateResponseCode.Success){
                 switch(_tradeData.tradeType){
                     case TradeType.DropChest :
                         _partnerAction.Action(PartnerActionTrigger.GetItemSuccessChest);

@@ -173,6 +173,17 @@ namespace Briletro.GameServer
 			var buffer = new ByteBuffer(64);
 			buffer.WriteByte((byte)(EventCode)Enum.Parse(typeof(EventCode), e.GetProperty("event").GetString()));
 			var writer = new NetworkWriter(buffer);
+			WriteParameters(buffer, writer, e);
+			var bytes = new byte[buffer.GetPosition()];
+			Array.Copy(buffer.GetBuffer(), bytes, bytes.Length);
+			return bytes;
+		}
+
+		// The parameter count, then each parameter's code and tagged value. "Packet" (an object with
+		// its own "parameters") and "Packets" (an array of such objects) nest parameter records, each
+		// headed by a code byte (0) as ParameterPacketBase.Read expects.
+		static void WriteParameters(ByteBuffer buffer, NetworkWriter writer, JsonElement e)
+		{
 			var parameters = e.TryGetProperty("parameters", out var list) ? list : default;
 			int count = parameters.ValueKind == JsonValueKind.Array ? parameters.GetArrayLength() : 0;
 			writer.WriteParameterCount(count);
@@ -194,12 +205,25 @@ namespace Briletro.GameServer
 					case "String": writer.WriteString(v.GetString()); break;
 					case "PackInt": writer.WritePackInt32(v.GetInt32()); break;
 					case "PackLong": writer.WritePackInt64(v.GetInt64()); break;
+					case "Packet":
+						buffer.WriteByte((byte)NetworkSerializeType.ParameterPacket);
+						buffer.WriteByte(0);
+						WriteParameters(buffer, writer, v);
+						break;
+					case "Packets":
+						buffer.WriteByte(0x09);
+						buffer.WriteByte((byte)NetworkSerializeType.ParameterPacket);
+						buffer.WriteByte((byte)v.GetArrayLength());
+						buffer.WriteByte((byte)(v.GetArrayLength() >> 8));
+						foreach (var element in v.EnumerateArray())
+						{
+							buffer.WriteByte(0);
+							WriteParameters(buffer, writer, element);
+						}
+						break;
 					default: throw new InvalidDataException("unknown value type " + p.GetProperty("type").GetString());
 				}
 			}
-			var bytes = new byte[buffer.GetPosition()];
-			Array.Copy(buffer.GetBuffer(), bytes, bytes.Length);
-			return bytes;
 		}
 
 		static void Log(string text)
