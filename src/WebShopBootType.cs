@@ -1,14 +1,12 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Webショップを開く時の最初のページ (sceneDirector.TransitionWebShopMode's second argument), in
-	/// WebShopType's order.
+	/// The shop page the web shop opens on: Gacha from the side menu's shop button, Change from the
+	/// system menu.
 	/// </summary>
 	public enum WebShopBootType
 	{
 		Gacha,
-		Shop,
 		Change,
-		GemShop,
 	}
 }
