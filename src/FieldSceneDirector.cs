@@ -42,7 +42,7 @@ namespace Briletro
 
 		public bool TransitionWebShopMode(bool fromMenu, WebShopBootType bootType, int productId)
 		{
-			return _field.ChangeMode(FieldState.WebShopMode, null);
+			return _field.ChangeMode(FieldState.WebShopMode, StartWebShopMenu(bootType));
 		}
 
 		public bool TransitionCommunityMenuMode()
@@ -146,6 +146,32 @@ namespace Briletro
 		public bool TransitionTargetOPCMenuMode(int networkId, string name, int level)
 		{
 			return _field.ChangeMode(FieldState.TargetOPCMenuMode, null);
+		}
+
+		// shop: the shop screens started in their modes.
+
+		//! The web shop's store (set up on its first purchase) and the web API's sign-in (made on first use when none was handed over).
+		public Purchaser purchaser = new Purchaser();
+		public Authenticate authenticate;
+
+		private WebShopMenu StartWebShopMenu(WebShopBootType bootType)
+		{
+			if (authenticate == null)
+			{
+				authenticate = new Authenticate();
+				authenticate.Initialize(GlobalData.gameConfigData, GlobalData.saveData.language);
+			}
+			WebShopMenu menu = new WebShopMenu();
+			menu.Start(Context, bootType, authenticate, GlobalData.gameConfigData, GlobalData.userData, GlobalData.saveData, purchaser);
+			return menu;
+		}
+
+		//! 届いたサプライズアイテムを受け取る画面 (the oldest of list first).
+		public bool TransitionSurpriseItemPresentMenuMode(SurpriseItemPresentList list)
+		{
+			SurpriseItemPresentMenuMain menu = new SurpriseItemPresentMenuMain();
+			menu.Start(list, Context, GlobalData.masterDatas);
+			return _field.ChangeMode(FieldState.SurpriseItemPresentMenuMode, menu);
 		}
 	}
 }

@@ -70,5 +70,18 @@ namespace Briletro
 		{
 			return false;
 		}
+
+		// shop: the build item button's icon calls.
+		//! アイテムのアイコンを画像に出す (by its icon type). false = 出せる絵が無い.
+		public static bool SetItemIcon(ItemData itemData, LegacyUIRawImage image)
+		{
+			return SetItemIcon(GetItemIcon(itemData, GlobalData.masterDatas), image);
+		}
+
+		//! 属性のアイコンを画像に出す. false = 出せる絵が無い (無属性, or no element has an atlas place yet).
+		public static bool SetElementalIcon(ElementalType elementalType, LegacyUIRawImage image)
+		{
+			return false;
+		}
 	}
 }

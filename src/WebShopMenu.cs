@@ -1,0 +1,200 @@
+namespace Briletro
+{
+	/// <summary>
+	/// Webショップ画面 (WebShopMode): the shop opened from the side menu (gacha) or the system menu
+	/// (exchange). Buying gems first runs the age check (AgeCheck): a player who says he is not an
+	/// adult goes on only with a parent's consent, and one who cancels goes back to the state he
+	/// came from. Only then is the device store asked (PurchaseMain); when it does not take the
+	/// payment, the shop says so and nothing is bought.
+	/// </summary>
+	public partial class WebShopMenu : IScene
+	{
+		public enum StateId
+		{
+			Null,
+			Load,
+			Init,
+			Update,
+			SelectCourse,
+			GachaSingleDetail,
+			GachaContinuousDetail,
+			WaitGachaExec,
+			WaitFirstMovieTouch,
+			WaitLoadSecondMovie,
+			WaitSecondMovieTouchOrFinish,
+			WaitSecondMovieFadeOut,
+			WaitReward,
+			WaitRewardFadeOut,
+			GachaResultView,
+			GachaResultViewConfirm,
+			AgeCheck,
+			ConfirmBuyGem,
+			WaitPurchase,
+			PurchaseAlert,
+			Release,
+		}
+
+		//! 課金できなかった時の文言 (shop message table).
+		public const int MessagePurchaseFailedTitle = 80;
+		public const int MessagePurchaseFailed = 81;
+
+		private StateId _state;
+		private FieldContext _fieldContext;
+		private Authenticate _auth;
+		private GameConfigData _gameConfigData;
+		private AgeCheck _ageCheck;
+		private PurchaseMain _purchaseMain;
+		private UIPopupWindow _alert;
+		private string _gemProductId;
+
+		public Message shopMessage;
+		public UserData userData;
+		public SaveData saveData;
+		public WebShopBootType bootType;
+
+		public void Start(FieldContext fieldContext, WebShopBootType bootType, Authenticate auth, GameConfigData gameConfigData, UserData userData, SaveData saveData, Purchaser purchaser)
+		{
+			_fieldContext = fieldContext;
+			this.bootType = bootType;
+			_auth = auth;
+			_gameConfigData = gameConfigData;
+			this.userData = userData;
+			this.saveData = saveData;
+			shopMessage = fieldContext.messageResource.shopMessage;
+			_ageCheck = new AgeCheck(shopMessage);
+			_purchaseMain = new PurchaseMain(purchaser);
+			SetState(StateId.Load);
+		}
+
+		public void SetState(StateId state)
+		{
+			_state = state;
+		}
+
+		public StateId GetStateId()
+		{
+			return _state;
+		}
+
+		public bool IsFinished()
+		{
+			return _state == StateId.Null;
+		}
+
+		public void Destroy()
+		{
+			_ageCheck.Release();
+			if (_alert != null)
+			{
+				_alert.setDestroyImmediately();
+				_alert = null;
+			}
+		}
+
+		//! 閉じる (the screen finishes on its next Update).
+		public void Close()
+		{
+			SetState(StateId.Release);
+		}
+
+		//! ジェムを買う: the age check comes first; from Update only.
+		public bool StartBuyGem(string productId)
+		{
+			if (_state != StateId.Update)
+			{
+				return false;
+			}
+			_gemProductId = productId;
+			_ageCheck.returnState = _state;
+			_ageCheck.Open(_auth, _gameConfigData);
+			SetState(StateId.AgeCheck);
+			return true;
+		}
+
+		public void Update()
+		{
+			switch (_state)
+			{
+			case StateId.Load:
+				SetState(StateId.Init);
+				break;
+			case StateId.Init:
+				SetState(StateId.Update);
+				break;
+			case StateId.AgeCheck:
+				StateAgeCheck();
+				break;
+			case StateId.ConfirmBuyGem:
+				_purchaseMain.StartPurchase(_gemProductId);
+				_fieldContext.connectingIcon.Show();
+				SetState(StateId.WaitPurchase);
+				break;
+			case StateId.WaitPurchase:
+				StateWaitPurchase();
+				break;
+			case StateId.PurchaseAlert:
+				if (_alert.getResult() != -1)
+				{
+					_alert.setSuspendImmediately();
+					SetState(StateId.Update);
+				}
+				break;
+			case StateId.Release:
+				Destroy();
+				SetState(StateId.Null);
+				break;
+			}
+		}
+
+		private void StateAgeCheck()
+		{
+			_ageCheck.Update();
+			if (!_ageCheck.finished)
+			{
+				return;
+			}
+			bool goGemShop = _ageCheck.goGemShop;
+			_ageCheck.Release();
+			SetState(goGemShop ? StateId.ConfirmBuyGem : _ageCheck.returnState);
+		}
+
+		private void StateWaitPurchase()
+		{
+			if (!_purchaseMain.IsFinished())
+			{
+				return;
+			}
+			_fieldContext.connectingIcon.Hide();
+			if (_purchaseMain.GetStateId() == PurchaseMain.StateId.Succeeded)
+			{
+				// The gems come with the server's inventory update, not from the store's answer.
+				SetState(StateId.Update);
+				return;
+			}
+			ShowAlert(shopMessage.GetMessage(MessagePurchaseFailedTitle), shopMessage.GetMessage(MessagePurchaseFailed));
+			SetState(StateId.PurchaseAlert);
+		}
+
+		private void ShowAlert(string title, string msg)
+		{
+			if (_alert == null)
+			{
+				_alert = UIPopupWindow.createNewPopupWindowWithOK(title, msg, _fieldContext.messageResource.commonMessage.GetMessage(101));
+				_alert.setEnableAlertBack(true);
+				UIGlobal.uiManager.instantiateAndAdd(_alert);
+			}
+			else
+			{
+				_alert.resume();
+			}
+			_alert.setTitle(title);
+			_alert.setText(msg);
+		}
+
+		//! 課金できなかった理由 (valid after a purchase failed).
+		public StorePurchaseFailureReason GetPurchaseFailureReason()
+		{
+			return _purchaseMain.failureReason;
+		}
+	}
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Briletro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Briletro.Tests
+{
+	using Assert = Xunit.Assert;
+
+	/// Shops and gacha: buying gems in the web shop (the age check first, then the device store,
+	/// which takes no payment), taking a surprise present, and the rules of the recipe and partner
+	/// build-up filters.
+	[Collection("Engine")]
+	public class ShopTests : IDisposable
+	{
+		class EntryPoint : MonoBehaviour { }
+
+		public ShopTests()
+		{
+			EngineLoop.Reset();
+			SoundManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+		}
+
+		public void Dispose()
+		{
+			UICanvasManager.getInstance().deleteAll();
+			EngineLoop.Reset();
+		}
+
+		static FieldContext CreateFieldContext()
+		{
+			var context = new FieldContext();
+			context.messageResource = new FieldMessageResource();
+			context.sendBuffer = new NetworkCommandBuffer(null);
+			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+			return context;
+		}
+
+		static bool web;
+
+		// Runs the shop, the UI and (while the hardware runs) the web requests until done() or ten seconds.
+		static void Pump(IScene scene, Func<bool> done)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!done() && clock.ElapsedMilliseconds < 10000)
+			{
+				if (web)
+				{
+					UrlConnectionManager.Update();
+				}
+				UIGlobal.uiManager.update();
+				scene.Update();
+				Thread.Sleep(5);
+			}
+		}
+
+		static Transform OpenPopup()
+		{
+			Transform canvas = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform;
+			return canvas.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "UIPopupWindow" && t.gameObject.activeInHierarchy);
+		}
+
+		static string[] Texts(Transform root)
+		{
+			return root.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+		}
+
+		static void ClickPopupButton(Transform popup, int index)
+		{
+			GameObject target = popup.GetComponentsInChildren<Transform>().First(t => t.name == "PopupButton" + index).gameObject;
+			var data = new PointerEventData(EventSystem.current);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+		}
+
+		// Answers the popup that shows `text` with its button `index`.
+		static void Answer(IScene scene, string text, int index)
+		{
+			Transform popup = null;
+			Pump(scene, () => (popup = OpenPopup()) != null && Texts(popup).Contains(text));
+			Assert.NotNull(popup);
+			Assert.Contains(text, Texts(popup));
+			ClickPopupButton(popup, index);
+		}
+
+		WebShopMenu StartWebShop(FieldContext context)
+		{
+			Hardware.Initialize(new HardwareInitParam { entryPoint = new GameObject("Main").AddComponent<EntryPoint>() });
+			web = true;
+			var config = new GameConfigData();
+			var auth = new Authenticate();
+			auth.Initialize(config, Language.Japanese);
+			var shop = new WebShopMenu();
+			shop.Start(context, WebShopBootType.Gacha, auth, config, new UserData(), new SaveData(), new Purchaser());
+			Pump(shop, () => shop.GetStateId() == WebShopMenu.StateId.Update);
+			return shop;
+		}
+
+		[Fact]
+		public void AdultGemPurchaseReachesTheStoreWhichTakesNoPaymentAndTheShopSaysSo()
+		{
+			using (var server = new WebServer.WebApiServer())
+			{
+				server.Start();
+				try
+				{
+					var context = CreateFieldContext();
+					var shop = StartWebShop(context);
+					Assert.True(shop.StartBuyGem("gem_100"));
+
+					// The web API says the age check is needed: adult? yes; confirm: yes.
+					Answer(shop, "あなたは20歳以上ですか?", 1);
+					Answer(shop, "20歳以上であることを確認しました. よろしいですか?", 1);
+
+					Pump(shop, () => shop.GetStateId() == WebShopMenu.StateId.PurchaseAlert);
+					Assert.Equal(WebShopMenu.StateId.PurchaseAlert, shop.GetStateId());
+					Assert.Equal(StorePurchaseFailureReason.ProductUnavailable, shop.GetPurchaseFailureReason());
+					Assert.Contains("ジェムの購入ができませんでした. 代金は支払われていません.", Texts(OpenPopup()));
+
+					ClickPopupButton(OpenPopup(), 0);
+					Pump(shop, () => shop.GetStateId() == WebShopMenu.StateId.Update);
+					Assert.Equal(WebShopMenu.StateId.Update, shop.GetStateId());
+					shop.Destroy();
+				}
+				finally
+				{
+					web = false;
+					Hardware.Terminate();
+				}
+			}
+		}
+
+		[Fact]
+		public void MinorWithoutParentalConsentNeverReachesTheStore()
+		{
+			using (var server = new WebServer.WebApiServer())
+			{
+				server.Start();
+				try
+				{
+					var context = CreateFieldContext();
+					var shop = StartWebShop(context);
+					Assert.True(shop.StartBuyGem("gem_100"));
+
+					// Not an adult, and no parent's consent: the shop goes back to where it was.
+					Answer(shop, "あなたは20歳以上ですか?", 0);
+					Answer(shop, "保護者の同意を得ていますか?", 0);
+					Pump(shop, () => shop.GetStateId() != WebShopMenu.StateId.AgeCheck);
+					Assert.Equal(WebShopMenu.StateId.Update, shop.GetStateId());
+					shop.Update();
+					Assert.Equal(WebShopMenu.StateId.Update, shop.GetStateId());
+					// Another purchase must go through the check again.
+					Assert.True(shop.StartBuyGem("gem_100"));
+					Assert.Equal(WebShopMenu.StateId.AgeCheck, shop.GetStateId());
+					shop.Destroy();
+				}
+				finally
+				{
+					web = false;
+					Hardware.Terminate();
+				}
+			}
+		}
+
+		[Fact]
+		public void SurprisePresentIsTakenOnceAndAFailedClaimIsNotRetried()
+		{
+			var context = CreateFieldContext();
+			var list = new SurpriseItemPresentList();
+			var first = new SurpriseItemPresentInfoEvent { ItemMstId = 1, Stack = 2, UserCharacterName = "Alice" };
+			var second = new SurpriseItemPresentInfoEvent { ItemMstId = 1, Stack = 1, UserCharacterName = "Bob" };
+			list.Add(first);
+			list.Add(second);
+
+			var menu = new SurpriseItemPresentMenuMain();
+			menu.Start(list, context, GlobalData.masterDatas);
+			Pump(menu, () => OpenPopup() != null);
+			Assert.NotNull(OpenPopup());
+
+			// The bag is full: the present is dropped from the queue and the screen ends after the alert.
+			menu.OnRecvInventoryUpdateEventForSurpriseItemPresent(new InventoryUpdateEvent { responseCode = InventoryUpdateResponseCode.BagIsFull });
+			Assert.Same(second, list.GetTop());
+			Assert.False(menu.IsFinished());
+
+			var next = new SurpriseItemPresentMenuMain();
+			next.Start(list, CreateFieldContext(), GlobalData.masterDatas);
+			next.OnRecvInventoryUpdateEventForSurpriseItemPresent(new InventoryUpdateEvent { responseCode = InventoryUpdateResponseCode.Success });
+			next.Update();
+			Assert.True(next.IsFinished());
+			Assert.Equal(0, list.Count);
+			menu.Destroy();
+		}
+
+		static SortFilterTypeData Filter(RecipeFilterType type, LegacyUISortFilterRecipe.FilterGroup group)
+		{
+			return new SortFilterTypeData((int)type, (int)group, "");
+		}
+
+		[Fact]
+		public void RecipeFilterOrsWithinAGroupAndAndsAcrossGroups()
+		{
+			var fireSword = new ItemData { itemCategory = ItemCategory.Sword, elementalType = ElementalType.Fire };
+			var have = UIRecipeListData.DisplayType.HaveAllMaterial;
+			var lacking = UIRecipeListData.DisplayType.NotHaveMaterial;
+
+			Assert.False(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, new SortFilterTypeData[0]));
+			var swordOrDagger = new[] { Filter(RecipeFilterType.Dagger, 0), Filter(RecipeFilterType.Sword, 0) };
+			Assert.False(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, swordOrDagger));
+
+			var swordAndWater = new[] { Filter(RecipeFilterType.Sword, 0), Filter(RecipeFilterType.WaterElemental, LegacyUISortFilterRecipe.FilterGroup.Elemental) };
+			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, swordAndWater));
+
+			var allMaterial = new[] { Filter(RecipeFilterType.FireElemental, LegacyUISortFilterRecipe.FilterGroup.Elemental), Filter(RecipeFilterType.HaveAllMaterial, LegacyUISortFilterRecipe.FilterGroup.HaveAllMaterial) };
+			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, allMaterial));
+			Assert.False(LegacyUISortFilterRecipe.IsSkipFilter(have, fireSword, allMaterial));
+		}
+
+		[Fact]
+		public void PartnerBuildUpFilterKeepsOnlyItemsWithTheMatchingFirstEffect()
+		{
+			var hpItem = new ItemData { itemEffects = new[] { new ItemEffectInfo { type = CommandEffectType.AddPartnerMaxHp } } };
+			Assert.False(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.Life, hpItem));
+			Assert.True(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.Power, hpItem));
+			Assert.False(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.All, hpItem));
+		}
+	}
+}
