@@ -26,6 +26,11 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// title: walking and presence (20-39).
+		Move = 20,
+		DealingProgress = 21,
+		DealingItemChoice = 22,
+		BondConfirm = 23,
 		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
 		BoxGachaItemGet = 110,
 		BoxGachaReset = 111,
