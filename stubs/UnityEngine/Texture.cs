@@ -47,6 +47,59 @@ namespace UnityEngine
 		public void Apply() {}
 		public void Apply(bool updateMipmaps) {}
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) {}
+		//! Copies from the screen (or the active render texture); nothing is drawn, so the rect reads opaque black.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
+		}
+	}
+
+	public static class ImageConversion
+	{
+		//! A real PNG (8-bit RGBA, one zlib stream) of the texture's pixels, bottom row last as Unity writes it.
+		public static byte[] EncodeToPNG(this Texture2D tex)
+		{
+			var raw = new System.IO.MemoryStream();
+			for (int y = tex.height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < tex.width; x++)
+				{
+					Color32 c = tex.GetPixel(x, y);
+					raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+				}
+			}
+			var z = new System.IO.MemoryStream();
+			using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Fastest, true)) raw.WriteTo(zs);
+			var png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+			var ihdr = new byte[13];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr, tex.width);
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), tex.height);
+			ihdr[8] = 8; ihdr[9] = 6;
+			Chunk(png, "IHDR", ihdr);
+			Chunk(png, "IDAT", z.ToArray());
+			Chunk(png, "IEND", Array.Empty<byte>());
+			return png.ToArray();
+		}
+
+		static void Chunk(System.IO.Stream s, string type, byte[] data)
+		{
+			var head = new byte[8];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(head, data.Length);
+			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+			s.Write(head); s.Write(data);
+			uint crc = 0xFFFFFFFFu;
+			for (int i = 4; i < 8 + data.Length; i++)
+			{
+				crc ^= i < 8 ? head[i] : data[i - 8];
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320u ^ (crc >> 1) : crc >> 1;
+			}
+			var tail = new byte[4];
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(tail, ~crc);
+			s.Write(tail);
+		}
 	}
 
 	public partial class RenderTexture : Texture
