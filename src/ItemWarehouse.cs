@@ -15,6 +15,8 @@ namespace Briletro
 		private int _freeMaxNum;
 		private int _paidMaxNum;
 		private int _paidLimitNum;
+		//! 並び順
+		private SortItemStorageParameter _sortType;
 		//! 絞り込み (0 = なし)
 		private int _filterAlchemyMaterial;
 		private int _filterWeapon;
@@ -73,6 +75,11 @@ namespace Briletro
 		public int GetPaidCapacityLimit()
 		{
 			return _paidLimitNum;
+		}
+
+		public SortItemStorageParameter GetSortType()
+		{
+			return _sortType;
 		}
 
 		public int GetFilterAlchemyMaterial()

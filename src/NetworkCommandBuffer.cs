@@ -44,5 +44,36 @@ namespace Briletro
 			req.RemoveItemUniqueId = itemUniqueId;
 			Send(req);
 		}
+	
+
+		//--- social: storage (warehouse) ---
+
+		public void SendItemStorageExtendReq(string authToken)
+		{
+			Send(new ItemStorageExtendReq(authToken));
+		}
+
+		public void SendItemStorageListPageReq(int startIndex, int endIndex, SortItemStorageParameter sortType, int filterAlchemyMaterial, int filterWeapon, int filterProtectors, int filterOthers)
+		{
+			ItemStorageListPageReq req = new ItemStorageListPageReq();
+			req.StartIndex = startIndex;
+			req.EndIndex = endIndex;
+			req.SortType = sortType;
+			req.FilterAlchemyMaterial = filterAlchemyMaterial;
+			req.FilterWeapon = filterWeapon;
+			req.FilterProtectors = filterProtectors;
+			req.FilterOthers = filterOthers;
+			Send(req);
+		}
+
+		public void SendItemStorageMoveReq(ItemUniqueIdWithStackParameter[] sendItem, ItemUniqueIdWithStackParameter[] receiveItem)
+		{
+			Send(new ItemStorageMoveReq(sendItem, receiveItem));
+		}
+
+		public void SendItemStorageNumReq()
+		{
+			Send(new ItemStorageNumReq());
+		}
 	}
 }

@@ -26,5 +26,11 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 	}
 }
