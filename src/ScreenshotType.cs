@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// How ScreenshotMain was started: Default takes one picture and ends, CameraMan stays open and
-	/// takes a picture each time it is asked.
+	/// How the screenshot mode was started: Default from the system menu, CameraMan by a camera man
+	/// on the field.
 	/// </summary>
 	public enum ScreenshotType
 	{
