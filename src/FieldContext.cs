@@ -47,5 +47,30 @@ namespace Briletro
 		/// The field's triggers (world helper).
 		/// </summary>
 		public TriggerManager triggerManager = new TriggerManager();
+	
+
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
+
+		/// <summary>
+		/// Tells the screens when the device turns; made on first use.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
+
+		/// <summary>
+		/// The mission progress that the screens count.
+		/// </summary>
+		public MissionManager missionManager = new MissionManager();
 	}
 }

@@ -218,5 +218,18 @@ namespace Briletro
 			mapChangeHousingRoomId = roomId;
 			mapChangeHousingPortalId = portalId;
 		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
+		}
 	}
 }

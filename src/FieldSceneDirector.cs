@@ -72,7 +72,9 @@ namespace Briletro
 
 		public bool TransitionScreenshotMode(ScreenshotType type)
 		{
-			return _field.ChangeMode(FieldState.ScreenshotMode, null);
+			ScreenshotMain screen = new ScreenshotMain();
+			screen.Start(type, _field, Context, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.ScreenshotMode, screen);
 		}
 
 		public bool TransitionHelpMenuMode(HelpType helpType)
