@@ -63,5 +63,30 @@ namespace Briletro
 		/// The object tables of the present map (world helper).
 		/// </summary>
 		public MapObjectResource mapObjectResource = new MapObjectResource();
+	
+
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
+
+		/// <summary>
+		/// Tells the screens when the device turns; made on first use.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
+
+		/// <summary>
+		/// The mission progress that the screens count.
+		/// </summary>
+		public MissionManager missionManager = new MissionManager();
 	}
 }

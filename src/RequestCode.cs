@@ -60,8 +60,6 @@ namespace Briletro
 		DealingItemChoice = 22,
 		BondConfirm = 23,
 
-		// world (180-230)
-		QuestTriggerIn = 180,
 		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
 		BoxGachaItemGet = 110,
 		BoxGachaReset = 111,
@@ -72,5 +70,11 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 	}
 }
