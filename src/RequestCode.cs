@@ -54,6 +54,9 @@ namespace Briletro
 		// world (180-230)
 		QuestTriggerIn = 180,
 
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
