@@ -132,5 +132,7 @@ namespace Briletro
 		ApplyPvPBattle = 118,
 		ApplyPvPBattleInfo = 119,
 		BattleEntrant = 120,
+		// world (230-254).
+		EnterRoom = 230,
 	}
 }
