@@ -138,5 +138,7 @@ namespace Briletro
 		BoxGachaItemGet = 180,
 		BoxGachaReset = 181,
 		BoxGachaItemList = 182,
+		// world (230-254).
+		EnterRoom = 230,
 	}
 }

@@ -79,5 +79,7 @@ namespace Briletro
 		ItemStorageListPage = 141,
 		ItemStorageMove = 142,
 		ItemStorageNum = 143,
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }
