@@ -231,6 +231,39 @@ namespace Briletro
 		public void SendCharacterRideGetHarvestReq(long lostItemUniqueId)
 		{
 			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
+		}
+
+		//--- social: storage (warehouse) ---
+
+		public void SendItemStorageExtendReq(string authToken)
+		{
+			Send(new ItemStorageExtendReq(authToken));
+		}
+
+		public void SendItemStorageListPageReq(int startIndex, int endIndex, SortItemStorageParameter sortType, int filterAlchemyMaterial, int filterWeapon, int filterProtectors, int filterOthers)
+		{
+			ItemStorageListPageReq req = new ItemStorageListPageReq();
+			req.StartIndex = startIndex;
+			req.EndIndex = endIndex;
+			req.SortType = sortType;
+			req.FilterAlchemyMaterial = filterAlchemyMaterial;
+			req.FilterWeapon = filterWeapon;
+			req.FilterProtectors = filterProtectors;
+			req.FilterOthers = filterOthers;
+			Send(req);
+		}
+
+		public void SendItemStorageMoveReq(ItemUniqueIdWithStackParameter[] sendItem, ItemUniqueIdWithStackParameter[] receiveItem)
+		{
+			Send(new ItemStorageMoveReq(sendItem, receiveItem));
+		}
+
+		public void SendItemStorageNumReq()
+		{
+			Send(new ItemStorageNumReq());
+		}
+
+
 		// shop: box gacha, quest reward shop, trade menu pick-ups, surprise presents.
 
 		/// <summary>
@@ -290,36 +323,6 @@ namespace Briletro
 		public void SendGetSurpriseItemPresent()
 		{
 			Send(new TradeIdReq(RequestCode.GetSurpriseItemPresent, 0));
-	
-
-		//--- social: storage (warehouse) ---
-
-		public void SendItemStorageExtendReq(string authToken)
-		{
-			Send(new ItemStorageExtendReq(authToken));
-		}
-
-		public void SendItemStorageListPageReq(int startIndex, int endIndex, SortItemStorageParameter sortType, int filterAlchemyMaterial, int filterWeapon, int filterProtectors, int filterOthers)
-		{
-			ItemStorageListPageReq req = new ItemStorageListPageReq();
-			req.StartIndex = startIndex;
-			req.EndIndex = endIndex;
-			req.SortType = sortType;
-			req.FilterAlchemyMaterial = filterAlchemyMaterial;
-			req.FilterWeapon = filterWeapon;
-			req.FilterProtectors = filterProtectors;
-			req.FilterOthers = filterOthers;
-			Send(req);
-		}
-
-		public void SendItemStorageMoveReq(ItemUniqueIdWithStackParameter[] sendItem, ItemUniqueIdWithStackParameter[] receiveItem)
-		{
-			Send(new ItemStorageMoveReq(sendItem, receiveItem));
-		}
-
-		public void SendItemStorageNumReq()
-		{
-			Send(new ItemStorageNumReq());
 		}
 	}
 }

@@ -54,15 +54,18 @@ namespace Briletro
 		// world (180-230)
 		QuestTriggerIn = 180,
 
-
-		// world (180-230)
-		QuestTriggerIn = 180,
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
 		DealingItemChoice = 22,
 		BondConfirm = 23,
 
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
 		BoxGachaItemGet = 110,
 		BoxGachaReset = 111,
@@ -73,13 +76,5 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
-
-		// social (140-169)
-		ItemStorageExtend = 140,
-		ItemStorageListPage = 141,
-		ItemStorageMove = 142,
-		ItemStorageNum = 143,
-		// world (180-230)
-		QuestTriggerIn = 180,
 	}
 }
