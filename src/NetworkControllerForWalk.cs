@@ -193,8 +193,8 @@ namespace Briletro
         public FieldLeavingEvent PopFieldLeavingEvent()
         {
             FieldLeavingEvent packet = null;
-            // While invisible, the leaving event removes the backup entry and null is returned to
-            // the caller.
+            // While invisible, the leaving event removes the backup entry and is still returned, so
+            // the caller can drop a character it keeps hidden.
             if (currentCharactersInvisible)
             {
                 packet = receiveBuffer.PopEventPacket<FieldLeavingEvent>(EventCode.FieldLeaving);
