@@ -16,7 +16,7 @@ namespace Briletro
 	public class TitleMain : IScene
 	{
 		//! 手順.
-		public enum Step
+		private enum Step
 		{
 			None,
 			Migration,
@@ -77,16 +77,6 @@ namespace Briletro
 			_migration = new TitleMigration();
 			_migration.Start(_terms, _authenticate, _connectingIcon, _commonMessage, _saveData, _gameConfigData, _uiWebView);
 			_step = Step.Migration;
-		}
-
-		public Step GetStep()
-		{
-			return _step;
-		}
-
-		public Authenticate GetAuthenticate()
-		{
-			return _authenticate;
 		}
 
 		public void Update()
