@@ -19,7 +19,7 @@ namespace Briletro
 			return avatarTutorial != null;
 		}
 
-			// ---- script players (world helper) ----
+		// ---- script players (world helper) ----
 
 		//! NPCの会話スクリプト
 		public ActorScriptPlayer actorScriptPlayer = new ActorScriptPlayer(new ScriptEventPlayer(null));
