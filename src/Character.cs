@@ -228,4 +228,35 @@ namespace Briletro
 		//! 追従先キャラクタのネットワークID (EntrantCharacter.parentObjectId); 0: none.
 		public int parentCharacterId;
 	}
+
+	// models: the look and the model (CharacterLoaderUtil, the Load*Command classes).
+	public partial class Character
+	{
+		//! 見た目 (NPC / coordinate avatar data); null until the character is given one
+		public ICharacterAvatarData avatarData;
+
+		//! ギミックモデルのモーションのパス (LoadModelCategoryCommand)
+		public string motionPath = string.Empty;
+
+		/// <summary>
+		/// Takes the loaded model as the character's own.
+		/// </summary>
+		public void InitModel(ModelObject model)
+		{
+			modelObject = model;
+		}
+
+		/// <summary>
+		/// A gimmick's model (a chest, a door ...) is the character's model like an actor's.
+		/// </summary>
+		public void InitGimmickModel(ModelObject model)
+		{
+			modelObject = model;
+		}
+
+		public GenderType GetGender()
+		{
+			return avatarData != null ? avatarData.GetGender() : GenderType.Male;
+		}
+	}
 }

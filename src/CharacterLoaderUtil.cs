@@ -420,8 +420,8 @@ namespace Briletro {
 			// This runs after the body and face parameters are restored, as the comment below
 			// explains; the Top controller is read even when no Top physics resource was loaded
 			// this call.
-			PhysicsBoneController controller = modelObject.GetPhysicsBoneController(PhysicsBoneType.Top);
-			PhysicsBoneParticle[] stiffnessWeightParticles = controller.GetParticles();
+			PhysicsBoneController topController = modelObject.GetPhysicsBoneController(PhysicsBoneType.Top);
+			PhysicsBoneParticle[] stiffnessWeightParticles = topController.GetParticles();
 			// BreastSizeはPhysicsBoneを経由するパラメーターですが、始めに設定すると物理状態が奇妙になります。
 			// なのでここで変えています。
 			for (int i = 0; i < stiffnessWeightParticles.Length; ++i) {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Briletro
@@ -6,7 +7,7 @@ namespace Briletro
 	/// The model of a character: the GameObject that holds its renderers. SetColor tints every
 	/// material under it through "_Color" (white is the model's own colour).
 	/// </summary>
-	public class ModelObject : MonoBehaviour
+	public partial class ModelObject : MonoBehaviour
 	{
 		private static readonly int ColorId = Shader.PropertyToID("_Color");
 

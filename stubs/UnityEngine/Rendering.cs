@@ -82,7 +82,12 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
 		public int vertexCount => vertices.Length;
-		public int blendShapeCount => 0;
+		readonly List<string> m_blendShapeNames = new List<string>();
+		public int blendShapeCount => m_blendShapeNames.Count;
+		public string GetBlendShapeName(int shapeIndex) => m_blendShapeNames[shapeIndex];
+		public int GetBlendShapeIndex(string blendShapeName) => m_blendShapeNames.IndexOf(blendShapeName);
+		/// <summary>Stand-in: a frame's vertex deltas are not kept, only the shape's name.</summary>
+		public void AddBlendShapeFrame(string shapeName, float frameWeight, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents) { if (!m_blendShapeNames.Contains(shapeName)) m_blendShapeNames.Add(shapeName); }
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors32 = new Color32[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
