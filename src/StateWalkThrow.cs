@@ -9,7 +9,7 @@ namespace Briletro
 		{	
 			// Called from the constructor, so the room switches to walk-through as soon as the
 			// state is created, before InitializeState.
-			_generalParameter.roomController.OnChangeWalkThrow();		// ウォークスルーに移行
+			_generalParameter.roomController.OnChangeWalkThrough();		// ウォークスルーに移行
 		}
 
 		public override void InitializeState ()

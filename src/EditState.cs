@@ -1,0 +1,58 @@
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// A state of the room editor (HousingStateManager): InitializeState when entered, Update
+	/// each frame, FinishState when left; SelectGrid when the player picks a cell.
+	/// </summary>
+	public abstract class EditState
+	{
+		protected HousingStateManager _stateOwner;
+		protected HousingGeneralParameter _generalParameter;
+
+		protected EditState(HousingStateManager owner, HousingGeneralParameter param)
+		{
+			_stateOwner = owner;
+			_generalParameter = param;
+		}
+
+		public abstract void InitializeState();
+
+		public abstract void Update();
+
+		public abstract void FinishState();
+
+		public abstract void SelectGrid(HousingGridPosition input_pos);
+
+		/// <summary>
+		/// Shows or hides the player's character.
+		/// </summary>
+		protected void SetActiveCharacter(bool active)
+		{
+			if (!Character.IsNullOrDestroy(_generalParameter.character))
+			{
+				_generalParameter.character.selfTransform.gameObject.SetActive(active);
+			}
+		}
+
+		/// <summary>
+		/// Lets the editor's UI be operated or not.
+		/// </summary>
+		protected void SetUiEnabled(bool enabled)
+		{
+			if (_generalParameter.uiObserver != null)
+			{
+				_generalParameter.uiObserver.setEnableControl(enabled);
+			}
+		}
+
+		/// <summary>
+		/// Opens a No/Yes popup on the housing menu (its result: 0 No, 1 Yes).
+		/// </summary>
+		protected void CreatePopupNoYes(string title, string message)
+		{
+			_generalParameter.housingMenu.popupWindow = UIPopupWindow.createNewPopupWindowWithNoYes(title, message, "いいえ", "はい");
+		}
+	}
+}
