@@ -443,7 +443,8 @@ namespace Briletro
 			}
 			netDealing.update();
 
-			if (netBondInvite.isInvited())
+			// The invite is read only when its mode can be entered, so it waits out another screen.
+			if (IsUIFieldControlEnabled() && netBondInvite.isInvited())
 			{
 				FieldBondAcceptInviteScene scene = new FieldBondAcceptInviteScene();
 				scene.Start(fieldContext, netBondInvite);

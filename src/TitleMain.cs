@@ -182,6 +182,11 @@ namespace Briletro
 						fieldContext.connectingIcon = _connectingIcon;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
+						// What the server sent after the login reply is the field's to read.
+						foreach (SerializedEventBytes eventBytes in _login.receiveEventList.EventList)
+						{
+							field.netField.receiveBuffer.Add(eventBytes);
+						}
 						nextScene = field;
 						_login = null;
 						_step = Step.Finished;

@@ -139,14 +139,18 @@ namespace Briletro.Tests
 		const string Popup = "UICanvasRoot/UICanvas26/UIPopupWindow/";
 
 		[Fact]
-		public void TitleFlowAgreesSignsInCreatesTheMissingCharacterLogsInAndStartsTheField()
+		public void TitleFlowAgreesSignsInCreatesTheMissingCharacterLogsInAndHandsTheConnectionToTheField()
 		{
-			var settings = Path.Combine(AppContext.BaseDirectory, "GameServer.NewAccount.json");
-			var json = File.ReadAllText(settings).Replace("5055", "0");
+			// The new account's replies; the login reply also brings a bond invite, which is the field's to read.
+			var replies = Path.Combine(Path.GetTempPath(), "briletro-replies-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(replies, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.new-account.json")).Replace(
+				"{ \"code\": \"NetworkVersion\", \"type\": \"PackInt\", \"value\": 4 }\n\t\t] }",
+				"{ \"code\": \"NetworkVersion\", \"type\": \"PackInt\", \"value\": 4 }\n\t\t] },\n\t\t{ \"event\": \"BondInvite\", \"parameters\": [ { \"code\": \"BondName\", \"type\": \"String\", \"value\": \"Guild\" } ] }"));
 			var copy = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(copy, json.Replace("\"replies.new-account.json\"", System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.new-account.json"))));
+			File.WriteAllText(copy, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": " + System.Text.Json.JsonSerializer.Serialize(replies) + " }");
 			var server = new StandInServer(copy);
 			File.Delete(copy);
+			File.Delete(replies);
 			server.Start();
 			try
 			{
@@ -158,8 +162,8 @@ namespace Briletro.Tests
 					run.Until(() => run.Scene is FieldMain);
 
 					FieldMain field = Assert.IsType<FieldMain>(run.Scene);
-					run.Until(() => field.GetState() == FieldState.WalkNormal);
-					Assert.Equal(FieldState.WalkNormal, field.GetState());
+					run.Until(() => field.GetState() == FieldState.BondAcceptInviteMode);
+					Assert.Equal(FieldState.BondAcceptInviteMode, field.GetState());
 					// Character list, create, login: one request each; the agreement is saved.
 					Assert.Equal(3, server.Answered);
 					Assert.Equal(1, GlobalData.saveData.configData.GetAgreeTermsVersion());
