@@ -76,5 +76,7 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
+		// world (180-230)
+		QuestTriggerIn = 180,
 	}
 }

@@ -16,7 +16,7 @@ namespace Briletro
 	public class TitleMain : IScene
 	{
 		//! 手順.
-		public enum Step
+		private enum Step
 		{
 			None,
 			Migration,
@@ -77,16 +77,6 @@ namespace Briletro
 			_migration = new TitleMigration();
 			_migration.Start(_terms, _authenticate, _connectingIcon, _commonMessage, _saveData, _gameConfigData, _uiWebView);
 			_step = Step.Migration;
-		}
-
-		public Step GetStep()
-		{
-			return _step;
-		}
-
-		public Authenticate GetAuthenticate()
-		{
-			return _authenticate;
 		}
 
 		public void Update()
@@ -192,6 +182,11 @@ namespace Briletro
 						fieldContext.connectingIcon = _connectingIcon;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
+						// What the server sent after the login reply is the field's to read.
+						foreach (SerializedEventBytes eventBytes in _login.receiveEventList.EventList)
+						{
+							field.netField.receiveBuffer.Add(eventBytes);
+						}
 						nextScene = field;
 						_login = null;
 						_step = Step.Finished;
