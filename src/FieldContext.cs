@@ -62,5 +62,10 @@ namespace Briletro
 		/// The object tables of the present map (world helper).
 		/// </summary>
 		public MapObjectResource mapObjectResource = new MapObjectResource();
+
+		/// <summary>
+		/// The action points of the present map (harvest, treasure, chest, fishing, mining, events).
+		/// </summary>
+		public MapActionPointManager actionPointManager = new MapActionPointManager();
 	}
 }

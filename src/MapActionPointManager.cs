@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+
+namespace Briletro
+{
+	/// <summary>
+	/// The action points of the present map, one list per kind (FieldContext.actionPointManager).
+	/// </summary>
+	public class MapActionPointManager
+	{
+		/// <summary>
+		/// The points of one kind, in the order they were added; each found by its object id.
+		/// </summary>
+		public class PointList
+		{
+			private List<MapActionPoint> _points = new List<MapActionPoint>();
+
+			public void Add(MapActionPoint point)
+			{
+				_points.Add(point);
+			}
+
+			public int GetCount()
+			{
+				return _points.Count;
+			}
+
+			public MapActionPoint GetByIndex(int index)
+			{
+				return _points[index];
+			}
+
+			public MapActionPoint GetById(int objectId)
+			{
+				return _points.Find(p => p.objectId == objectId);
+			}
+
+			/// <summary>
+			/// Takes the point of the id off the map and out of the list.
+			/// </summary>
+			public void RemoveById(int objectId)
+			{
+				MapActionPoint point = GetById(objectId);
+				if (point != null)
+				{
+					point.Destroy();
+					_points.Remove(point);
+				}
+			}
+
+			public void Clear()
+			{
+				foreach (MapActionPoint point in _points)
+				{
+					point.Destroy();
+				}
+				_points.Clear();
+			}
+		}
+
+		public PointList harvests = new PointList();
+		public PointList treasures = new PointList();
+		public PointList treasureHunts = new PointList();
+		public PointList dropChests = new PointList();
+		public PointList actionEvents = new PointList();
+		public PointList fishings = new PointList();
+		public PointList miningEvents = new PointList();
+		public PointList actionGimmicks = new PointList();
+
+		/// <summary>
+		/// Takes every point off the map (the map changes).
+		/// </summary>
+		public void Clear()
+		{
+			harvests.Clear();
+			treasures.Clear();
+			treasureHunts.Clear();
+			dropChests.Clear();
+			actionEvents.Clear();
+			fishings.Clear();
+			miningEvents.Clear();
+			actionGimmicks.Clear();
+		}
+	}
+}
