@@ -37,6 +37,11 @@ namespace Briletro
 		/// </summary>
 		public FieldNetwork netField;
 
+		/// <summary>
+		/// The player's matching, started and given up by matching triggers.
+		/// </summary>
+		public MatchingInfo matchingInfo;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -72,6 +77,8 @@ namespace Briletro
 		public void Start(NetworkClient networkClient)
 		{
 			netField = new FieldNetwork(networkClient);
+			matchingInfo = new MatchingInfo(fieldContext);
+			netField.AddReceiver(matchingInfo);
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();

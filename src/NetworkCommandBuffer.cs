@@ -79,5 +79,24 @@ namespace Briletro
 		{
 			Send(new BondConfirmReq(bondId, accept));
 		}
+	
+		// ---- field ----
+
+		/// <summary>
+		/// Asks to be matched with others for the kind of room; answered by MatchingStartEvent,
+		/// MatchingChangedEvent and MatchingResultEvent.
+		/// </summary>
+		public void SendMatchingStart(MatchingType type)
+		{
+			Send(new MatchingReq(MatchingOperation.Start, type));
+		}
+
+		/// <summary>
+		/// Gives up the matching being searched for.
+		/// </summary>
+		public void SendMatchingAbort(MatchingType type)
+		{
+			Send(new MatchingReq(MatchingOperation.Abort, type));
+		}
 	}
 }

@@ -34,5 +34,8 @@ namespace Briletro
 
 		// world (180-230)
 		QuestTriggerIn = 180,
+
+		// field (40-59)
+		Matching = 40,
 	}
 }
