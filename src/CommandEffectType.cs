@@ -1,11 +1,12 @@
 namespace Briletro
 {
 	/// <summary>
-	/// What an item's effect does (ItemEffectInfo.type); value1 and value2 are its amounts.
+	/// アイテム・スキルの効果種別 (ItemEffectInfo.type): what an item does when used. Only the
+	/// partner build-up effects are named yet.
 	/// </summary>
 	public enum CommandEffectType
 	{
-		None,
+		None = 0,
 		AddPartnerMaxHp,
 		AddPartnerPhysicalAttack,
 		AddPartnerMagicAttack,

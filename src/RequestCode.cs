@@ -26,6 +26,32 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
+		MoodChange = 60,
+		DresserDividedTrans = 61,
+		ItemUseInventory = 62,
+		Customize = 63,
+		// menus (80-109): the skill, job weapon and ride screens. Each operation has its own code,
+		// so the server stand-in can answer each with its own events.
+		CharacterRideGetList = 80,
+		CharacterRideSetActive = 81,
+		CharacterRideStart = 82,
+		CharacterRideOpen = 83,
+		CharacterRideLimitBreak = 84,
+		CharacterRideLookOpen = 85,
+		CharacterRideLookChange = 86,
+		CharacterRideGetHarvest = 87,
+		AvailableJob = 88,
+		DeckChoice = 89,
+		SkillLevelUpTrade = 90,
+		SkillLevelUpInventory = 91,
+		JobWeaponBuild = 92,
+		JobWeaponReceive = 93,
+		JobWeaponDiscard = 94,
+		JobWeaponReSelectionStart = 95,
+		JobWeaponReSelectionConfirm = 96,
+
+
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
@@ -37,5 +63,21 @@ namespace Briletro
 
 		// field (40-59)
 		Matching = 40,
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
+		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+		BoxGachaItemGet = 110,
+		BoxGachaReset = 111,
+		BoxGachaItemList = 112,
+		QuestRewardTrade = 113,
+		QuestRewardInventory = 114,
+		DropChestInventory = 115,
+		HarvestInventory = 116,
+		TreasureInventory = 117,
+		GetSurpriseItemPresent = 118,
 	}
 }
