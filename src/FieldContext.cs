@@ -57,5 +57,30 @@ namespace Briletro
 		/// Whether the player is in a group battle.
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
+	
+
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
+
+		/// <summary>
+		/// Tells the screens when the device turns; made on first use.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
+
+		/// <summary>
+		/// The mission progress that the screens count.
+		/// </summary>
+		public MissionManager missionManager = new MissionManager();
 	}
 }

@@ -58,5 +58,11 @@ namespace Briletro
 		DealingProgress = 21,
 		DealingItemChoice = 22,
 		BondConfirm = 23,
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 	}
 }
