@@ -57,5 +57,12 @@ namespace Briletro
 		/// Whether the player is in a group battle.
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
+
+		// ---- menus: the model views of the job weapon and ride menus ----
+
+		/// <summary>
+		/// The canvas's orientation and size, which the menus' model drag areas follow.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation;
 	}
 }
