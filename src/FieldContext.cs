@@ -64,5 +64,10 @@ namespace Briletro
 		/// The canvas's orientation and size, which the menus' model drag areas follow.
 		/// </summary>
 		public LegacyUICanvasAutorotation canvasOrientation;
+
+		/// <summary>
+		/// The object tables of the present map (world helper).
+		/// </summary>
+		public MapObjectResource mapObjectResource = new MapObjectResource();
 	}
 }

@@ -61,7 +61,6 @@ namespace Briletro
 		DealingItemChoice = 22,
 		BondConfirm = 23,
 
-
 		// social (140-169)
 		ItemStorageExtend = 140,
 		ItemStorageListPage = 141,
