@@ -13,5 +13,7 @@ namespace Briletro
 		BoxGacha,
 		CharacterRide,
 		Treasurehunt,
+		// menus: the skill menu's level-up (SkillMenuMain.On*ForSkillLevelUp)
+		SkillLevelUp,
 	}
 }

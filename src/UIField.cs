@@ -47,6 +47,7 @@ namespace Briletro
 		protected override void updateNormal()
 		{
 			uiImproveSidePanel.Update();
+			uiRideHarvestIcon.Update();
 		}
 
 		//! Builds the system menu's side panel where it is in the build (UIField.SidePanel.cs).

@@ -30,5 +30,34 @@ namespace Briletro.Tests
 			Assert.Equal(9, deck.autoSkillId);
 			Assert.Equal(new[] { 7, 9, 0 }, deck.skillIds);
 		}
+	
+		[Fact]
+		public void JobListReplyClearsTheRefetchFlagTheMenusWaitOn()
+		{
+			// The skill and job weapon menus fetch the jobs while the flag is up and wait until the
+			// reply has been read.
+			var jobs = new CharacterJob();
+			Assert.True(jobs.updateJobList);
+			jobs.FromPacket(new JobListEvent { JobList = new[] { new JobListParameter { JobId = 3, JobLv = 12 } } });
+			Assert.False(jobs.updateJobList);
+			Assert.Equal(12, jobs.GetJobStatus(3).jobLv);
+		}
+
+		[Fact]
+		public void SkillFilterKeepsASkillOnlyWhenEachSelectedGroupHasAMatch()
+		{
+			var skill = new SkillData();
+			var rank2 = new SortFilterTypeData((int)LegacyUISortFilterSkill.SkillFilterType.JobRank2, (int)LegacyUISortFilterSkill.FilterGroup.JobRank, "");
+			var rank3 = new SortFilterTypeData((int)LegacyUISortFilterSkill.SkillFilterType.JobRank3, (int)LegacyUISortFilterSkill.FilterGroup.JobRank, "");
+			var usable = new SortFilterTypeData((int)LegacyUISortFilterSkill.SkillFilterType.Usable, (int)LegacyUISortFilterSkill.FilterGroup.Usable, "");
+
+			Assert.False(LegacyUISortFilterSkill.IsSkipSkillFilter(skill, 1, 1, false, null, new SortFilterTypeData[0]));
+			// Entries of one group: any may match.
+			Assert.False(LegacyUISortFilterSkill.IsSkipSkillFilter(skill, 1, 3, false, null, new[] { rank2, rank3 }));
+			Assert.True(LegacyUISortFilterSkill.IsSkipSkillFilter(skill, 1, 1, true, null, new[] { rank2, rank3 }));
+			// Groups: each must match.
+			Assert.False(LegacyUISortFilterSkill.IsSkipSkillFilter(skill, 1, 2, true, null, new[] { rank2, usable }));
+			Assert.True(LegacyUISortFilterSkill.IsSkipSkillFilter(skill, 1, 2, false, null, new[] { rank2, usable }));
+		}
 	}
 }
