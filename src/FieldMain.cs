@@ -80,6 +80,10 @@ namespace Briletro
 			{
 				fieldContext.characterManager = new CharacterManager();
 			}
+			if (fieldContext.canvasOrientation == null)
+			{
+				fieldContext.canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+			}
 			fieldResource.Load();
 
 			LegacyUICreator uiCreator = new LegacyUICreator();

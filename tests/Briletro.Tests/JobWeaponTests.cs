@@ -1,4 +1,9 @@
+using System;
+using System.IO;
+using System.Threading;
 using Briletro;
+using Briletro.GameServer;
+using UnityEngine;
 using Xunit;
 
 namespace Briletro.Tests
@@ -6,8 +11,76 @@ namespace Briletro.Tests
 	using Assert = Xunit.Assert;
 
 	// Job weapon menu: the rules its lists rest on.
-	public class JobWeaponTests
+	[Collection("Engine")]
+	public class JobWeaponTests : IDisposable
 	{
+		public JobWeaponTests()
+		{
+			EngineLoop.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+		}
+
+		[Fact]
+		public void MenuWaitsForTheServersJobListThenOpensOnTheBuildState()
+		{
+			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new StandInServer(settings);
+			File.Delete(settings);
+			server.Start();
+			try
+			{
+				var client = new NetworkClient();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var until = DateTime.UtcNow.AddSeconds(10);
+				while (!client.peer.Connected && client.peer.IsConnect && DateTime.UtcNow < until) { client.peer.Receive(); Thread.Sleep(5); }
+
+				SoundManager.Initialize();
+				ResourceManager.Initialize();
+				UICanvasManager.getInstance().deleteAll();
+				UIGlobal.uiManager = new UIManager();
+				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
+				var field = new FieldMain(context);
+				field.Start(client);
+				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
+				Action frame = () => { EngineLoop.Frame(); UIGlobal.uiManager.update(); field.Update(); };
+				frame();
+
+				var save = new SaveData();
+				save.characterDatas.Add(new CharacterData());
+				var user = new UserData();
+				var master = new MasterDatas();
+				Assert.True(master.Load());
+				var menu = new JobWeaponMenuMain();
+				menu.Start(context, context.messageResource, master, save, user, new GameConfigData(), new QuestManager(context.sendBuffer), new LegacyUICreator());
+				Assert.True(save.GetPlayer().status.jobData.updateJobList);
+				Assert.True(field.ChangeMode(FieldState.JobWeaponMenuMode, menu));
+
+				// The stand-in's JobList reply clears the flag; the menu then builds its side panel
+				// (build, receive, discard) and opens on the build state.
+				until = DateTime.UtcNow.AddSeconds(10);
+				while (save.GetPlayer().status.jobData.updateJobList && DateTime.UtcNow < until) { frame(); Thread.Sleep(5); }
+				Assert.False(save.GetPlayer().status.jobData.updateJobList);
+				frame();
+				frame();
+				Assert.Equal(FieldState.JobWeaponMenuMode, field.GetState());
+				Assert.False(menu.IsFinished());
+				ImproveUISidePanel panel = context.uiField.uiImproveSidePanel.GetCurrentSidePanel();
+				Assert.NotNull(panel.GetMenuButton(1));	// 進化 (build)
+				Assert.NotNull(panel.GetMenuButton(3));	// 破棄 (discard)
+				client.Destroy();
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
 		[Fact]
 		public void BuildUpNeedsTheWeaponsBuildupAndItsZellCost()
 		{
