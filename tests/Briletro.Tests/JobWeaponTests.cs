@@ -25,7 +25,7 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
-		public void MenuWaitsForTheServersJobListThenOpensOnTheBuildState()
+		public void QuestModeWaitsForTheServersJobListThenOpensTheQuestList()
 		{
 			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
 			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
@@ -57,12 +57,12 @@ namespace Briletro.Tests
 				var master = new MasterDatas();
 				Assert.True(master.Load());
 				var menu = new JobWeaponMenuMain();
-				menu.Start(context, context.messageResource, master, save, user, new GameConfigData(), new QuestManager(context.sendBuffer), new LegacyUICreator());
+				menu.StartInQuestMode(context, context.messageResource, master, save, user, new GameConfigData(), new QuestManager(context.sendBuffer), new LegacyUICreator());
 				Assert.True(save.GetPlayer().status.jobData.updateJobList);
 				Assert.True(field.ChangeMode(FieldState.JobWeaponMenuMode, menu));
 
 				// The stand-in's JobList reply clears the flag; the menu then builds its side panel
-				// (build, receive, discard) and opens on the build state.
+				// and opens the job weapon quest list.
 				until = DateTime.UtcNow.AddSeconds(10);
 				while (save.GetPlayer().status.jobData.updateJobList && DateTime.UtcNow < until) { frame(); Thread.Sleep(5); }
 				Assert.False(save.GetPlayer().status.jobData.updateJobList);
@@ -71,8 +71,8 @@ namespace Briletro.Tests
 				Assert.Equal(FieldState.JobWeaponMenuMode, field.GetState());
 				Assert.False(menu.IsFinished());
 				ImproveUISidePanel panel = context.uiField.uiImproveSidePanel.GetCurrentSidePanel();
-				Assert.NotNull(panel.GetMenuButton(1));	// 進化 (build)
-				Assert.NotNull(panel.GetMenuButton(3));	// 破棄 (discard)
+				Assert.NotNull(panel.GetMenuButton(4));	// 進化クエスト (quest list)
+				Assert.Null(panel.GetMenuButton(1));	// no build in quest mode
 				client.Destroy();
 			}
 			finally
