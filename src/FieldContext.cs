@@ -59,6 +59,13 @@ namespace Briletro
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
 	
 
+		// ---- menus: the model views of the job weapon and ride menus ----
+
+		/// <summary>
+		/// The canvas's orientation and size, which the menus' model drag areas follow.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation;
+
 		/// <summary>
 		/// The object tables of the present map (world helper).
 		/// </summary>

@@ -342,6 +342,14 @@ namespace Briletro
 		public void SendMatchingAbort(MatchingType type)
 		{
 			Send(new MatchingReq(MatchingOperation.Abort, type));
+			Send(new DealingProgressReq(dealingId, state));
+		}
+
+		//--- social: storage (warehouse) ---
+
+		public void SendItemStorageNumReq()
+		{
+			Send(new ItemStorageNumReq());
 		}
 	}
 }

@@ -52,6 +52,12 @@ namespace Briletro
 		JobWeaponReSelectionConfirm = 96,
 
 
+		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
+		MoodChange = 60,
+		DresserDividedTrans = 61,
+		ItemUseInventory = 62,
+		Customize = 63,
+
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,

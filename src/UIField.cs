@@ -29,12 +29,14 @@ namespace Briletro
 			uiImproveSidePanel = new ImproveUISidePanelController(menuCanvas, _uiCreator);
 			uiShopBanner = new UIShopBanner(menuCanvas, _uiCreator);
 			CreateSidePanel();
+			CreateRideHarvestIcon();
 		}
 
 		protected override void destroyObjects()
 		{
 			uiImproveSidePanel.Destroy();
 			uiShopBanner.Destroy();
+			uiRideHarvestIcon.Destroy();
 		}
 
 		protected override void showObjects(bool visible)
@@ -45,6 +47,7 @@ namespace Briletro
 		protected override void updateNormal()
 		{
 			uiImproveSidePanel.Update();
+			uiRideHarvestIcon.Update();
 		}
 
 		//! Builds the system menu's side panel where it is in the build (UIField.SidePanel.cs).
