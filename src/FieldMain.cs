@@ -70,6 +70,7 @@ namespace Briletro
 		public void Start(NetworkClient networkClient)
 		{
 			netField = new FieldNetwork(networkClient);
+			netField.AddReceiver(sceneDirector);	// shop: the surprise presents the server announces
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();

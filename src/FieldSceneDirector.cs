@@ -166,6 +166,26 @@ namespace Briletro
 			return menu;
 		}
 
+		//! ボックスガチャ画面 (the boxes of one group, step by step).
+		public bool TransitionBoxGachaMenuMode(bool fromMenu, int groupBoxGachaId)
+		{
+			BoxGachaMenuMain menu = new BoxGachaMenuMain();
+			menu.Start(fromMenu, groupBoxGachaId, Context, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.BoxGachaMenuMode, menu);
+		}
+
+		//! 届いたサプライズアイテム: queued, and their screen opens when the field may be operated.
+		public SurpriseItemPresentList surpriseItemPresentList = new SurpriseItemPresentList();
+
+		public void OnRecvSurpriseItemPresentInfoEvent(SurpriseItemPresentInfoEvent packet)
+		{
+			surpriseItemPresentList.Add(packet);
+			if (_field.IsUIFieldControlEnabled())
+			{
+				TransitionSurpriseItemPresentMenuMode(surpriseItemPresentList);
+			}
+		}
+
 		//! 届いたサプライズアイテムを受け取る画面 (the oldest of list first).
 		public bool TransitionSurpriseItemPresentMenuMode(SurpriseItemPresentList list)
 		{

@@ -231,5 +231,104 @@ namespace Briletro.Tests
 			Assert.True(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.Power, hpItem));
 			Assert.False(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.All, hpItem));
 		}
+
+		static Briletro.GameServer.StandInServer StartServer()
+		{
+			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new Briletro.GameServer.StandInServer(settings);
+			System.IO.File.Delete(settings);
+			server.Start();
+			return server;
+		}
+
+		static string[] AllTexts()
+		{
+			return EngineLoop.rootObjects.SelectMany(r => r.GetComponentsInChildren<Text>()).Where(t => t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
+		}
+
+		static void ClickText(string text)
+		{
+			Text label = EngineLoop.rootObjects.SelectMany(r => r.GetComponentsInChildren<Text>()).First(t => t.gameObject.activeInHierarchy && t.text == text);
+			Vector2 at = EngineLoop.ScreenPointOf(label.gameObject);
+			// The button is the pressable object laid over its label.
+			CanvasPartsButtonComponent button = EngineLoop.rootObjects.SelectMany(r => r.GetComponentsInChildren<CanvasPartsButtonComponent>())
+				.Where(b => b.gameObject.activeInHierarchy)
+				.OrderBy(b => (EngineLoop.ScreenPointOf(b.gameObject) - at).sqrMagnitude).First();
+			Assert.True(EngineLoop.Click(button.gameObject));
+		}
+
+		static void Frame(FieldMain field)
+		{
+			EngineLoop.Frame();
+			UIGlobal.uiManager.update();
+			field.Update();
+		}
+
+		static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				{
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		[Fact]
+		public void BoxGachaDrawTakesThePrizeTheServerGaveOutOfTheBox()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				ResourceManager.Initialize();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var clock = Stopwatch.StartNew();
+				while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+
+				var context = CreateFieldContext();
+				context.sendBuffer = new NetworkCommandBuffer(client);
+				context.serverDateTime = new DateTime(2026, 12, 14);
+				var field = new FieldMain(context);
+				field.Start(client);
+				Frame(field);
+				// The box costs one 30001 and 100 zell a draw.
+				var inventory = GlobalData.userData.inventory;
+				inventory.bag.items = new[] { new UniqueItemData { itemId = 30001, stack = 3 } };
+				inventory.bag.itemNum = 1;
+				inventory.gold.money = 1000;
+
+				Assert.True(field.sceneDirector.TransitionBoxGachaMenuMode(true, 1));
+				var menu = (BoxGachaMenuMain)field.GetModeScene();
+				Func<bool> shown = () => Find("BoxGachaRewardItemList") != null;
+				for (int i = 0; i < 400 && !shown(); i++) { Frame(field); Thread.Sleep(5); }
+				string[] lines = Texts(Find("BoxGachaRewardItemList").transform);
+				Assert.Contains(lines, t => t.EndsWith("3/3"));
+
+				// Single draw, confirmed in the trade window; the server gives prize 1 into the bag.
+				Assert.True(EngineLoop.Click(Find("BoxGachaInformation").GetComponentsInChildren<Transform>().First(t => t.name.Contains("Button")).gameObject));
+				for (int i = 0; i < 400 && !AllTexts().Contains("- Potion x1\n- 100 G"); i++) { Frame(field); Thread.Sleep(5); }
+				Assert.Contains("- Potion x1\n- 100 G", AllTexts());
+				ClickText("決定");
+				for (int i = 0; i < 400 && !AllTexts().Contains("+ Bronze Sword x1"); i++) { Frame(field); Thread.Sleep(5); }
+				Assert.Contains("+ Bronze Sword x1", AllTexts());
+				ClickText("決定");
+				for (int i = 0; i < 400 && !AllTexts().Contains("Bronze Sword x1  2/3"); i++) { Frame(field); Thread.Sleep(5); }
+				Assert.Contains("Bronze Sword x1  2/3", AllTexts());
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+			}
+		}
 	}
 }
