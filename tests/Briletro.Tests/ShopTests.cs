@@ -281,11 +281,20 @@ namespace Briletro.Tests
 			return null;
 		}
 
+		// The box gacha screen asks GameMain for its post-update; GameMain's singleton answers null for
+		// good once any GameMain was destroyed, so the test runs with a fresh one and leaves it as found.
+		static readonly System.Reflection.FieldInfo s_quitting = typeof(SingletonBehaviour<GameMain>).GetField("applicationIsQuitting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		static readonly System.Reflection.FieldInfo s_instance = typeof(SingletonBehaviour<GameMain>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
 		[Fact]
 		public void BoxGachaDrawTakesThePrizeTheServerGaveOutOfTheBox()
 		{
 			var server = StartServer();
 			var client = new NetworkClient();
+			object quitting = s_quitting.GetValue(null);
+			object instance = s_instance.GetValue(null);
+			s_quitting.SetValue(null, false);
+			s_instance.SetValue(null, null);
 			try
 			{
 				ResourceManager.Initialize();
@@ -328,6 +337,9 @@ namespace Briletro.Tests
 			{
 				client.Destroy();
 				server.Stop();
+				EngineLoop.Reset();
+				s_quitting.SetValue(null, quitting);
+				s_instance.SetValue(null, instance);
 			}
 		}
 	}
