@@ -1,12 +1,11 @@
 namespace Briletro
 {
 	/// <summary>
-	/// アイテム・スキルの効果種別 (ItemEffectInfo.type): what an item does when used. Only the
-	/// partner build-up effects are named yet.
+	/// What an item's effect does (ItemEffectInfo.type); value1 and value2 are its amounts.
 	/// </summary>
 	public enum CommandEffectType
 	{
-		None = 0,
+		None,
 		AddPartnerMaxHp,
 		AddPartnerPhysicalAttack,
 		AddPartnerMagicAttack,

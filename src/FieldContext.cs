@@ -57,5 +57,15 @@ namespace Briletro
 		/// Whether the player is in a group battle.
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
+
+		/// <summary>
+		/// The object tables of the present map (world helper).
+		/// </summary>
+		public MapObjectResource mapObjectResource = new MapObjectResource();
+
+		/// <summary>
+		/// The action points of the present map (harvest, treasure, chest, fishing, mining, events).
+		/// </summary>
+		public MapActionPointManager actionPointManager = new MapActionPointManager();
 	}
 }

@@ -31,6 +31,9 @@ namespace Briletro
 		DealingProgress = 21,
 		DealingItemChoice = 22,
 		BondConfirm = 23,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
 		BoxGachaItemGet = 110,
 		BoxGachaReset = 111,
