@@ -79,6 +79,7 @@ namespace Briletro
 			netField = new FieldNetwork(networkClient);
 			matchingInfo = new MatchingInfo(fieldContext);
 			netField.AddReceiver(matchingInfo);
+			netField.AddReceiver(sceneDirector);	// shop: the surprise presents the server announces
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();

@@ -344,12 +344,5 @@ namespace Briletro
 			Send(new MatchingReq(MatchingOperation.Abort, type));
 			Send(new DealingProgressReq(dealingId, state));
 		}
-
-		//--- social: storage (warehouse) ---
-
-		public void SendItemStorageNumReq()
-		{
-			Send(new ItemStorageNumReq());
-		}
 	}
 }

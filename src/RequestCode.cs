@@ -51,13 +51,6 @@ namespace Briletro
 		JobWeaponReSelectionStart = 95,
 		JobWeaponReSelectionConfirm = 96,
 
-
-		// status (60-79): the status menu's profile, dresser, dyeing item and customize requests.
-		MoodChange = 60,
-		DresserDividedTrans = 61,
-		ItemUseInventory = 62,
-		Customize = 63,
-
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
@@ -85,7 +78,5 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
-		// world (180-230)
-		QuestTriggerIn = 180,
 	}
 }
