@@ -26,6 +26,14 @@ namespace Briletro
 		TryQuestBattle = 17,
 		TrySymbolBattle = 18,
 		QuestOperation = 19,
+		// title: walking and presence (20-39).
+		Move = 20,
+		DealingProgress = 21,
+		DealingItemChoice = 22,
+		BondConfirm = 23,
+
+		// world (180-230)
+		QuestTriggerIn = 180,
 
 		// social (140-169)
 		ItemStorageExtend = 140,
