@@ -108,5 +108,43 @@ namespace Briletro.Tests
 			Assert.True(game.IsFinished());
 			game.Destroy();
 		}
+
+		[Fact]
+		public void ScreenshotFromTheFieldSavesAPictureAndLogsIt()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "briletro-shot-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string saved = Application.persistentDataPath;
+			Application.persistentDataPath = folder;
+			try {
+				ResourceManager.Initialize();
+				var context = new FieldContext();
+				var field = new FieldMain(context);
+				field.Start();
+				field.Update();
+				field.TransitionScreenshotMode(ScreenshotType.Default);
+				Assert.Equal(FieldState.ScreenshotMode, field.GetState());
+				Assert.IsType<ScreenshotMain>(field.GetModeScene());
+
+				for (int i = 0; i < 30 && field.GetState() == FieldState.ScreenshotMode; i++) {
+					EngineLoop.Frame();
+					field.Update();
+				}
+
+				// One PNG of the screen's size; the HUD is back; the log tells the picture was saved.
+				byte[] png = File.ReadAllBytes(Directory.GetFiles(folder, "Screenshot_*.png").Single());
+				Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+				Assert.Equal(Screen.width, System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+				Assert.Equal(FieldState.WalkStart, field.GetState());
+				Assert.True(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.activeSelf);
+				LogWindowMessage line = context.uiLogWindowController.messageList.records.Last();
+				Assert.Equal(ChatCategory.ScreenShot, line.category);
+				Assert.Equal(context.messageResource.fieldMessage.GetMessage(3009), line.message);
+			}
+			finally {
+				Application.persistentDataPath = saved;
+				Directory.Delete(folder, true);
+			}
+		}
 	}
 }
