@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using Briletro.GameServer;
 using System.IO;
 using System.Linq;
 using Briletro;
@@ -145,6 +147,109 @@ namespace Briletro.Tests
 				Application.persistentDataPath = saved;
 				Directory.Delete(folder, true);
 			}
+		}
+
+		static StandInServer StartServer()
+		{
+			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new StandInServer(settings);
+			File.Delete(settings);
+			server.Start();
+			return server;
+		}
+
+		/// A field context whose sendBuffer is connected to the server stand-in.
+		static FieldContext Connect(StandInServer server, out NetworkClient client)
+		{
+			client = new NetworkClient();
+			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+			NetworkClient c = client;
+			Poll(() => { c.peer.Receive(); return !c.peer.IsConnect || c.peer.Connected; });
+			var context = new FieldContext();
+			context.messageResource = new FieldMessageResource();
+			context.sendBuffer = new NetworkCommandBuffer(client);
+			return context;
+		}
+
+		static void Poll(Func<bool> done)
+		{
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
+		}
+
+		/// Flushes what was sent and waits for the server's answer with that event code.
+		static T Reply<T>(NetworkClient client, EventCode code) where T : EventPacketBase, new()
+		{
+			client.peer.FlushSendBuffer();
+			var queue = new EventPacketQueue();
+			Poll(() => { client.peer.ReceiveBuffer(queue); return queue.PeekEventCode() != EventCode.Invilid; });
+			return queue.PopEventPacket<T>(code);
+		}
+
+		static ItemUniqueIdWithStackParameter Stack(long uniqueId, int stack)
+		{
+			var item = new ItemUniqueIdWithStackParameter();
+			item.Set(uniqueId, stack);
+			return item;
+		}
+
+		[Fact]
+		public void WarehouseMovesAnItemInAndOutAndReadsTheCapacity()
+		{
+			var server = StartServer();
+			try {
+				FieldContext context = Connect(server, out NetworkClient client);
+				var warehouse = new ItemWarehouse();
+				var manager = new WarehouseManager(context, warehouse, null, UIGlobal.uiManager);
+				var answers = new System.Collections.Generic.List<bool>();
+
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageMoveSend(new[] { Stack(41, 2) });
+				manager.ResItemStorageMove(Reply<InventoryUpdateEvent>(client, EventCode.InventoryUpdate));
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageMoveReceive(new[] { Stack(41, 2) });
+				manager.ResItemStorageMove(Reply<InventoryUpdateEvent>(client, EventCode.InventoryUpdate));
+				Assert.Equal(new[] { true, true }, answers);
+
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageNum();
+				manager.ResItemStorageNum(Reply<ItemStorageNumEvent>(client, EventCode.ItemStorageNum));
+				Assert.Equal(3, answers.Count);
+				Assert.Equal(0, warehouse.GetPaidCapacity());
+				Assert.Equal(50, warehouse.GetPaidCapacityLimit());
+				Assert.Equal(3, server.Answered);
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void FullStorageAsksAboutTheShopAndFailsTheMoveWhateverTheAnswer()
+		{
+			var context = new FieldContext();
+			context.messageResource = new FieldMessageResource();
+			var manager = new WarehouseManager(context, new ItemWarehouse(), null, UIGlobal.uiManager);
+			var answers = new System.Collections.Generic.List<bool>();
+			manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+
+			manager.ResItemStorageMove(new InventoryUpdateEvent { responseCode = InventoryUpdateResponseCode.StorageIsFull });
+			manager.Update();
+			Assert.Empty(answers);
+			Assert.Equal(context.messageResource.warehouseMenuMessage.GetMessage(19), FindText(null, "倉庫がいっぱいです.\nショップで倉庫を拡張しますか?").text);
+
+			// Yes: the listener hears of the failure once, and the shop is to open next.
+			Click(PopupButton(1));
+			UIGlobal.uiManager.update();
+			UIGlobal.uiManager.update();
+			manager.Update();
+			manager.Update();
+			Assert.Equal(new[] { false }, answers);
+			Assert.True(manager.nextWebShop);
+			manager.Destroy();
 		}
 	}
 }
