@@ -232,6 +232,7 @@ namespace Briletro
 		{
 			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
 		}
+	
 
 		//--- social: storage (warehouse) ---
 
