@@ -244,6 +244,11 @@ namespace Briletro
 		public void InitModel(ModelObject model)
 		{
 			modelObject = model;
+			Animation anim = model.GetComponent<Animation>();
+			if (anim == null) {
+				anim = model.gameObject.AddComponent<Animation>();
+			}
+			animation = new AnimationSystem(anim);
 		}
 
 		/// <summary>
@@ -252,6 +257,124 @@ namespace Briletro
 		public void InitGimmickModel(ModelObject model)
 		{
 			modelObject = model;
+		}
+
+		// ---- motions and the ride (CharacterRideController, the ride load commands) ----
+
+		//! モーション (null until the model is given)
+		public AnimationSystem animation;
+		public AnimationResource animationResource = new AnimationResource();
+		public AnimationPlayableGraph animPlayableGraph;
+		public CharacterSetting characterSetting = new CharacterSetting();
+		public CharacterFootEffect footEffect;
+		//! 移動し続けている時間 (the move blend's parameter)
+		public float moveElapsedTime;
+		//! モデルが出てからの時間
+		public float modelLifeTime;
+		public bool isActive = true;
+		//! false: the model is driven by another (a mount moved by its riders)
+		public bool useModelObject = true;
+		private bool _gravityFlag = true;
+		private bool _yAxisMoveFlag;
+		private CharacterRideController _rideController;
+
+		public CharacterRideController rideController
+		{
+			get
+			{
+				if (_rideController == null) {
+					_rideController = new CharacterRideController(this);
+				}
+				return _rideController;
+			}
+		}
+
+		public Vector3 GetNextPosition()
+		{
+			return _nextPosition;
+		}
+
+		public void SetActive(bool active)
+		{
+			isActive = active;
+			if (modelObject != null) {
+				modelObject.gameObject.SetActive(active);
+			}
+		}
+
+		public bool IsActiveModel()
+		{
+			return isActive && IsModelReady();
+		}
+
+		public void SetGravityFlag(bool b)
+		{
+			_gravityFlag = b;
+		}
+
+		public bool GetGravityFlag()
+		{
+			return _gravityFlag;
+		}
+
+		public void SetYAxisMoveFlag(bool b)
+		{
+			_yAxisMoveFlag = b;
+		}
+
+		public bool GetYAxisMoveFlag()
+		{
+			return _yAxisMoveFlag;
+		}
+
+		public void SetWeaponVisible(bool visible)
+		{
+			if (modelObject == null) {
+				return;
+			}
+			for (int i = 0; i < 2; i++) {
+				ModelObject weapon = modelObject.GetWeapon(i).model;
+				if (weapon != null) {
+					weapon.gameObject.SetActive(visible);
+				}
+			}
+		}
+
+		public void ResetFace()
+		{
+			if (modelObject != null && modelObject.humanFacialAnimation != null) {
+				modelObject.humanFacialAnimation.ResetFace();
+			}
+		}
+
+		public bool IsRideAttached()
+		{
+			return _rideController != null && _rideController.IsRideAttached();
+		}
+
+		public void ApplyAnimPlayableList(AnimationPlayableList animPlayableList)
+		{
+			if (animPlayableGraph != null) {
+				animPlayableGraph.Destroy();
+			}
+			animPlayableGraph = new AnimationPlayableGraph();
+			animPlayableGraph.Create(animPlayableList, animation);
+		}
+
+		public void ApplyPetCommonMotion()
+		{
+			animationResource.ApplyPetCommonMotion(animation);
+		}
+
+		/// <summary>
+		/// The move blend follows how long the character has been moving.
+		/// </summary>
+		public void UpdatePlayableGraph()
+		{
+			if (animPlayableGraph != null) {
+				animPlayableGraph.SetBlendParam(AnimationBlendParameterType.MoveElapsedTime, moveElapsedTime);
+				animPlayableGraph.Update();
+			}
 		}
 
 		public GenderType GetGender()

@@ -1,6 +1,7 @@
 namespace Briletro
 {
     using Assets.Scripts.Common.Catalog;
+    using MathUtil;
     using UnityEngine;
 
     /// <summary>

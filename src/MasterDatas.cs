@@ -202,5 +202,8 @@ namespace Briletro
 	
 		// models: コーディネート (no table shipped yet; empty until loaded)
 		public MasterCoordinateData masterCoordinateData = new MasterCoordinateData();
+	
+		// models: the blend trees of the motions (no table shipped yet; empty until loaded)
+		public AnimationPlayableList animPlayableList = new AnimationPlayableList();
 	}
 }
