@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Who may not enter a room, one bit per kind of visitor; Free keeps no one out and All
-	/// everyone.
+	/// Who may not enter a room, one bit per kind of visitor; Free keeps no one out and All,
+	/// its own bit, everyone.
 	/// </summary>
 	[System.Flags]
 	public enum HousingEnterFlag
@@ -12,6 +12,6 @@ namespace Briletro
 		Friend = 2,
 		Bond = 4,
 		Favorite = 8,
-		All = Random | Friend | Bond | Favorite,
+		All = 16,
 	}
 }
