@@ -57,7 +57,7 @@ namespace Briletro
 		/// Whether the player is in a group battle.
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
-	
+
 		/// <summary>
 		/// The object tables of the present map (world helper).
 		/// </summary>
