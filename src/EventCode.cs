@@ -140,5 +140,6 @@ namespace Briletro
 		BoxGachaItemList = 182,
 		// world (230-254).
 		EnterRoom = 230,
+		EquipTemplate = 146,
 	}
 }
