@@ -11,6 +11,7 @@ namespace Briletro
 	public class MapActionPoint : Character
 	{
 		public int objectId;
+		public CharacterType characterType;
 		//! Called on each activation; the owner that made the point runs its action.
 		public System.Action<MapActionPoint> activateCallback;
 
@@ -20,6 +21,9 @@ namespace Briletro
 		private string _animation;
 		private Character _leaderCharacter;
 		private Character _partnerCharacter;
+		private MapActionEventData _leaderActionEventData;
+		private MapActionEventData _partnerActionEventData;
+		private FieldMain _field;
 
 		public MapActionPoint(int objectId, string displayName, Vector3 position) : base(displayName)
 		{
@@ -94,6 +98,40 @@ namespace Briletro
 		public Character GetPartnerCharacter()
 		{
 			return _partnerCharacter;
+		}
+
+		/// <summary>
+		/// The action events the leader and the partner play at an action event point, and the
+		/// field they play on.
+		/// </summary>
+		public void SetLeaderActionEventData(MapActionEventData data)
+		{
+			_leaderActionEventData = data;
+		}
+
+		public void SetPartnerActionEventData(MapActionEventData data)
+		{
+			_partnerActionEventData = data;
+		}
+
+		public void SetField(FieldMain field)
+		{
+			_field = field;
+		}
+
+		public MapActionEventData GetLeaderActionEventData()
+		{
+			return _leaderActionEventData;
+		}
+
+		public MapActionEventData GetPartnerActionEventData()
+		{
+			return _partnerActionEventData;
+		}
+
+		public FieldMain GetField()
+		{
+			return _field;
 		}
 
 		/// <summary>
