@@ -273,6 +273,48 @@ namespace Briletro
 		}
 
 		/// <summary>
+		/// Talks to the character: ActorMode runs its activation script (sceneList.actorScriptPlayer)
+		/// and the field walks again when the script has ended.
+		/// </summary>
+		public bool TransitionActorMode(Character character)
+		{
+			if (!ChangeMode(FieldState.ActorMode, new ActorModeScene(sceneList.actorScriptPlayer)))
+			{
+				return false;
+			}
+			sceneList.actorScriptPlayer.Start(character);
+			return true;
+		}
+
+		/// <summary>
+		/// What ActorMode hosts: the actor script player, which the scene list updates each frame;
+		/// the mode is over when its script has ended.
+		/// </summary>
+		private class ActorModeScene : IScene
+		{
+			private ActorScriptPlayer _player;
+
+			public ActorModeScene(ActorScriptPlayer player)
+			{
+				_player = player;
+			}
+
+			public void Update()
+			{
+			}
+
+			public bool IsFinished()
+			{
+				return !_player.IsRun();
+			}
+
+			public void Destroy()
+			{
+				_player.Destroy();
+			}
+		}
+
+		/// <summary>
 		/// The player's leader on the field, or null before it has entered.
 		/// </summary>
 		public Character GetLeaderCharacter()

@@ -87,6 +87,13 @@ namespace Briletro.Tests
 			Assert.True(EngineLoop.Click(Find("SideMenuButton5")));
 			for (int i = 0; i < 10; i++) Frame(field);
 			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
+
+			// Its screen is not written yet: the menu title's back button takes the field back to walking.
+			Assert.True(EngineLoop.Click(Find("Button")));
+			Frame(field);
+			Frame(field);
+			Frame(field);
+			Assert.Equal(FieldState.WalkNormal, field.GetState());
 		}
 
 		class Screen : IScene
