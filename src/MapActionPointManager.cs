@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Briletro
 {
@@ -65,6 +66,38 @@ namespace Briletro
 		public PointList fishings = new PointList();
 		public PointList miningEvents = new PointList();
 		public PointList actionGimmicks = new PointList();
+
+		/// <summary>
+		/// Puts an open/close gimmick on the map at position, turned by rotationY, open or closed.
+		/// </summary>
+		public MapActionPoint CreateActionGimmick(int objectId, CharacterType type, ref Vector3 position, float rotationY, string name, bool opened)
+		{
+			MapActionPoint point = Create(objectId, type, ref position, rotationY, name);
+			if (opened)
+			{
+				point.OnActivate();
+			}
+			actionGimmicks.Add(point);
+			return point;
+		}
+
+		/// <summary>
+		/// Puts an action event point on the map at position, turned by rotationY.
+		/// </summary>
+		public MapActionPoint CreateActionEvent(int objectId, CharacterType type, ref Vector3 position, float rotationY, string name)
+		{
+			MapActionPoint point = Create(objectId, type, ref position, rotationY, name);
+			actionEvents.Add(point);
+			return point;
+		}
+
+		private static MapActionPoint Create(int objectId, CharacterType type, ref Vector3 position, float rotationY, string name)
+		{
+			MapActionPoint point = new MapActionPoint(objectId, name, position);
+			point.characterType = type;
+			point.Rotation = Quaternion.Euler(0f, rotationY, 0f);
+			return point;
+		}
 
 		/// <summary>
 		/// Takes every point off the map (the map changes).
