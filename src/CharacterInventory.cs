@@ -36,5 +36,12 @@ namespace Briletro
 			}
 			return null;
 		}
+
+		// status: the status menu's dresser tab lists the part's items.
+		//! ドレッサーの一覧 (受け取る前は null).
+		public UniqueItemData[] GetDresserItemList(EquipsIndex equipIndex)
+		{
+			return _dresserItems[(int)equipIndex];
+		}
 	}
 }

@@ -127,6 +127,7 @@ namespace Briletro
 		CharacterRide = 114,
 		// status (145-159): the reply to an equipment change (EquipReq).
 		Equip = 145,
+		EquipTemplate = 146,
 		// title: walking and presence (115-129).
 		BondInviteResponse = 115,
 		DealingState = 116,

@@ -122,6 +122,59 @@ namespace Briletro
 			_bodyText.text = item.explanation;
 		}
 
+		//! 項目ごとの見出し (status_menu の文言番号), StatusType の順.
+		private static readonly int[] StatusTitleMessageIds =
+		{
+			3101, 3102, 3103, 3104, 3105, 3106, 3107, 3108,
+			3109, 3110, 3112, 3111,
+			3113, 3114, 3116, 3115,
+			3117, 3118,
+		};
+
+		/// <summary>
+		/// ステータス一覧の1行: the title of the kind and the character's value of it, placed in
+		/// column posIndexX of the two-column list.
+		/// </summary>
+		public static UIStatusItemListData AddStatus(CharacterStatus status, FieldMessageResource message, StatusType type, int posIndexX)
+		{
+			UIStatusItemListData data = new UIStatusItemListData();
+			data.statusType = type;
+			data.title = message.statusMenuMessage.GetMessage(StatusTitleMessageIds[(int)type]);
+			data.afterValue = GetStatusValue(status.parameter, type);
+			data.beforeValue = data.afterValue;
+			data.values = new string[] { data.afterValue.ToString() };
+			data.posIndexX = posIndexX;
+			return data;
+		}
+
+		//! 種類ごとの値.
+		public static int GetStatusValue(CharacterStatusParameter parameter, StatusType type)
+		{
+			CharacterStatusEquipParameter equipParam = parameter.equipParam;
+			switch (type)
+			{
+			case StatusType.Exp: return parameter.exp;
+			case StatusType.NextExp: return parameter.nextExp;
+			case StatusType.TotalPower: return parameter.GetTotalPower();
+			case StatusType.HitPoint: return equipParam.maxHitPoint;
+			case StatusType.Attack: return equipParam.attack;
+			case StatusType.Defense: return equipParam.defense;
+			case StatusType.MagicAttack: return equipParam.magicAttack;
+			case StatusType.MagicDefense: return equipParam.magicDefense;
+			case StatusType.AttackFire: return equipParam.attackElemental.fire;
+			case StatusType.AttackWater: return equipParam.attackElemental.water;
+			case StatusType.AttackEarth: return equipParam.attackElemental.earth;
+			case StatusType.AttackWind: return equipParam.attackElemental.wind;
+			case StatusType.DefenseFire: return equipParam.defenseElemental.fire;
+			case StatusType.DefenseWater: return equipParam.defenseElemental.water;
+			case StatusType.DefenseEarth: return equipParam.defenseElemental.earth;
+			case StatusType.DefenseWind: return equipParam.defenseElemental.wind;
+			case StatusType.DamageLimit: return parameter.damageLimit;
+			case StatusType.AttackCountLimit: return parameter.attackCountLimit;
+			}
+			return 0;
+		}
+
 		/// <summary>
 		/// スキルを習得するジョブとレベル: the first job (in master order) that learns the skill, and the
 		/// job level it is learned at. False when no job teaches it.

@@ -82,6 +82,11 @@ namespace Briletro
 		{
 			Send(new CustomizeReq(uniqueItemData.ToPacket()));
 		}
+
+		public void SendEquipTemplateListReq(int characterId)
+		{
+			Send(new EquipTemplateReq(characterId));
+		}
 		//@}
 		//-----------------------------------------------------------
 		// title: walking and presence

@@ -31,6 +31,7 @@ namespace Briletro
 		DresserDividedTrans = 61,
 		ItemUseInventory = 62,
 		Customize = 63,
+		EquipTemplateList = 64,
 		// menus (80-109): the skill, job weapon and ride screens. Each operation has its own code,
 		// so the server stand-in can answer each with its own events.
 		CharacterRideGetList = 80,

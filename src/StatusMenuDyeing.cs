@@ -162,7 +162,7 @@ namespace Briletro
 			if (_menuUi.uiItemList == null) {
 				// 戻す染色用のアイテム一覧リスト
 				_menuUi.uiItemList = new LegacyUIItemList(
-					UICanvasManager.getInstance().getCanvas (UI_CANVAS_ID.ITEM_LIST),
+					UICanvasManager.getInstance().getCanvas ((int)UICanvasManager.CanvasType.ITEM_LIST),
 					_menuContext.message,
 					_menuContext.masterDatas,
 					_menuContext.saveData,
@@ -380,7 +380,7 @@ namespace Briletro
 			_dyeingItemData = itemListData;
 			
 			if (_menuUi.uiTradeMenu == null) {
-				_menuUi.uiTradeMenu = new UIFieldTrade (UICanvasManager.getInstance ().getCanvas (UI_CANVAS_ID.TRADE_DIALOG), _menuContext.message, _menuContext.masterDatas);
+				_menuUi.uiTradeMenu = new UIFieldTrade (UICanvasManager.getInstance ().getCanvas ((int)UICanvasManager.CanvasType.TRADE_DIALOG), _menuContext.message, _menuContext.masterDatas);
 				UIGlobal.uiManager.instantiateAndAdd(_menuUi.uiTradeMenu);
 			} else {
 				_menuUi.uiTradeMenu.resume();

@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Briletro
+{
+	/// <summary>
+	/// 所持アイテム一覧 for a menu's pick (the status menu's dyeing items): one button per item of
+	/// the list type (ItemListItem0...), a close button (ItemListClose). With selection on, a first
+	/// tap selects a row (pointerUpSelectedCallBack), a tap on the selected row uses it
+	/// (pointerUpCallBack), and a tap on another row moves the selection
+	/// (pointerUpDeselectionCallBack on the old one).
+	/// </summary>
+	public class LegacyUIItemList : StatusMenuPanel
+	{
+		public enum ListType
+		{
+			DyeingItem,
+		}
+
+		public delegate void OnPointerUpCallBack(UIItemListData itemData, LegacyUIItemButton.PushedButtonType pushedButtonType);
+		public delegate void OnPointerUpSelectedCallBack(UIItemListData itemData);
+		public delegate void OnPointerUpDeselectionCallBack(UIItemListData itemData, bool selected);
+
+		public OnPointerUpCallBack pointerUpCallBack;
+		public OnPointerUpSelectedCallBack pointerUpSelectedCallBack;
+		public OnPointerUpDeselectionCallBack pointerUpDeselectionCallBack;
+
+		private FieldMessageResource _message;
+		private MasterDatas _masterDatas;
+		private Inventory _inventory;
+		private bool _selectable;
+		private bool _backButtonActive;
+		private bool _pushedClose;
+		private List<UIItemListData> _items = new List<UIItemListData>();
+		private UIItemListData _selected;
+
+		public LegacyUIItemList(UICanvas uiCanvas, FieldMessageResource message, MasterDatas masterDatas, SaveData saveData, Inventory inventory, MapManager mapManager, LegacyUICreator uiCreator)
+			: base(uiCanvas.canvasTransform, "ItemList", message.itemMenuMessage.GetMessage(1), 540f, 540f, uiCreator)
+		{
+			_message = message;
+			_masterDatas = masterDatas;
+			_inventory = inventory;
+		}
+
+		public void SetAnchor(RectTransformAnchor anchor)
+		{
+			_animObject.SetAnchor(anchor);
+		}
+
+		public void SetAnimationType(LegacyUIAnimationObjectNew.AnimationType type)
+		{
+			_animObject.SetAnimationType(type);
+		}
+
+		public void SetSelectable(bool selectable)
+		{
+			_selectable = selectable;
+		}
+
+		public void SetBackButtonActive(bool active)
+		{
+			_backButtonActive = active;
+		}
+
+		public bool GetPushedFlagCloseButton()
+		{
+			return _pushedClose;
+		}
+
+		/// <summary>
+		/// 一覧の作り直し: the bag's items of the list type.
+		/// </summary>
+		public void UpdateItemList(ListType type, GameConfigData gameConfigData)
+		{
+			_items = CreateItemList(type, _inventory.bag, _masterDatas);
+			_selected = null;
+			Rebuild();
+		}
+
+		/// <summary>
+		/// 染色アイテム: the consumables whose first effect names a colour palette.
+		/// </summary>
+		public static List<UIItemListData> CreateItemList(ListType type, ItemBag bag, MasterDatas masterDatas)
+		{
+			List<UIItemListData> result = new List<UIItemListData>();
+			for (int i = 0; i < bag.itemNum; i++)
+			{
+				UniqueItemData uniqueData = bag.GetItemDataByIndex(i);
+				ItemData itemData = uniqueData.GetItemData(masterDatas);
+				if (itemData == null || itemData.itemCategory != ItemCategory.Cosume || itemData.itemEffects.Length == 0)
+				{
+					continue;
+				}
+				if (masterDatas.masterColorPaletteData.GetById(itemData.itemEffects[0].value1) == null)
+				{
+					continue;
+				}
+				result.Add(new UIItemListData(i, uniqueData, itemData));
+			}
+			return result;
+		}
+
+		private void Rebuild()
+		{
+			Clear();
+			if (_backButtonActive)
+			{
+				AddButton("ItemListClose", _message.statusMenuMessage.GetMessage(11));
+			}
+			for (int i = 0; i < _items.Count; i++)
+			{
+				UIItemListData item = _items[i];
+				AddButton("ItemListItem" + i, (item == _selected ? "> " : "") + item.masterData.name + " x" + item.itemStack);
+			}
+			if (_items.Count == 0)
+			{
+				AddLine(_message.statusMenuMessage.GetMessage(12));
+			}
+		}
+
+		public void Update()
+		{
+			_pushedClose = false;
+			int pushed = GetPushedButtonIndex();
+			if (pushed < 0)
+			{
+				return;
+			}
+			if (_backButtonActive)
+			{
+				if (pushed == 0)
+				{
+					_pushedClose = true;
+					return;
+				}
+				pushed--;
+			}
+			UIItemListData item = _items[pushed];
+			if (!_selectable || item == _selected)
+			{
+				if (pointerUpCallBack != null)
+				{
+					pointerUpCallBack(item, LegacyUIItemButton.PushedButtonType.Button);
+				}
+				return;
+			}
+			if (_selected != null && pointerUpDeselectionCallBack != null)
+			{
+				pointerUpDeselectionCallBack(_selected, false);
+			}
+			_selected = item;
+			Rebuild();
+			if (pointerUpSelectedCallBack != null)
+			{
+				pointerUpSelectedCallBack(item);
+			}
+		}
+	}
+}
