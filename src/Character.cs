@@ -382,4 +382,65 @@ namespace Briletro
 			return avatarData != null ? avatarData.GetGender() : GenderType.Male;
 		}
 	}
+
+	// status: what the status menu sets on the characters it shows.
+	public partial class Character
+	{
+		public int maxHitPoint;
+		public int hitPoint;
+		//! 武器モーションのカテゴリ (GlobalData.GetWeaponMotionCategory).
+		public int weaponMotionCategoryType;
+
+		private float _scale = 1f;
+		private bool _headVisible = true;
+		private bool _visibleMotionWeapon = true;
+		private bool _visibleMotionAccessory = true;
+		private bool _visibleMotionHead = true;
+
+		//! HPは0から最大までに収める.
+		public void SetHitPoint(int value)
+		{
+			hitPoint = Mathf.Clamp(value, 0, maxHitPoint);
+		}
+
+		public void SetScale(float scale)
+		{
+			_scale = scale;
+			if (selfTransform != null)
+			{
+				selfTransform.localScale = new Vector3(scale, scale, scale);
+			}
+		}
+
+		public float GetScale()
+		{
+			return _scale;
+		}
+
+		public void SetHeadVisible(bool visible)
+		{
+			_headVisible = visible;
+		}
+
+		public bool IsHeadVisible()
+		{
+			return _headVisible;
+		}
+
+		public void SetVisibleMotionWeapon(bool visible) { _visibleMotionWeapon = visible; }
+		public void SetVisibleMotionAccessory(bool visible) { _visibleMotionAccessory = visible; }
+		public void SetVisibleMotionHead(bool visible) { _visibleMotionHead = visible; }
+		public bool IsVisibleMotionHead() { return _visibleMotionHead; }
+
+		//! 設定から: only "never" hides the part during motions.
+		public void SetVisibleMotionWeaponByConfig(VisibleMotionType type) { _visibleMotionWeapon = type != VisibleMotionType.Invisible; }
+		public void SetVisibleMotionAccessoryByConfig(VisibleMotionType type) { _visibleMotionAccessory = type != VisibleMotionType.Invisible; }
+		public void SetVisibleMotionHeadByConfig(VisibleMotionType type) { _visibleMotionHead = type != VisibleMotionType.Invisible; }
+
+		//! 戦闘モーションを捨てる (次の戦闘で武器に合うものを読み直す).
+		public void DestroyBattleMotion()
+		{
+			weaponMotionCategoryType = -1;
+		}
+	}
 }

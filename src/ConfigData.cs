@@ -95,5 +95,14 @@ namespace Briletro
 			stream.WriteByte(_headAvatarVisibleConfirm ? (byte)1 : (byte)0);
 			stream.WriteByte(_bondRecruitmentConfirm ? (byte)1 : (byte)0);
 		}
+
+		//--- status: the motion visibility settings the status menu puts back (not saved yet) ---
+		private VisibleMotionType _visibleMotionWeaponType = VisibleMotionType.Visible;
+		private VisibleMotionType _visibleMotionAccessoryType = VisibleMotionType.Visible;
+		private VisibleMotionType _visibleMotionHeadType = VisibleMotionType.Visible;
+
+		public VisibleMotionType GetVisibleMotionWeaponType() { return _visibleMotionWeaponType; }
+		public VisibleMotionType GetVisibleMotionAccessoryType() { return _visibleMotionAccessoryType; }
+		public VisibleMotionType GetVisibleMotionHeadType() { return _visibleMotionHeadType; }
 	}
 }

@@ -82,5 +82,18 @@ namespace Briletro
 		/// The mission progress that the screens count.
 		/// </summary>
 		public MissionManager missionManager = new MissionManager();
+
+		//--- status: what the status menu reads ---
+
+		/// <summary>
+		/// The model loader the menus' character previews share (LegacyUICharacterLoadAndGesture).
+		/// </summary>
+		public CharacterLoader characterLoader = new CharacterLoader();
+
+		/// <summary>
+		/// The sign-in of the logged-in player (the equipment requests carry its token); null until
+		/// the title hands it over.
+		/// </summary>
+		public Authenticate authenticate;
 	}
 }

@@ -86,5 +86,18 @@ namespace Briletro
 	{
 		//! ゲームメインで使用するユーザーのデータ
 		public static UserData userData = new UserData();
+
+		//--- status: the weapon motion set the status menu compares when weapons change ---
+
+		/// <summary>
+		/// 武器モーションのカテゴリ of a main and sub weapon pair (their display ids, 0 for none). No
+		/// motion table ships yet, so the display ids themselves name the set: the main weapon's
+		/// alone, or main and sub together for a dual wield; 0 and "" without weapons.
+		/// </summary>
+		public static void GetWeaponMotionCategory(int mainItemId, int subItemId, out int motionCategory, out string motionLabel)
+		{
+			motionCategory = subItemId == 0 ? mainItemId : mainItemId * 10000 + subItemId;
+			motionLabel = motionCategory == 0 ? string.Empty : "weapon_" + motionCategory;
+		}
 	}
 }

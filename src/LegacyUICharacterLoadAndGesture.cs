@@ -29,6 +29,7 @@ namespace Briletro
 		private Vector2 _canvasPosition;
 		private float _scale = 1f;
 		private Character _currentCharacter;
+		private Character _shownCharacter;
 
 		public void Init(int orderInLayer, Camera worldCamera)
 		{
@@ -146,25 +147,16 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// 表示: the character is shown (and only it of the stored party) at its place, turned to
+		/// 表示: the character is shown (the one shown before is hidden) at its place, turned to
 		/// the camera, at the menu's scale.
 		/// </summary>
 		public void ActiveCharacter(Character target)
 		{
-			if (characterStoreDatas != null)
+			if (_shownCharacter != target && !Character.IsNullOrDestroy(_shownCharacter))
 			{
-				foreach (LegacyUICharacterStoreData store in characterStoreDatas)
-				{
-					if (store.characterId != target.NetworkId)
-					{
-						Character other = GlobalData.characterManager != null ? GlobalData.characterManager.GetUserById(store.characterId) : null;
-						if (!Character.IsNullOrDestroy(other))
-						{
-							other.SetActive(false);
-						}
-					}
-				}
+				_shownCharacter.SetActive(false);
 			}
+			_shownCharacter = target;
 			target.SetActive(true);
 			target.Rotation = Quaternion.Euler(0f, 180f, 0f);
 			LocateCharacter(target);

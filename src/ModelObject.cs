@@ -66,4 +66,19 @@ namespace Briletro
 			return headBone != null ? headBone.position : transform.position;
 		}
 	}
+
+	// status: the render switches the status menu puts back when it hands the party to the field.
+	public partial class ModelObject
+	{
+		private int _orderInLayer;
+		private bool _lookAtIKEnabled = true;
+		private bool _updateWhenOffscreen;
+
+		public void SetOrderInLayer(int order) { _orderInLayer = order; }
+		public int GetOrderInLayer() { return _orderInLayer; }
+		public void SetLookAtIKEnabled(bool enabled) { _lookAtIKEnabled = enabled; }
+		public bool IsLookAtIKEnabled() { return _lookAtIKEnabled; }
+		public void SetUpdateWhenOffscreen(bool enabled) { _updateWhenOffscreen = enabled; }
+		public bool IsUpdateWhenOffscreen() { return _updateWhenOffscreen; }
+	}
 }

@@ -73,7 +73,7 @@ namespace Briletro
 			_menuContext.saveData = saveData;
 			_menuContext.userData = userData;
 			_menuContext.gameConfigData = GlobalData.gameConfigData;
-			_menuContext.authenticate = GlobalData.authenticate;
+			_menuContext.authenticate = fieldContext.authenticate;
 			_menuContext.mapManager = MapManager.GetInstance();
 			_menuContext.updateAvatar = new UpdateAvatar();
 			_menuContext.partsIndexes = new int[CharacterStatus.EquipMax];
@@ -469,7 +469,7 @@ namespace Briletro
 			if (avatarData.GetItemUniqueId((EquipsIndex)equipIndex) != 0)
 			{
 				avatarData.ChangeEquip(equipIndex, 0);
-				_menuContext.fieldContext.sendBuffer.SendChangeAvatarEquip(characterId, avatarData, _menuContext.authenticate.GetAuthToken(), _menuContext.gameConfigData);
+				_menuContext.fieldContext.sendBuffer.SendChangeAvatarEquip(characterId, avatarData, _menuContext.authenticate != null ? _menuContext.authenticate.GetAuthToken() : null, _menuContext.gameConfigData);
 			}
 		}
 
@@ -516,7 +516,7 @@ namespace Briletro
 		{
 			CharacterStatus status = _menuContext.saveData.GetCharacterStatus(characterId);
 			NetworkCommandBuffer sendBuffer = _menuContext.fieldContext.sendBuffer;
-			string authToken = _menuContext.authenticate.GetAuthToken();
+			string authToken = _menuContext.authenticate != null ? _menuContext.authenticate.GetAuthToken() : null;
 			bool sent;
 			switch (_menuContext.itemListEquipType)
 			{

@@ -185,7 +185,7 @@ namespace Briletro
           character.SetScale(1f);
           if (character.IsModelReady())
           {
-            CharacterObject modelObject = character.modelObject;
+            ModelObject modelObject = character.modelObject;
             modelObject.SetLightProbeEnabled(true);
             modelObject.SetLayer(14);
             modelObject.SetOrderInLayer(0);

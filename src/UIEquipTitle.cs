@@ -81,7 +81,7 @@ namespace Briletro
 		/// </summary>
 		public void SetUniqueItemData(UniqueItemData uItemData)
 		{
-			ItemData itemData = uItemData.GetItemData();
+			ItemData itemData = uItemData.GetItemData(GlobalData.masterDatas);
 			SetName(itemData.name);
 			SetRarity(itemData.rareRank);
 		}

@@ -20,7 +20,7 @@ namespace Briletro
 			_gameObject = new GameObject("MoneyHeader");
 			RectTransform rectTransform = _gameObject.AddComponent<RectTransform>();
 			rectTransform.SetParent(parent, false);
-			rectTransform.SetAnchor(RectTransformAnchor.TOP_RIGHT);
+			rectTransform.SetAnchor(RectTransformAnchor.TopRight);
 			rectTransform.sizeDelta = new Vector2(480f, 40f);
 			rectTransform.anchoredPosition = new Vector2(-250f, -25f);
 

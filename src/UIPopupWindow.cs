@@ -7,7 +7,7 @@ namespace Briletro
 	/// 題名, 文と, 下に並ぶボタン(コマンド)を持つポップアップ. 開いている間は他のUIを止める(排他制御).
 	/// 押されたボタンの番号がgetResultに残る(押されるまでと, 戻した後は-1).
 	/// </summary>
-	public class UIPopupWindow : UIControllable
+	public partial class UIPopupWindow : UIControllable
 	{
 		public enum POPUPWINDOW_TYPE
 		{
@@ -377,6 +377,60 @@ namespace Briletro
 		{
 			base.afterCalledSetSuspendOrSetDestroy(suspend);
 			UIGlobal.uiManager.releaseExclusiveControl(this);
+		}
+	}
+
+	// status: the input popups of the status menu (profile text, a number).
+	public partial class UIPopupWindow
+	{
+		private UIInputText _inputText;
+		private UIInputNumber _inputNumber;
+
+		//! 文字入力: キャンセル(結果0)・決定(結果1) with a text field.
+		public static UIPopupWindow createNewPopupWindowWithForInputText(string title, string message, string decide, string cancel)
+		{
+			return createNewPopupWindowWithForInputText(getDefaultCanvas(), title, message, decide, cancel);
+		}
+
+		public static UIPopupWindow createNewPopupWindowWithForInputText(UICanvas canvas, string title, string message, string decide, string cancel)
+		{
+			UIPopupWindow popup = createNewPopupWindowWithNoYes(canvas, title, message, cancel, decide);
+			popup._inputText = new UIInputText();
+			return popup;
+		}
+
+		//! 数の入力: キャンセル(結果0)・決定(結果1) with a number field.
+		public static UIPopupWindow createNewPopupWindowForInputNumber(UICanvas canvas, string title, string message, string decide, string cancel)
+		{
+			UIPopupWindow popup = createNewPopupWindowWithNoYes(canvas, title, message, cancel, decide);
+			popup._inputNumber = new UIInputNumber();
+			return popup;
+		}
+
+		public UIInputText getUIInputText()
+		{
+			return _inputText;
+		}
+
+		//! -1: 未回答, 0: キャンセル, 1: 決定.
+		public int getInputTextResult()
+		{
+			return getResult();
+		}
+
+		public UIInputNumber getUIInputNumber()
+		{
+			return _inputNumber;
+		}
+
+		public void setInputedNumberLimit(int min, int max)
+		{
+			_inputNumber.setLimit(min, max);
+		}
+
+		public void setInputedNumber(int number)
+		{
+			_inputNumber.setNumber(number);
 		}
 	}
 }
