@@ -135,5 +135,11 @@ namespace Briletro
 		ApplyPvPBattle = 118,
 		ApplyPvPBattleInfo = 119,
 		BattleEntrant = 120,
+		// shop (180-199): box gacha.
+		BoxGachaItemGet = 180,
+		BoxGachaReset = 181,
+		BoxGachaItemList = 182,
+		// world (230-254).
+		EnterRoom = 230,
 	}
 }

@@ -52,18 +52,33 @@ namespace Briletro
 		JobWeaponReSelectionStart = 95,
 		JobWeaponReSelectionConfirm = 96,
 
-		// world (180-230)
-		QuestTriggerIn = 180,
+
 		// title: walking and presence (20-39).
 		Move = 20,
 		DealingProgress = 21,
 		DealingItemChoice = 22,
 		BondConfirm = 23,
 
+		// world (180-230)
+		QuestTriggerIn = 180,
+
+		// field (40-59)
+		Matching = 40,
+
 		// social (140-169)
 		ItemStorageExtend = 140,
 		ItemStorageListPage = 141,
 		ItemStorageMove = 142,
 		ItemStorageNum = 143,
+		// shop (110-139): box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+		BoxGachaItemGet = 110,
+		BoxGachaReset = 111,
+		BoxGachaItemList = 112,
+		QuestRewardTrade = 113,
+		QuestRewardInventory = 114,
+		DropChestInventory = 115,
+		HarvestInventory = 116,
+		TreasureInventory = 117,
+		GetSurpriseItemPresent = 118,
 	}
 }
