@@ -27,7 +27,9 @@ namespace Briletro
 
 		public bool TransitionStatusMenuMode(bool fromMenu)
 		{
-			return _field.ChangeMode(FieldState.StatusMenuMode, null);
+			StatusMenuMain menu = new StatusMenuMain();
+			menu.Start(Context, Context.messageResource, new LegacyUICreator(), GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData);
+			return _field.ChangeMode(FieldState.StatusMenuMode, menu);
 		}
 
 		public bool TransitionSkillMenuMode()

@@ -167,6 +167,15 @@ namespace Briletro
 				return;
 			}
 
+			// The parts and adjust panels belong to this screen rather than to a page.
+			if (_menuUi.uiEquipPartsMenu.IsActive())
+			{
+				_menuUi.uiEquipPartsMenu.Update();
+			}
+			if (_menuUi.uiEquipAdjustWindow != null && _menuUi.uiEquipAdjustWindow.IsActive())
+			{
+				_menuUi.uiEquipAdjustWindow.Update();
+			}
 			_currentState.Update();
 		}
 
