@@ -76,9 +76,41 @@ namespace Briletro
 		/// </summary>
 		public MapActionPointManager actionPointManager = new MapActionPointManager();
 
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
+
+		/// <summary>
+		/// Tells the screens when the device turns; made on first use.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
+
 		/// <summary>
 		/// The mission progress that the screens count.
 		/// </summary>
 		public MissionManager missionManager = new MissionManager();
+
+		//--- status: what the status menu reads ---
+
+		/// <summary>
+		/// The model loader the menus' character previews share (LegacyUICharacterLoadAndGesture).
+		/// </summary>
+		public CharacterLoader characterLoader = new CharacterLoader();
+
+		/// <summary>
+		/// The sign-in of the logged-in player (the equipment requests carry its token); null until
+		/// the title hands it over.
+		/// </summary>
+		public Authenticate authenticate;
 	}
 }
