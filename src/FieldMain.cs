@@ -80,10 +80,6 @@ namespace Briletro
 			{
 				fieldContext.characterManager = new CharacterManager();
 			}
-			if (fieldContext.canvasOrientation == null)
-			{
-				fieldContext.canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
-			}
 			fieldResource.Load();
 
 			LegacyUICreator uiCreator = new LegacyUICreator();
@@ -474,6 +470,19 @@ namespace Briletro
 				brain.Start(character, characterManager);
 				_followBrains.Add(character, brain);
 			}
+		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
 		}
 	}
 }

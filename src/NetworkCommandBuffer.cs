@@ -45,6 +45,79 @@ namespace Briletro
 			Send(req);
 		}
 
+		//! @name status: the status menu's requests
+		//@{
+		//! 通常装備の変更 (EventCode.Equip で答える).
+		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
+		}
+
+		public void SendMoodChange(string message)
+		{
+			Send(new MoodChangeReq(message));
+		}
+
+		public void SendDresserDividedTransReq(int characterId, int partsIndex)
+		{
+			Send(new DresserDividedTransReq(characterId, partsIndex));
+		}
+
+		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
+		{
+			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
+		}
+
+		public void SendCustomize(UniqueItemData uniqueItemData)
+		{
+			Send(new CustomizeReq(uniqueItemData.ToPacket()));
+		}
+		//@}
+		//-----------------------------------------------------------
+		// title: walking and presence
+		//-----------------------------------------------------------
+		/// <summary>
+		/// The player's new place; others see it as a MoveEvent.
+		/// </summary>
+		public void SendMove(UnityEngine.Vector3 position, float rotationY, MoveInterpolation moveMode)
+		{
+			Send(new MoveReq(new Vector3Parameter(position.x, position.y, position.z), rotationY, moveMode));
+		}
+
+		/// <summary>
+		/// Moves the trade on to the state (Cancel with id 0 cancels the current one).
+		/// </summary>
+		public void SendDealingProgress(int dealingId, DealingState state)
+		{
+			Send(new DealingProgressReq(dealingId, state));
+		}
+
+		/// <summary>
+		/// Offers the items and money in the trade.
+		/// </summary>
+		public void SendDealingItemChoice(int dealingId, TradePacketParameter tradeDataPacket)
+		{
+			Send(new DealingItemChoiceReq(dealingId, tradeDataPacket));
+		}
+
+		/// <summary>
+		/// Joins (accept) or declines the bond that invited this player.
+		/// </summary>
+		public void SendBondConfirm(int bondId, bool accept)
+		{
+			Send(new BondConfirmReq(bondId, accept));
+		}
+
 		// ---- menus: skill menu, job weapon menu, ride screens ----
 
 		/// <summary>
@@ -160,80 +233,6 @@ namespace Briletro
 			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
 		}
 
-
-		//! @name status: the status menu's requests
-		//@{
-		//! 通常装備の変更 (EventCode.Equip で答える).
-		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
-		}
-
-		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
-		}
-
-		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
-		{
-			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
-		}
-
-		public void SendMoodChange(string message)
-		{
-			Send(new MoodChangeReq(message));
-		}
-
-		public void SendDresserDividedTransReq(int characterId, int partsIndex)
-		{
-			Send(new DresserDividedTransReq(characterId, partsIndex));
-		}
-
-		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
-		{
-			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
-		}
-
-		public void SendCustomize(UniqueItemData uniqueItemData)
-		{
-			Send(new CustomizeReq(uniqueItemData.ToPacket()));
-		}
-		//@}
-		//-----------------------------------------------------------
-		// title: walking and presence
-		//-----------------------------------------------------------
-		/// <summary>
-		/// The player's new place; others see it as a MoveEvent.
-		/// </summary>
-		public void SendMove(UnityEngine.Vector3 position, float rotationY, MoveInterpolation moveMode)
-		{
-			Send(new MoveReq(new Vector3Parameter(position.x, position.y, position.z), rotationY, moveMode));
-		}
-
-		/// <summary>
-		/// Moves the trade on to the state (Cancel with id 0 cancels the current one).
-		/// </summary>
-		public void SendDealingProgress(int dealingId, DealingState state)
-		{
-			Send(new DealingProgressReq(dealingId, state));
-		}
-
-		/// <summary>
-		/// Offers the items and money in the trade.
-		/// </summary>
-		public void SendDealingItemChoice(int dealingId, TradePacketParameter tradeDataPacket)
-		{
-			Send(new DealingItemChoiceReq(dealingId, tradeDataPacket));
-		}
-
-		/// <summary>
-		/// Joins (accept) or declines the bond that invited this player.
-		/// </summary>
-		public void SendBondConfirm(int bondId, bool accept)
-		{
-			Send(new BondConfirmReq(bondId, accept));
-		}
-
 		//--- social: storage (warehouse) ---
 
 		public void SendItemStorageExtendReq(string authToken)
@@ -262,6 +261,68 @@ namespace Briletro
 		public void SendItemStorageNumReq()
 		{
 			Send(new ItemStorageNumReq());
+		}
+
+
+		// shop: box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+
+		/// <summary>
+		/// Draws orderCount times from the box; answered by BoxGachaItemGetEvent (then an
+		/// InventoryUpdateEvent on success).
+		/// </summary>
+		public void SendBoxGachaItemGet(int boxGachaId, int orderCount)
+		{
+			BoxGachaReq req = new BoxGachaReq(RequestCode.BoxGachaItemGet, boxGachaId);
+			req.OrderCount = orderCount;
+			Send(req);
+		}
+
+		//! 箱を元に戻す; answered by BoxGachaResetEvent.
+		public void SendBoxGachaReset(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaReset, boxGachaId));
+		}
+
+		//! 箱の中身を聞く; answered by BoxGachaItemListEvent.
+		public void SendBoxGachaItemList(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaItemList, boxGachaId));
+		}
+
+		//! クエスト報酬の交換内容を聞く; answered by TradeEvent.
+		public void SendQuestRewardTrade(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardTrade, questRewardId));
+		}
+
+		//! クエスト報酬を受け取る; answered by InventoryUpdateEvent.
+		public void SendQuestRewardInventory(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardInventory, questRewardId));
+		}
+
+		//! 宝箱を開けて中身を受け取る; answered by InventoryUpdateEvent.
+		public void SendDropChestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.DropChestInventory, tradeId));
+		}
+
+		//! 採取物を受け取る; answered by InventoryUpdateEvent.
+		public void SendHarvestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.HarvestInventory, tradeId));
+		}
+
+		//! 宝物を受け取る; answered by InventoryUpdateEvent.
+		public void SendTreasureInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.TreasureInventory, tradeId));
+		}
+
+		//! 届いたサプライズアイテムを受け取る (the oldest one); answered by InventoryUpdateEvent.
+		public void SendGetSurpriseItemPresent()
+		{
+			Send(new TradeIdReq(RequestCode.GetSurpriseItemPresent, 0));
 		}
 	}
 }
