@@ -1,13 +1,85 @@
 using System;
+using System.Collections.Generic;
 using Briletro;
+using UnityEngine;
 using Xunit;
 
 namespace Briletro.Tests
 {
 	using Assert = Xunit.Assert;
 
-	public class SkillTests
+	[Collection("Engine")]
+	public class SkillTests : IDisposable
 	{
+		public SkillTests()
+		{
+			EngineLoop.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+		}
+
+		static GameObject FindActive(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				{
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		[Fact]
+		public void SkillMenuOpensFromTheFieldOnThePlayersDeckAndHeldCards()
+		{
+			SaveData keep = GlobalData.saveData;
+			try
+			{
+				var cards = new List<HaveSkillPacket>();
+				foreach (SkillData skill in GlobalData.masterDatas.masterSkillData.records)
+				{
+					if (skill.type == SkillData.SkillDataType.CARD && cards.Count < 6)
+					{
+						cards.Add(new HaveSkillPacket { skillId = skill.id, skillLevel = 1 });
+					}
+				}
+				var save = new SaveData();
+				var player = new CharacterData { id = 1 };
+				save.characterDatas.Add(player);
+				save.playerId = 1;
+				player.status.statusSkill.FromPacket(cards.ToArray());
+				player.status.statusSkill.skillDecks = new[] { new SkillDeck { deckName = "", skillIds = new int[8] } };
+				GlobalData.saveData = save;
+
+				SoundManager.Initialize();
+				ResourceManager.Initialize();
+				UICanvasManager.getInstance().deleteAll();
+				UIGlobal.uiManager = new UIManager();
+				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(null) };
+				var field = new FieldMain(context);
+				field.Start();
+				Action frame = () => { EngineLoop.Frame(); UIGlobal.uiManager.update(); field.Update(); };
+				frame();
+
+				Assert.True(field.sceneDirector.TransitionSkillMenuMode());
+				for (int i = 0; i < 5; i++) frame();
+				Assert.Equal(FieldState.SkillMenuMode, field.GetState());
+				Assert.NotNull(FindActive("HaveSkillList"));
+				Assert.NotNull(FindActive("SkillDeckList"));
+			}
+			finally
+			{
+				GlobalData.saveData = keep;
+			}
+		}
+
 		[Fact]
 		public void LearningIsOnceLevelUpIsInPlaceAndTheDeckComesFromItsPacket()
 		{
