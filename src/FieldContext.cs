@@ -75,6 +75,7 @@ namespace Briletro
 		/// The action points of the present map (harvest, treasure, chest, fishing, mining, events).
 		/// </summary>
 		public MapActionPointManager actionPointManager = new MapActionPointManager();
+	
 
 		//--- social: what the screenshot screen reads ---
 

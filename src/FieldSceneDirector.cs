@@ -34,7 +34,7 @@ namespace Briletro
 
 		public bool TransitionSkillMenuMode()
 		{
-			return _field.ChangeMode(FieldState.SkillMenuMode, null);
+			return _field.ChangeMode(FieldState.SkillMenuMode, StartSkillMenu());
 		}
 
 		public bool TransitionItemMenuMode()
@@ -196,6 +196,15 @@ namespace Briletro
 			SurpriseItemPresentMenuMain menu = new SurpriseItemPresentMenuMain();
 			menu.Start(list, Context, GlobalData.masterDatas);
 			return _field.ChangeMode(FieldState.SurpriseItemPresentMenuMode, menu);
+		}
+	
+		// ---- menus: the skill menu (SkillMenuMode) ----
+
+		private IScene StartSkillMenu()
+		{
+			var menu = new SkillMenuMain();
+			menu.Start(Context, _field.fieldResource, GlobalData.saveData, GlobalData.userData, Context.characterManager, new LegacyUICreator(), GlobalData.masterDatas);
+			return menu;
 		}
 	}
 }

@@ -1119,7 +1119,7 @@ namespace Briletro {
         //  スキルレベルアップインベントリ更新
         public void OnRecvInventoryUpdateEventForSkillLevelUp( InventoryUpdateEvent packet )
         {
-            if( packet.responseCode == InventoryUpdateResponseCode.OK ) {
+            if( packet.responseCode == InventoryUpdateResponseCode.Success ) {
                 int id      = packet.tradeSubId;
                 int skillId = packet.tradeId;
                 // The level-up is applied to the character named by tradeSubId and also to the
