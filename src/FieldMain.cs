@@ -472,5 +472,18 @@ namespace Briletro
 				_followBrains.Add(character, brain);
 			}
 		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
+		}
 	}
 }
