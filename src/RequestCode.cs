@@ -80,5 +80,10 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 	}
 }
