@@ -359,5 +359,16 @@ namespace Briletro
 		{
 			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
 		}
+	
+
+		//--- social: friend talk ---
+
+		/// <summary>
+		/// Sets the friend's unread message count (the talk window sets 0 once it shows them).
+		/// </summary>
+		public void UpdateFriendUnreadMsg(int friendId, int unreadNum)
+		{
+			GlobalData.userData.friendListData.UpdateUnreadMsgNum(friendId, unreadNum);
+		}
 	}
 }

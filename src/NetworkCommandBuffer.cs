@@ -110,5 +110,50 @@ namespace Briletro
 		{
 			Send(new ItemStorageNumReq());
 		}
+	
+
+		//--- social: friend talk ---
+
+		public void SendFriendUnreadLog(int friendId, int count)
+		{
+			FriendReq req = new FriendReq(FriendRequest.UnreadLog, friendId);
+			req.Count = count;
+			Send(req);
+		}
+
+		//! talkTime: UTC ticks; messages older than it.
+		public void SendFriendPastLog(int friendId, long talkTime, int count)
+		{
+			FriendReq req = new FriendReq(FriendRequest.PastLog, friendId);
+			req.TalkTime = talkTime;
+			req.Count = count;
+			Send(req);
+		}
+
+		public void SendFriendTalk(int friendId, int partnerId, string message)
+		{
+			FriendReq req = new FriendReq(FriendRequest.Talk, friendId);
+			req.PartnerId = partnerId;
+			req.Message = message;
+			Send(req);
+		}
+
+		public void SendFriendMakeAlreadyRead(int friendId)
+		{
+			Send(new FriendMakeAlreadyReadReq(friendId));
+		}
+	
+
+		//--- social: notice board ---
+
+		public void SendNoticeBoardGetLog(int noticeBoardId)
+		{
+			Send(new NoticeBoardGetLogReq(noticeBoardId));
+		}
+
+		public void SendNoticeBoardPost(int noticeBoardId, string text, bool isDispName)
+		{
+			Send(new NoticeBoardPostReq(noticeBoardId, text, isDispName));
+		}
 	}
 }

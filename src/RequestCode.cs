@@ -40,5 +40,9 @@ namespace Briletro
 		ItemStorageListPage = 141,
 		ItemStorageMove = 142,
 		ItemStorageNum = 143,
+		Friend = 144,
+		FriendMakeAlreadyRead = 145,
+		NoticeBoardGetLog = 146,
+		NoticeBoardPost = 147,
 	}
 }

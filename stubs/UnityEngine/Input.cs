@@ -104,6 +104,43 @@ namespace UnityEngine
 			s_touches = new Touch[0];
 			s_nextTouches = null;
 			mousePosition = s_nextMouse = Vector3.zero;
+			TouchScreenKeyboard.CloseAll();
+		}
+	}
+
+	/// <summary>
+	/// The device's on-screen keyboard. There is no device: the host types through SimulateInput,
+	/// which fills the open keyboard and presses its Done key.
+	/// </summary>
+	public partial class TouchScreenKeyboard
+	{
+		public enum Status { Visible = 0, Done = 1, Canceled = 2, LostFocus = 3 }
+
+		static TouchScreenKeyboard s_open;
+		internal static void CloseAll() { s_open = null; }
+
+		public string text { get; set; }
+		public Status status { get; private set; }
+		public bool active { get => status == Status.Visible; set { if (!value && status == Status.Visible) { status = Status.LostFocus; if (s_open == this) s_open = null; } } }
+		public static bool visible => s_open != null;
+		//! The part of the screen the keyboard covers (the lower 40 % while it is open).
+		public static Rect area => s_open != null ? new Rect(0f, 0f, Screen.width, Screen.height * 0.4f) : new Rect(0f, 0f, 0f, 0f);
+
+		public static TouchScreenKeyboard Open(string text)
+		{
+			if (s_open != null) s_open.status = Status.LostFocus;
+			s_open = new TouchScreenKeyboard { text = text ?? string.Empty, status = Status.Visible };
+			return s_open;
+		}
+
+		/// <summary>Host: types text into the open keyboard (replacing what it held) and presses Done; false if none is open.</summary>
+		public static bool SimulateInput(string text)
+		{
+			if (s_open == null) return false;
+			s_open.text = text;
+			s_open.status = Status.Done;
+			s_open = null;
+			return true;
 		}
 	}
 }
