@@ -132,5 +132,9 @@ namespace Briletro
 		ApplyPvPBattle = 118,
 		ApplyPvPBattleInfo = 119,
 		BattleEntrant = 120,
+		// shop (180-199): box gacha.
+		BoxGachaItemGet = 180,
+		BoxGachaReset = 181,
+		BoxGachaItemList = 182,
 	}
 }
