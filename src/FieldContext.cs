@@ -92,5 +92,13 @@ namespace Briletro
 		/// The mission progress that the screens count.
 		/// </summary>
 		public MissionManager missionManager = new MissionManager();
+	
+
+		//--- social: treasure hunt ---
+
+		/// <summary>
+		/// The treasure hunt under way (its map), cleared when the treasure is taken.
+		/// </summary>
+		public TreasureHuntInfo treasureHuntInfo = new TreasureHuntInfo();
 	}
 }

@@ -195,5 +195,25 @@ namespace Briletro
 			menu.Start(list, Context, GlobalData.masterDatas);
 			return _field.ChangeMode(FieldState.SurpriseItemPresentMenuMode, menu);
 		}
+	
+
+		//--- social: treasure hunt ---
+
+		//! 宝探しの地図 (the map of the hunt; it becomes the hunt under way).
+		public bool TransitionTreasureHuntMapMode(TreasureHuntMapData mapData)
+		{
+			Context.treasureHuntInfo.mapData = mapData;
+			TreasureHuntMapMain menu = new TreasureHuntMapMain();
+			menu.Start(mapData, Context.messageResource, new LegacyUICreator(), GlobalData.masterDatas);
+			return _field.ChangeMode(FieldState.TreasureHuntMapMode, menu);
+		}
+
+		//! 宝探しの宝と交換 (the treasure point the player activated).
+		public bool TransitionTreasureHuntRewardMode(MapActionPoint treasureObject)
+		{
+			TreasureHuntRewardMain menu = new TreasureHuntRewardMain();
+			menu.Start(treasureObject, Context, Context.messageResource, GlobalData.masterDatas, GlobalData.userData);
+			return _field.ChangeMode(FieldState.TreasureHuntRewardMode, menu);
+		}
 	}
 }
