@@ -251,5 +251,83 @@ namespace Briletro.Tests
 			Assert.True(manager.nextWebShop);
 			manager.Destroy();
 		}
+
+		/// Runs frames; each event the server sent is handed to take.
+		static void Pump(NetworkClient client, int frames, Action<EventPacketQueue> take)
+		{
+			var queue = new EventPacketQueue();
+			for (int i = 0; i < frames; i++) {
+				client.peer.FlushSendBuffer();
+				Thread.Sleep(5);
+				client.peer.ReceiveBuffer(queue);
+				if (queue.PeekEventCode() != EventCode.Invilid) {
+					take(queue);
+				}
+				EngineLoop.Frame();
+				UIGlobal.uiManager.update();
+			}
+		}
+
+		static string[] ShownTexts()
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).Where(t => t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
+		}
+
+		/// Touches the chat input bar's field and types text on the device keyboard.
+		static void Type(string text)
+		{
+			Click(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "InputField").gameObject);
+			EngineLoop.Frame();
+			EngineLoop.Frame();
+			Assert.True(TouchScreenKeyboard.SimulateInput(text));
+		}
+
+		[Fact]
+		public void FriendTalkLoadsTheLogSendsAMessageAndRefusesBannedOrEmptyOnes()
+		{
+			var server = StartServer();
+			UserData saved = GlobalData.userData;
+			try {
+				FieldContext context = Connect(server, out NetworkClient client);
+				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+				GlobalData.userData = new UserData();
+				var talk = new UIFriendTalk(UICanvasManager.getInstance().getCanvas(14), new UIBackInfo(), context.messageResource, context, new FieldMain(context), 0f);
+				talk.OnCloseAct = () => { };
+				UIGlobal.uiManager.instantiateAndAdd(talk);
+				talk.Init(3, 7, "Ren");
+				Action<EventPacketQueue> take = queue => talk.OnRecieveTalkMsgList(queue.PopEventPacket<FriendTalkListEvent>(EventCode.FriendTalkList).TalkList);
+
+				// Unread, then past log (the same message again, shown once).
+				Pump(client, 20, take);
+				Assert.Equal(2, server.Answered);
+				Assert.Single(ShownTexts(), "やあ");
+
+				Type("元気?");
+				Pump(client, 5, take);
+				Assert.Equal(3, server.Answered);
+
+				// A banned word is not sent: the popup shows the text without it. Blank text is not sent.
+				Type("バカだな");
+				Pump(client, 5, take);
+				Assert.Contains("「だな」には使えない言葉が含まれています.", ShownTexts());
+				Click(PopupButton(0));
+				Pump(client, 3, take);
+				Type("   ");
+				Pump(client, 5, take);
+				Assert.Equal(3, server.Answered);
+
+				// The friend's answer pushed to the field shows in the log.
+				GlobalData.userData.friendTalkParamData.AddData(7, new FriendTalkParam { TalkId = 502, Message = "元気だよ", readState = FriendTalkParam.ReadState.IsUnRead, TalkTime = new DateTimePacket { ticksOfUniversalTime = DateTime.UtcNow.Ticks } });
+				Pump(client, 3, take);
+				Assert.Contains("元気だよ", ShownTexts());
+
+				talk.setDestroyImmediately();
+				client.Destroy();
+			}
+			finally {
+				GlobalData.userData = saved;
+				server.Stop();
+			}
+		}
 	}
 }
