@@ -329,5 +329,46 @@ namespace Briletro.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void NoticeBoardShowsItsPostsAndPostsWithTheNameAfterAsking()
+		{
+			var server = StartServer();
+			try {
+				Assert.True(GlobalData.masterDatas.Load());
+				FieldContext context = Connect(server, out NetworkClient client);
+				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+				var board = new LegacyUINoticeBoardTalk(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.NOTICE_BOARD), 1, context.messageResource, context, new FieldMain(context), 0f);
+				UIGlobal.uiManager.instantiateAndAdd(board);
+				board.Init();
+				Action<EventPacketQueue> take = queue => {
+					if (queue.PeekEventCode() == EventCode.NoticeBoardGetLog) {
+						board.OnRecvNoticeBoardGetLogEvent(queue.PopEventPacket<NoticeBoardGetLogEvent>(EventCode.NoticeBoardGetLog));
+					} else {
+						board.OnRecvNoticeBoardPostEvent(queue.PopEventPacket<NoticeBoardPostEvent>(EventCode.NoticeBoardPost));
+					}
+				};
+
+				Pump(client, 20, take);
+				Assert.Contains("Town Notice Board", ShownTexts());
+				Assert.Contains("仲間募集中", ShownTexts());
+				Assert.True(board.IsCloseOk());
+
+				// This board lets the writer choose: the name is asked for first, then the post goes out.
+				Type("よろしく");
+				Pump(client, 3, take);
+				Assert.Contains(context.messageResource.noticeBoardMessage.GetMessage(3), ShownTexts());
+				Assert.Equal(1, server.Answered);
+				Click(PopupButton(1));
+				Pump(client, 20, take);
+				Assert.Equal(2, server.Answered);
+				Assert.Contains("よろしく", ShownTexts());
+				board.setDestroyImmediately();
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
 	}
 }
