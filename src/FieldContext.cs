@@ -113,5 +113,13 @@ namespace Briletro
 		/// the title hands it over.
 		/// </summary>
 		public Authenticate authenticate;
+	
+
+		//--- social: treasure hunt ---
+
+		/// <summary>
+		/// The treasure hunt under way (its map), cleared when the treasure is taken.
+		/// </summary>
+		public TreasureHuntInfo treasureHuntInfo = new TreasureHuntInfo();
 	}
 }

@@ -398,6 +398,30 @@ namespace Briletro
 			mapScriptPlayer.Update();
 			sceneList.Update();
 		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
+		}
+	
+
+		//--- social: friend talk ---
+
+		/// <summary>
+		/// Sets the friend's unread message count (the talk window sets 0 once it shows them).
+		/// </summary>
+		public void UpdateFriendUnreadMsg(int friendId, int unreadNum)
+		{
+			GlobalData.userData.friendListData.UpdateUnreadMsgNum(friendId, unreadNum);
+		}
 	}
 
 	// ---- walking and presence (title helper) ----
