@@ -148,6 +148,19 @@ namespace Briletro
 			custom.Init(model);
 			custom.SetBoneData(new HumanBoneCustomData());
 			model.humanModelCustom = custom;
+			// Every part's module gets its morph targets before any part is dressed, since
+			// dressing one part restores the sliders of all of them.
+			custom.ChangeFaceMesh(null);
+			custom.ChangeHairMesh(null);
+			custom.ChangeFrontHairMesh(null);
+			custom.ChangeBackHairMesh(null);
+			custom.ChangeAddHairMesh(null);
+			custom.ChangeTopMesh(null);
+			custom.ChangeBottomMesh(null);
+			custom.ChangeHeadMesh(null);
+			HumanFacialAnimation facialAnimation = new HumanFacialAnimation();
+			facialAnimation.Init(model);
+			model.humanFacialAnimation = facialAnimation;
 
 			for (int i = 0; i < _parts.Length; i++) {
 				PartInfo info = _parts[i];
@@ -160,10 +173,6 @@ namespace Briletro
 				CharacterLoaderUtil.ChangePartsForHuman(partsType, info.id, modelResource, GetLoaded(index + 3), _humanAvatar, custom, model, info.armorType, info.heightOffset, info.helmFit, info.dyeing, GetDyeingColors(_humanAvatar, partsType));
 			}
 			custom.SetShape(_humanAvatar.age, _humanAvatar.weight, _humanAvatar.height);
-
-			HumanFacialAnimation facialAnimation = new HumanFacialAnimation();
-			facialAnimation.Init(model);
-			model.humanFacialAnimation = facialAnimation;
 
 			_chara.animationResource.ApplyCommonMotion(_chara.animation);
 			_chara.SetActive(_chara.isActive);
