@@ -125,6 +125,8 @@ namespace Briletro
 		EnterField = 113,
 		// Named by CharacterRideEvent (ride menu, ride start, ride harvest).
 		CharacterRide = 114,
+		// status (145-159): the reply to an equipment change (EquipReq).
+		Equip = 145,
 		// title: walking and presence (115-129).
 		BondInviteResponse = 115,
 		DealingState = 116,
@@ -132,5 +134,11 @@ namespace Briletro
 		ApplyPvPBattle = 118,
 		ApplyPvPBattleInfo = 119,
 		BattleEntrant = 120,
+		// shop (180-199): box gacha.
+		BoxGachaItemGet = 180,
+		BoxGachaReset = 181,
+		BoxGachaItemList = 182,
+		// world (230-254).
+		EnterRoom = 230,
 	}
 }

@@ -57,5 +57,48 @@ namespace Briletro
 		/// Whether the player is in a group battle.
 		/// </summary>
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
+	
+
+		// ---- menus: the model views of the job weapon and ride menus ----
+
+		/// <summary>
+		/// The canvas's orientation and size, which the menus' model drag areas follow.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation;
+
+		/// <summary>
+		/// The object tables of the present map (world helper).
+		/// </summary>
+		public MapObjectResource mapObjectResource = new MapObjectResource();
+
+		/// <summary>
+		/// The action points of the present map (harvest, treasure, chest, fishing, mining, events).
+		/// </summary>
+		public MapActionPointManager actionPointManager = new MapActionPointManager();
+	
+
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
+
+		/// <summary>
+		/// Tells the screens when the device turns; made on first use.
+		/// </summary>
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
+
+		/// <summary>
+		/// The mission progress that the screens count.
+		/// </summary>
+		public MissionManager missionManager = new MissionManager();
 	}
 }

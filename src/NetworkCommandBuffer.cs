@@ -45,6 +45,44 @@ namespace Briletro
 			Send(req);
 		}
 
+		//! @name status: the status menu's requests
+		//@{
+		//! 通常装備の変更 (EventCode.Equip で答える).
+		public bool SendChangeEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Main, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeSubEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Sub, characterId, equipData.itemUniqueIds));
+		}
+
+		public bool SendChangeAvatarEquip(int characterId, EquipData equipData, string authToken, GameConfigData gameConfigData)
+		{
+			return Send(new EquipReq(EquipReq.Classification.Avatar, characterId, equipData.itemUniqueIds));
+		}
+
+		public void SendMoodChange(string message)
+		{
+			Send(new MoodChangeReq(message));
+		}
+
+		public void SendDresserDividedTransReq(int characterId, int partsIndex)
+		{
+			Send(new DresserDividedTransReq(characterId, partsIndex));
+		}
+
+		public void SendItemUseInventoryForStatus(int characterId, long itemUniqueId)
+		{
+			Send(new ItemUseInventoryReq(characterId, itemUniqueId));
+		}
+
+		public void SendCustomize(UniqueItemData uniqueItemData)
+		{
+			Send(new CustomizeReq(uniqueItemData.ToPacket()));
+		}
+		//@}
 		//-----------------------------------------------------------
 		// title: walking and presence
 		//-----------------------------------------------------------
@@ -78,6 +116,234 @@ namespace Briletro
 		public void SendBondConfirm(int bondId, bool accept)
 		{
 			Send(new BondConfirmReq(bondId, accept));
+		}
+
+		// ---- menus: skill menu, job weapon menu, ride screens ----
+
+		/// <summary>
+		/// Asks for the jobs the player may take; answered by JobListEvent.
+		/// </summary>
+		public void SendAvailableJob()
+		{
+			Send(new AvailableJobReq());
+		}
+
+		/// <summary>
+		/// Saves the character's deck at the index left and selects the one chosen.
+		/// </summary>
+		public void SendDeckChoice(int characterId, int beforeDeckIndex, int afterDeckIndex, SkillDeck skillDeck)
+		{
+			DeckChoiceReq req = new DeckChoiceReq();
+			req.CharacterId = characterId;
+			req.BeforeDeckIndex = beforeDeckIndex;
+			req.AfterDeckIndex = afterDeckIndex;
+			req.Deck = new SkillDeckPacket { name = skillDeck.deckName, autoSkillId = skillDeck.autoSkillId, skillIds = skillDeck.skillIds };
+			Send(req);
+		}
+
+		/// <summary>
+		/// Asks what levelling the skill up costs; answered by TradeEvent.
+		/// </summary>
+		public void SendSkillLevelUpTrade(int characterId, int uniqueSkillId)
+		{
+			Send(new SkillLevelUpReq { CharacterId = characterId, UniqueSkillId = uniqueSkillId });
+		}
+
+		/// <summary>
+		/// Levels the skill up, spending its cost; answered by InventoryUpdateEvent.
+		/// </summary>
+		public void SendSkillLevelUpInventory(int characterId, int uniqueSkillId)
+		{
+			Send(new SkillLevelUpReq { CharacterId = characterId, UniqueSkillId = uniqueSkillId, Confirm = true });
+		}
+
+		public void SendJobWeaponBuild(long weaponUniqueId, int passiveGroupId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Build) { WeaponUniqueId = weaponUniqueId, PassiveGroupId = passiveGroupId });
+		}
+
+		public void SendJobWeaponReceive(int itemMasterId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Receive) { ItemMasterId = itemMasterId });
+		}
+
+		public void SendJobWeaponDiscard(long weaponUniqueId)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.Discard) { WeaponUniqueId = weaponUniqueId });
+		}
+
+		public void SendJobWeaponReSelectionStart(long weaponUniqueId, int abilityIndex, int selectionGroup)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.ReSelectionStart) { WeaponUniqueId = weaponUniqueId, AbilityIndex = abilityIndex, SelectionGroup = selectionGroup });
+		}
+
+		public void SendJobWeaponReSelectionConfirm(int abilityEffectId, int abilityIndex)
+		{
+			Send(new JobWeaponReq(JobWeaponOperationCode.ReSelectionAbilityConfirm) { AbilityEffectId = abilityEffectId, AbilityIndex = abilityIndex });
+		}
+
+		public void SendCharacterRideListReq()
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetCharacterList));
+		}
+
+		public void SendCharacterRideActive(int rideMasterId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.SetActive) { RideMasterId = rideMasterId });
+		}
+
+		/// <summary>
+		/// Mounts the ride, or dismounts when it is the one ridden now.
+		/// </summary>
+		public void SendCharacterRideStart(int rideMasterId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.StartRiding) { RideMasterId = rideMasterId });
+		}
+
+		public void SendCharacterRideOpen(int rideMasterId, long itemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.OpenRideCharacter) { RideMasterId = rideMasterId, ItemUniqueIds = new[] { itemUniqueId } });
+		}
+
+		public void SendCharacterRideLimitBreak(int rideMasterId, long[] itemUniqueIds)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.LimitBreak) { RideMasterId = rideMasterId, ItemUniqueIds = itemUniqueIds });
+		}
+
+		public void SendCharacterRideLookOpen(int rideMasterId, int rideLookId, long itemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.OpenLookRideCharacter) { RideMasterId = rideMasterId, RideLookId = rideLookId, ItemUniqueIds = new[] { itemUniqueId } });
+		}
+
+		public void SendCharacterRideLookChange(int rideMasterId, int rideLookId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.SetLookRideCharacter) { RideMasterId = rideMasterId, RideLookId = rideLookId });
+		}
+
+		/// <summary>
+		/// Takes the ride harvest; the item given up for it, when there is one, goes with it.
+		/// </summary>
+		public void SendCharacterRideGetHarvestReq()
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem));
+		}
+
+		public void SendCharacterRideGetHarvestReq(long lostItemUniqueId)
+		{
+			Send(new CharacterRideReq(CharacterRideOperationCode.GetHarvestItem) { ItemUniqueIds = new[] { lostItemUniqueId } });
+		}
+	
+
+		//--- social: storage (warehouse) ---
+
+		public void SendItemStorageExtendReq(string authToken)
+		{
+			Send(new ItemStorageExtendReq(authToken));
+		}
+
+		public void SendItemStorageListPageReq(int startIndex, int endIndex, SortItemStorageParameter sortType, int filterAlchemyMaterial, int filterWeapon, int filterProtectors, int filterOthers)
+		{
+			ItemStorageListPageReq req = new ItemStorageListPageReq();
+			req.StartIndex = startIndex;
+			req.EndIndex = endIndex;
+			req.SortType = sortType;
+			req.FilterAlchemyMaterial = filterAlchemyMaterial;
+			req.FilterWeapon = filterWeapon;
+			req.FilterProtectors = filterProtectors;
+			req.FilterOthers = filterOthers;
+			Send(req);
+		}
+
+		public void SendItemStorageMoveReq(ItemUniqueIdWithStackParameter[] sendItem, ItemUniqueIdWithStackParameter[] receiveItem)
+		{
+			Send(new ItemStorageMoveReq(sendItem, receiveItem));
+		}
+
+		public void SendItemStorageNumReq()
+		{
+			Send(new ItemStorageNumReq());
+		}
+
+
+		// shop: box gacha, quest reward shop, trade menu pick-ups, surprise presents.
+
+		/// <summary>
+		/// Draws orderCount times from the box; answered by BoxGachaItemGetEvent (then an
+		/// InventoryUpdateEvent on success).
+		/// </summary>
+		public void SendBoxGachaItemGet(int boxGachaId, int orderCount)
+		{
+			BoxGachaReq req = new BoxGachaReq(RequestCode.BoxGachaItemGet, boxGachaId);
+			req.OrderCount = orderCount;
+			Send(req);
+		}
+
+		//! 箱を元に戻す; answered by BoxGachaResetEvent.
+		public void SendBoxGachaReset(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaReset, boxGachaId));
+		}
+
+		//! 箱の中身を聞く; answered by BoxGachaItemListEvent.
+		public void SendBoxGachaItemList(int boxGachaId)
+		{
+			Send(new BoxGachaReq(RequestCode.BoxGachaItemList, boxGachaId));
+		}
+
+		//! クエスト報酬の交換内容を聞く; answered by TradeEvent.
+		public void SendQuestRewardTrade(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardTrade, questRewardId));
+		}
+
+		//! クエスト報酬を受け取る; answered by InventoryUpdateEvent.
+		public void SendQuestRewardInventory(int questRewardId)
+		{
+			Send(new TradeIdReq(RequestCode.QuestRewardInventory, questRewardId));
+		}
+
+		//! 宝箱を開けて中身を受け取る; answered by InventoryUpdateEvent.
+		public void SendDropChestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.DropChestInventory, tradeId));
+		}
+
+		//! 採取物を受け取る; answered by InventoryUpdateEvent.
+		public void SendHarvestInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.HarvestInventory, tradeId));
+		}
+
+		//! 宝物を受け取る; answered by InventoryUpdateEvent.
+		public void SendTreasureInventory(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.TreasureInventory, tradeId));
+		}
+
+		//! 届いたサプライズアイテムを受け取る (the oldest one); answered by InventoryUpdateEvent.
+		public void SendGetSurpriseItemPresent()
+		{
+			Send(new TradeIdReq(RequestCode.GetSurpriseItemPresent, 0));
+		}
+
+		// ---- field ----
+
+		/// <summary>
+		/// Asks to be matched with others for the kind of room; answered by MatchingStartEvent,
+		/// MatchingChangedEvent and MatchingResultEvent.
+		/// </summary>
+		public void SendMatchingStart(MatchingType type)
+		{
+			Send(new MatchingReq(MatchingOperation.Start, type));
+		}
+
+		/// <summary>
+		/// Gives up the matching being searched for.
+		/// </summary>
+		public void SendMatchingAbort(MatchingType type)
+		{
+			Send(new MatchingReq(MatchingOperation.Abort, type));
+			Send(new DealingProgressReq(dealingId, state));
 		}
 	}
 }

@@ -1,0 +1,255 @@
+using System;
+using System.Threading;
+using Briletro.GameServer;
+using System.IO;
+using System.Linq;
+using Briletro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Briletro.Tests
+{
+	using Assert = Xunit.Assert;
+
+	/// The field's social and side screens: blackjack, the screenshot, the warehouse, friend talk,
+	/// the notice board, the group finder and the target player menu.
+	[Collection("Engine")]
+	public class SocialTests : IDisposable
+	{
+		public SocialTests()
+		{
+			EngineLoop.Reset();
+			SoundManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+		}
+
+		public void Dispose()
+		{
+			UICanvasManager.getInstance().deleteAll();
+			EngineLoop.Reset();
+		}
+
+		static void Click(GameObject target)
+		{
+			var data = new PointerEventData(EventSystem.current);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+		}
+
+		/// The shown text (under root, or anywhere when root is null).
+		static Text FindText(Transform root, string text)
+		{
+			var texts = root != null ? root.GetComponentsInChildren<Text>() : EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>());
+			return texts.First(t => t.text == text && t.gameObject.activeInHierarchy);
+		}
+
+		static void Frames(int count, Action each)
+		{
+			for (int i = 0; i < count; i++) {
+				EngineLoop.Frame();
+				UIGlobal.uiManager.update();
+				each();
+			}
+		}
+
+		/// The button (0 or 1) of the popup window on screen.
+		static GameObject PopupButton(int index)
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton" + index).gameObject;
+		}
+
+		[Fact]
+		public void BlackjackHandGoesFromBetThroughDealAndStandToTheResult()
+		{
+			UnityEngine.Random.InitState(7);
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(14);
+			var game = new BlackJackGame(new FieldMessageResource(), canvas, new LegacyUICreator(), new UserData());
+			game.Start();
+			Frames(20, game.Update);
+
+			// One chip of 25 (the third column), then confirm and start.
+			Click(canvas.canvasTransform.Find("BetMenu").GetComponentsInChildren<Text>().Where(t => t.text == "↑").ElementAt(2).gameObject);
+			Frames(2, game.Update);
+			Click(FindText(canvas.canvasTransform, "決定").gameObject);
+			Frames(2, game.Update);
+			Click(PopupButton(1));
+			Frames(20, game.Update);
+
+			Click(FindText(canvas.canvasTransform, "Stand").gameObject);
+			Frames(2, game.Update);
+			Transform table = canvas.canvasTransform.Find("Table");
+			string[] Texts(Transform t) => t.GetComponentsInChildren<Text>(true).Select(x => x.text).ToArray();
+			Assert.Equal(new[] { "Player\nSeven\nSeven\nStand!", "14", "Dealer\nNine\nThree", "12" }, Texts(table));
+
+			// A tap hands over to the dealer, who draws below 17 and stops at 18; a tap shows the result.
+			void Tap()
+			{
+				Input.SetMouseButton(0, true, Vector2.zero);
+				Frames(1, game.Update);
+				Input.SetMouseButton(0, false, Vector2.zero);
+				Frames(5, game.Update);
+			}
+			Tap();
+			Assert.Equal(new[] { "Dealer\nNine\nThree\nAddCard!\nSix\nEnd!", "18" }, Texts(table).Skip(2));
+			Tap();
+
+			// 14 against 18 loses; the stake of one 25 chip is counted back at one times.
+			string[] result = Texts(canvas.canvasTransform.Find("Result"));
+			Assert.Equal("Lose...", result[0]);
+			Assert.Contains("1 * 0 5 * 0 25 * 1 100 * 0 = 25!!", result);
+
+			Click(FindText(canvas.canvasTransform, "確認").gameObject);
+			Frames(20, game.Update);
+			Assert.False(game.IsFinished());
+			Click(PopupButton(0));
+			Frames(2, game.Update);
+			Assert.True(game.IsFinished());
+			game.Destroy();
+		}
+
+		[Fact]
+		public void ScreenshotFromTheFieldSavesAPictureAndLogsIt()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "briletro-shot-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string saved = Application.persistentDataPath;
+			Application.persistentDataPath = folder;
+			try {
+				ResourceManager.Initialize();
+				var context = new FieldContext();
+				var field = new FieldMain(context);
+				field.Start();
+				field.Update();
+				field.TransitionScreenshotMode(ScreenshotType.Default);
+				Assert.Equal(FieldState.ScreenshotMode, field.GetState());
+				Assert.IsType<ScreenshotMain>(field.GetModeScene());
+
+				for (int i = 0; i < 30 && field.GetState() == FieldState.ScreenshotMode; i++) {
+					EngineLoop.Frame();
+					field.Update();
+				}
+
+				// One PNG of the screen's size; the HUD is back; the log tells the picture was saved.
+				byte[] png = File.ReadAllBytes(Directory.GetFiles(folder, "Screenshot_*.png").Single());
+				Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+				Assert.Equal(Screen.width, System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+				Assert.Equal(FieldState.WalkStart, field.GetState());
+				Assert.True(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.activeSelf);
+				LogWindowMessage line = context.uiLogWindowController.messageList.records.Last();
+				Assert.Equal(ChatCategory.ScreenShot, line.category);
+				Assert.Equal(context.messageResource.fieldMessage.GetMessage(3009), line.message);
+			}
+			finally {
+				Application.persistentDataPath = saved;
+				Directory.Delete(folder, true);
+			}
+		}
+
+		static StandInServer StartServer()
+		{
+			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new StandInServer(settings);
+			File.Delete(settings);
+			server.Start();
+			return server;
+		}
+
+		/// A field context whose sendBuffer is connected to the server stand-in.
+		static FieldContext Connect(StandInServer server, out NetworkClient client)
+		{
+			client = new NetworkClient();
+			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+			NetworkClient c = client;
+			Poll(() => { c.peer.Receive(); return !c.peer.IsConnect || c.peer.Connected; });
+			var context = new FieldContext();
+			context.messageResource = new FieldMessageResource();
+			context.sendBuffer = new NetworkCommandBuffer(client);
+			return context;
+		}
+
+		static void Poll(Func<bool> done)
+		{
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
+		}
+
+		/// Flushes what was sent and waits for the server's answer with that event code.
+		static T Reply<T>(NetworkClient client, EventCode code) where T : EventPacketBase, new()
+		{
+			client.peer.FlushSendBuffer();
+			var queue = new EventPacketQueue();
+			Poll(() => { client.peer.ReceiveBuffer(queue); return queue.PeekEventCode() != EventCode.Invilid; });
+			return queue.PopEventPacket<T>(code);
+		}
+
+		static ItemUniqueIdWithStackParameter Stack(long uniqueId, int stack)
+		{
+			var item = new ItemUniqueIdWithStackParameter();
+			item.Set(uniqueId, stack);
+			return item;
+		}
+
+		[Fact]
+		public void WarehouseMovesAnItemInAndOutAndReadsTheCapacity()
+		{
+			var server = StartServer();
+			try {
+				FieldContext context = Connect(server, out NetworkClient client);
+				var warehouse = new ItemWarehouse();
+				var manager = new WarehouseManager(context, warehouse, null, UIGlobal.uiManager);
+				var answers = new System.Collections.Generic.List<bool>();
+
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageMoveSend(new[] { Stack(41, 2) });
+				manager.ResItemStorageMove(Reply<InventoryUpdateEvent>(client, EventCode.InventoryUpdate));
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageMoveReceive(new[] { Stack(41, 2) });
+				manager.ResItemStorageMove(Reply<InventoryUpdateEvent>(client, EventCode.InventoryUpdate));
+				Assert.Equal(new[] { true, true }, answers);
+
+				manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+				manager.ReqItemStorageNum();
+				manager.ResItemStorageNum(Reply<ItemStorageNumEvent>(client, EventCode.ItemStorageNum));
+				Assert.Equal(3, answers.Count);
+				Assert.Equal(0, warehouse.GetPaidCapacity());
+				Assert.Equal(50, warehouse.GetPaidCapacityLimit());
+				Assert.Equal(3, server.Answered);
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void FullStorageAsksAboutTheShopAndFailsTheMoveWhateverTheAnswer()
+		{
+			var context = new FieldContext();
+			context.messageResource = new FieldMessageResource();
+			var manager = new WarehouseManager(context, new ItemWarehouse(), null, UIGlobal.uiManager);
+			var answers = new System.Collections.Generic.List<bool>();
+			manager.SetResItemStorageEvent((ok, packet) => answers.Add(ok));
+
+			manager.ResItemStorageMove(new InventoryUpdateEvent { responseCode = InventoryUpdateResponseCode.StorageIsFull });
+			manager.Update();
+			Assert.Empty(answers);
+			Assert.Equal(context.messageResource.warehouseMenuMessage.GetMessage(19), FindText(null, "倉庫がいっぱいです.\nショップで倉庫を拡張しますか?").text);
+
+			// Yes: the listener hears of the failure once, and the shop is to open next.
+			Click(PopupButton(1));
+			UIGlobal.uiManager.update();
+			UIGlobal.uiManager.update();
+			manager.Update();
+			manager.Update();
+			Assert.Equal(new[] { false }, answers);
+			Assert.True(manager.nextWebShop);
+			manager.Destroy();
+		}
+	}
+}
