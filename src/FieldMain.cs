@@ -348,6 +348,19 @@ namespace Briletro
 			mapScriptPlayer.Update();
 			sceneList.Update();
 		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
+		}
 	}
 
 	// ---- walking and presence (title helper) ----

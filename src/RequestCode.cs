@@ -34,5 +34,11 @@ namespace Briletro
 
 		// world (180-230)
 		QuestTriggerIn = 180,
+
+		// social (140-169)
+		ItemStorageExtend = 140,
+		ItemStorageListPage = 141,
+		ItemStorageMove = 142,
+		ItemStorageNum = 143,
 	}
 }
