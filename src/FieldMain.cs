@@ -37,6 +37,11 @@ namespace Briletro
 		/// </summary>
 		public FieldNetwork netField;
 
+		/// <summary>
+		/// The player's matching, started and given up by matching triggers.
+		/// </summary>
+		public MatchingInfo matchingInfo;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -72,6 +77,8 @@ namespace Briletro
 		public void Start(NetworkClient networkClient)
 		{
 			netField = new FieldNetwork(networkClient);
+			matchingInfo = new MatchingInfo(fieldContext);
+			netField.AddReceiver(matchingInfo);
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();
@@ -348,19 +355,6 @@ namespace Briletro
 			mapScriptPlayer.Update();
 			sceneList.Update();
 		}
-	
-
-		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
-
-		public void OnSuspendScreenShot()
-		{
-			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
-		}
-
-		public void OnResumeScreenShot()
-		{
-			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
-		}
 	}
 
 	// ---- walking and presence (title helper) ----
@@ -483,6 +477,19 @@ namespace Briletro
 				brain.Start(character, characterManager);
 				_followBrains.Add(character, brain);
 			}
+		}
+	
+
+		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
+
+		public void OnSuspendScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(false);
+		}
+
+		public void OnResumeScreenShot()
+		{
+			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
 		}
 	}
 }
