@@ -386,5 +386,31 @@ namespace Briletro
 		{
 			return avatarData != null ? avatarData.GetGender() : GenderType.Male;
 		}
+	
+	}
+	// ---- world helper: housing gimmicks and talk ----
+	public partial class Character
+	{
+		//! フィールドに立っているキャラクターか (メニューの見本でない)
+		public bool isField;
+
+		//! 話しかけられるか
+		public bool talkEnabled;
+
+		//! ハウジングギミックのデータ (ギミックでなければnull)
+		public MapGimmickData housingGimmickData;
+
+		public void SetField()
+		{
+			isField = true;
+		}
+
+		/// <summary>
+		/// Whether the player can act on the character now: it is on the map.
+		/// </summary>
+		public bool CanActivate()
+		{
+			return !IsNullOrDestroy(this);
+		}
 	}
 }

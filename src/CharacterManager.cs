@@ -68,5 +68,26 @@ namespace Briletro
 				}
 			}
 		}
+	
+		/// <summary>
+		/// A housing gimmick as a character, under id targetId, at position turned by angle
+		/// (degrees), named from the display name messages.
+		/// </summary>
+		public Character AddHousingGimmick(int targetId, Vector3 position, Vector3 angle, MapGimmickData gimmickData, FieldMessageResource messageResource)
+		{
+			string name = messageResource != null && messageResource.displayNameMessage != null ? messageResource.displayNameMessage.GetMessage(gimmickData.nameId) : gimmickData.id.ToString();
+			Character character = new Character(name);
+			character.NetworkId = targetId;
+			character.Position = position;
+			character.Rotation = Quaternion.Euler(angle);
+			character.housingGimmickData = gimmickData;
+			AddCharacter(character);
+			return character;
+		}
+
+		public Character GetHousingGimmickById(int targetId)
+		{
+			return _characters.Find(c => c.housingGimmickData != null && c.NetworkId == targetId);
+		}
 	}
 }

@@ -38,6 +38,7 @@ namespace Briletro
 		HousingGridPosition _roomGridPos;
 		bool _instantiating;
 		Character _character;
+		MapActionPoint _actionPoint;
 		HousingWarpTrigger _warpTrigger;
 		FieldMain _warpField;
 		IEffect _warpEffect;
@@ -147,6 +148,14 @@ namespace Briletro
 		}
 
 		/// <summary>
+		/// Hangs an open/close gimmick's action point on the block.
+		/// </summary>
+		public void AttachActionPoint(MapActionPoint actionPoint)
+		{
+			_actionPoint = actionPoint;
+		}
+
+		/// <summary>
 		/// Makes the block a portal: a warp trigger in front of it that takes the player to room
 		/// roomId (of characterId's house) by portal direction, and the warp effect on it.
 		/// </summary>
@@ -172,6 +181,7 @@ namespace Briletro
 				model = null;
 			}
 			_character = null;
+			_actionPoint = null;
 			_instantiating = false;
 		}
 

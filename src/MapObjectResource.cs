@@ -26,5 +26,15 @@ namespace Briletro
 		{
 			masterTriggerData.Unload();
 		}
+	
+		/// <summary>
+		/// The gimmicks the map's blocks carry (map/&lt;mapId&gt;/gimmick).
+		/// </summary>
+		public MasterMapGimmickData masterGimmickData = new MasterMapGimmickData();
+
+		public void LoadGimmicks(int mapId)
+		{
+			masterGimmickData.Load(Resources.Load("map/" + mapId + "/gimmick"));
+		}
 	}
 }

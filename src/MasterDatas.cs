@@ -205,5 +205,19 @@ namespace Briletro
 	
 		// models: the blend trees of the motions (no table shipped yet; empty until loaded)
 		public AnimationPlayableList animPlayableList = new AnimationPlayableList();
+	
+		// ---- world helper ----
+
+		/// <summary>
+		/// Which housing gimmick scripts have an event for each timing (master/housing_script).
+		/// </summary>
+		public MasterScriptEventData masterHousingScriptData = LoadScriptEventData("housing_script");
+
+		static MasterScriptEventData LoadScriptEventData(string name)
+		{
+			MasterScriptEventData data = new MasterScriptEventData();
+			data.Load(Resources.Load(Folder + name));
+			return data;
+		}
 	}
 }
