@@ -141,6 +141,5 @@ namespace Briletro
 		BoxGachaItemList = 182,
 		// world (230-254).
 		EnterRoom = 230,
-		EquipTemplate = 146,
 	}
 }

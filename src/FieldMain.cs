@@ -546,13 +546,5 @@ namespace Briletro
 				_followBrains.Add(character, brain);
 			}
 		}
-	
-
-		//--- social: the screenshot screen hides the field's HUD while the picture is taken ---
-
-		public void OnResumeScreenShot()
-		{
-			UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.gameObject.SetActive(true);
-		}
 	}
 }

@@ -145,29 +145,5 @@ namespace Briletro
 				selfTransform = null;
 			}
 		}
-	
-		// ---- world helper: a talk action event's data ----
-
-		//! 会話アクションイベントのリーダーとパートナーの行動
-		public MapActionEventData leaderActionEventData;
-		public MapActionEventData partnerActionEventData;
-
-		//! The field the event runs on.
-		public FieldMain field;
-
-		public void SetLeaderActionEventData(MapActionEventData data)
-		{
-			leaderActionEventData = data;
-		}
-
-		public void SetPartnerActionEventData(MapActionEventData data)
-		{
-			partnerActionEventData = data;
-		}
-
-		public void SetField(FieldMain field)
-		{
-			this.field = field;
-		}
 	}
 }

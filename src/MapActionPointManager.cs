@@ -113,34 +113,5 @@ namespace Briletro
 			miningEvents.Clear();
 			actionGimmicks.Clear();
 		}
-	
-		// ---- world helper: the points housing blocks make ----
-
-		/// <summary>
-		/// A talk action event at position, listed in actionEvents under id.
-		/// </summary>
-		public MapActionPoint CreateActionEvent(int id, CharacterType type, ref UnityEngine.Vector3 position, float rotationY, string name)
-		{
-			MapActionPoint point = new MapActionPoint(id, name, position);
-			point.Rotation = UnityEngine.Quaternion.AngleAxis(rotationY, UnityEngine.Vector3.up);
-			actionEvents.Add(point);
-			return point;
-		}
-
-		/// <summary>
-		/// An open/close gimmick at position, listed in actionGimmicks under id; opened says
-		/// whether it starts open.
-		/// </summary>
-		public MapActionPoint CreateActionGimmick(int id, CharacterType type, ref UnityEngine.Vector3 position, float rotationY, string name, bool opened)
-		{
-			MapActionPoint point = new MapActionPoint(id, name, position);
-			point.Rotation = UnityEngine.Quaternion.AngleAxis(rotationY, UnityEngine.Vector3.up);
-			if (opened)
-			{
-				point.OnActivate();
-			}
-			actionGimmicks.Add(point);
-			return point;
-		}
 	}
 }

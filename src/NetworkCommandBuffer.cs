@@ -350,7 +350,7 @@ namespace Briletro
 		public void SendMatchingAbort(MatchingType type)
 		{
 			Send(new MatchingReq(MatchingOperation.Abort, type));
-			Send(new DealingProgressReq(dealingId, state));
+		}
 	
 
 		//--- social: friend talk ---

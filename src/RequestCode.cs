@@ -80,12 +80,6 @@ namespace Briletro
 		HarvestInventory = 116,
 		TreasureInventory = 117,
 		GetSurpriseItemPresent = 118,
-
-		// social (140-169)
-		ItemStorageExtend = 140,
-		ItemStorageListPage = 141,
-		ItemStorageMove = 142,
-		ItemStorageNum = 143,
 		Friend = 144,
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
