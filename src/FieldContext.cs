@@ -65,6 +65,11 @@ namespace Briletro
 		public MapObjectResource mapObjectResource = new MapObjectResource();
 	
 
+		/// <summary>
+		/// The action points of the present map (harvest, treasure, chest, fishing, mining, events).
+		/// </summary>
+		public MapActionPointManager actionPointManager = new MapActionPointManager();
+
 		//--- social: what the screenshot screen reads ---
 
 		private LegacyUICanvasAutorotation _canvasOrientation;
@@ -88,5 +93,18 @@ namespace Briletro
 		/// The mission progress that the screens count.
 		/// </summary>
 		public MissionManager missionManager = new MissionManager();
+
+		//--- status: what the status menu reads ---
+
+		/// <summary>
+		/// The model loader the menus' character previews share (LegacyUICharacterLoadAndGesture).
+		/// </summary>
+		public CharacterLoader characterLoader = new CharacterLoader();
+
+		/// <summary>
+		/// The sign-in of the logged-in player (the equipment requests carry its token); null until
+		/// the title hands it over.
+		/// </summary>
+		public Authenticate authenticate;
 	}
 }

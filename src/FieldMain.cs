@@ -37,6 +37,11 @@ namespace Briletro
 		/// </summary>
 		public FieldNetwork netField;
 
+		/// <summary>
+		/// The player's matching, started and given up by matching triggers.
+		/// </summary>
+		public MatchingInfo matchingInfo;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -72,6 +77,8 @@ namespace Briletro
 		public void Start(NetworkClient networkClient)
 		{
 			netField = new FieldNetwork(networkClient);
+			matchingInfo = new MatchingInfo(fieldContext);
+			netField.AddReceiver(matchingInfo);
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();
@@ -263,6 +270,48 @@ namespace Briletro
 		public void TransitionScreenshotMode(ScreenshotType type)
 		{
 			sceneDirector.TransitionScreenshotMode(type);
+		}
+
+		/// <summary>
+		/// Talks to the character: ActorMode runs its activation script (sceneList.actorScriptPlayer)
+		/// and the field walks again when the script has ended.
+		/// </summary>
+		public bool TransitionActorMode(Character character)
+		{
+			if (!ChangeMode(FieldState.ActorMode, new ActorModeScene(sceneList.actorScriptPlayer)))
+			{
+				return false;
+			}
+			sceneList.actorScriptPlayer.Start(character);
+			return true;
+		}
+
+		/// <summary>
+		/// What ActorMode hosts: the actor script player, which the scene list updates each frame;
+		/// the mode is over when its script has ended.
+		/// </summary>
+		private class ActorModeScene : IScene
+		{
+			private ActorScriptPlayer _player;
+
+			public ActorModeScene(ActorScriptPlayer player)
+			{
+				_player = player;
+			}
+
+			public void Update()
+			{
+			}
+
+			public bool IsFinished()
+			{
+				return !_player.IsRun();
+			}
+
+			public void Destroy()
+			{
+				_player.Destroy();
+			}
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Briletro
@@ -6,7 +7,7 @@ namespace Briletro
 	/// The model of a character: the GameObject that holds its renderers. SetColor tints every
 	/// material under it through "_Color" (white is the model's own colour).
 	/// </summary>
-	public class ModelObject : MonoBehaviour
+	public partial class ModelObject : MonoBehaviour
 	{
 		private static readonly int ColorId = Shader.PropertyToID("_Color");
 
@@ -64,5 +65,20 @@ namespace Briletro
 		{
 			return headBone != null ? headBone.position : transform.position;
 		}
+	}
+
+	// status: the render switches the status menu puts back when it hands the party to the field.
+	public partial class ModelObject
+	{
+		private int _orderInLayer;
+		private bool _lookAtIKEnabled = true;
+		private bool _updateWhenOffscreen;
+
+		public void SetOrderInLayer(int order) { _orderInLayer = order; }
+		public int GetOrderInLayer() { return _orderInLayer; }
+		public void SetLookAtIKEnabled(bool enabled) { _lookAtIKEnabled = enabled; }
+		public bool IsLookAtIKEnabled() { return _lookAtIKEnabled; }
+		public void SetUpdateWhenOffscreen(bool enabled) { _updateWhenOffscreen = enabled; }
+		public bool IsUpdateWhenOffscreen() { return _updateWhenOffscreen; }
 	}
 }

@@ -52,8 +52,6 @@ namespace Briletro
 		JobWeaponReSelectionStart = 95,
 		JobWeaponReSelectionConfirm = 96,
 
-		// world (180-230)
-		QuestTriggerIn = 180,
 
 		// title: walking and presence (20-39).
 		Move = 20,
@@ -61,6 +59,11 @@ namespace Briletro
 		DealingItemChoice = 22,
 		BondConfirm = 23,
 
+		// world (180-230)
+		QuestTriggerIn = 180,
+
+		// field (40-59)
+		Matching = 40,
 
 		// social (140-169)
 		ItemStorageExtend = 140,
