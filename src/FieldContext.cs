@@ -77,25 +77,6 @@ namespace Briletro
 		/// </summary>
 		public MapActionPointManager actionPointManager = new MapActionPointManager();
 
-		//--- social: what the screenshot screen reads ---
-
-		private LegacyUICanvasAutorotation _canvasOrientation;
-
-		/// <summary>
-		/// Tells the screens when the device turns; made on first use.
-		/// </summary>
-		public LegacyUICanvasAutorotation canvasOrientation
-		{
-			get
-			{
-				if (_canvasOrientation == null)
-				{
-					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
-				}
-				return _canvasOrientation;
-			}
-		}
-
 		/// <summary>
 		/// The mission progress that the screens count.
 		/// </summary>
