@@ -59,12 +59,24 @@ namespace Briletro
 		public GroupBattleInfo groupBattleInfo = new GroupBattleInfo();
 	
 
-		// ---- menus: the model views of the job weapon and ride menus ----
+		//--- social: what the screenshot screen reads ---
+
+		private LegacyUICanvasAutorotation _canvasOrientation;
 
 		/// <summary>
-		/// The canvas's orientation and size, which the menus' model drag areas follow.
+		/// Tells the screens when the device turns; made on first use.
 		/// </summary>
-		public LegacyUICanvasAutorotation canvasOrientation;
+		public LegacyUICanvasAutorotation canvasOrientation
+		{
+			get
+			{
+				if (_canvasOrientation == null)
+				{
+					_canvasOrientation = new UnityEngine.GameObject("CanvasAutorotation").AddComponent<LegacyUICanvasAutorotation>();
+				}
+				return _canvasOrientation;
+			}
+		}
 
 		/// <summary>
 		/// The object tables of the present map (world helper).

@@ -46,7 +46,7 @@ namespace Briletro
 			return true;
 		}
 
-		//! NGワードを伏せ字にする (one * per letter).
+		//! NGワードを抜いた文字.
 		public static string DeleteNGWord(string text)
 		{
 			foreach (string word in GetWords())
@@ -54,7 +54,7 @@ namespace Briletro
 				int index;
 				while ((index = text.ToLowerInvariant().IndexOf(word)) >= 0)
 				{
-					text = text.Substring(0, index) + new string('*', word.Length) + text.Substring(index + word.Length);
+					text = text.Remove(index, word.Length);
 				}
 			}
 			return text;

@@ -122,7 +122,7 @@ namespace Briletro.Tests
 			var refused = new Screen();
 			Assert.False(field.ChangeMode(FieldState.ItemMenuMode, refused));
 			Assert.True(refused.destroyed);
-			Assert.False(field.sceneDirector.TransitionStatusMenuMode(true));
+			Assert.False(field.sceneDirector.TransitionCommunityMenuMode());
 			Assert.Equal(FieldState.SkillMenuMode, field.GetState());
 
 			Frame(field);
