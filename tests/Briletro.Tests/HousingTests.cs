@@ -67,5 +67,34 @@ namespace Briletro.Tests
 			menu.SetLockFlag(HousingEnterFlag.Free);
 			Assert.Equal(HousingEnterFlag.Free, menu.GetCurrentEnterFlag());
 		}
+	
+		[Fact]
+		public void VisitAppliesTheRoomOnlyOnceAllItsPartsHaveArrived()
+		{
+			ResourceManager.Initialize();
+			var housing = new HousingManager();
+			Assert.True(housing.StartHousingVisit(7));
+			housing.OnRecvTryEnterHouseRoomEvent(new TryEnterHouseRoomEvent { Result = EnterHouseRoomResult.Success });
+			Assert.True(housing.IsVisitMode());
+			Assert.False(housing.StartHousingEdit(7));
+
+			var room = new HousingEditRoomParameter { RoomId = 3, RoomGrade = 0, RoomName = "Den", EntranceRoom = false };
+			housing.OnRecvEnterRoomEvent(new EnterRoomEvent { RoomData = room, NextRooms = new[] { 0, 0, 0, 0 }, RoomPacketNum = 1 });
+			Assert.False(housing.CanApply());
+			housing.OnRecvHousingRoomDividedTransEvent(new HousingRoomDividedTransEvent { ObjectDatas = new HousingEditObjectParameter[0] });
+			Assert.True(housing.CanApply());
+
+			var place = new UIFieldMiniMapNameFrame();
+			housing.StartApply();
+			housing.Apply(place, GlobalData.masterDatas);
+			Assert.False(housing.CanApply());
+			Assert.Equal("Den", place.placeName);
+			Assert.Equal(3, housing.GetHousingData().currentRoomId);
+			Assert.Equal(HousingRoomSizeFlag.Small, housing.GetHousingData().roomSize);
+
+			housing.EndHousing();
+			Assert.False(housing.IsActive());
+			ResourceManager.Terminate();
+		}
 	}
 }
