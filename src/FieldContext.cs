@@ -104,10 +104,5 @@ namespace Briletro
 		/// the title hands it over.
 		/// </summary>
 		public Authenticate authenticate;
-	
-		/// <summary>
-		/// The player house: visits and editing of rooms (world helper).
-		/// </summary>
-		public HousingManager housingManager = new HousingManager();
-	}
+		}
 }
