@@ -115,4 +115,5 @@ namespace Briletro
 		/// </summary>
 		public TreasureHuntInfo treasureHuntInfo = new TreasureHuntInfo();
 	}
+		}
 }
