@@ -27,6 +27,11 @@ namespace Briletro
 
 		public bool TransitionStatusMenuMode(bool fromMenu)
 		{
+			// The menu takes over the side panel as it starts, so it starts only where the mode may be entered.
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
 			StatusMenuMain menu = new StatusMenuMain();
 			menu.Start(Context, Context.messageResource, new LegacyUICreator(), GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData);
 			return _field.ChangeMode(FieldState.StatusMenuMode, menu);
