@@ -215,5 +215,16 @@ namespace Briletro
 			menu.Start(treasureObject, Context, Context.messageResource, GlobalData.masterDatas, GlobalData.userData);
 			return _field.ChangeMode(FieldState.TreasureHuntRewardMode, menu);
 		}
+	
+
+		//--- social: a script asks the player to choose ---
+
+		//! 選択肢 (choices: the window the script made and shows; the mode ends once one is chosen).
+		public bool TransitionSelectChoiceMode(UIScriptChoices choices)
+		{
+			ScriptChoicesMenuMain menu = new ScriptChoicesMenuMain();
+			menu.Start(choices);
+			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
+		}
 	}
 }

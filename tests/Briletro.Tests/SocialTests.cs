@@ -41,6 +41,12 @@ namespace Briletro.Tests
 		}
 
 		/// The shown text (under root, or anywhere when root is null).
+		/// Whether some active object shows the text.
+		static bool Shown(string text)
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).Any(t => t.text == text && t.gameObject.activeInHierarchy);
+		}
+
 		static Text FindText(Transform root, string text)
 		{
 			var texts = root != null ? root.GetComponentsInChildren<Text>() : EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>());
@@ -369,6 +375,27 @@ namespace Briletro.Tests
 			finally {
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void ScriptChoiceHoldsTheFieldUntilOneIsChosen()
+		{
+			ResourceManager.Initialize();
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			field.Update();
+			var choices = new UIScriptChoices(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_SELECT_LIST), new[] { "はい", "いいえ" });
+			UIGlobal.uiManager.instantiateAndAdd(choices);
+			Assert.True(field.sceneDirector.TransitionSelectChoiceMode(choices));
+			Frames(5, field.Update);
+			Assert.Equal(FieldState.SelectChoiceMode, field.GetState());
+			Assert.Equal(-1, choices.getResult());
+
+			Click(FindText(null, "いいえ").gameObject);
+			Frames(5, field.Update);
+			Assert.Equal(1, choices.getResult());
+			Assert.NotEqual(FieldState.SelectChoiceMode, field.GetState());
+			Assert.False(Shown("はい"));
 		}
 	}
 }
