@@ -397,5 +397,24 @@ namespace Briletro.Tests
 			Assert.NotEqual(FieldState.SelectChoiceMode, field.GetState());
 			Assert.False(Shown("はい"));
 		}
+
+		[Fact]
+		public void OtherPlayersProfileShowsWhatIsKnownAndAPlaceholderForTheRest()
+		{
+			Assert.True(GlobalData.masterDatas.Load());
+			var messages = new FieldMessageResource();
+			var opc = new TargetOPCData { id = 1234, name = "Ren", level = 0, jobId = 999, totalPower = 5600, bondName = "", mood = "hi" };
+			var profile = new LegacyUITargetOPCProfile(UICanvasManager.getInstance().getCanvas(14), new LegacyUICreator(), messages, opc, GlobalData.masterDatas.masterJobData);
+			profile.Open();
+			Frames(10, () => { });
+
+			string[] texts = ShownTexts();
+			Assert.Contains("Ren", texts);
+			Assert.Contains("1234", texts);
+			Assert.Contains("5,600", texts);
+			Assert.Contains("hi", texts);
+			// Unknown job and no level: the placeholder, not a raw value.
+			Assert.Equal(2, texts.Count(t => t == messages.fieldMessage.GetMessage(908)));
+		}
 	}
 }
