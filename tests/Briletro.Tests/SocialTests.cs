@@ -41,6 +41,12 @@ namespace Briletro.Tests
 		}
 
 		/// The shown text (under root, or anywhere when root is null).
+		/// Whether some active object shows the text.
+		static bool Shown(string text)
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).Any(t => t.text == text && t.gameObject.activeInHierarchy);
+		}
+
 		static Text FindText(Transform root, string text)
 		{
 			var texts = root != null ? root.GetComponentsInChildren<Text>() : EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>());
@@ -369,6 +375,46 @@ namespace Briletro.Tests
 			finally {
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void ScriptChoiceHoldsTheFieldUntilOneIsChosen()
+		{
+			ResourceManager.Initialize();
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			field.Update();
+			var choices = new UIScriptChoices(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_SELECT_LIST), new[] { "はい", "いいえ" });
+			UIGlobal.uiManager.instantiateAndAdd(choices);
+			Assert.True(field.sceneDirector.TransitionSelectChoiceMode(choices));
+			Frames(5, field.Update);
+			Assert.Equal(FieldState.SelectChoiceMode, field.GetState());
+			Assert.Equal(-1, choices.getResult());
+
+			Click(FindText(null, "いいえ").gameObject);
+			Frames(5, field.Update);
+			Assert.Equal(1, choices.getResult());
+			Assert.NotEqual(FieldState.SelectChoiceMode, field.GetState());
+			Assert.False(Shown("はい"));
+		}
+
+		[Fact]
+		public void OtherPlayersProfileShowsWhatIsKnownAndAPlaceholderForTheRest()
+		{
+			Assert.True(GlobalData.masterDatas.Load());
+			var messages = new FieldMessageResource();
+			var opc = new TargetOPCData { id = 1234, name = "Ren", level = 0, jobId = 999, totalPower = 5600, bondName = "", mood = "hi" };
+			var profile = new LegacyUITargetOPCProfile(UICanvasManager.getInstance().getCanvas(14), new LegacyUICreator(), messages, opc, GlobalData.masterDatas.masterJobData);
+			profile.Open();
+			Frames(10, () => { });
+
+			string[] texts = ShownTexts();
+			Assert.Contains("Ren", texts);
+			Assert.Contains("1234", texts);
+			Assert.Contains("5,600", texts);
+			Assert.Contains("hi", texts);
+			// Unknown job and no level: the placeholder, not a raw value.
+			Assert.Equal(2, texts.Count(t => t == messages.fieldMessage.GetMessage(908)));
 		}
 	}
 }
