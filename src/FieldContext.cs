@@ -114,5 +114,10 @@ namespace Briletro
 		/// The treasure hunt under way (its map), cleared when the treasure is taken.
 		/// </summary>
 		public TreasureHuntInfo treasureHuntInfo = new TreasureHuntInfo();
+
+		/// <summary>
+		/// The player house: visits and editing of rooms.
+		/// </summary>
+		public HousingManager housingManager = new HousingManager();
 	}
 }

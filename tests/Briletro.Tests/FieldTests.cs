@@ -1,6 +1,7 @@
 using System;
 using Briletro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Briletro.Tests
@@ -14,6 +15,7 @@ namespace Briletro.Tests
 		public FieldTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()
@@ -59,6 +61,9 @@ namespace Briletro.Tests
 			EngineLoop.Frame();
 			UIGlobal.uiManager.update();
 			field.Update();
+			// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
+			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
 		}
 
 		static GameObject Find(string name)
@@ -88,12 +93,18 @@ namespace Briletro.Tests
 			for (int i = 0; i < 10; i++) Frame(field);
 			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
 
-			// Its screen is not written yet: the menu title's back button takes the field back to walking.
-			Assert.True(EngineLoop.Click(Find("Button")));
-			Frame(field);
-			Frame(field);
-			Frame(field);
-			Assert.Equal(FieldState.WalkNormal, field.GetState());
+			// The system menu's item entry enters that item's mode.
+			GameObject item = null;
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				foreach (Text text in root.GetComponentsInChildren<Text>())
+				{
+					if (text.text == "アイテム" && text.GetComponentInParent<LegacyUITableViewCell>() != null) item = text.GetComponentInParent<LegacyUITableViewCell>().gameObject;
+				}
+			}
+			EngineLoop.Click(item);
+			for (int i = 0; i < 10; i++) Frame(field);
+			Assert.Equal(FieldState.ItemMenuMode, field.GetState());
 		}
 
 		class Screen : IScene

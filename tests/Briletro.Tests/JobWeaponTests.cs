@@ -17,6 +17,7 @@ namespace Briletro.Tests
 		public JobWeaponTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()

@@ -70,6 +70,7 @@ namespace Briletro.Tests
 		static FieldMain StartField()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 			SoundManager.Initialize();
 			ResourceManager.Initialize();
 			UICanvasManager.getInstance().deleteAll();

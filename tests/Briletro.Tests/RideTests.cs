@@ -18,6 +18,7 @@ namespace Briletro.Tests
 		public RideTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()

@@ -23,6 +23,7 @@ namespace Briletro.Tests
 		public ShopTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 			SoundManager.Initialize();
 			UICanvasManager.getInstance().deleteAll();
 			UIGlobal.uiManager = new UIManager();

@@ -14,6 +14,7 @@ namespace Briletro.Tests
 		public SkillTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()

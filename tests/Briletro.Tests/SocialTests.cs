@@ -21,6 +21,7 @@ namespace Briletro.Tests
 		public SocialTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 			SoundManager.Initialize();
 			UICanvasManager.getInstance().deleteAll();
 			UIGlobal.uiManager = new UIManager();

@@ -18,6 +18,7 @@ namespace Briletro.Tests
 		public StatusTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()

@@ -16,6 +16,7 @@ namespace Briletro.Tests
 		public WorldTests()
 		{
 			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
 		}
 
 		public void Dispose()
