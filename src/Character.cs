@@ -397,6 +397,9 @@ namespace Briletro
 		//! 話しかけられるか
 		public bool talkEnabled;
 
+		//! 名前を頭上に出すか (メニューの見本は出さない)
+		public bool displayNameVisible = true;
+
 		//! ハウジングギミックのデータ (ギミックでなければnull)
 		public MapGimmickData housingGimmickData;
 

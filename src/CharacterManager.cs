@@ -85,6 +85,21 @@ namespace Briletro
 			return character;
 		}
 
+		/// <summary>
+		/// A character that the server does not know (a menu's preview model): at position, turned by
+		/// rotationY, under id, with its avatar.
+		/// </summary>
+		public Character AddUnknownCharacter(Vector3 position, float rotationY, int id, ICharacterAvatarData avatarData)
+		{
+			Character character = new Character(string.Empty);
+			character.NetworkId = id;
+			character.Position = position;
+			character.Rotation = Quaternion.Euler(0f, rotationY, 0f);
+			character.avatarData = avatarData;
+			AddCharacter(character);
+			return character;
+		}
+
 		public Character GetHousingGimmickById(int targetId)
 		{
 			return _characters.Find(c => c.housingGimmickData != null && c.NetworkId == targetId);

@@ -18,6 +18,18 @@ namespace Briletro
 			return _color;
 		}
 
+		/// <summary>
+		/// Gives each renderer its own copies of its materials, so that changes to this model leave
+		/// the shared materials as they are.
+		/// </summary>
+		public void DuplicateMaterial()
+		{
+			foreach (Renderer renderer in GetComponentsInChildren<Renderer>(true))
+			{
+				renderer.sharedMaterials = renderer.materials;
+			}
+		}
+
 		public void SetColor(Color color)
 		{
 			_color = color;
