@@ -282,23 +282,11 @@ namespace Briletro.Tests
 			return null;
 		}
 
-		// The box gacha screen asks GameMain for its post-update; GameMain's singleton answers null for
-		// good once any GameMain was destroyed, so the test sets an inactive one and leaves it as found.
-		static readonly System.Reflection.FieldInfo s_quitting = typeof(SingletonBehaviour<GameMain>).GetField("applicationIsQuitting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		static readonly System.Reflection.FieldInfo s_instance = typeof(SingletonBehaviour<GameMain>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-
 		[Fact]
 		public void BoxGachaDrawTakesThePrizeTheServerGaveOutOfTheBox()
 		{
 			var server = StartServer();
 			var client = new NetworkClient();
-			object quitting = s_quitting.GetValue(null);
-			object instance = s_instance.GetValue(null);
-			// An inactive GameMain: it holds the post-updates but does not start the game.
-			var holder = new GameObject("GameMain");
-			holder.SetActive(false);
-			s_quitting.SetValue(null, false);
-			s_instance.SetValue(null, holder.AddComponent<GameMain>());
 			try
 			{
 				ResourceManager.Initialize();
@@ -342,8 +330,6 @@ namespace Briletro.Tests
 				client.Destroy();
 				server.Stop();
 				EngineLoop.Reset();
-				s_quitting.SetValue(null, quitting);
-				s_instance.SetValue(null, instance);
 			}
 		}
 	}

@@ -41,9 +41,6 @@ namespace Briletro.Tests
 		public void SkillMenuOpensFromTheFieldOnThePlayersDeckAndHeldCards()
 		{
 			SaveData keep = GlobalData.saveData;
-			// The menu registers its animation with GameMain.Instance, which stays null once an
-			// earlier test has destroyed a GameMain; let the singleton be made again.
-			typeof(SingletonBehaviour<GameMain>).GetField("applicationIsQuitting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			try
 			{
 				var cards = new List<HaveSkillPacket>();
