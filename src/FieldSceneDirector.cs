@@ -159,19 +159,19 @@ namespace Briletro
 
 		// shop: the shop screens started in their modes.
 
-		//! The web shop's store (set up on its first purchase) and the web API's sign-in (made on first use when none was handed over).
+		//! The web shop's store (set up on its first purchase). The web API's sign-in is the one the title
+		//! handed to the field (made on first use when the field was started without the title).
 		public Purchaser purchaser = new Purchaser();
-		public Authenticate authenticate;
 
 		private WebShopMenu StartWebShopMenu(WebShopBootType bootType)
 		{
-			if (authenticate == null)
+			if (Context.authenticate == null)
 			{
-				authenticate = new Authenticate();
-				authenticate.Initialize(GlobalData.gameConfigData, GlobalData.saveData.language);
+				Context.authenticate = new Authenticate();
+				Context.authenticate.Initialize(GlobalData.gameConfigData, GlobalData.saveData.language);
 			}
 			WebShopMenu menu = new WebShopMenu();
-			menu.Start(Context, bootType, authenticate, GlobalData.gameConfigData, GlobalData.userData, GlobalData.saveData, purchaser);
+			menu.Start(Context, bootType, Context.authenticate, GlobalData.gameConfigData, GlobalData.userData, GlobalData.saveData, purchaser);
 			return menu;
 		}
 

@@ -180,6 +180,7 @@ namespace Briletro
 						FieldContext fieldContext = new FieldContext();
 						fieldContext.sendBuffer = new NetworkCommandBuffer(_login.networkClient);
 						fieldContext.connectingIcon = _connectingIcon;
+						fieldContext.authenticate = _authenticate;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
 						// What the server sent after the login reply is the field's to read.
