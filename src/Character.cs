@@ -477,4 +477,54 @@ namespace Briletro
 			weaponMotionCategoryType = -1;
 		}
 	}
+
+	// field: what the target menu asks of a character (UIFieldTargetMenu).
+	public partial class Character
+	{
+		//! 他のプレイヤー / 敵 / ペット / NPC / サーバーが動かすプレイヤー型NPC (入場したときに決まる)
+		public bool IsUser;
+		public bool IsEnemy;
+		public bool IsPet;
+		public bool IsNonPlayer;
+		public bool isNpcPc;
+		//! パーティで自分に付いて歩くキャラクタ
+		public bool IsFollowingCharacter;
+		public int level;
+
+		//! 話しかける前に読む言葉の表 (無ければnull). 表は作られたときに読み終わる.
+		public Message message;
+
+		//! ハウジングギミック
+		public bool IsGimmick
+		{
+			get { return housingGimmickData != null; }
+		}
+
+		//! 目標メニューと頭上に出す名前 (作られたときの名前)
+		public string GetDisplayName()
+		{
+			return selfTransform.gameObject.name;
+		}
+
+		public Vector3 GetTransformForward()
+		{
+			return selfTransform.forward;
+		}
+
+		//! 何かに動かされている最中 (移動の判断が付いている)
+		public bool IsBusy()
+		{
+			return moveDecision != null;
+		}
+
+		public bool HasMessage()
+		{
+			return message != null;
+		}
+
+		public bool IsMessageReady()
+		{
+			return message != null;
+		}
+	}
 }

@@ -42,6 +42,9 @@ namespace Briletro
 		/// </summary>
 		public MatchingInfo matchingInfo;
 
+		//! The partner's reactions to what the player does (the target menu, the trade menu).
+		public PartnerAction partnerAction;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -88,6 +91,7 @@ namespace Briletro
 			{
 				fieldContext.characterManager = new CharacterManager();
 			}
+			partnerAction = new PartnerAction(fieldContext.characterManager);
 			fieldResource.Load();
 
 			LegacyUICreator uiCreator = new LegacyUICreator();

@@ -30,5 +30,15 @@ namespace Briletro
 		{
 			_sendBuffer.Send(new QuestTriggerInReq(questId, triggerId));
 		}
+
+		/// <summary>
+		/// A talk to the character npcId that a taken quest waits on is that quest's: true when a
+		/// quest took it. No quest of the field's data waits on a talk, so the talk goes on to the
+		/// character's own script.
+		/// </summary>
+		public bool CallTalkEvent(int npcId)
+		{
+			return false;
+		}
 	}
 }

@@ -44,7 +44,7 @@ namespace Briletro
 	/// 子UI(optionalUI)は親と一緒に隠れ(setSuspend), 戻り(resume), 消える(setDestroy).
 	/// 座標は左上原点, yは下向き(キャンバスの単位).
 	/// </summary>
-	public class UIBase
+	public partial class UIBase
 	{
 		public enum OPEN_CLOSE_ANIMATION
 		{
@@ -395,5 +395,22 @@ namespace Briletro
 	public abstract class UIOptionalFunction
 	{
 		public abstract void update();
+	}
+
+	// field: the state the base is in, read by the target menu (UIFieldTargetMenu): OPEN while its
+	// open animation runs, CLOSE while its close animation runs, NORMAL otherwise (updateNormal).
+	public partial class UIBase
+	{
+		public enum MODE
+		{
+			OPEN,
+			NORMAL,
+			CLOSE,
+		}
+
+		protected MODE mode
+		{
+			get { return openingFlag ? MODE.OPEN : (closingFlag ? MODE.CLOSE : MODE.NORMAL); }
+		}
 	}
 }
