@@ -17,6 +17,11 @@ namespace Briletro
 		public CharacterManager characterManager;
 
 		/// <summary>
+		/// The quests' requests and talks (made by FieldMain.Start on the field's sendBuffer).
+		/// </summary>
+		public QuestManager questManager;
+
+		/// <summary>
 		/// The chat and system log of the field; screens add their notices to it.
 		/// </summary>
 		public UILogWindowController uiLogWindowController = new UILogWindowController();

@@ -92,6 +92,14 @@ namespace Briletro
 				fieldContext.characterManager = new CharacterManager();
 			}
 			partnerAction = new PartnerAction(fieldContext.characterManager);
+			if (fieldContext.questManager == null)
+			{
+				fieldContext.questManager = new QuestManager(fieldContext.sendBuffer);
+			}
+			if (GetLeaderCharacter() == null)
+			{
+				AddLeader();
+			}
 			fieldResource.Load();
 
 			LegacyUICreator uiCreator = new LegacyUICreator();
@@ -530,6 +538,20 @@ namespace Briletro
 			}
 		}
 
+		/// <summary>
+		/// The player's own leader (the save's leader, or an unnamed one before the save knows it)
+		/// stands on the field from its start.
+		/// </summary>
+		private void AddLeader()
+		{
+			CharacterData data = GlobalData.saveData.GetLeader();
+			Character leader = new Character(data != null ? data.name : string.Empty);
+			leader.NetworkId = data != null ? data.id : 0;
+			leader.IsMy = true;
+			leader.IsLeader = true;
+			fieldContext.characterManager.AddCharacter(leader);
+		}
+
 		private void AddEntrant(EntrantCharacter entrant)
 		{
 			CharacterManager characterManager = fieldContext.characterManager;
@@ -543,6 +565,11 @@ namespace Briletro
 			character.Position = entrant.position;
 			character.Rotation = UnityEngine.Quaternion.Euler(0f, entrant.rotationY, 0f);
 			character.parentCharacterId = entrant.parentObjectId;
+			// From the server: other players and enemies, whom the target menu may name.
+			character.IsEnemy = entrant.avatarType == EntrantAvatarType.Enemy;
+			character.IsUser = !character.IsEnemy;
+			character.level = entrant.level;
+			character.talkEnabled = true;
 			if (entrant.parentObjectId != 0 && !_followBrains.ContainsKey(character))
 			{
 				ServerFollowCharacterBrain brain = new ServerFollowCharacterBrain();

@@ -30,6 +30,7 @@ namespace Briletro
 			uiShopBanner = new UIShopBanner(menuCanvas, _uiCreator);
 			CreateSidePanel();
 			CreateRideHarvestIcon();
+			CreateTargetMenu();
 		}
 
 		protected override void destroyObjects()
@@ -48,6 +49,7 @@ namespace Briletro
 		{
 			uiImproveSidePanel.Update();
 			uiRideHarvestIcon.Update();
+			uiTargetMenu.checkAddAndRemoveCharacter();
 		}
 
 		//! Builds the system menu's side panel where it is in the build (UIField.SidePanel.cs).

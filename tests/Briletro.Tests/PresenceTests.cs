@@ -163,5 +163,20 @@ namespace Briletro.Tests
 			Frames(field, 3);
 			Assert.Equal(FieldState.WalkNormal, field.GetState());
 		}
+	
+
+		[Fact]
+		public void AnEntrantBesideTheLeaderShowsInTheTargetMenuAndTargetingItOpensItsMenu()
+		{
+			FieldMain field = StartField();
+			field.netField.receiveBuffer.Add(Entrant(7, 0, 1f));
+			Frames(field, 10);
+			Transform menu = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_SELECT_LIST).canvasTransform;
+			Assert.Contains(menu.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.gameObject.activeInHierarchy && t.text == "PC7");
+
+			EngineLoop.Click(menu.Find("Button").gameObject);
+			Frames(field, 10);
+			Assert.Equal(FieldState.TargetOPCMenuMode, field.GetState());
+		}
 	}
 }

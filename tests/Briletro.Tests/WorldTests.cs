@@ -83,8 +83,8 @@ namespace Briletro.Tests
 				var context = new FieldContext();
 				var field = new FieldMain(context);
 				field.Start();
-				var leader = new Character("leader") { IsLeader = true };
-				context.characterManager.AddCharacter(leader);
+				// The field's own leader, there from its start.
+				Character leader = field.GetLeaderCharacter();
 				// map/1/trigger: map trigger 1 at (5, 0, 0), radius 1.
 				field.LoadMap(1);
 				Assert.Equal(1, field.mapManager.mapId);
