@@ -48,6 +48,8 @@ namespace Briletro
 		private NetworkControllerCharacterList _characterList;
 		private NetworkControllerCreateCharacter _createCharacter;
 		private NetworkControllerLogin _login;
+		//! キャラクターの居るマップ (キャラクター一覧の答え). The field loads it on entry.
+		private int _mapId;
 
 		//! ログイン後のシーン(フィールド). GameMain runs it when this one finishes.
 		public IScene nextScene;
@@ -114,6 +116,7 @@ namespace Briletro
 					bool success = _characterList.networkSuccess;
 					bool created = _characterList.characterCreated;
 					string originalId = _characterList.originalId;
+					_mapId = _characterList.hintMapId;
 					_characterList.Destroy();
 					_characterList = null;
 					if (!success)
@@ -183,6 +186,7 @@ namespace Briletro
 						fieldContext.authenticate = _authenticate;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
+						field.LoadMap(_mapId);
 						// What the server sent after the login reply is the field's to read.
 						foreach (SerializedEventBytes eventBytes in _login.receiveEventList.EventList)
 						{
