@@ -104,5 +104,28 @@ namespace Briletro
 		{
 			return _characters.Find(c => c.housingGimmickData != null && c.NetworkId == targetId);
 		}
+
+		// ---- status helper: the player's party enters with its status (after the login) ----
+
+		/// <summary>
+		/// The party's characters (SaveData.OnRecvStatusEvent keeps their data) as the player's own:
+		/// each one not here yet comes in under its character id, the one at LeaderIndex as the leader.
+		/// </summary>
+		public void OnRecvStatusEvent(StatusEvent packet)
+		{
+			for (int i = 0; i < packet.playerStatuses.Length; i++)
+			{
+				PlayerStatusPacket member = packet.playerStatuses[i];
+				Character character = GetUserById(member.characterId);
+				if (character == null)
+				{
+					character = new Character(member.name);
+					character.NetworkId = member.characterId;
+					AddCharacter(character);
+				}
+				character.IsMy = true;
+				character.IsLeader = (i == packet.LeaderIndex);
+			}
+		}
 	}
 }

@@ -24,5 +24,11 @@ namespace Briletro
 			this.kariGold.Set(packet.kariGold);
 			this.likePoint.Set(packet.likePoint);
 		}
+
+		//! 全体取得の受信 (after the login): the field hands it here.
+		public void OnRecvInventoryAllGetEvent(InventoryAllGetEvent packet)
+		{
+			FromPacket(packet);
+		}
 	}
 }

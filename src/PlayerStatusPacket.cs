@@ -1,11 +1,22 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Status of one player (StatusEvent). The files read none of its values yet, so Read steps
-	/// over every parameter and keeps the reader aligned; Write sends an empty record.
+	/// Status of one character of the player's party (StatusEvent): its id and name, job, level and
+	/// experience, and what it has equipped (main, sub and avatar slots, item unique ids indexed by
+	/// EquipsIndex, 0 = empty). SaveData.OnRecvStatusEvent keeps it as the party's CharacterData.
+	/// Codes are numbered per packet, as in JobListParameter. Write sends an empty record.
 	/// </summary>
 	public class PlayerStatusPacket : ParameterPacketBase
 	{
+		public int characterId;
+		public string name = string.Empty;
+		public int jobId;
+		public int baseLevel;
+		public int baseExp;
+		public long[] equips;
+		public long[] subEquips;
+		public long[] avatars;
+
 		public PlayerStatusPacket() { }
 
 		public override void Read(NetworkReader reader)
@@ -14,8 +25,18 @@ namespace Briletro
 			int parameterCount = reader.ReadParameterCount();
 			for (int i = 0; i < parameterCount; i++)
 			{
-				reader.ReadParameterCode();
-				reader.SkipParameter();
+				switch (reader.ReadParameterCode())
+				{
+					case ParameterCode.CharacterId: characterId = reader.ReadPackInt32(); break;
+					case ParameterCode.CharacterName: name = reader.ReadString(); break;
+					case ParameterCode.JobId: jobId = reader.ReadPackInt32(); break;
+					case 1: baseLevel = reader.ReadPackInt32(); break;
+					case 2: baseExp = reader.ReadPackInt32(); break;
+					case 44: equips = reader.ReadLongArray(); break;
+					case 45: subEquips = reader.ReadLongArray(); break;
+					case 46: avatars = reader.ReadLongArray(); break;
+					default: reader.SkipParameter(); break;
+				}
 			}
 		}
 

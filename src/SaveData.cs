@@ -205,6 +205,41 @@ namespace Briletro
 		#endregion // 言語
 
 		#region キャラクター
+		/// <summary>
+		/// パーティのステータス (after the login and when the party changes): the party's characters
+		/// in the server's order, their leader the player. Each keeps its inventory and look.
+		/// </summary>
+		public void OnRecvStatusEvent(StatusEvent packet)
+		{
+			List<CharacterData> datas = new List<CharacterData>();
+			partyMemberIds.Clear();
+			for (int i = 0; i < packet.playerStatuses.Length; i++)
+			{
+				PlayerStatusPacket member = packet.playerStatuses[i];
+				CharacterData data = GetCharacterData(member.characterId) ?? new CharacterData();
+				data.id = member.characterId;
+				data.name = member.name;
+				data.status.growth.jobId = member.jobId;
+				data.status.growth.baseLevel = member.baseLevel;
+				data.status.growth.baseExp = member.baseExp;
+				SetEquips(data.status.equipData, member.equips);
+				SetEquips(data.status.subEquipData, member.subEquips);
+				SetEquips(data.status.avatarData, member.avatars);
+				datas.Add(data);
+				partyMemberIds.Add(data.id);
+			}
+			characterDatas = datas;
+			playerId = packet.playerStatuses[packet.LeaderIndex].characterId;
+		}
+
+		private static void SetEquips(EquipData equipData, long[] uniqueIds)
+		{
+			for (int i = 0; i < equipData.itemUniqueIds.Length; i++)
+			{
+				equipData.ChangeEquip(i, (uniqueIds != null && i < uniqueIds.Length) ? uniqueIds[i] : 0);
+			}
+		}
+
 		//! キャラクターのデータ; null when it has not been received.
 		public CharacterData GetCharacterData(int characterId)
 		{

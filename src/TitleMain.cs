@@ -183,7 +183,11 @@ namespace Briletro
 						fieldContext.authenticate = _authenticate;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
-						// What the server sent after the login reply is the field's to read.
+						// What the server sent after the login reply is the field's to read: the party's status
+						// fills the save's characters and brings them onto the field, the inventory the user's bag.
+						field.netField.AddReceiver(GlobalData.saveData);
+						field.netField.AddReceiver(fieldContext.characterManager);
+						field.netField.AddReceiver(GlobalData.userData.inventory);
 						foreach (SerializedEventBytes eventBytes in _login.receiveEventList.EventList)
 						{
 							field.netField.receiveBuffer.Add(eventBytes);

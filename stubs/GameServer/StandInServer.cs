@@ -14,7 +14,7 @@ namespace Briletro.GameServer
 	/// <summary>
 	/// The settings file names the address, the port (0 picks a free one) and the data file. The
 	/// data file maps a RequestCode name to the events sent back, each an EventCode name and its
-	/// parameters (code as a ParameterCode name or a number, a value type, a value). All events of
+	/// parameters (code as a ParameterCode name or a number, a value type, a value; LongArray: an array of numbers). All events of
 	/// one reply travel in one Photon event under key 222, each framed by a 2-byte little-endian
 	/// length, as PeerConnection.ReceiveBuffer reads them.
 	/// </summary>
@@ -205,6 +205,11 @@ namespace Briletro.GameServer
 					case "String": writer.WriteString(v.GetString()); break;
 					case "PackInt": writer.WritePackInt32(v.GetInt32()); break;
 					case "PackLong": writer.WritePackInt64(v.GetInt64()); break;
+					case "LongArray":
+						var longs = new List<long>();
+						foreach (var element in v.EnumerateArray()) longs.Add(element.GetInt64());
+						writer.WriteLongArray(longs.ToArray(), 0, longs.Count);
+						break;
 					case "Packet":
 						buffer.WriteByte((byte)NetworkSerializeType.ParameterPacket);
 						buffer.WriteByte(0);
