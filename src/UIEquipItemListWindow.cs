@@ -145,8 +145,9 @@ namespace Briletro
 
 		/// <summary>
 		/// 部位に装備できるもの: the bag's items (the dresser's for the dresser tab) whose part is the
-		/// selected one (any accessory part takes accessories), avatar items only on the avatar tabs,
-		/// none that the filters skip; each marked with who wears it.
+		/// selected one (any accessory part takes accessories), on the avatar tabs only those that may be
+		/// worn as an avatar (ItemFlag.AvatarEnabled, a permission like the others), none that the
+		/// filters skip; each marked with who wears it.
 		/// </summary>
 		public static List<UIEquipListItemData> CreateItemList(StatusMenuContext menuContext, ItemListTabType tabType, EquipsIndex parts, SortFilterTypeData[] filterList)
 		{
@@ -174,7 +175,7 @@ namespace Briletro
 			{
 				UniqueItemData uniqueData = source[i];
 				ItemData itemData = uniqueData.GetItemData(masterDatas);
-				if (itemData == null || itemData.IsAvatar() != avatarTab)
+				if (itemData == null || (avatarTab && !itemData.IsAvatar()))
 				{
 					continue;
 				}

@@ -140,9 +140,38 @@ namespace UnityPlayer
 
 		static GameObject Find(string path, int frame, TextWriter output)
 		{
-			GameObject target = GameObject.Find(path);
+			GameObject target = GameObject.Find(path) ?? FindActive(path);
 			if (target == null) output.WriteLine("frame " + frame + ": no active object at " + path);
 			return target;
+		}
+
+		/// <summary>
+		/// The path walked through active objects only, where an inactive object of the same name comes
+		/// first (a menu's side panel over the field's hidden one); null if none.
+		/// </summary>
+		static GameObject FindActive(string path)
+		{
+			string[] names = path.Split('/');
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				if (root.name != names[0] || !root.activeInHierarchy) continue;
+				Transform found = FindActive(root.transform, names, 1);
+				if (found != null) return found.gameObject;
+			}
+			return null;
+		}
+
+		static Transform FindActive(Transform parent, string[] names, int index)
+		{
+			if (index == names.Length) return parent;
+			for (int i = 0; i < parent.childCount; i++)
+			{
+				Transform child = parent.GetChild(i);
+				if (child.name != names[index] || !child.gameObject.activeInHierarchy) continue;
+				Transform found = FindActive(child, names, index + 1);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		/// <summary>A press and release on one object, as the input module delivers it.</summary>

@@ -64,12 +64,8 @@ namespace Briletro.Tests
 		[Fact]
 		public void SideMenuOpensTheStatusMenuAndTheEquipmentPageEquipsAnItemFromTheBag()
 		{
-			// The party: the player alone, with one sword in the bag.
+			// One sword in the bag.
 			SaveData saveData = GlobalData.saveData;
-			var player = new CharacterData { id = PlayerId, name = "Hero" };
-			saveData.characterDatas.Add(player);
-			saveData.playerId = PlayerId;
-			saveData.partyMemberIds.Add(PlayerId);
 			var sword = new UniqueItemData { uniqueId = WeaponUniqueId, itemId = WeaponItemId, stack = 1 };
 			sword.itemData = Weapon();
 			GlobalData.userData.inventory.bag = new ItemBag { items = new[] { sword }, itemNum = 1 };
@@ -86,8 +82,10 @@ namespace Briletro.Tests
 				context.sendBuffer = new NetworkCommandBuffer(null);
 				var field = new FieldMain(context);
 				field.Start();
-				var character = new Character("Hero") { NetworkId = PlayerId, IsMy = true };
-				field.fieldContext.characterManager.AddCharacter(character);
+				// The party's status after the login (the player alone), handed to the receivers the title adds.
+				var party = new StatusEvent { playerStatuses = new[] { new PlayerStatusPacket { characterId = PlayerId, name = "Hero" } } };
+				Assert.True(FieldNetwork.HandTo(saveData, party));
+				Assert.True(FieldNetwork.HandTo(field.fieldContext.characterManager, party));
 				Frame(field);
 
 				// The side menu's Character button: the status page with the player's profile.
@@ -116,6 +114,25 @@ namespace Briletro.Tests
 			{
 				GlobalData.masterDatas.masterItemData.records = records;
 			}
+		}
+
+		[Fact]
+		public void APartyStatusMakesItsLeaderThePlayerKeepsEachMembersDataAndEmptiesTheSlotsItDoesNotSend()
+		{
+			var saveData = new SaveData();
+			PlayerStatusPacket Member(int id, params long[] equips) => new PlayerStatusPacket { characterId = id, name = "m" + id, equips = equips };
+			saveData.OnRecvStatusEvent(new StatusEvent { LeaderIndex = 1, playerStatuses = new[] { Member(7, 500, 0, 0, 501), Member(8) } });
+			Assert.Equal(8, saveData.GetPlayer().id);
+			Assert.Equal(new[] { 7, 8 }, saveData.partyMemberIds);
+			Assert.Equal(7, saveData.GetEquipCharacterId(501));
+			CharacterData first = saveData.GetCharacterData(7);
+
+			// Again with the first member's main weapon alone: the same data, the other slot empty; one who left is gone.
+			saveData.OnRecvStatusEvent(new StatusEvent { playerStatuses = new[] { Member(7, 500) } });
+			Assert.Same(first, saveData.GetCharacterData(7));
+			Assert.Equal(0, saveData.GetEquipCharacterId(501));
+			Assert.Null(saveData.GetCharacterData(8));
+			Assert.Equal(7, saveData.GetPlayer().id);
 		}
 
 		[Fact]
