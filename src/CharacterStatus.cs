@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Briletro
 {
 	/// <summary>
@@ -24,6 +26,11 @@ namespace Briletro
 		//! 二刀流のパッシブを持つか (サーバーのステータスが決める).
 		public bool dualWeaponPassive;
 
+		//! 装備ごとのアビリティ効果 (main and sub equipment, one list per equipped item): the
+		//! effects of the item's job weapon abilities; CalculateParameterAll fills them.
+		public List<List<AbilityEffectData>> equipAbilityIds = new List<List<AbilityEffectData>>();
+		public List<List<AbilityEffectData>> subEquipAbilityIds = new List<List<AbilityEffectData>>();
+
 		public bool HasDualWeaponPassive()
 		{
 			return dualWeaponPassive;
@@ -36,6 +43,35 @@ namespace Briletro
 		public void CalculateParameterAll(MasterDatas masterDatas, SaveData saveData, ItemBag bag)
 		{
 			parameter.Calculate(this, masterDatas, bag);
+			CollectAbilities(equipData, bag, masterDatas, equipAbilityIds);
+			CollectAbilities(subEquipData, bag, masterDatas, subEquipAbilityIds);
+		}
+
+		private static void CollectAbilities(EquipData equipData, ItemBag bag, MasterDatas masterDatas, List<List<AbilityEffectData>> result)
+		{
+			result.Clear();
+			if (bag == null)
+			{
+				return;
+			}
+			for (int i = 0; i < equipData.itemUniqueIds.Length; i++)
+			{
+				UniqueItemData item = equipData.GetItemUniqueData((EquipsIndex)i, bag);
+				if (item == null || item.jobWeaponAbilities == null)
+				{
+					continue;
+				}
+				List<AbilityEffectData> effects = new List<AbilityEffectData>();
+				foreach (JobWeaponAbilityParameter ability in item.jobWeaponAbilities)
+				{
+					List<AbilityEffectData> list = masterDatas.masterAbilityEffectData.GetById(ability.abilityEffectId);
+					if (list != null)
+					{
+						effects.AddRange(list);
+					}
+				}
+				result.Add(effects);
+			}
 		}
 
 		/// <summary>

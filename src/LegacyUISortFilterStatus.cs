@@ -2,7 +2,8 @@ namespace Briletro
 {
 	/// <summary>
 	/// Wraps one LegacyUISortFilterPopup for the status menu: the job list's filter (job rank 1-5)
-	/// and the profile's passive skill filter (skills of the character, skills of a job).
+	/// and the profile's passive skill filter (skills of the character, skills of a job, the
+	/// equipment's abilities).
 	/// </summary>
 	public class LegacyUISortFilterStatus
 	{
@@ -20,8 +21,6 @@ namespace Briletro
 			JobRank3 = 3,
 			JobRank4 = 4,
 			JobRank5 = 5,
-			PassiveCharacter = 10,
-			PassiveJob = 11,
 		}
 
 		enum SortFilterType
@@ -85,14 +84,15 @@ namespace Briletro
 			_popup.AddAllSelectAndAllDeselect();
 		}
 
-		//! 特技の絞り込み (キャラ, ジョブ). isSecond: the later network versions' texts.
+		//! 特技の絞り込み (キャラ, ジョブ, 装備のアビリティ). isSecond: the later network versions' texts.
 		public void CreatePassiveSkillFilterText(bool isSecond)
 		{
 			_sortFilterType = SortFilterType.PassiveFilter;
 			_popup.InitSortFilter(_message.fieldMessage.GetMessage(603));
 			Message msg = _message.statusMenuMessage;
-			_popup.AddSortFilter((int)StatusFilterType.PassiveCharacter, (int)FilterGroup.PassiveKind, msg.GetMessage(isSecond ? 3119 : 1), true);
-			_popup.AddSortFilter((int)StatusFilterType.PassiveJob, (int)FilterGroup.PassiveKind, msg.GetMessage(4));
+			_popup.AddSortFilter((int)PassiveSkillFilterType.Character, (int)FilterGroup.PassiveKind, msg.GetMessage(isSecond ? 3119 : 1), true);
+			_popup.AddSortFilter((int)PassiveSkillFilterType.Job, (int)FilterGroup.PassiveKind, msg.GetMessage(4));
+			_popup.AddSortFilter((int)PassiveSkillFilterType.Ability, (int)FilterGroup.PassiveKind, msg.GetMessage(3126));
 		}
 
 		/// <summary>

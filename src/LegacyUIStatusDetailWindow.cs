@@ -590,13 +590,13 @@ namespace Briletro
 			int index = 0;
 
 			// 共通スキル一覧.
-			SkillDataHolder[] commonSkills = charaStatus.statusSkill.haveSkills;
+			UniqueSkillData[] commonSkills = charaStatus.statusSkill.haveSkills;
 			int haveSkillNum = charaStatus.statusSkill.haveSkillNum;
 
 			// 所持スキル.
 			for(int i = 0 ; i < haveSkillNum ; i++)
 			{
-				SkillDataHolder currentSkill = commonSkills[i];
+				UniqueSkillData currentSkill = commonSkills[i];
 				SkillData skill = currentSkill.GetSkillData(GlobalData.masterDatas);
 
 				// パッシブでなければスルー.

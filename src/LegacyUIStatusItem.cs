@@ -112,6 +112,11 @@ namespace Briletro
 			return rectTransform;
 		}
 
+		public Vector2 GetSize()
+		{
+			return rectTransform.sizeDelta;
+		}
+
 		public override void SetSize( float _width , float _height )
 		{
 			base.SetSize( _width , _height );

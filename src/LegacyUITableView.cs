@@ -123,7 +123,7 @@ namespace Briletro
 			inertiaEnabled = enable;
 		}
 
-		//! 表示部品を使い回すか. 使い回さない時はデータkを表示部品kに出す.
+		//! 表示部品を使い回すか. 使い回さない時は呼び出し側が置いた部品をそのまま見せ, 中身だけが動く.
 		public void SetReuse(bool _reuse)
 		{
 			reuse = _reuse;
@@ -230,7 +230,8 @@ namespace Briletro
 			}
 			cell.tableView = this;
 			cell.viewIndex = viewIndex;
-			item.gameObject.SetActive(false);
+			// A list that does not reuse its parts shows each part as its caller placed it.
+			item.gameObject.SetActive(!reuse);
 		}
 
 		//! 表示部品を全て外して消す.
@@ -398,7 +399,8 @@ namespace Briletro
 			} else {
 				content.anchoredPosition = new Vector2(-scrollOffset, 0f);
 			}
-			if (items.Count == 0) {
+			if (items.Count == 0 || !reuse) {
+				// A list that does not reuse its parts keeps them where its caller placed them.
 				firstLine = 0;
 				return;
 			}

@@ -69,5 +69,13 @@ namespace Briletro
 		{
 			return readyMsTime / 1000.0f;
 		}
+
+		// ---- status helper: the status detail window's passive tab ----
+
+		//! パッシブを持つか: the skill's passive buff has effects in the ability effect master (Have: while learned).
+		public bool IsHaveEffectPassiveType(EffectPassiveType type, MasterAbilityEffectData masterAbilityEffectData)
+		{
+			return passiveBuffId != 0 && masterAbilityEffectData.GetById(passiveBuffId) != null;
+		}
 	}
 }

@@ -44,5 +44,11 @@ namespace Briletro
         /// The head avatar button of StatusMenuUI, whose label EquipModelLoader sets.
         /// </summary>
         public LegacyUIRawImageButton visibleHeadButton;
+
+        //! 表示中のキャラクター (the status detail window reads it).
+        public Character GetCurrentCharacter()
+        {
+            return currentCharacter;
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Briletro
 		private int _selectedIndex = -1;
 
 		public UIEquipSubEquipMenu(Transform parent, StatusMenuContext menuContext, LegacyUICreator uiCreator)
-			: base(parent, "SubEquipMenu", menuContext.message.statusMenuMessage.GetMessage(7), 420f, 330f, uiCreator)
+			: base(parent, "SubEquipMenu", menuContext.message.statusMenuMessage.GetMessage(18), 420f, 330f, uiCreator)
 		{
 			_menuContext = menuContext;
 		}

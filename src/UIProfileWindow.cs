@@ -3,29 +3,19 @@ using UnityEngine;
 namespace Briletro
 {
 	/// <summary>
-	/// プロフィール: the shown character's name, job and level, its status values and (for the
-	/// player's own character) its one-line profile, with the buttons to edit the profile
-	/// (MoodButton), open the job list (JobButton) and filter the passive skills (PassiveFilterButton).
+	/// プロフィール: the shown character's name, job and level with the buttons to edit the profile
+	/// (MoodButton) and open the job list (JobButton), over the status detail window
+	/// (LegacyUIStatusDetailWindow: its status, passive skill and job tabs). The detail window's
+	/// filter button is the passive filter (SetOnPointerUpPassiveFilterButtonCallBack), and the
+	/// filter chosen there comes back through SetFilterList.
 	/// </summary>
 	public class UIProfileWindow : StatusMenuPanel
 	{
 		public delegate void OnPointerUpCallBack();
 
-		private static readonly LegacyUIStatusWindow.StatusType[] ShowStatusList =
-		{
-			LegacyUIStatusWindow.StatusType.Exp,
-			LegacyUIStatusWindow.StatusType.NextExp,
-			LegacyUIStatusWindow.StatusType.TotalPower,
-			LegacyUIStatusWindow.StatusType.HitPoint,
-			LegacyUIStatusWindow.StatusType.Attack,
-			LegacyUIStatusWindow.StatusType.Defense,
-			LegacyUIStatusWindow.StatusType.MagicAttack,
-			LegacyUIStatusWindow.StatusType.MagicDefense,
-		};
-
 		private StatusMenuContext _menuContext;
-		private SortFilterTypeData[] _filterList = new SortFilterTypeData[0];
-		private OnPointerUpCallBack _passiveFilterCallBack;
+		private LegacyUIStatusDetailWindow _detailWindow;
+		private bool _detailOpened;
 		private bool _pushedMood;
 		private bool _pushedJob;
 
@@ -33,15 +23,23 @@ namespace Briletro
 			: base(parent, "ProfileWindow", menuContext.message.statusMenuMessage.GetMessage(1), 512f, 540f, uiCreator)
 		{
 			_menuContext = menuContext;
+			_detailWindow = new LegacyUIStatusDetailWindow(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), menuContext, uiCreator);
+			_detailWindow.SetActive(false);
+		}
+
+		public override void Destroy()
+		{
+			_detailWindow.Destroy();
+			base.Destroy();
 		}
 
 		public void SetOnPointerUpPassiveFilterButtonCallBack(OnPointerUpCallBack callBack)
 		{
-			_passiveFilterCallBack = callBack;
+			_detailWindow.pointerUpFilterButtonCallBack = () => callBack();
 		}
 
-		public void SetFilterList(SortFilterTypeData[] filterList) { _filterList = filterList; }
-		public SortFilterTypeData[] GetFilterList() { return _filterList; }
+		public void SetFilterList(SortFilterTypeData[] filterList) { _detailWindow.SetFilterList(filterList); }
+		public SortFilterTypeData[] GetFilterList() { return _detailWindow.GetFilterList(); }
 
 		public bool GetPushedEditMoodButton() { return _pushedMood; }
 		public bool GetPushedJobButon() { return _pushedJob; }
@@ -50,10 +48,37 @@ namespace Briletro
 		{
 			SetProfile();
 			base.StartOpenAnimation();
+			_detailWindow.StartOpenAnimation();
+			if (!_detailOpened)
+			{
+				// The first open shows the status tab (ChangeTab also builds it).
+				_detailOpened = true;
+				_detailWindow.ChangeTab(LegacyUIStatusDetailWindow.TabType.Status);
+			}
+		}
+
+		public new void StartCloseAnimation()
+		{
+			base.StartCloseAnimation();
+			// The panel closes at once (StatusMenuPanel), and the detail window with it.
+			_detailWindow.StartCloseAnimation();
+			_detailWindow.SetActive(false);
+		}
+
+		public override void SetEnableControl(bool enable)
+		{
+			base.SetEnableControl(enable);
+			_detailWindow.SetEnableControl(enable);
+		}
+
+		public new void SetPosition(float x, float y)
+		{
+			base.SetPosition(x, y);
+			_detailWindow.SetPosition(x, y - 120f);
 		}
 
 		/// <summary>
-		/// 表示の作り直し from the context's current character.
+		/// 表示の作り直し from the context's current character; the detail window's open tab too.
 		/// </summary>
 		public void SetProfile()
 		{
@@ -67,24 +92,23 @@ namespace Briletro
 				AddLine(characterData.name);
 				AddLine((jobData != null ? jobData.jobName : string.Empty) + " Lv." + status.growth.baseLevel);
 			}
-			for (int i = 0; i < ShowStatusList.Length; i++)
-			{
-				UIStatusItemListData data = LegacyUIStatusWindow.AddStatus(status, _menuContext.message, ShowStatusList[i], 0);
-				AddLine(data.title + " " + data.values[0]);
-			}
 			if (_menuContext.currentCharacter != null && _menuContext.currentCharacter.IsMy)
 			{
-				string profile = string.IsNullOrEmpty(_menuContext.saveData.profile) ? message.GetMessage(51) : _menuContext.saveData.profile;
-				AddLine(message.GetMessage(3127) + " " + profile);
 				AddButton("MoodButton", message.GetMessage(53));
 			}
 			AddButton("JobButton", message.GetMessage(10));
-			AddButton("PassiveFilterButton", _menuContext.message.fieldMessage.GetMessage(604));
+			_detailWindow.SetCurrentCharacterStatus(status);
+			if (_detailOpened)
+			{
+				_detailWindow.UpdateCurrentList();
+			}
 		}
 
 		//! 押された釦はこのフレームだけ立つ.
 		public void Update()
 		{
+			_detailWindow.UpdateAnimation();
+			_detailWindow.Update();
 			_pushedMood = false;
 			_pushedJob = false;
 			int pushed = GetPushedButtonIndex();
@@ -100,11 +124,6 @@ namespace Briletro
 			else if (name == "JobButton")
 			{
 				_pushedJob = true;
-			}
-			else if (name == "PassiveFilterButton" && _passiveFilterCallBack != null)
-			{
-				SoundManager.PlaySE(1004);
-				_passiveFilterCallBack();
 			}
 		}
 	}
