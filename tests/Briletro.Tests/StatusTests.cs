@@ -136,6 +136,21 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void TheNormalTabListsAvatarEnabledEquipmentTooWhileTheAvatarTabsRequireIt()
+		{
+			ItemData plain = Weapon();
+			ItemData avatarEnabled = Weapon();
+			avatarEnabled.id = WeaponItemId + 1;
+			avatarEnabled.flags = ItemFlag.AvatarEnabled;
+			var items = new[] { new UniqueItemData { uniqueId = 1, itemId = plain.id, itemData = plain }, new UniqueItemData { uniqueId = 2, itemId = avatarEnabled.id, itemData = avatarEnabled } };
+			var context = new StatusMenuContext { masterDatas = GlobalData.masterDatas, saveData = new SaveData(), userData = new UserData() };
+			context.userData.inventory.bag = new ItemBag { items = items, itemNum = 2 };
+			long[] Listed(UIEquipItemListWindow.ItemListTabType tab) => UIEquipItemListWindow.CreateItemList(context, tab, EquipsIndex.MainWeapon, new SortFilterTypeData[0]).ConvertAll(d => d.uniqueData.uniqueId).ToArray();
+			Assert.Equal(new long[] { 1, 2 }, Listed(UIEquipItemListWindow.ItemListTabType.Normal));
+			Assert.Equal(new long[] { 2 }, Listed(UIEquipItemListWindow.ItemListTabType.Avatar));
+		}
+
+		[Fact]
 		public void ASkillIsLearnedFromTheFirstJobThatTeachesIt()
 		{
 			var master = new MasterJobSkillData();
