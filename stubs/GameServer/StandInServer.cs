@@ -142,8 +142,9 @@ namespace Briletro.GameServer
 			}
 			var reply = new TcpWire { Kind = TcpWire.KindEvent };
 			reply.Parameters[PayloadKey] = payload.ToArray();
-			TcpWire.Write(stream, reply);
+			// Counted before it is written, so that a client that has read the reply sees it counted.
 			Interlocked.Increment(ref Answered);
+			TcpWire.Write(stream, reply);
 			Log("request " + code + ": " + events.Length + " event(s)");
 		}
 
