@@ -11,10 +11,10 @@ namespace Briletro
 	/// </summary>
 	public class LegacyUIListBase<TData, TItem> : LegacyUIObjectBase, LegacyUITableViewListener where TItem : LegacyUITableViewItemBase
 	{
-		public delegate void UpdateItemCallBack(int showIndex, int allIndex);
+		public delegate void UpdateItemCallback(int showIndex, int allIndex);
 
 		//! 表示部品にデータを入れる.
-		public UpdateItemCallBack updateItemCallBack;
+		public UpdateItemCallback updateItemCallBack;
 
 		protected LegacyUITableView _scrollArea;
 		protected LegacyUIScrollbar _scrollbar;

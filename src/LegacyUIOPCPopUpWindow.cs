@@ -1,4 +1,3 @@
-using Briletro.FileAdapter;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 
-using MessageType = ZalretoLegacy.MessageType;
 
 
 namespace Briletro

@@ -85,5 +85,20 @@ namespace Briletro
 			}
 			return rectTransform.RectangleContainsScreenPoint(e.position, e.pressEventCamera);
 		}
+
+		//! 押されたか, whether its data takes presses or not (the list that ignores item enable).
+		public bool GetPushedFlagIgnoreEnable(PointerEventData e)
+		{
+			if (itemData == null || !IsActive())
+			{
+				return false;
+			}
+			return rectTransform.RectangleContainsScreenPoint(e.position, e.pressEventCamera);
+		}
+
+		public RectTransform GetTransform()
+		{
+			return rectTransform;
+		}
 	}
 }
