@@ -154,7 +154,7 @@ namespace Briletro
 
 		public bool TransitionTargetOPCMenuMode(int networkId, string name, int level)
 		{
-			return _field.ChangeMode(FieldState.TargetOPCMenuMode, null);
+			return _field.ChangeMode(FieldState.TargetOPCMenuMode, StartTargetOPCMenu(networkId, name, level));
 		}
 
 		// shop: the shop screens started in their modes.
@@ -240,6 +240,42 @@ namespace Briletro
 			ScriptChoicesMenuMain menu = new ScriptChoicesMenuMain();
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
+		}
+
+		//--- social: other players, the group finder ---
+
+		//! 他のプレイヤーのメニュー; started only where the mode may be entered (it takes over the side panel).
+		private IScene StartTargetOPCMenu(int networkId, string name, int level)
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return null;
+			}
+			TargetOPCMenuMain menu = new TargetOPCMenuMain();
+			menu.Start(Context, networkId, name, level, GlobalData.masterDatas.masterJobData);
+			return menu;
+		}
+
+		//! グループファインダーの今の募集 (its events come through the director, a receiver of netField).
+		public GroupFinderInfoList groupFinderInfoList = new GroupFinderInfoList();
+
+		//! 募集の知らせ: kept in the list; one that names the time to answer by (the group has
+		//! gathered) opens the attend confirmation, where the field may be operated.
+		public void OnRecvGroupFinderEvent(GroupFinderEvent packet)
+		{
+			groupFinderInfoList.OnRecvGroupFinderEvent(packet);
+			if (packet.SelectionEndTime != null && _field.IsUIFieldControlEnabled())
+			{
+				TransitionGroupAttendConfirmMode();
+			}
+		}
+
+		//! 参加確認 (attend or cancel the gathered group).
+		public bool TransitionGroupAttendConfirmMode()
+		{
+			GroupAttendConfirmMain menu = new GroupAttendConfirmMain();
+			menu.Start(groupFinderInfoList, Context, Context.messageResource, GlobalData.masterDatas, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.GroupAttendConfirmMode, menu);
 		}
 	}
 }

@@ -396,5 +396,26 @@ namespace Briletro
 		{
 			Send(new NoticeBoardPostReq(noticeBoardId, text, isDispName));
 		}
+	
+
+		//--- social: group finder ---
+
+		//! 集まったグループに参加する.
+		public void SendGroupFinderFixEntry(int mstGroupFinderId)
+		{
+			Send(new GroupFinderReq(RequestCode.GroupFinderFixEntry, mstGroupFinderId));
+		}
+
+		//! 集まったグループへの参加を取り消す.
+		public void SendGroupFinderFixCancel(int mstGroupFinderId)
+		{
+			Send(new GroupFinderReq(RequestCode.GroupFinderFixCancel, mstGroupFinderId));
+		}
+
+		//! 他のプレイヤーをボンドに招待する.
+		public void SendBondInvite(int targetId)
+		{
+			Send(new BondInviteReq(targetId));
+		}
 	}
 }

@@ -84,5 +84,9 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
+		// social (148-155): the group finder's answers, the bond invite.
+		GroupFinderFixEntry = 148,
+		GroupFinderFixCancel = 149,
+		BondInvite = 150,
 	}
 }
