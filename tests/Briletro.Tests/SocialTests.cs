@@ -417,5 +417,122 @@ namespace Briletro.Tests
 			// Unknown job and no level: the placeholder, not a raw value.
 			Assert.Equal(2, texts.Count(t => t == messages.fieldMessage.GetMessage(908)));
 		}
+
+		/// A field connected to the server stand-in (its events come in through the field's network).
+		static FieldMain StartConnectedField(StandInServer server, out NetworkClient client)
+		{
+			ResourceManager.Initialize();
+			Assert.True(GlobalData.masterDatas.Load());
+			FieldContext context = Connect(server, out client);
+			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+			var field = new FieldMain(context);
+			field.Start(client);
+			return field;
+		}
+
+		/// Frames of the field; what was sent goes out, what came back is read by the field.
+		static void FieldFrames(FieldMain field, NetworkClient client, int count)
+		{
+			for (int i = 0; i < count; i++) {
+				client.peer.FlushSendBuffer();
+				Thread.Sleep(5);
+				EngineLoop.Frame();
+				UIGlobal.uiManager.update();
+				field.Update();
+				// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
+				var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+				foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+			}
+		}
+
+		static GameObject Row(string title)
+		{
+			return FindText(null, title).GetComponentInParent<LegacyUITableViewCell>().gameObject;
+		}
+
+		[Fact]
+		public void TargetPlayersMenuShowsTheProfileAndInvitesThemToTheBond()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				Assert.True(field.sceneDirector.TransitionTargetOPCMenuMode(77, "Ren", 12));
+				FieldFrames(field, client, 10);
+				Assert.Equal(FieldState.TargetOPCMenuMode, field.GetState());
+				Assert.Contains("77", ShownTexts());
+
+				// The invite goes out; the server's answer shows with the player's name until it is confirmed.
+				EngineLoop.Click(Row("ボンドに招待"));
+				FieldFrames(field, client, 20);
+				Assert.Equal(1, server.Answered);
+				Assert.Contains(TextUtil.Replace(field.fieldContext.messageResource.bondInviteMenuMessage.GetMessage(13), "Ren"), ShownTexts());
+				Assert.Equal(FieldState.TargetOPCMenuMode, field.GetState());
+				Click(PopupButton(0));
+				FieldFrames(field, client, 5);
+				Assert.NotEqual(FieldState.TargetOPCMenuMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		static GroupFinderEvent GroupGathered(int member)
+		{
+			return new GroupFinderEvent { Operation = GroupFinderOperationCode.GroupStateInfo, Result = GroupFinderMatchResult.ChangeWaitMatching, Member = member, MstGroupFinderId = 1,
+				SelectionEndTime = new DateTimePacket { ticksOfUniversalTime = DateTime.UtcNow.AddSeconds(60).Ticks } };
+		}
+
+		[Fact]
+		public void GatheredGroupOpensTheAttendConfirmationWhichEndsWhenTheGroupEntersTheField()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				field.sceneDirector.OnRecvGroupFinderEvent(GroupGathered(3));
+				FieldFrames(field, client, 10);
+				Assert.Equal(FieldState.GroupAttendConfirmMode, field.GetState());
+				Assert.Contains("Old Mine Raid", ShownTexts());
+				Assert.Contains("参加人数：3/4人", ShownTexts());
+
+				// Attend: the server's answer (all four in, into the field) ends the screen.
+				Assert.True(EngineLoop.Click(FindText(null, "参加").transform.parent.gameObject));
+				FieldFrames(field, client, 30);
+				Assert.Equal(1, server.Answered);
+				Assert.NotEqual(FieldState.GroupAttendConfirmMode, field.GetState());
+				Assert.False(Shown("Old Mine Raid"));
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void RefusedAttendLetsThePlayerChooseAgainAndOwnCancelTellsWhy()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				field.sceneDirector.OnRecvGroupFinderEvent(GroupGathered(2));
+				FieldFrames(field, client, 10);
+
+				// A refusal (no item to pay with) keeps the screen, its buttons answering again.
+				var screen = (GroupAttendConfirmMain)field.GetModeScene();
+				screen.OnRecvGroupFinderInfo(new GroupFinderStateInfo { operation = GroupFinderOperationCode.FixGroup, result = GroupFinderMatchResult.NotHaveCostItem });
+				Assert.True(EngineLoop.Click(FindText(null, "キャンセル").transform.parent.gameObject));
+				FieldFrames(field, client, 30);
+				Assert.Equal(1, server.Answered);
+				Assert.Contains("参加をキャンセルしました\n\nキャンセル後１分間は再申請できません", ShownTexts());
+				Assert.Equal(FieldState.GroupAttendConfirmMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
 	}
 }
