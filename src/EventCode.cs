@@ -141,5 +141,7 @@ namespace Briletro
 		BoxGachaItemList = 182,
 		// world (230-254).
 		EnterRoom = 230,
+		// social (163-170): the bond recruitment.
+		RecruitBondAffiliatedBond = 163,
 	}
 }

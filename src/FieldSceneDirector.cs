@@ -277,5 +277,17 @@ namespace Briletro
 			menu.Start(groupFinderInfoList, Context, Context.messageResource, GlobalData.masterDatas, new LegacyUICreator());
 			return _field.ChangeMode(FieldState.GroupAttendConfirmMode, menu);
 		}
+
+		//! 絆（きずな）紹介 (nothing in the files calls it yet).
+		public bool TransitionBondAutoRecruitmentMenuMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			NoticeBoardMain menu = new NoticeBoardMain();
+			menu.Start(Context, GlobalData.userData);
+			return _field.ChangeMode(FieldState.BondAutoRecruitmentMenuMode, menu);
+		}
 	}
 }

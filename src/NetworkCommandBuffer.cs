@@ -417,5 +417,11 @@ namespace Briletro
 		{
 			Send(new BondInviteReq(targetId));
 		}
+
+		//! 所属している絆（きずな）を聞く (the bond recruitment menu).
+		public void SendRecruitBondAffiliatedBond()
+		{
+			Send(new RecruitBondAffiliatedBondReq());
+		}
 	}
 }

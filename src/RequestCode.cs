@@ -84,9 +84,10 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
-		// social (148-155): the group finder's answers, the bond invite.
+		// social (148-155): the group finder's answers, the bond invite, the bond recruitment.
 		GroupFinderFixEntry = 148,
 		GroupFinderFixCancel = 149,
 		BondInvite = 150,
+		RecruitBondAffiliatedBond = 151,
 	}
 }

@@ -534,5 +534,37 @@ namespace Briletro.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void BondRecruitmentShowsItsHelpOnceThenAsksForTheBondAndNamesIt()
+		{
+			var server = StartServer();
+			bool savedConfirm = GlobalData.saveData.configData.IsBondRecruitmentConfirm();
+			try {
+				GlobalData.saveData.configData.SetBondRecruitmentConfirm(false);
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				Assert.True(field.sceneDirector.TransitionBondAutoRecruitmentMenuMode());
+				FieldFrames(field, client, 5);
+
+				// The first time the help page comes first; nothing is asked until it is closed.
+				Assert.Equal(0, server.Answered);
+				EngineLoop.Click(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "WebViewCloseButton").gameObject);
+				FieldFrames(field, client, 20);
+				Assert.Equal(1, server.Answered);
+				Assert.True(GlobalData.saveData.configData.IsBondRecruitmentConfirm());
+				Assert.Contains("所属している絆（きずな）：木漏れ日", ShownTexts());
+
+				// The menu title's back button leaves the menu.
+				Click(FindText(null, "絆（きずな）紹介").transform.parent.Find("Button").gameObject);
+				FieldFrames(field, client, 5);
+				Assert.NotEqual(FieldState.BondAutoRecruitmentMenuMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				GlobalData.saveData.configData.SetBondRecruitmentConfirm(savedConfirm);
+				server.Stop();
+			}
+		}
 	}
 }
