@@ -566,5 +566,54 @@ namespace Briletro.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void DisabledEntryOfThePlayersMenuIsNotTakenUnlessItsListIgnoresEnable()
+		{
+			ResourceManager.Initialize();
+			Assert.True(GlobalData.masterDatas.Load());
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			field.Update();
+			var menu = new LegacyUITargetOPCMenu(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), field.fieldContext, new LegacyUICreator(), new TargetOPCData { id = 5, name = "Ren" }, GlobalData.masterDatas.masterJobData);
+			menu.AddCommand((int)LegacyUITargetOPCMenu.ItemType.Follow, "フォロー");
+			menu.AddCommand((int)LegacyUITargetOPCMenu.ItemType.Block, "ブロック");
+			menu.CreateList();
+			menu.Open();
+			Frames(10, menu.Update);
+			menu.SetButtonEnableControl((int)LegacyUITargetOPCMenu.ItemType.Block, false);
+
+			EngineLoop.Click(Row("ブロック"));
+			Assert.Equal(LegacyUITargetOPCMenu.NONE, menu.GetButtonResult());
+			EngineLoop.Click(Row("フォロー"));
+			Assert.Equal((int)LegacyUITargetOPCMenu.ItemType.Follow, menu.GetButtonResult());
+
+			// Ignoring enable, the disabled entry is taken, and says it is disabled.
+			menu.SetIgnoreItemEnable(true);
+			EngineLoop.Click(Row("ブロック"));
+			Assert.Equal((int)LegacyUITargetOPCMenu.ItemType.Block, menu.GetButtonResult());
+			Assert.False(menu.GetButtonData().enable);
+			menu.Destroy();
+		}
+
+		[Fact]
+		public void PlayerPopupKeepsOneButtonPerIdAndAnswersTheIdOfThePressedOne()
+		{
+			var popup = new LegacyUIOPCPopUpWindow(new LegacyUICreator(), UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP), new FieldMessageResource());
+			popup.AddButton(LegacyUIOPCPopUpWindow.NONE, "none");
+			popup.AddButton(40, "トレード");
+			popup.AddButton(40, "again");
+			popup.AddButton(7, "フォロー");
+			Assert.Equal(2, popup.GetButtonCount());
+			Assert.False(Shown("again"));
+			Assert.Equal(LegacyUIOPCPopUpWindow.NONE, popup.GetResult());
+
+			Click(FindText(null, "フォロー").transform.parent.gameObject);
+			EngineLoop.Frame();
+			Assert.Equal(7, popup.GetResult());
+			popup.ClearButtonData();
+			Assert.Equal(LegacyUIOPCPopUpWindow.NONE, popup.GetResult());
+			popup.Destroy();
+		}
 	}
 }
