@@ -44,6 +44,8 @@ namespace Briletro
 					current.GetData().overListener.PushOverPanel();
 				}
 			}
+			// A panel pushed over another is a screen's own panel: it has the back button that leaves it.
+			data.isRoot = data.isRoot && current == null;
 			ImproveUISidePanel panel = new ImproveUISidePanel(_gameObject.transform, data, _uiCreator);
 			panel.SetPosition(-ImproveUISideMenuButton.Width / 2f, 0f);
 			panel.TotalizedEnableStatedChanged(_totalizedEnable);

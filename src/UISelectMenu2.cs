@@ -5,7 +5,7 @@ namespace Briletro
 	/// <summary>
 	/// A column of command buttons (UIMenuButton), one per addCommand. Up to the visible row count
 	/// show at once; the rest follow below. getResult is the index of the pressed button, -1 until
-	/// one is pressed, and is cleared when the commands change or the menu is resumed.
+	/// one is pressed; a press holds for its frame, and is cleared when the commands change or the menu is resumed.
 	/// </summary>
 	public class UISelectMenu2 : UIControllable
 	{
@@ -104,6 +104,8 @@ namespace Briletro
 
 		protected override void updateNormal()
 		{
+			// A press is the result of its own frame only: the caller acts on it once.
+			_result = -1;
 			if (!getEnableControl())
 			{
 				return;
