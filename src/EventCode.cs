@@ -141,5 +141,7 @@ namespace Briletro
 		BoxGachaItemList = 182,
 		// world (230-254).
 		EnterRoom = 230,
+		// menus (189-196): a ride's harvest is ready to be taken (CharacterRideHarvestEvent).
+		CharacterRideHarvest = 189,
 	}
 }

@@ -241,5 +241,134 @@ namespace Briletro
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
 		}
+
+		// ---- menus: the ride screens and the job weapon menu. The first commit holds no call that
+		// leads to them (no side/system menu entry, target menu action or event opens them), so each
+		// is joined here; only the harvest icon's tap (the field's UIRideHarvestIcon) calls one. ----
+
+		//! 騎乗キャラクター画面 (its side panel is pushed as it starts, so only where the mode may be entered).
+		public bool TransitionRideMenuMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			RideMenuMain menu = new RideMenuMain();
+			menu.Start(Context, Context.messageResource, new LegacyUICreator(), GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData);
+			return _field.ChangeMode(FieldState.RideMenuMode, menu);
+		}
+
+		//! 騎獣召喚 (mounts the active ride, or dismounts; the request goes as it starts).
+		public bool TransitionRideStartMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			RideStartMain scene = new RideStartMain();
+			scene.Start(Context, GlobalData.saveData, GlobalData.userData);
+			return _field.ChangeMode(FieldState.RideStartMode, scene);
+		}
+
+		//! The field's ride harvest (filled by the server's CharacterRideHarvestEvent).
+		public RideHarvestInfo rideHarvestInfo = new RideHarvestInfo();
+
+		//! 騎獣収集 (takes the field's harvest).
+		public bool TransitionRideHarvestMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			RideHarvestMain scene = new RideHarvestMain();
+			scene.Start(rideHarvestInfo, Context, GlobalData.masterDatas, GlobalData.userData);
+			return _field.ChangeMode(FieldState.RideHarvestMode, scene);
+		}
+
+		//! The ride has gathered: the harvest icon shows over the leader until the harvest's time runs out.
+		public void OnRecvCharacterRideHarvestEvent(CharacterRideHarvestEvent packet)
+		{
+			rideHarvestInfo.getItems = packet.GetItems;
+			rideHarvestInfo.lostItem = packet.LoseItem;
+			rideHarvestInfo.timeLimit = Context.serverDateTime.AddSeconds(packet.RemainingTime);
+			Context.uiField.uiRideHarvestIcon.SetCharacter(_field.GetLeaderCharacter());
+			if (_rideHarvestTimer == null)
+			{
+				_rideHarvestTimer = new RideHarvestTimer(this);
+				GameMain.Instance.AddPostUpdatable(_rideHarvestTimer);
+			}
+			_rideHarvestTimer.command = new RideHarvestTimerCommand(rideHarvestInfo, Context, _field.fieldResource);
+			_rideHarvestTimer.command.Start();
+		}
+
+		private RideHarvestTimer _rideHarvestTimer;
+
+		/// <summary>
+		/// Runs the harvest's timer each frame and takes a tap on the icon into RideHarvestMode. The
+		/// field's server time runs on with the frames meanwhile (nothing else keeps it).
+		/// </summary>
+		private class RideHarvestTimer : IPostUpdateable
+		{
+			private FieldSceneDirector _director;
+			public RideHarvestTimerCommand command;
+
+			public RideHarvestTimer(FieldSceneDirector director)
+			{
+				_director = director;
+			}
+
+			public void PostUpdate()
+			{
+				FieldContext context = _director.Context;
+				context.serverDateTime = context.serverDateTime.AddSeconds(UnityEngine.Time.deltaTime);
+				if (context.uiField == null || !command.IsRun())
+				{
+					GameMain.Instance.RemovePostUpdatable(this);
+					_director._rideHarvestTimer = null;
+					return;
+				}
+				if (context.uiField.uiRideHarvestIcon.GetPushedFlag())
+				{
+					_director.TransitionRideHarvestMode();
+				}
+				command.Update();
+			}
+		}
+
+		//! クラスウェポン: build, receive and discard.
+		public bool TransitionJobWeaponMenuMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.Start(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new QuestManager(Context.sendBuffer), new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//! クラスウェポン: the evolution (and awakening) quests.
+		public bool TransitionJobWeaponQuestMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.StartInQuestMode(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new QuestManager(Context.sendBuffer), new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//! クラスウェポン: choosing an ability again.
+		public bool TransitionJobWeaponAbilitySelectionMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.StartInAbilitySelectionMode(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
 	}
 }

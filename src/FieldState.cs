@@ -239,5 +239,8 @@ namespace Briletro
         TreasureHuntMapMode = 113,
         /// <summary>宝さがし報酬モード</summary>
         TreasureHuntRewardMode = 114,
+        // menus: the ride menu (RideMenuMain), which no mode above hosts.
+        /// <summary>騎乗キャラクターメニューモード</summary>
+        RideMenuMode = 115,
 	} // enum FieldState
 } // namespace Briletro
