@@ -143,5 +143,7 @@ namespace Briletro
 		EnterRoom = 230,
 		// menus (189-196): a ride's harvest is ready to be taken (CharacterRideHarvestEvent).
 		CharacterRideHarvest = 189,
+		// menus: a character's learned skills and decks (SkillListEvent).
+		SkillList = 190,
 	}
 }

@@ -450,5 +450,28 @@ namespace Briletro
 				stream.WriteByte(bytes[i]);
 			}
 		}
+
+		// ---- menus: the skills the server sends for a character of the party ----
+
+		public void OnRecvSkillListEvent(SkillListEvent packet)
+		{
+			CharacterData data = GetCharacterData(packet.CharacterId);
+			if (data == null)
+			{
+				return;
+			}
+			StatusSkill statusSkill = data.status.statusSkill;
+			statusSkill.FromPacket(packet.HaveSkills ?? new HaveSkillPacket[0]);
+			SkillDeckPacket[] decks = packet.SkillDecks ?? new SkillDeckPacket[0];
+			statusSkill.skillDecks = new SkillDeck[decks.Length];
+			for (int i = 0; i < decks.Length; i++)
+			{
+				statusSkill.skillDecks[i] = new SkillDeck();
+				statusSkill.skillDecks[i].FromPacket(decks[i]);
+			}
+			statusSkill.maxDeckNum = decks.Length;
+			statusSkill.currentSkillDeckIndex = packet.CurrentSkillDeckIndex;
+			statusSkill.maxSkillSetNum = packet.MaxSkillSetNum;
+		}
 	}
 }

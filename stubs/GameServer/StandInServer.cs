@@ -210,6 +210,11 @@ namespace Briletro.GameServer
 						foreach (var element in v.EnumerateArray()) longs.Add(element.GetInt64());
 						writer.WriteLongArray(longs.ToArray(), 0, longs.Count);
 						break;
+					case "IntArray":
+						var ints = new List<int>();
+						foreach (var element in v.EnumerateArray()) ints.Add(element.GetInt32());
+						writer.WriteIntArray(ints.ToArray(), 0, ints.Count);
+						break;
 					case "Packet":
 						buffer.WriteByte((byte)NetworkSerializeType.ParameterPacket);
 						buffer.WriteByte(0);

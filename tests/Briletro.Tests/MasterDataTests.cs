@@ -59,7 +59,7 @@ namespace Briletro.Tests
 		[InlineData("masterJobSkillData", 3)]
 		[InlineData("masterJobSkillPassiveData", 5002)]
 		[InlineData("masterJobStatusData", 1)]
-		[InlineData("masterJobWeaponItemData", 2)]
+		[InlineData("masterJobWeaponItemData", 21002)]
 		[InlineData("masterJobWeaponPassiveData", 1)]
 		[InlineData("masterJobWeaponQuestData", 2)]
 		[InlineData("masterJobWeaponUniqueAbilityData", 2)]
