@@ -600,8 +600,9 @@ namespace Briletro
 				return;
 			}
 			// Initialisation also waits until the info panel has finished animating, so the model
-			// is positioned against the panel's final position.
-			if (previewModelState == RideMenuMain.PreviewModelState.Loading && !uiMenu.uiRideInfo.IsAnimation())
+			// is positioned against the panel's final position, and until the model is there (a
+			// character whose model no load brings stays without a preview).
+			if (previewModelState == RideMenuMain.PreviewModelState.Loading && previewChara.IsModelReady() && !uiMenu.uiRideInfo.IsAnimation())
 			{
 				InitPreviewModel();
 			}
@@ -696,6 +697,8 @@ namespace Briletro
 
 		public void OnRecvCharacterRideEvent(CharacterRideEvent packet)
 		{
+			// A reply that carries the rides held replaces them before the view rebuilds its list.
+			context.userData.rideList.FromPacket(packet);
 			switch (packet.Operation)
 			{
 			case CharacterRideOperationCode.GetCharacterList:
