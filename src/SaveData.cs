@@ -230,6 +230,15 @@ namespace Briletro
 			}
 			characterDatas = datas;
 			playerId = packet.playerStatuses[packet.LeaderIndex].characterId;
+			// The member beside the player is its partner (the skill and system menus ask for it).
+			for (int i = 0; i < packet.playerStatuses.Length; i++)
+			{
+				if (i != packet.LeaderIndex)
+				{
+					partnerId = packet.playerStatuses[i].characterId;
+					break;
+				}
+			}
 		}
 
 		private static void SetEquips(EquipData equipData, long[] uniqueIds)
