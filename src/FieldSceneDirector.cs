@@ -241,5 +241,15 @@ namespace Briletro
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
 		}
+
+		//--- shop: the quest reward shop ---
+
+		//! クエスト報酬ショップ (the exchanges of masterShop's shopId). Nothing in the files opens it yet.
+		public bool TransitionQuestRewardMode(int shopId)
+		{
+			ShopMain shop = new ShopMain();
+			shop.Start(Context, _field.fieldResource, GlobalData.saveData, _field, shopId);
+			return _field.ChangeMode(FieldState.QuestRewardMode, shop);
+		}
 	}
 }

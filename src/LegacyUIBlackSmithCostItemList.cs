@@ -428,7 +428,7 @@ namespace Briletro
 			for (int i = 0; i < bag.itemNum; i++)
 			{
 				UniqueItemData itemDataByIndex = bag.GetItemDataByIndex(i);
-				ItemData itemData = itemDataByIndex.GetItemData();
+				ItemData itemData = itemDataByIndex.GetItemData(GlobalData.masterDatas);
 				if (itemData.IsShownInItemBag())
 				{
 					RarityBaseData byId = GlobalData.masterRarityBaseData.GetById(itemData.rareRank);
@@ -722,6 +722,7 @@ namespace Briletro
 				return;
 			}
 			LegacyUIBuildItemButton legacyUIBuildItemButton = this._itemList[startIndex];
+			legacyUIBuildItemButton.startIndex = startIndex;
 			UIEquipBuildListData uiequipBuildListData = this._dataList[allIndex];
 			RarityBaseData byId = GlobalData.masterRarityBaseData.GetById(uiequipBuildListData.masterData.rareRank);
 			legacyUIBuildItemButton.tag = uiequipBuildListData.allIndex;

@@ -454,5 +454,8 @@ namespace Briletro
 				_uiButtonText = null;
 			}
 		}
+
+		// shop: the pool slot the cost item list last filled this button in (UpdateItem).
+		public int startIndex;
 	}
 }

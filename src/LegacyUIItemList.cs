@@ -155,5 +155,90 @@ namespace Briletro
 				pointerUpSelectedCallBack(item);
 			}
 		}
+
+		// ---- shop: the quest reward shop's list (ShopMain) ----
+
+		public delegate void OnPointerUpIndexCallBack(int index);
+
+		//! 押された交換の quest_reward.
+		public OnPointerUpIndexCallBack pointerUpIndexCallBack;
+		//! 一覧に並ぶ交換 (masterShop の, そのショップの行).
+		public List<ShopData> shopDataList = new List<ShopData>();
+		private bool _filterButtonActive = true;
+		private bool _sortButtonActive = true;
+		private ItemSortType _sortType;
+		private int[] _filterList = new int[0];
+
+		public void SetFilterButtonActive(bool active)
+		{
+			_filterButtonActive = active;
+		}
+
+		public void SetSortButtonActive(bool active)
+		{
+			_sortButtonActive = active;
+		}
+
+		public void SetSortType(ItemSortType sortType)
+		{
+			_sortType = sortType;
+		}
+
+		public void SetFilterList(int[] filterList)
+		{
+			_filterList = filterList;
+		}
+
+		/// <summary>
+		/// ショップの一覧の作り直し: one button per exchange of the shop that is not done (ShopItem0...),
+		/// the required item beside its name; the done ones are listed below, without a button. A
+		/// button's press hands its quest_reward to pointerUpIndexCallBack.
+		/// </summary>
+		public void UpdateShop(int shopId, List<int> doneRewardList)
+		{
+			shopDataList.Clear();
+			foreach (ShopData data in _masterDatas.masterShop.records)
+			{
+				if (data.shopId == shopId)
+				{
+					shopDataList.Add(data);
+				}
+			}
+			Clear();
+			_items.Clear();
+			_selected = null;
+			pointerUpCallBack = OnPointerUpShopItem;
+			for (int i = 0; i < shopDataList.Count; i++)
+			{
+				ShopData data = shopDataList[i];
+				if (doneRewardList.Contains(data.quest_reward))
+				{
+					continue;
+				}
+				string text = data.name;
+				ItemData required = data.required_item_id != 0 ? _masterDatas.masterItemData.GetById(data.required_item_id) : null;
+				if (required != null)
+				{
+					text += "  (" + required.name + " x" + data.required_item_count + ")";
+				}
+				AddButton("ShopItem" + _items.Count, text);
+				_items.Add(new UIItemListData(i, new UniqueItemData { itemId = data.required_item_id, stack = data.required_item_count }, required));
+			}
+			for (int i = 0; i < shopDataList.Count; i++)
+			{
+				if (doneRewardList.Contains(shopDataList[i].quest_reward))
+				{
+					AddLine(shopDataList[i].name + "  -");
+				}
+			}
+		}
+
+		private void OnPointerUpShopItem(UIItemListData itemData, LegacyUIItemButton.PushedButtonType pushedButtonType)
+		{
+			if (pointerUpIndexCallBack != null)
+			{
+				pointerUpIndexCallBack(shopDataList[itemData.allIndex].quest_reward);
+			}
+		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Briletro
         }
 
         public void SetShopInformation(WebShopMenu shopMenu, FieldContext fieldContext, FieldMain fieldMain,
-            Message message, Authenticate authenticate, UIBackInfo uiBackInfo, UIFade uiFade, CharacterManager characterManager)
+            Message message, Authenticate authenticate, UIBackInfo uiBackInfo, LegacyUIFade uiFade, CharacterManager characterManager)
         {
             this.ShopMenu = shopMenu;
             this.FieldContext = fieldContext;

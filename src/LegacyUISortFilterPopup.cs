@@ -313,5 +313,76 @@ namespace Briletro
 			committed = new List<bool>(selected);
 			updateColors();
 		}
+
+		// shop: the item filters of the blacksmith's lists.
+
+		/// <summary>
+		/// 絞り込みの対象外か (trueで対象外): a rarity filter keeps its rank, a kind filter its
+		/// category or group, an elemental filter its element; All keeps everything.
+		/// </summary>
+		public static bool IsSkipItemFilter(ItemFilterType filterType, ItemData itemData)
+		{
+			if (filterType >= ItemFilterType.RareRankNormal && filterType <= ItemFilterType.RareRankLegend)
+			{
+				return itemData.rareRank != (int)filterType;
+			}
+			if (filterType >= ItemFilterType.NoneElemental && filterType <= ItemFilterType.WindElemental)
+			{
+				ElementalType[] elements = { ElementalType.None, ElementalType.Fire, ElementalType.Water, ElementalType.Earth, ElementalType.Wind };
+				return itemData.elementalType != elements[filterType - ItemFilterType.NoneElemental];
+			}
+			if (filterType >= ItemFilterType.Sword && filterType <= ItemFilterType.Blade)
+			{
+				// 素手 takes the gloves (Hands) too.
+				if (filterType == ItemFilterType.BareHands && itemData.itemCategory == ItemCategory.Hands)
+				{
+					return false;
+				}
+				return itemData.itemCategory != ItemCategory.Sword + (filterType - ItemFilterType.Sword);
+			}
+			if (filterType >= ItemFilterType.Top && filterType <= ItemFilterType.Suits)
+			{
+				return itemData.itemCategory != ItemCategory.Top + (filterType - ItemFilterType.Top);
+			}
+			if (filterType >= ItemFilterType.AlchemyBone && filterType <= ItemFilterType.AlchemyOther)
+			{
+				return itemData.itemCategory != ItemCategory.Alchemy01Bone + (filterType - ItemFilterType.AlchemyBone);
+			}
+			switch (filterType)
+			{
+			case ItemFilterType.All:
+				return false;
+			case ItemFilterType.UseItem:
+				return itemData.itemCategory != ItemCategory.Cosume;
+			case ItemFilterType.Weapon:
+				return !itemData.IsWeapon();
+			case ItemFilterType.Armor:
+				return !itemData.IsArmor();
+			case ItemFilterType.Alchemy:
+				return !itemData.IsAlchemyMaterial();
+			case ItemFilterType.Shield:
+				return itemData.itemCategory != ItemCategory.Shield;
+			case ItemFilterType.HeadAccessory:
+				return itemData.itemCategory != ItemCategory.HeadAccessory;
+			case ItemFilterType.Accessory:
+				return itemData.itemCategory != ItemCategory.Accessory;
+			case ItemFilterType.BuildupMaterial:
+				return itemData.itemCategory != ItemCategory.Buildup;
+			case ItemFilterType.Housing:
+				return !itemData.IsHousing();
+			case ItemFilterType.BuildingMaterial:
+				return itemData.itemCategory != ItemCategory.BuildingMaterial;
+			case ItemFilterType.Furniture:
+				return itemData.itemCategory != ItemCategory.Furniture;
+			case ItemFilterType.EquipSlotCore:
+				return itemData.itemCategory != ItemCategory.EquipSlotCore;
+			case ItemFilterType.EquipSlotExpandTool:
+				return itemData.itemCategory != ItemCategory.EquipSlotExpandTool;
+			case ItemFilterType.RideItem:
+				return itemData.itemCategory != ItemCategory.RideItem;
+			default:
+				return true;
+			}
+		}
 	}
 }

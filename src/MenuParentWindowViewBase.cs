@@ -5,14 +5,14 @@ using UnityEngine.EventSystems;
 
 namespace Briletro
 {
-	public class MenuParentWindowViewBase : MenuObjectWindowViewModelBase
+	public class MenuParentWindowViewBase : MenuObjectViewModelBase
 	{
 		public MenuParentWindowViewBase()
 		{
 			
 		}
 		
-		public MenuPageWindowBase[] PageList;
+		public MenuPageViewModelBase[] PageList;
 		
 		/// <summary>
 		/// -1 means no page has been shown yet; CurrentPage must not be read before the first
@@ -23,11 +23,11 @@ namespace Briletro
 			get { return this.currentPageIndex; }
 			set { this.currentPageIndex = value; }
 		}
-		public MenuPageWindowBase CurrentPage {
+		public MenuPageViewModelBase CurrentPage {
 			get { return this.GetPage(this.currentPageIndex); }
 		}
 		
-		public MenuPageWindowBase GetPage(int pageIndex)
+		public MenuPageViewModelBase GetPage(int pageIndex)
 		{
 			return this.PageList[pageIndex];
 		}

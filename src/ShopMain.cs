@@ -161,7 +161,7 @@ namespace Briletro
 			_uiSideMenu.StartOpenAnimation ();
 			CreateRootMenu ();
 			UICanvas shopCanvas = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD_QUEST_SELECT);
-			_uiItemList = new LegacyUIItemList(shopCanvas, _message, GlobalData.userData.inventory, _field.mapManager);
+			_uiItemList = new LegacyUIItemList(shopCanvas, _message, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData.inventory, _field.mapManager, new LegacyUICreator());
 			
 			_uiItemList.SetFilterButtonActive(false);
 			_uiItemList.SetSortButtonActive(false);
