@@ -133,7 +133,7 @@ namespace Briletro
 		}
 
 
-		private void PlaySlideInAnimation()
+		public void PlaySlideInAnimation()
 		{
 			checkInitialize();
 
@@ -215,7 +215,7 @@ namespace Briletro
 			switchState(MenuObjectState.Hide);
 		}
 
-		private IEnumerator PrepareBeforeEnter()
+		public IEnumerator PrepareBeforeEnter()
 		{
 			//準備実行中フレグをオンにしておいて、
 			//OFFになるまで待つ
@@ -243,7 +243,7 @@ namespace Briletro
 		}
 
 
-		private void PlaySlideOutAnimation()
+		public void PlaySlideOutAnimation()
 		{
 			hidePage();
 		}

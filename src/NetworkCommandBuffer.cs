@@ -396,5 +396,23 @@ namespace Briletro
 		{
 			Send(new NoticeBoardPostReq(noticeBoardId, text, isDispName));
 		}
+
+		//--- shop: gacha ---
+
+		//! ゲーム内の通貨やチケットでガチャを引く (ticketUniqueId 0: チケット無し); answered by GachaExecEvent.
+		public void SendGachaExec(long ticketUniqueId, int gachaId, int gachaSetId, GameConfigData gameConfigData)
+		{
+			GachaReq req = new GachaReq(RequestCode.GachaExec, gachaId, gachaSetId);
+			req.TicketUniqueId = ticketUniqueId;
+			Send(req);
+		}
+
+		//! ジェムでガチャを買う; answered by GachaExecEvent.
+		public void SendBuyGacha(int gachaId, int gachaSetId, string authToken)
+		{
+			GachaReq req = new GachaReq(RequestCode.BuyGacha, gachaId, gachaSetId);
+			req.AuthToken = authToken;
+			Send(req);
+		}
 	}
 }

@@ -84,5 +84,8 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
+		// shop (119-125): gacha draws.
+		GachaExec = 119,
+		BuyGacha = 120,
 	}
 }

@@ -196,5 +196,80 @@ namespace Briletro
 		{
 			return _purchaseMain.failureReason;
 		}
+
+		// ---- ガチャ (the gacha page and its result window read these) ----
+
+		//! ガチャ一覧 (GachaListEvent).
+		public GachaDataList gachaDataList = new GachaDataList();
+		//! チュートリアル中のガチャ (null: 通常).
+		public FieldTutorialContext tutorialContext;
+		//! ジェムが足りなかった (続けて引く時, 買う代わりにジェムショップへ).
+		public bool LackGemFlag;
+		public bool waitGachaListConnect;
+		public bool waitGachaDetailConnect;
+		//! 続けて引くが押された.
+		public bool continueButtonFlag;
+		public int continuePrice;
+		public int nextStepContinuous;
+		//! ショップの窓 (ページ); 作った所が置く.
+		public LegacyUIProductWindows productWindows;
+		private string _confirmText;
+
+		//! 続けて引く時の確認の文言.
+		public void SetConfirmText(string text)
+		{
+			_confirmText = text;
+		}
+
+		public string GetConfirmText()
+		{
+			return _confirmText;
+		}
+
+		/// <summary>
+		/// ゲームサーバーのガチャを引けるか: it is in the list, not sold out and not ended.
+		/// </summary>
+		public bool IsGameServerGachaPurchaseAvailable(int gachaId)
+		{
+			GachaData data = gachaDataList.records.Find(d => d.gacha_id == gachaId);
+			return data != null && data.gachaParam.gameServerGachaFlag && !data.soldoutFlag && !data.gachaParam.GachaEnd;
+		}
+
+		//! ガチャ詳細の取得待ちか.
+		public bool WaitGachaDetail()
+		{
+			return waitGachaDetailConnect;
+		}
+
+		//! ジェムが足りない時: 引かずにジェムショップのページへ.
+		public void SimulateSendGachaLackGem()
+		{
+			if (productWindows != null)
+			{
+				productWindows.ChangePage((int)LegacyUIProductWindows.PAGE.GemShop, true);
+			}
+			SetState(StateId.Update);
+		}
+
+		//! 結果からガチャのページへ戻る.
+		public void TransitionResultToGacha()
+		{
+			if (productWindows != null)
+			{
+				productWindows.ChangePage((int)LegacyUIProductWindows.PAGE.Gacha, true);
+			}
+			SetState(StateId.Update);
+		}
+
+		//! 受け取れる報酬の一覧を読み直す (ログインボーナスの商品が買われた後). The web API lists none yet.
+		public void StartGetObtainableRewardList()
+		{
+		}
+
+		public void OnRecvGachaListEvent(GachaListEvent packet)
+		{
+			gachaDataList.Set(packet.GachaList);
+			waitGachaListConnect = false;
+		}
 	}
 }
