@@ -149,5 +149,11 @@ namespace Briletro
 				part.setSuspendImmediately();
 			}
 		}
+
+		// shop: the course shop stops its scrolling while a page is shown over it.
+		public bool IsShowingBackGroundImage
+		{
+			get { return !getSuspendFlag() && visible; }
+		}
 	}
 }

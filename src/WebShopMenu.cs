@@ -271,5 +271,37 @@ namespace Briletro
 			gachaDataList.Set(packet.GachaList);
 			waitGachaListConnect = false;
 		}
+
+		// ---- コースショップ ----
+
+		//! 処理中か (一覧の操作を受けない): only Update and the course choice take presses.
+		public bool isBusy()
+		{
+			return _state != StateId.Update && _state != StateId.SelectCourse;
+		}
+
+		//! スタンプカードを閉じるのを待っているか; this shop shows no stamp card.
+		public bool isWaitCloseStampCard()
+		{
+			return false;
+		}
+
+		//! コースショップの脇のメニュー (the footer stands in for it).
+		public void OpenCourseShopSideMenu()
+		{
+			if (productWindows != null && productWindows.FooterButtonGroupRectTransform != null)
+			{
+				productWindows.FooterButtonGroupRectTransform.gameObject.SetActive(true);
+			}
+		}
+
+		//! ページを離れる時: コースの選択は終わり.
+		public void CloseGemShopSideMenu()
+		{
+			if (_state == StateId.SelectCourse)
+			{
+				SetState(StateId.Update);
+			}
+		}
 	}
 }

@@ -9,5 +9,15 @@ namespace Briletro
 		public string productIdString;
 		public string name;
 		public bool NeedsSuspend;
+		// shop: the course shop's products.
+		//! 値段の文言.
+		public string costText;
+		public string explainText;
+		//! コース (CourseManager) と, そのお知らせ・旗 (0: 無し).
+		public string courseId;
+		public int informationId;
+		public int bannerId;
+		//! コースのお知らせが無い (買えない).
+		public bool NoTopic;
 	}
 }
