@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Briletro
 {
 	/// <summary>
@@ -83,6 +85,7 @@ namespace Briletro
 
 		public void Destroy()
 		{
+			DestroyProductWindows();
 			_ageCheck.Release();
 			if (_alert != null)
 			{
@@ -116,10 +119,14 @@ namespace Briletro
 			switch (_state)
 			{
 			case StateId.Load:
+				CreateProductWindows();
 				SetState(StateId.Init);
 				break;
 			case StateId.Init:
-				SetState(StateId.Update);
+				StateInit();
+				break;
+			case StateId.Update:
+				StateUpdate();
 				break;
 			case StateId.AgeCheck:
 				StateAgeCheck();
@@ -302,6 +309,92 @@ namespace Briletro
 			{
 				SetState(StateId.Update);
 			}
+		}
+
+		// ---- ショップの窓 (LegacyUIProductWindows: its pages, its frame) ----
+
+		//! 窓を置く画面.
+		public const int CanvasId = 14;
+		//! 下の釦の文言 (ページの順: ガチャ, ショップ, 交換所, ジェム), 閉じる (shop message table).
+		public const int MessagePageNameTop = 90;
+		public const int MessageClose = 94;
+
+		private LegacyUICreator _uiCreator = new LegacyUICreator();
+		private ResourceCache _resourceCache = new ResourceCache();
+
+		//! 窓を作る: the pages come to life on the engine's next frame (their Start).
+		private void CreateProductWindows()
+		{
+			GameObject go = new GameObject("ProductWindows");
+			RectTransform rectTransform = go.AddComponent<RectTransform>();
+			rectTransform.SetParent(UICanvasManager.getInstance().getCanvas(CanvasId).canvasTransform, false);
+			rectTransform.SetAnchor(RectTransformAnchor.Center);
+			rectTransform.anchoredPosition = new Vector2(0f, WebShopDefine.PRODUCT_WINDOW_BACKGROUND_IMAGE_SIZE_Y * 0.5f);
+			productWindows = go.AddComponent<LegacyUIProductWindows>();
+			productWindows.SetShopInformation(this, _fieldContext, null, shopMessage, _auth, null, null, _fieldContext.characterManager);
+			productWindows.MoneyHeader = new UIMoneyHeader(rectTransform, _uiCreator, userData.inventory);
+			productWindows.GemShopProductDataList = CreateGemShopProductDataList(GlobalData.masterDatas.masterGemShop);
+			productWindows.CreateBasePages();
+			string[] pageNames = new string[(int)LegacyUIProductWindows.PAGE.GachaResult];
+			for (int i = 0; i < pageNames.Length; i++)
+			{
+				pageNames[i] = shopMessage.GetMessage(MessagePageNameTop + i);
+			}
+			productWindows.CreateFrame(_uiCreator, _fieldContext.messageResource.fieldMessage.GetMessage(10104), pageNames, shopMessage.GetMessage(MessageClose));
+		}
+
+		//! ジェムの商品 (ジェムショップのマスター): its store product id, its name and its price.
+		public static WebShopProductData[] CreateGemShopProductDataList(MasterGemShop master)
+		{
+			WebShopProductData[] list = new WebShopProductData[master.records.Length];
+			for (int i = 0; i < list.Length; i++)
+			{
+				GemShopData data = master.records[i];
+				list[i] = new WebShopProductData { productIdString = data.productId, name = data.name, costText = "¥" + data.price, informationId = data.informationId, bannerId = data.bannerId };
+			}
+			return list;
+		}
+
+		//! ページが動き出したら (結果のページの演出を用意して) 最初のページ: 交換 (Change) なら交換所, ほかはガチャ.
+		private void StateInit()
+		{
+			LegacyUIGachaResultWindow resultWindow = productWindows.LegacyUIGachaResultWindow;
+			if (resultWindow.GetGachaMain() == null)
+			{
+				return;
+			}
+			resultWindow.CreateObjects(_uiCreator);
+			resultWindow.PreparedInAdvance(UICanvasManager.getInstance().getCanvas(CanvasId), _uiCreator, _resourceCache);
+			productWindows.ChangePage((int)(bootType == WebShopBootType.Change ? LegacyUIProductWindows.PAGE.Exchange : LegacyUIProductWindows.PAGE.Gacha), false);
+			SetState(StateId.Update);
+		}
+
+		//! 下の釦: ページを替える, 閉じる.
+		private void StateUpdate()
+		{
+			int page = productWindows.GetPushedFooterPage();
+			if (page >= 0)
+			{
+				SoundManager.PlaySE(1004);
+				productWindows.ChangePage(page, true);
+				return;
+			}
+			if (productWindows.CloseButton.GetPushedFlag() || KeyConfig.ActionBackDown())
+			{
+				SoundManager.PlaySE(1001);
+				Close();
+			}
+		}
+
+		private void DestroyProductWindows()
+		{
+			if (productWindows == null)
+			{
+				return;
+			}
+			productWindows.DestroyObject();
+			Object.Destroy(productWindows.gameObject);
+			productWindows = null;
 		}
 	}
 }
