@@ -46,7 +46,7 @@ namespace Briletro.Tests
 
 		static bool web;
 
-		// Runs the shop, the UI and (while the hardware runs) the web requests until done() or ten seconds.
+		// Runs the engine's frame, the shop, the UI and (while the hardware runs) the web requests until done() or ten seconds.
 		static void Pump(IScene scene, Func<bool> done)
 		{
 			var clock = Stopwatch.StartNew();
@@ -56,6 +56,7 @@ namespace Briletro.Tests
 				{
 					UrlConnectionManager.Update();
 				}
+				EngineLoop.Frame();
 				UIGlobal.uiManager.update();
 				scene.Update();
 				Thread.Sleep(5);
