@@ -3,7 +3,8 @@ namespace Briletro
 	/// <summary>
 	/// ガチャを引く要求 (answered by GachaExecEvent): with in-game currency or a ticket
 	/// (GachaExec: the ticket's unique id, 0 without one) or bought with gems (BuyGacha: the
-	/// sign-in's token); the gacha and which of its sets (single or continuous).
+	/// sign-in's token); the gacha and which of its sets (single or continuous). GachaList asks for
+	/// the gachas (answered by GachaListEvent) and names none.
 	/// </summary>
 	public class GachaReq : RequestPacketBase
 	{

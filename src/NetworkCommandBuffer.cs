@@ -407,6 +407,12 @@ namespace Briletro
 			Send(req);
 		}
 
+		//! ガチャ一覧を聞く; answered by GachaListEvent.
+		public void SendGachaList()
+		{
+			Send(new GachaReq(RequestCode.GachaList, 0, 0));
+		}
+
 		//! ジェムでガチャを買う; answered by GachaExecEvent.
 		public void SendBuyGacha(int gachaId, int gachaSetId, string authToken)
 		{

@@ -87,5 +87,6 @@ namespace Briletro
 		// shop (119-125): gacha draws.
 		GachaExec = 119,
 		BuyGacha = 120,
+		GachaList = 121,
 	}
 }

@@ -128,6 +128,19 @@ namespace Briletro
 			case StateId.Update:
 				StateUpdate();
 				break;
+			case StateId.WaitGachaExec:
+			case StateId.WaitFirstMovieTouch:
+			case StateId.WaitLoadSecondMovie:
+			case StateId.WaitSecondMovieTouchOrFinish:
+			case StateId.WaitSecondMovieFadeOut:
+			case StateId.WaitReward:
+			case StateId.WaitRewardFadeOut:
+			case StateId.GachaSingleDetail:
+			case StateId.GachaResultView:
+			case StateId.GachaContinuousDetail:
+			case StateId.GachaResultViewConfirm:
+				UpdateGacha();
+				break;
 			case StateId.AgeCheck:
 				StateAgeCheck();
 				break;
@@ -273,10 +286,165 @@ namespace Briletro
 		{
 		}
 
+		/// <summary>
+		/// ゲームサーバーのガチャ一覧: each is paid with its cost item (the in-game currency), one a
+		/// draw: a single draw costs one, a continuous draw as many as it draws (set 0 single, 1
+		/// continuous).
+		/// </summary>
 		public void OnRecvGachaListEvent(GachaListEvent packet)
 		{
-			gachaDataList.Set(packet.GachaList);
+			GachaParam[] list = packet.GachaList ?? new GachaParam[0];
+			foreach (GachaParam param in list)
+			{
+				param.gameServerGachaFlag = true;
+				param.ticketId = param.CostItemMstId;
+				param.OncePrice = 1;
+				param.ContinuationPrice = param.Continuation;
+				param.GachaSetId_Once = 0;
+				param.GachaSetId_Continuation = 1;
+				param.noContinuous = param.Continuation <= 1;
+			}
+			gachaDataList.Set(list);
 			waitGachaListConnect = false;
+		}
+
+		//! ガチャ一覧を聞く (GachaListEvent で答える).
+		public void RequestGachaList()
+		{
+			waitGachaListConnect = true;
+			_fieldContext.sendBuffer.SendGachaList();
+		}
+
+		//! ガチャが足りない時の文言 (shop message table).
+		public const int MessageGachaCostShort = 95;
+		public const int MessageGachaFailed = 96;
+
+		private GachaExecEvent _gachaExecEvent;
+
+		/// <summary>
+		/// ガチャを引く (the gacha page's buttons), from Update only. A game-server gacha is paid with
+		/// its cost item: with fewer in the bag than the draw costs, the shop says so and nothing is
+		/// sent. Otherwise the result page comes up and the draw is sent.
+		/// </summary>
+		public bool StartGacha(GachaData data, bool continuous)
+		{
+			if (_state != StateId.Update)
+			{
+				return false;
+			}
+			GachaParam param = data.gachaParam;
+			int price = continuous ? param.ContinuationPrice : param.OncePrice;
+			if (param.gameServerGachaFlag && userData.inventory.bag.CheckExistCountByMstId(param.ticketId) < price)
+			{
+				ShowAlert(shopMessage.GetMessage(MessagePurchaseFailedTitle), shopMessage.GetMessage(MessageGachaCostShort));
+				SetState(StateId.PurchaseAlert);
+				return false;
+			}
+			LegacyUIGachaResultWindow resultWindow = productWindows.LegacyUIGachaResultWindow;
+			int gachaSetId = continuous ? param.GachaSetId_Continuation : param.GachaSetId_Once;
+			resultWindow.SetGachaMainInformation(continuous, param, gachaSetId, price);
+			resultWindow.InitializeGachaSkipFlag();
+			GachaMain gachaMain = resultWindow.GetGachaMain();
+			gachaMain.selectedLimited = data.limitedGachaFlag;
+			gachaMain.LimitedRemain = continuous ? data.remainContinuous : data.remainOnce;
+			productWindows.ReservedClickedGachaData = new GachaClickedResult(data, continuous, gachaSetId);
+			productWindows.ChangePage((int)LegacyUIProductWindows.PAGE.GachaResult, true);
+			_gachaExecEvent = null;
+			if (param.gameServerGachaFlag)
+			{
+				UniqueItemData ticket = userData.inventory.bag.GetItemDataByMstId(param.ticketId);
+				_fieldContext.sendBuffer.SendGachaExec(ticket != null ? ticket.uniqueId : 0, param.GachaId, gachaSetId, _gameConfigData);
+			}
+			else
+			{
+				_fieldContext.sendBuffer.SendBuyGacha(param.GachaId, gachaSetId, _auth.GetAuthToken());
+			}
+			SetState(StateId.WaitGachaExec);
+			return true;
+		}
+
+		public void OnRecvGachaExecEvent(GachaExecEvent packet)
+		{
+			_gachaExecEvent = packet;
+		}
+
+		private UIPopupWindow _confirm;
+
+		//! 引いてから結果までの状態: the result page drives each (LegacyUIGachaResultWindow.State*).
+		private void UpdateGacha()
+		{
+			LegacyUIGachaResultWindow resultWindow = productWindows.LegacyUIGachaResultWindow;
+			GachaMain gachaMain = resultWindow.GetGachaMain();
+			FieldMessageResource messageResource = _fieldContext.messageResource;
+			switch (_state)
+			{
+			case StateId.WaitGachaExec:
+				// The result page must be up (its buttons made) before the draw is shown on it.
+				if (_gachaExecEvent == null || !resultWindow.IsPlayable())
+				{
+					return;
+				}
+				if (_gachaExecEvent.Result != GachaResult.Success)
+				{
+					_gachaExecEvent = null;
+					productWindows.ChangePage((int)LegacyUIProductWindows.PAGE.Gacha, true);
+					ShowAlert(shopMessage.GetMessage(MessagePurchaseFailedTitle), shopMessage.GetMessage(MessageGachaFailed));
+					SetState(StateId.PurchaseAlert);
+					return;
+				}
+				gachaMain._gachaRewards = _gachaExecEvent.Rewards ?? new GachaRewardParam[0];
+				gachaMain._gachaRewardCount = gachaMain._gachaRewards.Length;
+				gachaMain.gachaTotalCount = _gachaExecEvent.GachaCount;
+				_gachaExecEvent = null;
+				resultWindow.StateWaitLoadFirstMovie();
+				break;
+			case StateId.WaitFirstMovieTouch:
+				resultWindow.StateWaitFirstMovieTouch();
+				break;
+			case StateId.WaitLoadSecondMovie:
+				resultWindow.StateWaitLoadSecondMovie();
+				break;
+			case StateId.WaitSecondMovieTouchOrFinish:
+				resultWindow.StateWaitSecondMovieTouchOrFinish();
+				break;
+			case StateId.WaitSecondMovieFadeOut:
+				resultWindow.StateWaitSecondMovieFadeOut(gachaMain._gachaContinuation);
+				break;
+			case StateId.WaitReward:
+				resultWindow.StateWaitReward();
+				break;
+			case StateId.WaitRewardFadeOut:
+				if (gachaMain._gachaContinuation)
+				{
+					resultWindow.StateWaitRewardFadeOutContinuous();
+				}
+				else
+				{
+					resultWindow.StateWaitRewardFadeOutSingle(messageResource, GlobalData.masterDatas, _uiCreator);
+				}
+				break;
+			case StateId.GachaSingleDetail:
+				resultWindow.StateGachaSingleDetail(null);
+				break;
+			case StateId.GachaResultView:
+				resultWindow.StateGachaResultView(messageResource, null, GlobalData.masterDatas, _uiCreator);
+				break;
+			case StateId.GachaContinuousDetail:
+				resultWindow.StateGachaContinuousDetail();
+				break;
+			case StateId.GachaResultViewConfirm:
+				if (_confirm == null)
+				{
+					_confirm = UIPopupWindow.createNewPopupWindowWithNoYes(shopMessage.GetMessage(90), _confirmText ?? "", messageResource.commonMessage.GetMessage(103), messageResource.commonMessage.GetMessage(102));
+					UIGlobal.uiManager.instantiateAndAdd(_confirm);
+				}
+				else if (_confirm.getSuspendFlag())
+				{
+					_confirm.resume();
+				}
+				resultWindow.StateGachaResultViewConfirm(_fieldContext, _confirm, _auth, _gameConfigData);
+				break;
+			}
 		}
 
 		// ---- コースショップ ----
@@ -388,6 +556,11 @@ namespace Briletro
 
 		private void DestroyProductWindows()
 		{
+			if (_confirm != null)
+			{
+				_confirm.setDestroyImmediately();
+				_confirm = null;
+			}
 			if (productWindows == null)
 			{
 				return;
