@@ -192,7 +192,7 @@ namespace Briletro
 		/// <summary>
 		/// ショップの一覧の作り直し: one button per exchange of the shop that is not done (ShopItem0...),
 		/// the required item beside its name; the done ones are listed below, without a button. A
-		/// button's press hands its quest_reward to pointerUpIndexCallBack.
+		/// button's press hands its quest_reward to pointerUpIndexCallBack. The list opens when first made.
 		/// </summary>
 		public void UpdateShop(int shopId, List<int> doneRewardList)
 		{
@@ -230,6 +230,11 @@ namespace Briletro
 				{
 					AddLine(shopDataList[i].name + "  -");
 				}
+			}
+			// The list shows once it is first made.
+			if (!IsActive())
+			{
+				StartOpenAnimation();
 			}
 		}
 

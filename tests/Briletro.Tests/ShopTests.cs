@@ -333,5 +333,96 @@ namespace Briletro.Tests
 				EngineLoop.Reset();
 			}
 		}
+
+		// Logs a field in against the game server stand-in; the bag holds Potion (30001) x count.
+		static FieldMain StartField(Briletro.GameServer.StandInServer server, NetworkClient client, int count)
+		{
+			ResourceManager.Initialize();
+			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+			var clock = Stopwatch.StartNew();
+			while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+			var context = CreateFieldContext();
+			context.sendBuffer = new NetworkCommandBuffer(client);
+			context.serverDateTime = new DateTime(2026, 12, 14);
+			var field = new FieldMain(context);
+			field.Start(client);
+			Frame(field);
+			var inventory = GlobalData.userData.inventory;
+			inventory.bag.items = new[] { new UniqueItemData { uniqueId = 4, itemId = 30001, stack = count } };
+			inventory.bag.itemNum = 1;
+			return field;
+		}
+
+		static void FrameUntil(FieldMain field, Func<bool> done)
+		{
+			for (int i = 0; i < 400 && !done(); i++) { Frame(field); Thread.Sleep(5); }
+		}
+
+		[Fact]
+		public void GachaDrawIsPaidFromTheBagAndShowsTheServersPrize()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 0);
+				field.fieldContext.authenticate = new Authenticate();
+				Assert.True(field.sceneDirector.TransitionWebShopMode(true, WebShopBootType.Gacha, 0));
+				FrameUntil(field, () => Find("GachaOnce0") != null);
+				Assert.Contains("ガチャ 1  x1  (Potion x1)", AllTexts());
+
+				// No Potion in the bag: the shop says so and sends nothing.
+				Assert.True(EngineLoop.Click(Find("GachaOnce0")));
+				FrameUntil(field, () => AllTexts().Contains("ガチャを引くのに必要なアイテムが足りません."));
+				Assert.Contains("ガチャを引くのに必要なアイテムが足りません.", AllTexts());
+				ClickPopupButton(OpenPopup(), 0);
+				Assert.Equal(1, server.Answered);
+
+				GlobalData.userData.inventory.bag.items[0].stack = 1;
+				FrameUntil(field, () => ((WebShopMenu)field.GetModeScene()).GetStateId() == WebShopMenu.StateId.Update);
+				Assert.True(EngineLoop.Click(Find("GachaOnce0")));
+				FrameUntil(field, () => Find("gachaResultPage") != null && Find("gachaResultPage").transform.childCount > 0);
+				// The result page's first button skips the movie; the server's prize comes out.
+				Assert.True(EngineLoop.Click(Find("gachaResultPage").transform.GetChild(0).gameObject));
+				FrameUntil(field, () => AllTexts().Contains("Bronze Sword x2  *"));
+				Assert.Contains("Bronze Sword x2  *", AllTexts());
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
+
+		[Fact]
+		public void QuestRewardIsTakenAfterTheTradeIsConfirmed()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 1);
+				Assert.True(field.sceneDirector.TransitionQuestRewardMode(1));
+				FrameUntil(field, () => Find("ShopItem1") != null);
+				Assert.Contains("Ether Set", AllTexts());
+
+				// The server shows the trade (QuestRewardTrade), the player confirms, the server gives it.
+				Assert.True(EngineLoop.Click(Find("ShopItem0")));
+				FrameUntil(field, () => AllTexts().Contains("報酬と交換"));
+				Assert.Contains("+ Bronze Sword x1\n- 100 G", AllTexts());
+				ClickText("はい");
+				FrameUntil(field, () => AllTexts().Contains("報酬を受け取りました."));
+				Assert.Contains("報酬を受け取りました.", AllTexts());
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
 	}
 }
