@@ -124,7 +124,14 @@ namespace Briletro
 
 		public bool TransitionPresentBoxMenuMode(bool fromMenu)
 		{
-			return _field.ChangeMode(FieldState.PresentBoxMenuMode, null);
+			// The screen asks the server for the presents as it starts, so it starts only where the mode may be entered.
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			PresentBoxMenuMain menu = new PresentBoxMenuMain();
+			menu.Start(Context);
+			return _field.ChangeMode(FieldState.PresentBoxMenuMode, menu);
 		}
 
 		public bool TransitionFriendListMode(bool fromMenu)

@@ -420,5 +420,25 @@ namespace Briletro
 			req.AuthToken = authToken;
 			Send(req);
 		}
+
+		//--- shop: the present box ---
+
+		//! プレゼントボックスの中身を聞く; answered by the delivery box event.
+		public void SendReferenceDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.ReferenceDeliveryBox, 0));
+		}
+
+		//! プレゼントを一つ受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeDeliveryBox(long boxId)
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeDeliveryBox, boxId));
+		}
+
+		//! プレゼントを全部受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeAllDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeAllDeliveryBox, 0));
+		}
 	}
 }

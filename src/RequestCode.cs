@@ -88,5 +88,9 @@ namespace Briletro
 		GachaExec = 119,
 		BuyGacha = 120,
 		GachaList = 121,
+		// shop: the present box.
+		ReferenceDeliveryBox = 122,
+		TakeDeliveryBox = 123,
+		TakeAllDeliveryBox = 124,
 	}
 }
