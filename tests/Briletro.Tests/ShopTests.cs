@@ -424,5 +424,35 @@ namespace Briletro.Tests
 				EngineLoop.Reset();
 			}
 		}
+
+		[Fact]
+		public void PresentIsTakenFromThePresentBox()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 1);
+				Assert.True(field.sceneDirector.TransitionPresentBoxMenuMode(true));
+				var menu = (PresentBoxMenuMain)field.GetModeScene();
+				FrameUntil(field, () => menu.GetStateId() == PresentBoxMenuMain.StateId.Update);
+				Assert.Contains("x1", AllTexts());
+
+				// The row's take button (the list's table view takes the press).
+				var list = (LegacyUIPresentBoxList)typeof(PresentBoxMenuMain).GetField("_list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(menu);
+				var useButton = (LegacyUIRawImage)typeof(LegacyUIPresentBoxButton).GetField("_useButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list.GetItem(0));
+				EngineLoop.Click(useButton.GetRectTransform().gameObject);
+				FrameUntil(field, () => AllTexts().Contains("プレゼントを受け取りました."));
+				Assert.Contains("プレゼントを受け取りました.", AllTexts());
+				FrameUntil(field, () => server.Answered == 2);
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
 	}
 }
