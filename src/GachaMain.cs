@@ -8,7 +8,7 @@ namespace Briletro
 	/// the movies before the rewards, the rewards coming out one by one (resultWindows, a card each:
 	/// the item and its count), the list of a continuous draw's cards (GetPushedButtonId picks one)
 	/// and the detail of one card. This machine plays no movie and shows no model: the movie states
-	/// end at once and the model's effects keep only their state.
+	/// end at once and the model and its effects draw nothing.
 	/// </summary>
 	public class GachaMain
 	{
@@ -56,20 +56,13 @@ namespace Briletro
 
 		public List<ResultWindow> resultWindows = new List<ResultWindow>();
 
-		private UICanvas _canvas;
 		private LegacyUICreator _uiCreator;
-		private ResourceCache _resourceCache;
 		private RectTransform _root;
 		private CustomText _detailText;
-		private bool _bgEffectVisible;
-		private float _modelAngle;
-		private bool _paused;
 
 		public void Init(UICanvas canvas, LegacyUICreator uiCreator, ResourceCache resourceCache)
 		{
-			_canvas = canvas;
 			_uiCreator = uiCreator;
-			_resourceCache = resourceCache;
 			GameObject go = new GameObject("GachaResult");
 			_root = go.AddComponent<RectTransform>();
 			_root.SetParent(canvas.canvasTransform, false);
@@ -267,26 +260,22 @@ namespace Briletro
 			CalcResultViewWindowsPosParam();
 		}
 
-		// ---- 背景の効果とモデル (描かない) ----
+		// ---- 背景の効果とモデル: この機械では何も描かない ----
 
 		public void CreateBGEffect()
 		{
-			_bgEffectVisible = false;
 		}
 
 		public void SetBGEffectVisible(bool visible)
 		{
-			_bgEffectVisible = visible;
 		}
 
 		public void RotateModel(float angle)
 		{
-			_modelAngle += angle;
 		}
 
 		public void DestroyModel()
 		{
-			_modelAngle = 0f;
 		}
 
 		public void DestroyRankEffect()
@@ -306,9 +295,9 @@ namespace Briletro
 		{
 		}
 
+		//! 演出は止める物が無い.
 		public void OnApplicationPause(bool pauseStatus)
 		{
-			_paused = pauseStatus;
 		}
 
 		//! ステップアップの次の段を買う.
