@@ -13,8 +13,9 @@ namespace Briletro.Tests
 	using Assert = Xunit.Assert;
 
 	/// Shops and gacha: buying gems in the web shop (the age check first, then the device store,
-	/// which takes no payment), taking a surprise present, and the rules of the recipe and partner
-	/// build-up filters.
+	/// which takes no payment), a gacha paid from the bag, a box gacha draw, a quest reward, taking a
+	/// surprise present and a present from the present box, and the rules of the recipe, partner
+	/// build-up and item filters.
 	[Collection("Engine")]
 	public class ShopTests : IDisposable
 	{
@@ -453,6 +454,22 @@ namespace Briletro.Tests
 				server.Stop();
 				EngineLoop.Reset();
 			}
+		}
+
+		[Fact]
+		public void ItemFilterKeepsTheRankTheKindAndTheElementItNames()
+		{
+			var fireSword = new ItemData { itemCategory = ItemCategory.Sword, elementalType = ElementalType.Fire, rareRank = 3 };
+			var gloves = new ItemData { itemCategory = ItemCategory.Hands };
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.RareRankSuperRare, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.RareRankRare, fireSword));
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Sword, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Dagger, fireSword));
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.FireElemental, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.WaterElemental, fireSword));
+			// 素手 takes the gloves too.
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.BareHands, gloves));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Armor, fireSword));
 		}
 	}
 }
