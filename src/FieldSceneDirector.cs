@@ -124,7 +124,14 @@ namespace Briletro
 
 		public bool TransitionPresentBoxMenuMode(bool fromMenu)
 		{
-			return _field.ChangeMode(FieldState.PresentBoxMenuMode, null);
+			// The screen asks the server for the presents as it starts, so it starts only where the mode may be entered.
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			PresentBoxMenuMain menu = new PresentBoxMenuMain();
+			menu.Start(Context);
+			return _field.ChangeMode(FieldState.PresentBoxMenuMode, menu);
 		}
 
 		public bool TransitionFriendListMode(bool fromMenu)
@@ -406,6 +413,16 @@ namespace Briletro
 			JobWeaponMenuMain menu = new JobWeaponMenuMain();
 			menu.StartInAbilitySelectionMode(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new LegacyUICreator());
 			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//--- shop: the quest reward shop ---
+
+		//! クエスト報酬ショップ (the exchanges of masterShop's shopId). Nothing in the files opens it yet.
+		public bool TransitionQuestRewardMode(int shopId)
+		{
+			ShopMain shop = new ShopMain();
+			shop.Start(Context, _field.fieldResource, GlobalData.saveData, _field, shopId);
+			return _field.ChangeMode(FieldState.QuestRewardMode, shop);
 		}
 	}
 }

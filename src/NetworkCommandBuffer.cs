@@ -423,5 +423,49 @@ namespace Briletro
 		{
 			Send(new RecruitBondAffiliatedBondReq());
 		}
+
+		//--- shop: gacha ---
+
+		//! ゲーム内の通貨やチケットでガチャを引く (ticketUniqueId 0: チケット無し); answered by GachaExecEvent.
+		public void SendGachaExec(long ticketUniqueId, int gachaId, int gachaSetId, GameConfigData gameConfigData)
+		{
+			GachaReq req = new GachaReq(RequestCode.GachaExec, gachaId, gachaSetId);
+			req.TicketUniqueId = ticketUniqueId;
+			Send(req);
+		}
+
+		//! ガチャ一覧を聞く; answered by GachaListEvent.
+		public void SendGachaList()
+		{
+			Send(new GachaReq(RequestCode.GachaList, 0, 0));
+		}
+
+		//! ジェムでガチャを買う; answered by GachaExecEvent.
+		public void SendBuyGacha(int gachaId, int gachaSetId, string authToken)
+		{
+			GachaReq req = new GachaReq(RequestCode.BuyGacha, gachaId, gachaSetId);
+			req.AuthToken = authToken;
+			Send(req);
+		}
+
+		//--- shop: the present box ---
+
+		//! プレゼントボックスの中身を聞く; answered by the delivery box event.
+		public void SendReferenceDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.ReferenceDeliveryBox, 0));
+		}
+
+		//! プレゼントを一つ受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeDeliveryBox(long boxId)
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeDeliveryBox, boxId));
+		}
+
+		//! プレゼントを全部受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeAllDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeAllDeliveryBox, 0));
+		}
 	}
 }

@@ -89,5 +89,13 @@ namespace Briletro
 		GroupFinderFixCancel = 149,
 		BondInvite = 150,
 		RecruitBondAffiliatedBond = 151,
+		// shop (119-125): gacha draws.
+		GachaExec = 119,
+		BuyGacha = 120,
+		GachaList = 121,
+		// shop: the present box.
+		ReferenceDeliveryBox = 122,
+		TakeDeliveryBox = 123,
+		TakeAllDeliveryBox = 124,
 	}
 }

@@ -13,8 +13,9 @@ namespace Briletro.Tests
 	using Assert = Xunit.Assert;
 
 	/// Shops and gacha: buying gems in the web shop (the age check first, then the device store,
-	/// which takes no payment), taking a surprise present, and the rules of the recipe and partner
-	/// build-up filters.
+	/// which takes no payment), a gacha paid from the bag, a box gacha draw, a quest reward, taking a
+	/// surprise present and a present from the present box, and the rules of the recipe, partner
+	/// build-up and item filters.
 	[Collection("Engine")]
 	public class ShopTests : IDisposable
 	{
@@ -46,7 +47,7 @@ namespace Briletro.Tests
 
 		static bool web;
 
-		// Runs the shop, the UI and (while the hardware runs) the web requests until done() or ten seconds.
+		// Runs the engine's frame, the shop, the UI and (while the hardware runs) the web requests until done() or ten seconds.
 		static void Pump(IScene scene, Func<bool> done)
 		{
 			var clock = Stopwatch.StartNew();
@@ -56,6 +57,7 @@ namespace Briletro.Tests
 				{
 					UrlConnectionManager.Update();
 				}
+				EngineLoop.Frame();
 				UIGlobal.uiManager.update();
 				scene.Update();
 				Thread.Sleep(5);
@@ -331,6 +333,143 @@ namespace Briletro.Tests
 				server.Stop();
 				EngineLoop.Reset();
 			}
+		}
+
+		// Logs a field in against the game server stand-in; the bag holds Potion (30001) x count.
+		static FieldMain StartField(Briletro.GameServer.StandInServer server, NetworkClient client, int count)
+		{
+			ResourceManager.Initialize();
+			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+			var clock = Stopwatch.StartNew();
+			while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+			var context = CreateFieldContext();
+			context.sendBuffer = new NetworkCommandBuffer(client);
+			context.serverDateTime = new DateTime(2026, 12, 14);
+			var field = new FieldMain(context);
+			field.Start(client);
+			Frame(field);
+			var inventory = GlobalData.userData.inventory;
+			inventory.bag.items = new[] { new UniqueItemData { uniqueId = 4, itemId = 30001, stack = count } };
+			inventory.bag.itemNum = 1;
+			return field;
+		}
+
+		static void FrameUntil(FieldMain field, Func<bool> done)
+		{
+			for (int i = 0; i < 400 && !done(); i++) { Frame(field); Thread.Sleep(5); }
+		}
+
+		[Fact]
+		public void GachaDrawIsPaidFromTheBagAndShowsTheServersPrize()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 0);
+				field.fieldContext.authenticate = new Authenticate();
+				Assert.True(field.sceneDirector.TransitionWebShopMode(true, WebShopBootType.Gacha, 0));
+				FrameUntil(field, () => Find("GachaOnce0") != null);
+				Assert.Contains("ガチャ 1  x1  (Potion x1)", AllTexts());
+
+				// No Potion in the bag: the shop says so and sends nothing.
+				Assert.True(EngineLoop.Click(Find("GachaOnce0")));
+				FrameUntil(field, () => AllTexts().Contains("ガチャを引くのに必要なアイテムが足りません."));
+				Assert.Contains("ガチャを引くのに必要なアイテムが足りません.", AllTexts());
+				ClickPopupButton(OpenPopup(), 0);
+				Assert.Equal(1, server.Answered);
+
+				GlobalData.userData.inventory.bag.items[0].stack = 1;
+				FrameUntil(field, () => ((WebShopMenu)field.GetModeScene()).GetStateId() == WebShopMenu.StateId.Update);
+				Assert.True(EngineLoop.Click(Find("GachaOnce0")));
+				FrameUntil(field, () => Find("gachaResultPage") != null && Find("gachaResultPage").transform.childCount > 0);
+				// The result page's first button skips the movie; the server's prize comes out.
+				Assert.True(EngineLoop.Click(Find("gachaResultPage").transform.GetChild(0).gameObject));
+				FrameUntil(field, () => AllTexts().Contains("Bronze Sword x2  *"));
+				Assert.Contains("Bronze Sword x2  *", AllTexts());
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
+
+		[Fact]
+		public void QuestRewardIsTakenAfterTheTradeIsConfirmed()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 1);
+				Assert.True(field.sceneDirector.TransitionQuestRewardMode(1));
+				FrameUntil(field, () => Find("ShopItem1") != null);
+				Assert.Contains("Ether Set", AllTexts());
+
+				// The server shows the trade (QuestRewardTrade), the player confirms, the server gives it.
+				Assert.True(EngineLoop.Click(Find("ShopItem0")));
+				FrameUntil(field, () => AllTexts().Contains("報酬と交換"));
+				Assert.Contains("+ Bronze Sword x1\n- 100 G", AllTexts());
+				ClickText("はい");
+				FrameUntil(field, () => AllTexts().Contains("報酬を受け取りました."));
+				Assert.Contains("報酬を受け取りました.", AllTexts());
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
+
+		[Fact]
+		public void PresentIsTakenFromThePresentBox()
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				var field = StartField(server, client, 1);
+				Assert.True(field.sceneDirector.TransitionPresentBoxMenuMode(true));
+				var menu = (PresentBoxMenuMain)field.GetModeScene();
+				FrameUntil(field, () => menu.GetStateId() == PresentBoxMenuMain.StateId.Update);
+				Assert.Contains("x1", AllTexts());
+
+				// The row's take button (the list's table view takes the press).
+				var list = (LegacyUIPresentBoxList)typeof(PresentBoxMenuMain).GetField("_list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(menu);
+				var useButton = (LegacyUIRawImage)typeof(LegacyUIPresentBoxButton).GetField("_useButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list.GetItem(0));
+				EngineLoop.Click(useButton.GetRectTransform().gameObject);
+				FrameUntil(field, () => AllTexts().Contains("プレゼントを受け取りました."));
+				Assert.Contains("プレゼントを受け取りました.", AllTexts());
+				FrameUntil(field, () => server.Answered == 2);
+				Assert.Equal(2, server.Answered);
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				EngineLoop.Reset();
+			}
+		}
+
+		[Fact]
+		public void ItemFilterKeepsTheRankTheKindAndTheElementItNames()
+		{
+			var fireSword = new ItemData { itemCategory = ItemCategory.Sword, elementalType = ElementalType.Fire, rareRank = 3 };
+			var gloves = new ItemData { itemCategory = ItemCategory.Hands };
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.RareRankSuperRare, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.RareRankRare, fireSword));
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Sword, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Dagger, fireSword));
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.FireElemental, fireSword));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.WaterElemental, fireSword));
+			// 素手 takes the gloves too.
+			Assert.False(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.BareHands, gloves));
+			Assert.True(LegacyUISortFilterPopup.IsSkipItemFilter(ItemFilterType.Armor, fireSword));
 		}
 	}
 }
