@@ -50,5 +50,11 @@ namespace Briletro
 			string message;
 			return messages.TryGetValue(id, out message) ? message : string.Empty;
 		}
+
+		// screens: the tables' named numbers (VRMenuMessageResource.strIndex ...) are their message ids.
+		public string GetMessage(System.Enum id)
+		{
+			return GetMessage(System.Convert.ToInt32(id));
+		}
 	}
 }
