@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 namespace Briletro
 {
-	public class BlackJackGame
+	public class BlackJackGame : IScene
 	{
 		public struct Card
 		{

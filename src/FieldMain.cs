@@ -80,6 +80,7 @@ namespace Briletro
 			matchingInfo = new MatchingInfo(fieldContext);
 			netField.AddReceiver(matchingInfo);
 			netField.AddReceiver(sceneDirector);	// shop: the surprise presents the server announces
+			FieldScriptCommands.field = this;	// screens: the field its scripts act on
 			if (fieldContext.messageResource == null)
 			{
 				fieldContext.messageResource = new FieldMessageResource();

@@ -241,5 +241,15 @@ namespace Briletro
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
 		}
+
+		//--- screens: blackjack (a field script's Blackjack command seats the player) ---
+
+		//! ブラックジャック (its table on the field menu canvas; the mode ends when the player leaves the table).
+		public bool TransitionBlackjackMode()
+		{
+			BlackJackGame game = new BlackJackGame(Context.messageResource, UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), new LegacyUICreator(), GlobalData.userData);
+			game.Start();
+			return _field.ChangeMode(FieldState.BlackjackMode, game);
+		}
 	}
 }

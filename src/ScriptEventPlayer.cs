@@ -38,7 +38,7 @@ namespace Briletro
 			_args = new object[] { actorId, param };
 			_started = false;
 			_container.RegistCoroutine(_functionName);
-			_container.LoadExecute(GetScriptFileName(type, scriptId), new LuaNativeFunctionEntry[0]);
+			_container.LoadExecute(GetScriptFileName(type, scriptId), FieldScriptCommands.Commands);	// screens: the field's commands
 		}
 
 		public void Update()

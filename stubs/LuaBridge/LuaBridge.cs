@@ -42,7 +42,10 @@ namespace KeraLua
 
 		public static string LuaToLString(LuaState luaState, int index, out uint length)
 		{
-			string value = luaState.Native.ToString(index, false);
+			// The scripts' text is UTF-8 (the native wrapper reads ASCII unless told).
+			NativeLua native = luaState.Native;
+			native.Encoding = System.Text.Encoding.UTF8;
+			string value = native.ToString(index, false);
 			length = (value != null) ? (uint)value.Length : 0;
 			return value;
 		}

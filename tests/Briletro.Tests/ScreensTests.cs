@@ -1,0 +1,113 @@
+using System;
+using System.Linq;
+using Briletro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Briletro.Tests
+{
+	using Assert = Xunit.Assert;
+
+	/// The field's screens that its scripts open (choices, blackjack, the camera man), the quest menu
+	/// walkthrough and the ranking row.
+	[Collection("Engine")]
+	public class ScreensTests : IDisposable
+	{
+		public ScreensTests()
+		{
+			EngineLoop.Reset();
+			GameMainSingleton.UseInactive();
+			SoundManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+		}
+
+		public void Dispose()
+		{
+			UICanvasManager.getInstance().deleteAll();
+			EngineLoop.Reset();
+		}
+
+		static void Click(GameObject target)
+		{
+			var data = new PointerEventData(EventSystem.current);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+		}
+
+		static GameObject Shown(string text)
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).First(t => t.text == text && t.gameObject.activeInHierarchy).gameObject;
+		}
+
+		static void Frames(int count, Action each)
+		{
+			for (int i = 0; i < count; i++) {
+				EngineLoop.Frame();
+				ResourceManager.Update();
+				UIGlobal.uiManager.update();
+				each();
+			}
+		}
+
+		static GameObject PopupButton0()
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton0").gameObject;
+		}
+
+		[Fact]
+		public void TheDealersScriptAsksToPlayAndSeatsThePlayerAtTheBlackjackTable()
+		{
+			ResourceManager.Initialize();
+			ScriptManager.Initialize();
+			try {
+				var field = new FieldMain(new FieldContext());
+				field.Start();
+				Action step = () => { field.Update(); ScriptManager.Update(); };
+				Frames(1, step);
+
+				// map 1's trigger 2 (the dealer) asks first.
+				field.LoadMap(1);
+				field.mapScriptPlayer.TriggerInEvent(2);
+				Frames(5, step);
+				Assert.Equal(FieldState.SelectChoiceMode, field.GetState());
+
+				Click(Shown("遊ぶ"));
+				Frames(30, step);
+				Assert.Equal(FieldState.BlackjackMode, field.GetState());
+				Assert.IsType<BlackJackGame>(field.GetModeScene());
+				Assert.False(field.mapScriptPlayer.IsRun());
+			}
+			finally {
+				ScriptManager.Terminate();
+				ResourceManager.Terminate();
+			}
+		}
+
+		[Fact]
+		public void QuestMenuWalkthroughTurnsItsPagesAndGivesTheInputBack()
+		{
+			var message = new Message("test");
+			message.Load("1\tクエスト\n2\tページ1\n3\tページ2\n");
+			var context = new QuestMenuTutorialContext(message, 1, new[] { 2, 3 }, "OK");
+			var input = new CharacterInput();
+			input.SetEnabled(false);
+			var tutorial = new QuestMenuTutorialMain();
+			tutorial.Start(input, context);
+			Frames(5, tutorial.Update);
+			Assert.Equal("ページ1", Shown("ページ1").GetComponent<Text>().text);
+
+			Click(PopupButton0());
+			Frames(5, tutorial.Update);
+			Assert.Equal(1, context.GetPage());
+			Assert.False(tutorial.IsFinished());
+			Click(PopupButton0());
+			Frames(5, tutorial.Update);
+			Assert.True(tutorial.IsFinished());
+			Assert.True(input.IsEnabled());
+		}
+	}
+}
