@@ -64,15 +64,20 @@ namespace Briletro.Tests
 			ResourceManager.Initialize();
 			ScriptManager.Initialize();
 			try {
-				var field = new FieldMain(new FieldContext());
+				var context = new FieldContext();
+				var field = new FieldMain(context);
 				field.Start();
-				Action step = () => { field.Update(); ScriptManager.Update(); };
-				Frames(1, step);
-
-				// map 1's trigger 2 (the dealer) asks first.
+				var leader = new Character("leader") { IsLeader = true };
+				context.characterManager.AddCharacter(leader);
 				field.LoadMap(1);
-				field.mapScriptPlayer.TriggerInEvent(2);
-				Frames(5, step);
+				Action step = () => { field.Update(); ScriptManager.Update(); };
+
+				// The leader runs into map 1's trigger 2 (the dealer), who asks first.
+				leader.SetNextPosition(new Vector3(-5f, 0f, 0f));
+				leader.SetNextMotion(CharacterMotionStateType.Run);
+				for (int i = 0; i < 60 && field.GetState() != FieldState.SelectChoiceMode; i++) {
+					Frames(1, step);
+				}
 				Assert.Equal(FieldState.SelectChoiceMode, field.GetState());
 
 				Click(Shown("遊ぶ"));
