@@ -36,6 +36,10 @@ namespace Briletro
 
 		LegacyUIFade	cameraFlash;
 
+		//! CameraMan: the snap menu (its filters put their effect on the field camera; End leaves).
+		UICameraSnapMenu	_snapMenu;
+		bool				_snapMenuEnd;
+
 		public ScreenshotMain()
 		{
 		}
@@ -110,6 +114,53 @@ namespace Briletro
 			// Called once here so the flash is sized for the current orientation before any
 			// rotation event.
 			Resize(_fieldContext.canvasOrientation);
+
+			if(_bootType == ScreenshotType.CameraMan)
+			{
+				CreateSnapMenu();
+			}
+		}
+
+		//! The snap menu on the field's HUD canvas, which the picture leaves out.
+		private void CreateSnapMenu()
+		{
+			_snapMenu = new UICameraSnapMenu(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD), _uiCreator);
+			_snapMenu.SetOnButtonEvent(UICameraSnapMenu.ButtonType.End, OnSnapMenuEnd);
+			_snapMenu.SetOnFilterEvent(UICameraSnapMenu.FilterType.Monochrome, SetPostEffect<Monochrome>);
+			_snapMenu.SetOnFilterEvent(UICameraSnapMenu.FilterType.Sepia, SetPostEffect<Sepia>);
+			_snapMenu.Show();
+		}
+
+		private bool IsOnSnapMenu(Vector2 screenPoint)
+		{
+			RectTransform menu = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.Find("CameraSnapMenu") as RectTransform;
+			return menu != null && menu.RectangleContainsScreenPoint(screenPoint, null);
+		}
+
+		private void OnSnapMenuEnd()
+		{
+			_snapMenu.Close();
+			_snapMenuEnd = true;
+		}
+
+		//! Turns the post effect T of the field camera on or off (made on first use).
+		private void SetPostEffect<T>(bool enable) where T : IPostEffect
+		{
+			Camera camera = CameraManager.Camera;
+			if(camera == null)
+			{
+				return;
+			}
+			T effect = camera.GetComponent<T>();
+			if(effect == null)
+			{
+				if(!enable)
+				{
+					return;
+				}
+				effect = camera.gameObject.AddComponent<T>();
+			}
+			effect.enabled = enable;
 		}
 
 		private LegacyUIFade CreateFade(Transform parent)
@@ -165,6 +216,14 @@ namespace Briletro
 				UnityEngine.Object.DestroyImmediate(cameraFlash.gameObject);
 				cameraFlash = null;
 			}
+
+			// Closing turns every filter off.
+			if(_snapMenu != null)
+			{
+				_snapMenu.Close();
+				_snapMenu.Destroy();
+				_snapMenu = null;
+			}
 		}
 
 		private void StateLoad()
@@ -186,8 +245,25 @@ namespace Briletro
 			}
 		}
 
+		/// <summary>
+		/// CameraMan: the snap menu runs; a touch on the picture (on no UI) takes it, and the
+		/// menu's End leaves.
+		/// </summary>
 		private void StateUpdate()
 		{
+			if(_snapMenu == null)
+			{
+				return;
+			}
+			_snapMenu.Update();
+			if(_snapMenuEnd)
+			{
+				SetState(StateId.Release);
+			}
+			else if(InputManager.GetMouseButtonDown(0) && !IsOnSnapMenu(Input.mousePosition))
+			{
+				SetState(StateId.StartScreenshotSave);
+			}
 		}
 
 		private void StateStartScreenshotSave()

@@ -114,5 +114,52 @@ namespace Briletro.Tests
 			Assert.True(tutorial.IsFinished());
 			Assert.True(input.IsEnabled());
 		}
+
+		[Fact]
+		public void CameraManTakesASepiaPictureAndEndsWithItsFilterOff()
+		{
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-camera-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(folder);
+			string saved = Application.persistentDataPath;
+			Application.persistentDataPath = folder;
+			try {
+				ResourceManager.Initialize();
+				var camera = new GameObject("Main Camera").AddComponent<Camera>();
+				camera.gameObject.tag = "MainCamera";
+				var context = new FieldContext();
+				var field = new FieldMain(context);
+				field.Start();
+				Frames(1, field.Update);
+				Assert.True(field.sceneDirector.TransitionScreenshotMode(ScreenshotType.CameraMan));
+				Frames(30, field.Update);
+				Transform menu = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.Find("CameraSnapMenu");
+				// Its buttons: End, Move, Rotation, Reset, Filter, Visible. The filter turns None -> Monochrome -> Sepia.
+				GameObject[] buttons = menu.GetComponentsInChildren<Transform>().Where(t => t.name == "Collider").Select(t => t.gameObject).ToArray();
+				Click(buttons[4]);
+				Frames(2, field.Update);
+				Click(buttons[4]);
+				Frames(2, field.Update);
+				Assert.True(camera.GetComponent<Sepia>().enabled);
+				Assert.False(camera.GetComponent<Monochrome>().enabled);
+
+				// A touch on the picture takes it: one PNG, the notice in the log; the mode stays for the next one.
+				Input.SetMouseButton(0, true, new Vector2(Screen.width / 2, Screen.height / 2));
+				Frames(1, field.Update);
+				Input.SetMouseButton(0, false, Vector2.zero);
+				Frames(40, field.Update);
+				Assert.Single(System.IO.Directory.GetFiles(folder, "Screenshot_*.png"));
+				Assert.Equal(context.messageResource.fieldMessage.GetMessage(3009), context.uiLogWindowController.messageList.records.Last().message);
+				Assert.Equal(FieldState.ScreenshotMode, field.GetState());
+
+				Click(buttons[0]);
+				Frames(3, field.Update);
+				Assert.NotEqual(FieldState.ScreenshotMode, field.GetState());
+				Assert.False(camera.GetComponent<Sepia>().enabled);
+			}
+			finally {
+				Application.persistentDataPath = saved;
+				System.IO.Directory.Delete(folder, true);
+			}
+		}
 	}
 }
