@@ -161,5 +161,63 @@ namespace Briletro.Tests
 				System.IO.Directory.Delete(folder, true);
 			}
 		}
+
+		[Fact]
+		public void TreasureMapIsViewedThenItsTreasureIsTradedForTheReward()
+		{
+			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new Briletro.GameServer.StandInServer(settings);
+			System.IO.File.Delete(settings);
+			server.Start();
+			UserData savedUser = GlobalData.userData;
+			try {
+				Assert.True(GlobalData.masterDatas.Load());
+				ResourceManager.Initialize();
+				var client = new NetworkClient();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var context = new FieldContext();
+				context.sendBuffer = new NetworkCommandBuffer(client);
+				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+				GlobalData.userData = new UserData();
+				var map = new UniqueItemData { uniqueId = 77, itemId = 1, stack = 1 };
+				GlobalData.userData.inventory.bag.items = new[] { map };
+				GlobalData.userData.inventory.bag.itemNum = 1;
+				var field = new FieldMain(context);
+				field.Start(client);
+				Frames(1, field.Update);
+
+				// The map: shown until tapped; its hunt stays under way.
+				Assert.True(field.sceneDirector.TransitionTreasureHuntMapMode(new TreasureHuntMapData { itemUniqueId = 77, mapId = 1, mapImageId = 1 }));
+				Frames(10, field.Update);
+				Click(UICanvasManager.getInstance().getCanvas(16).canvasTransform.GetComponentsInChildren<Transform>().First(t => t.name == "Collider").gameObject);
+				Frames(3, field.Update);
+				Assert.Equal(FieldState.WalkNormal, field.GetState());
+
+				// At the treasure: the server names the trade (the map for 500 gold), the player takes it.
+				var treasure = new MapActionPoint(5, "宝箱", Vector3.zero);
+				Assert.True(field.sceneDirector.TransitionTreasureHuntRewardMode(treasure));
+				var reward = (TreasureHuntRewardMain)field.GetModeScene();
+				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasureTradeParam, Result = TreasureHuntOperationResult.Success,
+					RewardTradeParam = new TradePacketParameter { gold = 500 }, CostTradeParam = new TradePacketParameter() });
+				Frames(5, field.Update);
+				Shown("+ 500 G");
+				Click(Shown("はい"));
+				Frames(3, field.Update);
+				Assert.DoesNotContain(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()), t => t.text == "+ 500 G" && t.gameObject.activeInHierarchy);
+				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasure, Result = TreasureHuntOperationResult.Success });
+				Assert.Null(context.treasureHuntInfo.mapData);
+				reward.OnRecvInventoryUpdateEvent(new InventoryUpdateEvent());
+				Frames(3, field.Update);
+				Assert.Equal(FieldState.WalkNormal, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				GlobalData.userData = savedUser;
+				ResourceManager.Terminate();
+				server.Stop();
+			}
+		}
 	}
 }
