@@ -201,9 +201,11 @@ namespace Briletro.Tests
 				var reward = (TreasureHuntRewardMain)field.GetModeScene();
 				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasureTradeParam, Result = TreasureHuntOperationResult.Success,
 					RewardTradeParam = new TradePacketParameter { gold = 500 }, CostTradeParam = new TradePacketParameter() });
-				Frames(5, field.Update);
+				Frames(20, field.Update);
 				Shown("+ 500 G");
-				Click(Shown("はい"));
+				var yes = Shown("はい").transform;
+				// The yes button stands after its text.
+				Click(yes.parent.GetChild(yes.GetSiblingIndex() + 1).gameObject);
 				Frames(3, field.Update);
 				Assert.DoesNotContain(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()), t => t.text == "+ 500 G" && t.gameObject.activeInHierarchy);
 				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasure, Result = TreasureHuntOperationResult.Success });
