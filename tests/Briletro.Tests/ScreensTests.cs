@@ -221,5 +221,39 @@ namespace Briletro.Tests
 				server.Stop();
 			}
 		}
+
+		[Fact]
+		public void RankingRowShowsTheRankItsChangeAndMarksThePlayersOwnRow()
+		{
+			SaveData savedSave = GlobalData.saveData;
+			try {
+				GlobalData.saveData = new SaveData();
+				GlobalData.saveData.characterDatas.Add(new CharacterData { id = 42 });
+				GlobalData.saveData.playerId = 42;
+				var parent = new GameObject("Ranking").AddComponent<RectTransform>();
+				var row = new RankingPageWindowItem(parent);
+				row.CreateObjects();
+				int Frames9() => parent.GetComponentsInChildren<Transform>().Count(t => t.name == "NinePatchClipRectImage" && t.gameObject.activeInHierarchy);
+				string[] Shown() => parent.GetComponentsInChildren<Text>().Where(t => t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
+
+				// Rank 1234 of another player, 3 places down: the number (4 digits wide), "(-3)" in red.
+				row.SetData(new DataCache.RankingPointData { PlayerName = "Ren", PlayerId = "7", Rank = 1234, DifferenceRank = -3, Point = 880 });
+				Assert.Equal(new[] { "Ren", "ID 7", "(-3)", "880" }, Shown());
+				NumberRawImage number = parent.GetComponentInChildren<NumberRawImage>();
+				Assert.Equal(new Vector2(68, 32), number.rectTransform.sizeDelta);
+				Assert.Equal(new Color32(241, 164, 164, 255), (Color32)parent.GetComponentsInChildren<Text>().First(t => t.text == "(-3)").color);
+				Assert.Equal(1, Frames9());
+
+				// The player's own row, out of the ranking, new to it, nothing uploaded: "(-)", no change shown, no points.
+				row.SetData(new DataCache.RankingPointData { PlayerName = "Me", PlayerId = "42", Rank = 10000, IsBeginner = true });
+				Assert.Equal(new[] { "Me", "ID 42", "(-)", "--------" }, Shown());
+				Assert.False(number.gameObject.activeSelf);
+				// The own row's frame stands over the background.
+				Assert.Equal(2, Frames9());
+			}
+			finally {
+				GlobalData.saveData = savedSave;
+			}
+		}
 	}
 }
