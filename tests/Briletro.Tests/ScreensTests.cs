@@ -22,10 +22,12 @@ namespace Briletro.Tests
 			SoundManager.Initialize();
 			UICanvasManager.getInstance().deleteAll();
 			UIGlobal.uiManager = new UIManager();
+			ResourceManager.Initialize();
 		}
 
 		public void Dispose()
 		{
+			ResourceManager.Terminate();
 			UICanvasManager.getInstance().deleteAll();
 			EngineLoop.Reset();
 		}
@@ -61,7 +63,6 @@ namespace Briletro.Tests
 		[Fact]
 		public void TheDealersScriptAsksToPlayAndSeatsThePlayerAtTheBlackjackTable()
 		{
-			ResourceManager.Initialize();
 			ScriptManager.Initialize();
 			try {
 				var context = new FieldContext();
@@ -88,7 +89,6 @@ namespace Briletro.Tests
 			}
 			finally {
 				ScriptManager.Terminate();
-				ResourceManager.Terminate();
 			}
 		}
 
@@ -123,7 +123,6 @@ namespace Briletro.Tests
 			string saved = Application.persistentDataPath;
 			Application.persistentDataPath = folder;
 			try {
-				ResourceManager.Initialize();
 				var camera = new GameObject("Main Camera").AddComponent<Camera>();
 				camera.gameObject.tag = "MainCamera";
 				var context = new FieldContext();
@@ -174,7 +173,6 @@ namespace Briletro.Tests
 			UserData savedUser = GlobalData.userData;
 			try {
 				Assert.True(GlobalData.masterDatas.Load());
-				ResourceManager.Initialize();
 				var client = new NetworkClient();
 				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
 				var context = new FieldContext();
@@ -217,7 +215,6 @@ namespace Briletro.Tests
 			}
 			finally {
 				GlobalData.userData = savedUser;
-				ResourceManager.Terminate();
 				server.Stop();
 			}
 		}
@@ -254,6 +251,40 @@ namespace Briletro.Tests
 			finally {
 				GlobalData.saveData = savedSave;
 			}
+		}
+
+		[Fact]
+		public void BlackjackWinPaysTheStakeTwice()
+		{
+			// Seed 10 deals the player Jack and King (20), the dealer Queen and Eight (18).
+			UnityEngine.Random.InitState(10);
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(14);
+			var game = new BlackJackGame(new FieldMessageResource(), canvas, new LegacyUICreator(), new UserData());
+			game.Start();
+			Frames(20, game.Update);
+			Click(canvas.canvasTransform.Find("BetMenu").GetComponentsInChildren<Text>().Where(t => t.text == "↑").ElementAt(2).gameObject);
+			Frames(2, game.Update);
+			Click(Shown("決定"));
+			Frames(2, game.Update);
+			Click(PopupButton(1));
+			Frames(20, game.Update);
+			Click(Shown("Stand"));
+			Frames(2, game.Update);
+			for (int i = 0; i < 2; i++) {
+				Input.SetMouseButton(0, true, Vector2.zero);
+				Frames(1, game.Update);
+				Input.SetMouseButton(0, false, Vector2.zero);
+				Frames(5, game.Update);
+			}
+			string[] result = canvas.canvasTransform.Find("Result").GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
+			Assert.Equal("Win!", result[0]);
+			Assert.Contains("1 * 0 5 * 0 25 * 2 100 * 0 = 50!!", result);
+			game.Destroy();
+		}
+
+		static GameObject PopupButton(int index)
+		{
+			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton" + index).gameObject;
 		}
 	}
 }
