@@ -18,9 +18,15 @@ namespace KeraLua
 			Handle = handle;
 		}
 
+		//! The scripts' text is UTF-8 (the native wrapper reads and writes ASCII unless told).
 		internal NativeLua Native
 		{
-			get { return NativeLua.FromIntPtr(Handle); }
+			get
+			{
+				NativeLua native = NativeLua.FromIntPtr(Handle);
+				native.Encoding = System.Text.Encoding.UTF8;
+				return native;
+			}
 		}
 	}
 
@@ -42,10 +48,7 @@ namespace KeraLua
 
 		public static string LuaToLString(LuaState luaState, int index, out uint length)
 		{
-			// The scripts' text is UTF-8 (the native wrapper reads ASCII unless told).
-			NativeLua native = luaState.Native;
-			native.Encoding = System.Text.Encoding.UTF8;
-			string value = native.ToString(index, false);
+			string value = luaState.Native.ToString(index, false);
 			length = (value != null) ? (uint)value.Length : 0;
 			return value;
 		}
