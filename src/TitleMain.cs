@@ -48,6 +48,8 @@ namespace Briletro
 		private NetworkControllerCharacterList _characterList;
 		private NetworkControllerCreateCharacter _createCharacter;
 		private NetworkControllerLogin _login;
+		//! キャラクターの居るマップ (キャラクター一覧の答え). The field loads it on entry.
+		private int _mapId;
 
 		//! ログイン後のシーン(フィールド). GameMain runs it when this one finishes.
 		public IScene nextScene;
@@ -114,6 +116,7 @@ namespace Briletro
 					bool success = _characterList.networkSuccess;
 					bool created = _characterList.characterCreated;
 					string originalId = _characterList.originalId;
+					_mapId = _characterList.hintMapId;
 					_characterList.Destroy();
 					_characterList = null;
 					if (!success)
@@ -183,7 +186,13 @@ namespace Briletro
 						fieldContext.authenticate = _authenticate;
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
+						field.LoadMap(_mapId);
 						// What the server sent after the login reply is the field's to read.
+						// What the server sent after the login reply is the field's to read: the party's status
+						// fills the save's characters and brings them onto the field, the inventory the user's bag.
+						field.netField.AddReceiver(GlobalData.saveData);
+						field.netField.AddReceiver(fieldContext.characterManager);
+						field.netField.AddReceiver(GlobalData.userData.inventory);
 						foreach (SerializedEventBytes eventBytes in _login.receiveEventList.EventList)
 						{
 							field.netField.receiveBuffer.Add(eventBytes);
