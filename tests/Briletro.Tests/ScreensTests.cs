@@ -68,8 +68,7 @@ namespace Briletro.Tests
 				var context = new FieldContext();
 				var field = new FieldMain(context);
 				field.Start();
-				var leader = new Character("leader") { IsLeader = true };
-				context.characterManager.AddCharacter(leader);
+				Character leader = field.GetLeaderCharacter();
 				field.LoadMap(1);
 				Action step = () => { field.Update(); ScriptManager.Update(); };
 
