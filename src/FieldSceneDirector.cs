@@ -424,5 +424,15 @@ namespace Briletro
 			shop.Start(Context, _field.fieldResource, GlobalData.saveData, _field, shopId);
 			return _field.ChangeMode(FieldState.QuestRewardMode, shop);
 		}
+
+		//--- screens: blackjack (nothing in the files seats the player yet) ---
+
+		//! ブラックジャック (its table on the field menu canvas; the mode ends when the player leaves the table).
+		public bool TransitionBlackjackMode()
+		{
+			BlackJackGame game = new BlackJackGame(Context.messageResource, UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), new LegacyUICreator(), GlobalData.userData);
+			game.Start();
+			return _field.ChangeMode(FieldState.BlackjackMode, game);
+		}
 	}
 }
