@@ -9,7 +9,8 @@
 //   FRAME COMMAND [ARGUMENT]      (frames count from 1; '#' starts a comment)
 // with the commands
 //   click PATH   press and release on the GameObject at PATH ("Canvas/Window/Button"), delivered through
-//                ExecuteEvents as the input module does (EngineLoop.Click)
+//                ExecuteEvents as the input module does (EngineLoop.Click); a name "Item[N]" in PATH is the
+//                N-th (from 0) active one of its name
 //   touch PATH   the same, plus a one-frame touch on Input at the object's screen point
 //   tap X Y      a touch at a screen point, clicking the topmost UI object there (EngineLoop.ClickAt)
 //   drag PATH DX DY   press on PATH, drag by DX DY screen pixels, release (EngineLoop.Drag)
@@ -164,10 +165,15 @@ namespace UnityPlayer
 		static Transform FindActive(Transform parent, string[] names, int index)
 		{
 			if (index == names.Length) return parent;
+			string name = names[index];
+			int nth = -1;
+			int open = name.LastIndexOf('[');
+			if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth)) name = name.Substring(0, open);
 			for (int i = 0; i < parent.childCount; i++)
 			{
 				Transform child = parent.GetChild(i);
-				if (child.name != names[index] || !child.gameObject.activeInHierarchy) continue;
+				if (child.name != name || !child.gameObject.activeInHierarchy) continue;
+				if (nth >= 0 && nth-- != 0) continue;
 				Transform found = FindActive(child, names, index + 1);
 				if (found != null) return found;
 			}
