@@ -9,5 +9,7 @@ namespace Briletro
 	{
 		ActionEvent,
 		HousingGimmick,
+		//! treasure: a treasure hunt point of the map (MapActionPointManager.CreateTreasureHunt).
+		TreasureHunt,
 	}
 }

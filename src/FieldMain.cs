@@ -391,6 +391,7 @@ namespace Briletro
 				trigger.SetRadius(data.radius);
 				fieldContext.triggerManager.Add(trigger);
 			}
+			LoadTreasureHuntPoints();
 		}
 
 		/// <summary>
@@ -576,6 +577,29 @@ namespace Briletro
 				ServerFollowCharacterBrain brain = new ServerFollowCharacterBrain();
 				brain.Start(character, characterManager);
 				_followBrains.Add(character, brain);
+			}
+		}
+	}
+
+	//--- treasure: the map's treasure hunt points ---
+	public partial class FieldMain
+	{
+		/// <summary>
+		/// The map's Activation triggers are its treasure hunt points, each under its trigger's id
+		/// (TreasureHuntRewardMain takes the point and that trigger away once its treasure is
+		/// taken). Activating one (the target menu's entry) trades the hunt's map for the treasure.
+		/// </summary>
+		private void LoadTreasureHuntPoints()
+		{
+			fieldContext.actionPointManager.treasureHunts.Clear();
+			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
+			{
+				if (data.triggerType != MapTriggerType.Activation)
+				{
+					continue;
+				}
+				UnityEngine.Vector3 position = data.position;
+				fieldContext.actionPointManager.CreateTreasureHunt(data.id, ref position, data.rotationY, fieldContext.messageResource.treasureHuntMessage.GetMessage(1001), point => sceneDirector.TransitionTreasureHuntRewardMode(point));
 			}
 		}
 	}

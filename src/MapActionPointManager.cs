@@ -91,6 +91,18 @@ namespace Briletro
 			return point;
 		}
 
+		/// <summary>
+		/// Puts a treasure hunt point on the map at position, turned by rotationY; activating it
+		/// (the target menu) runs activate.
+		/// </summary>
+		public MapActionPoint CreateTreasureHunt(int objectId, ref Vector3 position, float rotationY, string name, System.Action<MapActionPoint> activate)
+		{
+			MapActionPoint point = Create(objectId, CharacterType.TreasureHunt, ref position, rotationY, name);
+			point.activateCallback = activate;
+			treasureHunts.Add(point);
+			return point;
+		}
+
 		private static MapActionPoint Create(int objectId, CharacterType type, ref Vector3 position, float rotationY, string name)
 		{
 			MapActionPoint point = new MapActionPoint(objectId, name, position);

@@ -16,7 +16,10 @@ namespace Briletro.GameServer
 	/// data file maps a RequestCode name to the events sent back, each an EventCode name and its
 	/// parameters (code as a ParameterCode name or a number, a value type, a value; LongArray: an array of numbers). All events of
 	/// one reply travel in one Photon event under key 222, each framed by a 2-byte little-endian
-	/// length, as PeerConnection.ReceiveBuffer reads them.
+	/// length, as PeerConnection.ReceiveBuffer reads them. Where one request code carries several
+	/// operations, a reply may be keyed by the name plus one of the request's parameters,
+	/// "Name code=value" (a number-valued parameter, e.g. "TreasureHunt 0=1"); such a reply is taken
+	/// before the one keyed by the name alone.
 	/// </summary>
 	public class StandInServer
 	{
@@ -24,7 +27,7 @@ namespace Briletro.GameServer
 
 		readonly string host;
 		readonly int requestedPort;
-		readonly Dictionary<RequestCode, byte[][]> replies;
+		readonly Dictionary<string, byte[][]> replies;
 		readonly List<TcpClient> clients = new List<TcpClient>();
 		TcpListener listener;
 		Thread acceptThread;
@@ -128,9 +131,10 @@ namespace Briletro.GameServer
 			if (request == null || request.Length == 0) return;
 			var code = (RequestCode)request[0];
 			byte[][] events;
-			if (!replies.TryGetValue(code, out events))
+			string key = KeyOf(code, request);
+			if (!replies.TryGetValue(key, out events))
 			{
-				Log("request " + code + ": no reply in the data file");
+				Log("request " + key + ": no reply in the data file");
 				return;
 			}
 			var payload = new MemoryStream();
@@ -145,23 +149,49 @@ namespace Briletro.GameServer
 			// Counted before it is written, so that a client that has read the reply sees it counted.
 			Interlocked.Increment(ref Answered);
 			TcpWire.Write(stream, reply);
-			Log("request " + code + ": " + events.Length + " event(s)");
+			Log("request " + key + ": " + events.Length + " event(s)");
 		}
 
-		static Dictionary<RequestCode, byte[][]> LoadReplies(string path)
+		// The key of the request's reply: its name with the first of its number-valued parameters
+		// that has a reply of its own, else its name alone.
+		string KeyOf(RequestCode code, byte[] request)
 		{
-			var result = new Dictionary<RequestCode, byte[][]>();
+			var reader = new NetworkReader(request, 1);
+			int count = reader.ReadParameterCount();
+			for (int i = 0; i < count; i++)
+			{
+				byte parameter = reader.ReadParameterCode();
+				long value;
+				switch ((NetworkSerializeType)request[reader.GetPosition()])
+				{
+					case NetworkSerializeType.Byte: value = reader.ReadByte(); break;
+					case NetworkSerializeType.SByte:
+					case NetworkSerializeType.Short:
+					case NetworkSerializeType.Int:
+					case NetworkSerializeType.Long: value = reader.ReadPackInt64(); break;
+					default: reader.SkipParameter(); continue;
+				}
+				string key = code + " " + parameter + "=" + value;
+				if (replies.ContainsKey(key)) return key;
+			}
+			return code.ToString();
+		}
+
+		static Dictionary<string, byte[][]> LoadReplies(string path)
+		{
+			var result = new Dictionary<string, byte[][]>();
 			using (var document = JsonDocument.Parse(File.ReadAllText(path)))
 			{
 				foreach (var request in document.RootElement.EnumerateObject())
 				{
-					var code = (RequestCode)Enum.Parse(typeof(RequestCode), request.Name);
+					// The name must be a RequestCode; a parameter's "code=value" may follow it.
+					Enum.Parse(typeof(RequestCode), request.Name.Split(' ')[0]);
 					var events = new List<byte[]>();
 					foreach (var e in request.Value.EnumerateArray())
 					{
 						events.Add(EncodeEvent(e));
 					}
-					result[code] = events.ToArray();
+					result[request.Name] = events.ToArray();
 				}
 			}
 			return result;

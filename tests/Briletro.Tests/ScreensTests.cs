@@ -173,6 +173,7 @@ namespace Briletro.Tests
 				Assert.True(GlobalData.masterDatas.Load());
 				var client = new NetworkClient();
 				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				for (int i = 0; i < 400 && !client.peer.Connected; i++) { client.peer.Receive(); System.Threading.Thread.Sleep(5); }
 				var context = new FieldContext();
 				context.sendBuffer = new NetworkCommandBuffer(client);
 				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
@@ -191,24 +192,24 @@ namespace Briletro.Tests
 				Frames(3, field.Update);
 				Assert.Equal(FieldState.WalkNormal, field.GetState());
 
-				// At the treasure: the server names the trade (the map for 500 gold), the player takes it.
-				var treasure = new MapActionPoint(5, "宝箱", Vector3.zero);
-				Assert.True(field.sceneDirector.TransitionTreasureHuntRewardMode(treasure));
-				var reward = (TreasureHuntRewardMain)field.GetModeScene();
-				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasureTradeParam, Result = TreasureHuntOperationResult.Success,
-					RewardTradeParam = new TradePacketParameter { gold = 500 }, CostTradeParam = new TradePacketParameter() });
-				Frames(20, field.Update);
-				Shown("+ 500 G");
+				// Map 1's treasure hunt point (its trigger 10), activated as the target menu's entry does:
+				// the server names the trade (500 gold), the player takes it, the server hands it over.
+				field.LoadMap(1);
+				MapActionPoint treasure = context.actionPointManager.treasureHunts.GetById(10);
+				treasure.OnActivate();
+				Assert.Equal(FieldState.TreasureHuntRewardMode, field.GetState());
+				bool Showing(string text) => EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).Any(t => t.text == text && t.gameObject.activeInHierarchy);
+				for (int i = 0; i < 400 && !Showing("+ 500 G"); i++) { Frames(1, field.Update); System.Threading.Thread.Sleep(5); }
+				Assert.True(Showing("+ 500 G"));
 				var yes = Shown("はい").transform;
 				// The yes button stands after its text.
 				Click(yes.parent.GetChild(yes.GetSiblingIndex() + 1).gameObject);
-				Frames(3, field.Update);
-				Assert.DoesNotContain(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()), t => t.text == "+ 500 G" && t.gameObject.activeInHierarchy);
-				reward.OnRecvTreasureHuntEvent(new TreasureHuntEvent { Operation = TreasureHuntOperationCode.GetTreasure, Result = TreasureHuntOperationResult.Success });
-				Assert.Null(context.treasureHuntInfo.mapData);
-				reward.OnRecvInventoryUpdateEvent(new InventoryUpdateEvent());
-				Frames(3, field.Update);
+				for (int i = 0; i < 400 && field.GetState() != FieldState.WalkNormal; i++) { Frames(1, field.Update); System.Threading.Thread.Sleep(5); }
 				Assert.Equal(FieldState.WalkNormal, field.GetState());
+				Assert.False(Showing("+ 500 G"));
+				// The hunt is over and its point gone from the map.
+				Assert.Null(context.treasureHuntInfo.mapData);
+				Assert.Null(context.actionPointManager.treasureHunts.GetById(10));
 				client.Destroy();
 			}
 			finally {
