@@ -119,7 +119,7 @@ namespace Briletro
         {
             var size = view.GetSize();
             var image = new LegacyUIRawImage(LegacyUIRawImage.ImageType.Normal, uiCreator);
-            image.SetAnchor(LegacyUIObject.RectTransformAnchor.Center);
+            image.SetAnchor(RectTransformAnchor.Center);
             image.SetColor(LegacyUIRoomingViewItemMisc.ScrollBar.BackColor);
             image.SetSize(size.x, size.y );
             image.SetParent(view.gameObject.transform);

@@ -84,5 +84,9 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
+
+		// housing (30-35): the room book's rooms, saving an edited room.
+		HousingRoomsData = 30,
+		HousingFixEditRoom = 31,
 	}
 }
