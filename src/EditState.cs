@@ -52,7 +52,10 @@ namespace Briletro
 		/// </summary>
 		protected void CreatePopupNoYes(string title, string message)
 		{
-			_generalParameter.housingMenu.popupWindow = UIPopupWindow.createNewPopupWindowWithNoYes(title, message, "いいえ", "はい");
+			UIPopupWindow popup = UIPopupWindow.createNewPopupWindowWithNoYes(title, message, "いいえ", "はい");
+			UIGlobal.uiManager.instantiateAndAdd(popup);
+			popup.setDefaultPosition();
+			_generalParameter.housingMenu.popupWindow = popup;
 		}
 	}
 }

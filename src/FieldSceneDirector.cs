@@ -241,5 +241,57 @@ namespace Briletro
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
 		}
+
+		//--- housing: the house's events (HousingManager) and the stay in a room (HousingEditMode) ---
+
+		public void OnRecvTryEnterHouseRoomEvent(TryEnterHouseRoomEvent packet)
+		{
+			Context.housingManager.OnRecvTryEnterHouseRoomEvent(packet);
+		}
+
+		//! A room arriving while no house is entered: the player logged in inside the house (StartHousingLogin);
+		//! the housing mode is entered as soon as the field may (HousingLoginEntrance).
+		public void OnRecvEnterRoomEvent(EnterRoomEvent packet)
+		{
+			HousingManager housingManager = Context.housingManager;
+			housingManager.OnRecvEnterRoomEvent(packet);
+			if (!housingManager.IsActive())
+			{
+				CharacterData player = GlobalData.saveData.GetPlayer();
+				housingManager.StartHousingLogin(player != null ? player.id : 0);
+			}
+			if (_field.GetState() != FieldState.HousingEditMode && (_housingLoginEntrance == null || _housingLoginEntrance.IsDone))
+			{
+				_housingLoginEntrance = new HousingLoginEntrance(this);
+			}
+		}
+
+		private HousingLoginEntrance _housingLoginEntrance;
+
+		public void OnRecvHousingRoomDividedTransEvent(HousingRoomDividedTransEvent packet)
+		{
+			Context.housingManager.OnRecvHousingRoomDividedTransEvent(packet);
+		}
+
+		public void OnRecvHousingFlagListEvent(HousingFlagListEvent packet)
+		{
+			Context.housingManager.OnRecvHousingFlagListEvent(packet);
+		}
+
+		//! 洋館編集モード: the rooms of the house, walked through or edited, until the player leaves.
+		public bool TransitionHousingEditMode()
+		{
+			HousingEditMain main = new HousingEditMain();
+			main.Start(_field, Context, GlobalData.masterDatas, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.HousingEditMode, main);
+		}
+
+		//! 洋館メニュー: the room book of the house (nothing on the field opens it yet).
+		public bool TransitionHousingMenuMode()
+		{
+			HousingMenuMain menu = new HousingMenuMain();
+			menu.Start(Context, new LegacyUICreator(), GlobalData.masterDatas);
+			return _field.ChangeMode(FieldState.HousingMenuMode, menu);
+		}
 	}
 }

@@ -17,6 +17,7 @@ namespace Briletro
 			WalkThrow,
 			ChangeModeToEditMode,
 			ChangeModeToWalkthrowMode,
+			SaveRoom,
 			Finish,
 		}
 
@@ -49,6 +50,17 @@ namespace Briletro
 		public void ChangeState(EditStateId id)
 		{
 			_nextId = id;
+		}
+
+		/// <summary>
+		/// The player picked a cell: the current state takes it.
+		/// </summary>
+		public void SelectGrid(HousingGridPosition pos)
+		{
+			if (_current != null)
+			{
+				_current.SelectGrid(pos);
+			}
 		}
 
 		public void Update()

@@ -108,5 +108,50 @@ namespace Briletro
 		{
 			return new byte[] { (byte)(sbyte)x, (byte)(sbyte)y, (byte)(sbyte)z };
 		}
+
+		/// <summary>
+		/// Whether block (at its cell, as turned) lies wholly inside a room of roomGridPos cells:
+		/// in a 10 by 10 room a 2 by 2 piece fits at x 8 but not at x 9.
+		/// </summary>
+		public static bool IsInsideRoom(HousingBlock block, HousingGridPosition roomGridPos)
+		{
+			HousingObjectShapeData shape = block.CalcRotateShape();
+			HousingGridPosition pos = block.gridPos;
+			return pos.X >= 0 && pos.Y >= 0 && pos.Z >= 0 &&
+				pos.X + shape.maxPosX < roomGridPos.X &&
+				pos.Y + shape.maxPosY < roomGridPos.Y &&
+				pos.Z + shape.maxPosZ < roomGridPos.Z;
+		}
+
+		/// <summary>
+		/// Whether the cells of a and b (as turned) share at least one cell.
+		/// </summary>
+		public static bool IsOverlapped(HousingBlock a, HousingBlock b)
+		{
+			HousingObjectShapeData sa = a.CalcRotateShape();
+			HousingObjectShapeData sb = b.CalcRotateShape();
+			return a.gridPos.X <= b.gridPos.X + sb.maxPosX && b.gridPos.X <= a.gridPos.X + sa.maxPosX &&
+				a.gridPos.Y <= b.gridPos.Y + sb.maxPosY && b.gridPos.Y <= a.gridPos.Y + sa.maxPosY &&
+				a.gridPos.Z <= b.gridPos.Z + sb.maxPosZ && b.gridPos.Z <= a.gridPos.Z + sa.maxPosZ;
+		}
+
+		/// <summary>
+		/// A piece may be placed where it lies inside the room and on no cell of a placed block.
+		/// </summary>
+		public static bool CanPlaceBlock(HousingBlock block, System.Collections.Generic.List<HousingBlock> placed, HousingGridPosition roomGridPos)
+		{
+			if (!IsInsideRoom(block, roomGridPos))
+			{
+				return false;
+			}
+			for (int i = 0; i < placed.Count; i++)
+			{
+				if (IsOverlapped(block, placed[i]))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine, written from the callers in src/: Resources and TextAsset. Resources ship as
 // plain files under a folder (Resources.root): Load("a/b") reads a/b.* from it; text and binary files come back
-// as TextAsset, images as Texture2D.
+// as TextAsset, images as Texture2D, prefab files (blank placeholders of models) as an empty GameObject.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,9 +74,18 @@ namespace UnityEngine
 			if (file == null) return null;
 			Object asset;
 			if (s_images.Contains(Path.GetExtension(file))) asset = new Texture2D(2, 2);
+			else if (Path.GetExtension(file) == ".prefab") asset = PrefabAsset();
 			else asset = new TextAsset(File.ReadAllBytes(file));
 			asset.name = Path.GetFileNameWithoutExtension(file);
 			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+		}
+
+		/// <summary>A prefab file stands for missing art: an empty GameObject asset, outside the scene until instantiated.</summary>
+		static GameObject PrefabAsset()
+		{
+			var go = new GameObject();
+			GameObject.s_all.Remove(go);
+			return go;
 		}
 
 		public static void UnloadAsset(Object assetToUnload) {}
