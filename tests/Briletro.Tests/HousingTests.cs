@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Threading;
 using Briletro;
 using UnityEngine;
 using Xunit;
@@ -7,7 +9,8 @@ namespace Briletro.Tests
 {
 	using Assert = Xunit.Assert;
 
-	/// Housing: the room grid and the room's entry lock.
+	/// Housing: the room grid and the room's entry lock; editing a room through the editor and the
+	/// game server stand-in, and where a piece may be placed.
 	[Collection("Engine")]
 	public class HousingTests : IDisposable
 	{
@@ -95,6 +98,130 @@ namespace Briletro.Tests
 			housing.EndHousing();
 			Assert.False(housing.IsActive());
 			ResourceManager.Terminate();
+		}
+
+		static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+			{
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				{
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		// Runs frames (the resource loads, the UI, the field and GameMain's post-updates) until done() or ten seconds.
+		static void Run(FieldMain field, Func<bool> done)
+		{
+			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+			var clock = Stopwatch.StartNew();
+			while (!done() && clock.ElapsedMilliseconds < 10000)
+			{
+				EngineLoop.Frame();
+				ResourceManager.Update();
+				UIGlobal.uiManager.update();
+				field.Update();
+				foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+				Thread.Sleep(2);
+			}
+		}
+
+		[Fact]
+		public void RoomIsEnteredForEditingGetsAPieceAndIsSavedThenLeft()
+		{
+			GameMainSingleton.UseInactive();
+			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new Briletro.GameServer.StandInServer(settings);
+			System.IO.File.Delete(settings);
+			server.Start();
+			var client = new NetworkClient();
+			try
+			{
+				SoundManager.Initialize();
+				ResourceManager.Initialize();
+				UICanvasManager.getInstance().deleteAll();
+				UIGlobal.uiManager = new UIManager();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var clock = Stopwatch.StartNew();
+				while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+				var field = new FieldMain(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) });
+				field.Start(client);
+				Run(field, () => field.GetState() == FieldState.WalkNormal);
+				HousingManager housing = field.fieldContext.housingManager;
+
+				// The own room 1, entered for editing: the enter-room request, answered with the room.
+				Assert.True(housing.StartHousingEdit(7));
+				field.MapChangeForHousingRoom(7, 1, 0);
+				Assert.True(field.sceneDirector.TransitionHousingEditMode());
+				Run(field, () => Find("SelectBlockButton") != null);
+				Assert.True(housing.IsEditMode());
+				HousingData room = housing.GetHousingData();
+				int blocks = room.instancedBlockList.Count;
+
+				// The first piece held (object 100, three of them), placed on the middle of the floor.
+				EngineLoop.Click(Find("SelectBlockButton"));
+				Run(field, () => Find("BlockListItem0") != null);
+				EngineLoop.Click(Find("BlockListItem0"));
+				Run(field, () => Find("Floor") != null);
+				EngineLoop.Click(Find("Floor"));
+				Run(field, () => room.instancedBlockList.Count > blocks);
+				HousingBlock placed = room.instancedBlockList[blocks];
+				Assert.Equal(new[] { 100, 5, 0, 5 }, new[] { placed.objectId, placed.gridPos.X, placed.gridPos.Y, placed.gridPos.Z });
+
+				// Saved: the server's answer puts the editor back to walking; leaving ends the housing.
+				EngineLoop.Click(Find("ExitButton"));
+				Run(field, () => Find("PopupButton1") != null);
+				EngineLoop.Click(Find("PopupButton1"));
+				var main = (HousingEditMain)field.GetModeScene();
+				Run(field, () => main.GetStateManager().GetStateId() == HousingStateManager.EditStateId.WalkThrow);
+				Assert.Equal(2, server.Answered);
+				EngineLoop.Click(Find("ExitButton"));
+				Run(field, () => field.GetState() == FieldState.WalkNormal);
+				Assert.False(housing.IsActive());
+			}
+			finally
+			{
+				client.Destroy();
+				server.Stop();
+				ResourceManager.Terminate();
+			}
+		}
+
+		static HousingBlock Piece(int maxX, int maxZ, int x, int z, int rotY)
+		{
+			var data = new HousingObjectData { id = 100, shapeData = new HousingObjectShapeData { maxPosX = maxX, maxPosY = 0, maxPosZ = maxZ } };
+			var block = new HousingBlock(new HousingBlockResources(), 100, data, 0, Vector3.zero, new HousingGridPosition(HousingRoomSizeFlag.Small), HousingBlock.GameMode.Edit);
+			block.SetGridPosition(new HousingGridPosition(x, 0, z));
+			block.SetRotation(rotY);
+			return block;
+		}
+
+		[Fact]
+		public void PieceFitsOnlyInsideTheRoomAndOnCellsNoOtherTakes()
+		{
+			var room = new HousingGridPosition(HousingRoomSizeFlag.Small);
+			var placed = new System.Collections.Generic.List<HousingBlock>();
+
+			// A 2 by 1 piece (x by z) in the 10 by 10 room: it fits up to x 8; turned a quarter it is 1 by 2.
+			Assert.True(HousingUtility.CanPlaceBlock(Piece(1, 0, 8, 9, 0), placed, room));
+			Assert.False(HousingUtility.CanPlaceBlock(Piece(1, 0, 9, 0, 0), placed, room));
+			Assert.True(HousingUtility.CanPlaceBlock(Piece(1, 0, 9, 0, 1), placed, room));
+			Assert.False(HousingUtility.CanPlaceBlock(Piece(1, 0, 0, 9, 1), placed, room));
+			Assert.False(HousingUtility.CanPlaceBlock(Piece(0, 0, -1, 0, 0), placed, room));
+
+			// Beside a placed piece it fits, on one of its cells it does not.
+			placed.Add(Piece(1, 1, 4, 4, 0));
+			Assert.True(HousingUtility.CanPlaceBlock(Piece(0, 0, 6, 4, 0), placed, room));
+			Assert.True(HousingUtility.CanPlaceBlock(Piece(0, 0, 4, 3, 0), placed, room));
+			Assert.False(HousingUtility.CanPlaceBlock(Piece(0, 0, 5, 5, 0), placed, room));
+			Assert.False(HousingUtility.CanPlaceBlock(Piece(1, 0, 3, 5, 0), placed, room));
 		}
 	}
 }
