@@ -17,7 +17,7 @@ namespace Briletro
 			_menuTitle = new UIFieldMenuTitle(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU));
 			UIGlobal.uiManager.instantiateAndAdd(_menuTitle);
 			_menuTitle.setClosingButton(true);
-			_menuTitle.setText(context.messageResource.housingNpcuiMessage.GetMessage(1));
+			_menuTitle.setText(context.messageResource.housingNpcuiMessage.GetMessage(2));
 			_controller = new RoomingEditController(context, _menuTitle, uiCreator, masterDatas);
 			_controller.RoomExpandCount = context.housingManager.GetUnlockedList().Count;
 			_controller.StartOperation(new RoomingOpeStartEditing());

@@ -26,7 +26,7 @@ namespace Briletro
 			/// </summary>
 			public void ShowAlert_HousingRoomsDataEvent()
 			{
-				Show(_message.housingNpcuiMessage.GetMessage(2), _message.housingNpcuiMessage.GetMessage(10001));
+				Show(_message.housingNpcuiMessage.GetMessage(2), "部屋の情報を取得できませんでした");
 			}
 
 			void Show(string title, string text)
