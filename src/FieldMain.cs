@@ -42,6 +42,9 @@ namespace Briletro
 		/// </summary>
 		public MatchingInfo matchingInfo;
 
+		//! The partner's reactions to what the player does (the target menu, the trade menu).
+		public PartnerAction partnerAction;
+
 		//! The main menu of the side panel, open while the field runs.
 		private ImproveSidePanelMainMenu _sideMainMenu;
 
@@ -87,6 +90,15 @@ namespace Briletro
 			if (fieldContext.characterManager == null)
 			{
 				fieldContext.characterManager = new CharacterManager();
+			}
+			partnerAction = new PartnerAction(fieldContext.characterManager);
+			if (fieldContext.questManager == null)
+			{
+				fieldContext.questManager = new QuestManager(fieldContext.sendBuffer);
+			}
+			if (GetLeaderCharacter() == null)
+			{
+				AddLeader();
 			}
 			fieldResource.Load();
 
@@ -526,6 +538,20 @@ namespace Briletro
 			}
 		}
 
+		/// <summary>
+		/// The player's own leader (the save's leader, or an unnamed one before the save knows it)
+		/// stands on the field from its start.
+		/// </summary>
+		private void AddLeader()
+		{
+			CharacterData data = GlobalData.saveData.GetLeader();
+			Character leader = new Character(data != null ? data.name : string.Empty);
+			leader.NetworkId = data != null ? data.id : 0;
+			leader.IsMy = true;
+			leader.IsLeader = true;
+			fieldContext.characterManager.AddCharacter(leader);
+		}
+
 		private void AddEntrant(EntrantCharacter entrant)
 		{
 			CharacterManager characterManager = fieldContext.characterManager;
@@ -539,6 +565,11 @@ namespace Briletro
 			character.Position = entrant.position;
 			character.Rotation = UnityEngine.Quaternion.Euler(0f, entrant.rotationY, 0f);
 			character.parentCharacterId = entrant.parentObjectId;
+			// From the server: other players and enemies, whom the target menu may name.
+			character.IsEnemy = entrant.avatarType == EntrantAvatarType.Enemy;
+			character.IsUser = !character.IsEnemy;
+			character.level = entrant.level;
+			character.talkEnabled = true;
 			if (entrant.parentObjectId != 0 && !_followBrains.ContainsKey(character))
 			{
 				ServerFollowCharacterBrain brain = new ServerFollowCharacterBrain();
