@@ -3,7 +3,8 @@ namespace Briletro
 	/// <summary>
 	/// The stay in a room of a house (FieldState.HousingEditMode). It waits for the room that the
 	/// server sends (HousingManager: CanApply, StartApply, Apply, then LoadUpdate until IsReady),
-	/// then runs the room editor's states (HousingStateManager) on it with the housing menu: walking
+	/// then makes its portals, puts the player where it comes in, and runs the room editor's states
+	/// (HousingStateManager) on it with the housing menu: walking
 	/// through the room, or, when the room was entered for editing, placing pieces and saving. A
 	/// room change asked of the field (MapChangeForHousingRoom) sends the enter-room request and
 	/// waits for the room again. Leaving the house (the Finish state) ends the housing and the mode.
@@ -79,6 +80,13 @@ namespace Briletro
 					housingManager.LoadUpdate();
 					if (housingManager.IsReady())
 					{
+						// The room's portals, and the player where it comes in.
+						housingManager.CreateRoomGimmicks(_field, _masterDatas);
+						Character leader = _field.GetLeaderCharacter();
+						if (leader != null)
+						{
+							housingManager.SetEnterRoomPosition(leader);
+						}
 						CreateEditor(housingManager);
 						_phase = Phase.Run;
 					}
@@ -135,6 +143,10 @@ namespace Briletro
 
 		void DestroyEditor()
 		{
+			if (_stateManager != null)
+			{
+				_context.housingManager.DestroyRoomGimmicks(_field);
+			}
 			if (_menu != null)
 			{
 				_menu.Destroy();
