@@ -19,7 +19,6 @@ namespace Briletro
 			_menuTitle.setClosingButton(true);
 			_menuTitle.setText(context.messageResource.housingNpcuiMessage.GetMessage(2));
 			_controller = new RoomingEditController(context, _menuTitle, uiCreator, masterDatas);
-			_controller.RoomExpandCount = context.housingManager.GetUnlockedList().Count;
 			_controller.StartOperation(new RoomingOpeStartEditing());
 		}
 

@@ -77,7 +77,8 @@ namespace Briletro
 		public RoomingPopup Popup;
 
 		/// <summary>
-		/// How many more rooms the house may grow by (the room book shows as many free cells).
+		/// How many more rooms the house may grow by (the room book shows as many free rows); no
+		/// event of the files tells it yet, so it stays 0.
 		/// </summary>
 		public int RoomExpandCount;
 

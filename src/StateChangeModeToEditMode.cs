@@ -48,7 +48,6 @@ namespace Briletro
 			housingManager.EndHousing();
 			housingManager.StartHousingEdit(ownerCharacterId);
 			_generalParameter.field.MapChangeForHousingRoom(ownerCharacterId, roomId, 0);
-			_stateOwner.ChangeState(HousingStateManager.EditStateId.None);
 		}
 
 		public override void FinishState()

@@ -50,8 +50,12 @@ namespace Briletro
 				_stateOwner.ChangeState(HousingStateManager.EditStateId.Idle);
 				return;
 			}
-			_generalParameter.field.fieldContext.sendBuffer.Send(CreateRequest(_generalParameter.housingData));
-			_sent = true;
+			_sent = _generalParameter.field.fieldContext.sendBuffer.Send(CreateRequest(_generalParameter.housingData));
+			if (!_sent)
+			{
+				// No connection: nothing was saved.
+				_stateOwner.ChangeState(HousingStateManager.EditStateId.Idle);
+			}
 		}
 
 		/// <summary>
