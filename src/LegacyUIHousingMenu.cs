@@ -130,7 +130,8 @@ namespace Briletro
 			_menuButtons[(int)LegacyUIHousingMenuButtons.MenuButton.ChangeMode].SetText(edit ? "ウォーク" : "エディット");
 			_menuButtons[(int)LegacyUIHousingMenuButtons.MenuButton.Exit].SetText(edit ? "保存" : "退室");
 			_menuButtons[(int)LegacyUIHousingMenuButtons.MenuButton.SelectBlock].SetActive(edit && !blockListMenu.isOpen);
-			_menuButtons[(int)LegacyUIHousingMenuButtons.MenuButton.SelectBlock].SetText(BlockName(currentBlockButton.blockData));
+			HousingBlockListData current = currentBlockButton.blockData;
+			_menuButtons[(int)LegacyUIHousingMenuButtons.MenuButton.SelectBlock].SetText(current != null ? BlockName(current) + " x" + current.blockItemData.stack : BlockName(null));
 			_floor.gameObject.SetActive(edit && !blockListMenu.isOpen);
 
 			UpdateBlockList();
