@@ -182,7 +182,8 @@ namespace Briletro.GameServer
 
 		// The parameter count, then each parameter's code and tagged value. "Packet" (an object with
 		// its own "parameters") and "Packets" (an array of such objects) nest parameter records, each
-		// headed by a code byte (0) as ParameterPacketBase.Read expects; "Ints" is an array of ints.
+		// headed by a code byte (0) as ParameterPacketBase.Read expects; "IntArray" and "LongArray" are
+		// arrays of numbers.
 		static void WriteParameters(ByteBuffer buffer, NetworkWriter writer, JsonElement e)
 		{
 			var parameters = e.TryGetProperty("parameters", out var list) ? list : default;
@@ -206,7 +207,7 @@ namespace Briletro.GameServer
 					case "String": writer.WriteString(v.GetString()); break;
 					case "PackInt": writer.WritePackInt32(v.GetInt32()); break;
 					case "PackLong": writer.WritePackInt64(v.GetInt64()); break;
-					case "Ints":
+					case "IntArray":
 						var ints = new List<int>();
 						foreach (var element in v.EnumerateArray()) ints.Add(element.GetInt32());
 						writer.WriteIntArray(ints.ToArray(), 0, ints.Count);
