@@ -230,6 +230,15 @@ namespace Briletro
 			}
 			characterDatas = datas;
 			playerId = packet.playerStatuses[packet.LeaderIndex].characterId;
+			// The member beside the player is its partner (the skill and system menus ask for it).
+			for (int i = 0; i < packet.playerStatuses.Length; i++)
+			{
+				if (i != packet.LeaderIndex)
+				{
+					partnerId = packet.playerStatuses[i].characterId;
+					break;
+				}
+			}
 		}
 
 		private static void SetEquips(EquipData equipData, long[] uniqueIds)
@@ -449,6 +458,29 @@ namespace Briletro
 			{
 				stream.WriteByte(bytes[i]);
 			}
+		}
+
+		// ---- menus: the skills the server sends for a character of the party ----
+
+		public void OnRecvSkillListEvent(SkillListEvent packet)
+		{
+			CharacterData data = GetCharacterData(packet.CharacterId);
+			if (data == null)
+			{
+				return;
+			}
+			StatusSkill statusSkill = data.status.statusSkill;
+			statusSkill.FromPacket(packet.HaveSkills ?? new HaveSkillPacket[0]);
+			SkillDeckPacket[] decks = packet.SkillDecks ?? new SkillDeckPacket[0];
+			statusSkill.skillDecks = new SkillDeck[decks.Length];
+			for (int i = 0; i < decks.Length; i++)
+			{
+				statusSkill.skillDecks[i] = new SkillDeck();
+				statusSkill.skillDecks[i].FromPacket(decks[i]);
+			}
+			statusSkill.maxDeckNum = decks.Length;
+			statusSkill.currentSkillDeckIndex = packet.CurrentSkillDeckIndex;
+			statusSkill.maxSkillSetNum = packet.MaxSkillSetNum;
 		}
 	}
 }

@@ -18,9 +18,15 @@ namespace KeraLua
 			Handle = handle;
 		}
 
+		//! The scripts' text is UTF-8 (the native wrapper reads and writes ASCII unless told).
 		internal NativeLua Native
 		{
-			get { return NativeLua.FromIntPtr(Handle); }
+			get
+			{
+				NativeLua native = NativeLua.FromIntPtr(Handle);
+				native.Encoding = System.Text.Encoding.UTF8;
+				return native;
+			}
 		}
 	}
 
