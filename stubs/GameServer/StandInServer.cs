@@ -182,8 +182,7 @@ namespace Briletro.GameServer
 
 		// The parameter count, then each parameter's code and tagged value. "Packet" (an object with
 		// its own "parameters") and "Packets" (an array of such objects) nest parameter records, each
-		// headed by a code byte (0) as ParameterPacketBase.Read expects; "IntArray" and "LongArray" are
-		// arrays of numbers.
+		// headed by a code byte (0) as ParameterPacketBase.Read expects.
 		static void WriteParameters(ByteBuffer buffer, NetworkWriter writer, JsonElement e)
 		{
 			var parameters = e.TryGetProperty("parameters", out var list) ? list : default;
@@ -207,11 +206,6 @@ namespace Briletro.GameServer
 					case "String": writer.WriteString(v.GetString()); break;
 					case "PackInt": writer.WritePackInt32(v.GetInt32()); break;
 					case "PackLong": writer.WritePackInt64(v.GetInt64()); break;
-					case "IntArray":
-						var ints = new List<int>();
-						foreach (var element in v.EnumerateArray()) ints.Add(element.GetInt32());
-						writer.WriteIntArray(ints.ToArray(), 0, ints.Count);
-						break;
 					case "LongArray":
 						var longs = new List<long>();
 						foreach (var element in v.EnumerateArray()) longs.Add(element.GetInt64());
