@@ -97,5 +97,9 @@ namespace Briletro
 		ReferenceDeliveryBox = 122,
 		TakeDeliveryBox = 123,
 		TakeAllDeliveryBox = 124,
+
+		// housing (30-35): the room book's rooms, saving an edited room.
+		HousingRoomsData = 30,
+		HousingFixEditRoom = 31,
 	}
 }
