@@ -527,4 +527,89 @@ namespace Briletro
 			return message != null;
 		}
 	}
+
+	// models: emotions (EmotionController, PvPManager).
+	public partial class Character
+	{
+		//! アクションイベント中 (the action event's emotion runs while it is set)
+		public bool isActionEvent;
+
+		//! 再生中のエモーションのアニメーショングループ (null: none) and when it ends (Time.time)
+		private AnimationGroupData _emotionGroup;
+		private float _emotionEndTime;
+
+		//! モデルとモーションが揃っている
+		public bool IsModelAndMotionReady()
+		{
+			return IsModelReady() && animation != null;
+		}
+
+		public bool IsMotionState(CharacterMotionStateType type)
+		{
+			return GetMotionState() == type;
+		}
+
+		public float GetRotationY()
+		{
+			return Rotation.eulerAngles.y;
+		}
+
+		//! 表示されている (the model is there and shown)
+		public bool IsVisible()
+		{
+			return modelObject != null && modelObject.gameObject.activeSelf;
+		}
+
+		/// <summary>
+		/// Plays the emotion's animation group; false when the model or its motions are not
+		/// there, or the group is not among them. It lasts the length of its motion (a looping
+		/// one until the character moves).
+		/// </summary>
+		public bool PlayEmotion(int animGroupId)
+		{
+			if (!IsModelAndMotionReady())
+			{
+				return false;
+			}
+			AnimationGroupData group = animation.SearchAnimationGroup(animGroupId);
+			if (group == null || !animation.PlayGroup(animGroupId))
+			{
+				return false;
+			}
+			AnimationData data = animation.GetData(group.GetHash(0));
+			_emotionGroup = group;
+			_emotionEndTime = Time.time + data.state.length;
+			return true;
+		}
+
+		/// <summary>
+		/// The action event's motion (its start, loop or end group); the event, not the motion's
+		/// length, says how long it lasts.
+		/// </summary>
+		public void PlayActionEventEmotion(int animGroupId)
+		{
+			if (IsModelAndMotionReady())
+			{
+				animation.PlayGroup(animGroupId);
+			}
+		}
+
+		/// <summary>
+		/// True while an emotion plays: until its motion has run its length (a looping one on),
+		/// and only while the character stands; walking or running ends it.
+		/// </summary>
+		public bool IsEmotion()
+		{
+			if (_emotionGroup == null)
+			{
+				return false;
+			}
+			if (!IsMotionState(CharacterMotionStateType.Idle) || (!_emotionGroup.isLoop && Time.time >= _emotionEndTime))
+			{
+				_emotionGroup = null;
+				return false;
+			}
+			return true;
+		}
+	}
 }

@@ -266,6 +266,7 @@ namespace Briletro
 		public void Destroy()
 		{
 			DestroyMenuTitle();
+			emotionController.Destroy();
 			if (_modeScene != null)
 			{
 				_modeScene.Destroy();
@@ -377,6 +378,7 @@ namespace Briletro
 			mapManager.Load(mapId, GlobalData.masterDatas.masterMapData);
 			mapScriptPlayer.Load(mapId);
 			fieldContext.mapObjectResource.Load(mapId, GlobalData.masterDatas);
+			pvpManager.Load(mapManager);
 			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
 			{
 				if (data.triggerType != MapTriggerType.Map)
@@ -402,6 +404,7 @@ namespace Briletro
 			if (characterManager != null)
 			{
 				characterManager.Update(UnityEngine.Time.deltaTime);
+				UpdateEmotionAndPvP(characterManager);
 				if (_state == FieldState.WalkNormal)
 				{
 					fieldContext.triggerManager.Update(characterManager.GetLeaderCharacter());
@@ -576,6 +579,86 @@ namespace Briletro
 				brain.Start(character, characterManager);
 				_followBrains.Add(character, brain);
 			}
+		}
+	}
+
+	// ---- models: emotions, chat lines with commands, the duel area ----
+	public partial class FieldMain
+	{
+		//! エモーション (the scripts of the emotions the characters play)
+		public EmotionController emotionController = new EmotionController();
+
+		private PvPManager _pvpManager;
+
+		//! 決闘エリア (its flags are loaded with each map)
+		public PvPManager pvpManager
+		{
+			get
+			{
+				if (_pvpManager == null)
+				{
+					_pvpManager = new PvPManager(fieldContext);
+				}
+				return _pvpManager;
+			}
+		}
+
+		/// <summary>
+		/// Each frame: the emotion scripts run on, and a duel's win motion is played when it can be.
+		/// </summary>
+		private void UpdateEmotionAndPvP(CharacterManager characterManager)
+		{
+			emotionController.Update(UnityEngine.Time.deltaTime, characterManager);
+			if (_pvpManager != null && _pvpManager.NeedsUpdate() && GetLeaderCharacter() != null)
+			{
+				_pvpManager.Update(this);
+			}
+		}
+
+		/// <summary>
+		/// A chat line said on the field, by name (null: the player's own leader). An emotion's
+		/// command ("/..." of the emotion master) makes the speaker play it instead of being a line;
+		/// a duel winner's line ("/pvp_win" and its text) shows its text. The line goes to the chat log.
+		/// </summary>
+		public void AddChatDataForOPC(long msgId, string name, string message, ChatType chatType, bool isStamp, int stampId, float talkTime)
+		{
+			string pvpWinText = TextUtil.TextCommandAnalysisForPvPWin(message);
+			if (pvpWinText != null)
+			{
+				message = pvpWinText;
+			}
+			else
+			{
+				EmotionData emotionData = TextUtil.TextCommandAnalysisForEmotion(message, GlobalData.masterEmotionData);
+				if (emotionData != null)
+				{
+					Character speaker = GetChatSpeaker(name);
+					if (!Character.IsNullOrDestroy(speaker))
+					{
+						emotionController.StartEmotion(speaker, emotionData, GlobalData.masterDatas.masterEmotionScriptData);
+					}
+					return;
+				}
+			}
+			fieldContext.uiLogWindowController.AddMessage(msgId, message, chatType, ChatCategory.None, isStamp, stampId, talkTime);
+		}
+
+		private Character GetChatSpeaker(string name)
+		{
+			if (name == null)
+			{
+				return GetLeaderCharacter();
+			}
+			CharacterManager characterManager = fieldContext.characterManager;
+			for (int i = 0; i < characterManager.GetCharacterCount(); i++)
+			{
+				Character character = characterManager.GetCharacterByIndex(i);
+				if (!Character.IsNullOrDestroy(character) && character.GetDisplayName() == name)
+				{
+					return character;
+				}
+			}
+			return null;
 		}
 	}
 }

@@ -219,5 +219,19 @@ namespace Briletro
 			data.Load(Resources.Load(Folder + name));
 			return data;
 		}
+	
+		// ---- models: emotions ----
+
+		/// <summary>
+		/// The scripts of the emotions and action events (master/emotion_script).
+		/// </summary>
+		public MasterEmotionScriptData masterEmotionScriptData = LoadEmotionScriptData();
+
+		static MasterEmotionScriptData LoadEmotionScriptData()
+		{
+			MasterEmotionScriptData data = new MasterEmotionScriptData();
+			data.Load(Resources.Load(Folder + "emotion_script"));
+			return data;
+		}
 	}
 }

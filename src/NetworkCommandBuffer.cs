@@ -396,5 +396,14 @@ namespace Briletro
 		{
 			Send(new NoticeBoardPostReq(noticeBoardId, text, isDispName));
 		}
+	
+
+		//--- models: chat (the duel winner's line) ---
+
+		//! targetId: the one spoken to (0: everyone near).
+		public void SendChat(ChatType chatType, string message, int targetId)
+		{
+			Send(new ChatReq(chatType, message, targetId));
+		}
 	}
 }

@@ -84,5 +84,8 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
+
+		// models (170-175)
+		Chat = 170,
 	}
 }
