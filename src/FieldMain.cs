@@ -608,11 +608,40 @@ namespace Briletro
 		/// </summary>
 		private void UpdateEmotionAndPvP(CharacterManager characterManager)
 		{
+			LoadLeaderModel(characterManager.GetLeaderCharacter());
+			fieldContext.characterLoader.Update();
 			emotionController.Update(UnityEngine.Time.deltaTime, characterManager);
 			if (_pvpManager != null && _pvpManager.NeedsUpdate() && GetLeaderCharacter() != null)
 			{
 				_pvpManager.Update(this);
 			}
+		}
+
+		//! モデルを読み始めたキャラクター (the leader's model is asked for once)
+		private Character _modelRequested;
+
+		/// <summary>
+		/// The player's leader is loaded as a human through the field's character loader
+		/// (LoadHumanCommand: the skeleton, the body parts of its look dressed through HumanCustom,
+		/// the common motions of its gender): its look is the save's, with the equipment shown.
+		/// </summary>
+		private void LoadLeaderModel(Character leader)
+		{
+			if (Character.IsNullOrDestroy(leader) || leader == _modelRequested || leader.IsModelReady())
+			{
+				return;
+			}
+			_modelRequested = leader;
+			SaveData saveData = GlobalData.saveData;
+			CharacterData data = saveData.GetCharacterData(leader.NetworkId);
+			if (data != null)
+			{
+				new UpdateAvatar().UpdateHumanAvatarByCharacter(leader, true, saveData, GlobalData.userData);
+			}
+			HumanAvatarData avatar = data != null ? data.humanAvatar : new HumanAvatarData();
+			leader.avatarData = new CharacterCoordinateAvatarData(leader.NetworkId, avatar, new CoordinateData { humanAvatar = avatar });
+			string genderFolder = avatar.gender == GenderType.Female ? "f" : "m";
+			fieldContext.characterLoader.Add(new LoadHumanCommand(leader, avatar, "pc/skeleton", "pc/" + genderFolder, fieldContext.characterLoader, mapManager, GlobalData.masterDatas, saveData));
 		}
 
 		/// <summary>

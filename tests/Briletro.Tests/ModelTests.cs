@@ -165,5 +165,45 @@ namespace Briletro.Tests
 			custom.SetIndividual(1, 50);
 			Assert.Equal(0, custom.GetIndividual(1));
 		}
+
+		[Fact]
+		public void TheLeadersEmotionCommandPlaysTheEmotionUntilItsMotionEnds()
+		{
+			GameMainSingleton.UseInactive();
+			SoundManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			Character leader = field.GetLeaderCharacter();
+			// The field loads its leader through the character loader: a human with its motions.
+			for (int i = 0; i < 20 && !leader.IsModelAndMotionReady(); i++) {
+				EngineLoop.Frame();
+				ResourceManager.Update();
+				field.Update();
+			}
+			Assert.True(leader.IsModelAndMotionReady());
+			Assert.NotNull(leader.modelObject.humanModelCustom);
+
+			// "/smile" (emotion 1, its script 1) is not a line of the log: the leader plays it.
+			field.AddChatDataForOPC(0, null, "/smile", ChatType.Say, false, 0, 0f);
+			field.AddChatDataForOPC(0, null, "hello", ChatType.Say, false, 0, 0f);
+			Assert.True(leader.IsEmotion());
+			Assert.Single(field.fieldContext.uiLogWindowController.messageList.records);
+			// Its motion lasts a second; the emotion is over by then.
+			for (int i = 0; i < 40; i++) {
+				EngineLoop.Frame();
+				ResourceManager.Update();
+				field.Update();
+			}
+			Assert.False(leader.IsEmotion());
+			// Walking ends an emotion at once.
+			Assert.True(leader.PlayEmotion(2));
+			leader.SetNextPosition(leader.Position + Vector3.forward);
+			leader.SetNextMotion(CharacterMotionStateType.Walk);
+			field.Update();
+			Assert.False(leader.IsEmotion());
+			field.Destroy();
+		}
 	}
 }
