@@ -164,5 +164,38 @@ namespace Briletro.Tests
 			Assert.True(maxZ > 4f);
 			Assert.True(Vector3.Distance(follower.Position, target.Position) <= CharacterTraceDecision.trackLength + 0.5f);
 		}
+
+		[Fact]
+		public void TheDuelReturnPointComesBackOnlyOnTheDuelMap()
+		{
+			var pvp = new PvPManager(new FieldContext());
+			var player = new Character("duelist");
+			player.Position = new Vector3(1f, 2f, 3f);
+			player.Rotation = Quaternion.Euler(0f, 90f, 0f);
+			pvp.SetWarpInfoForDuel(5, player);
+			// The battle start is reported once until the flags are reset.
+			Assert.True(pvp.SetPvPBattleStart());
+			Assert.False(pvp.SetPvPBattleStart());
+			Assert.False(pvp.IsPvPValid());
+			pvp.Save();
+
+			var map = new MapManager();
+			map.mapId = 63;
+			var back = new PvPManager(new FieldContext());
+			back.Load(map);
+			back.GetWarpInfo(out int mapId, out Vector3 position, out float rotation);
+			Assert.Equal(5, mapId);
+			Assert.Equal(new Vector3(1f, 2f, 3f), position);
+			Assert.Equal(90f, rotation, 3);
+			Assert.True(back.IsPvPActive());
+
+			// Any other map drops the saved point.
+			map.mapId = 1;
+			back.Load(map);
+			back.GetWarpInfo(out mapId, out position, out rotation);
+			Assert.Equal(0, mapId);
+			Assert.False(back.IsPvPActive());
+			Assert.True(back.IsPvPValid());
+		}
 	}
 }
