@@ -609,7 +609,7 @@ namespace Briletro
 		private void UpdateEmotionAndPvP(CharacterManager characterManager)
 		{
 			LoadLeaderModel(characterManager.GetLeaderCharacter());
-			fieldContext.characterLoader.Update();
+			_modelLoader.Update();
 			emotionController.Update(UnityEngine.Time.deltaTime, characterManager);
 			if (_pvpManager != null && _pvpManager.NeedsUpdate() && GetLeaderCharacter() != null)
 			{
@@ -619,9 +619,11 @@ namespace Briletro
 
 		//! モデルを読み始めたキャラクター (the leader's model is asked for once)
 		private Character _modelRequested;
+		//! フィールドのキャラクターのモデルを読む (apart from the menus' loader, fieldContext.characterLoader)
+		private CharacterLoader _modelLoader = new CharacterLoader();
 
 		/// <summary>
-		/// The player's leader is loaded as a human through the field's character loader
+		/// The player's leader is loaded as a human through the field's own character loader
 		/// (LoadHumanCommand: the skeleton, the body parts of its look dressed through HumanCustom,
 		/// the common motions of its gender): its look is the save's, with the equipment shown.
 		/// </summary>
@@ -641,7 +643,7 @@ namespace Briletro
 			HumanAvatarData avatar = data != null ? data.humanAvatar : new HumanAvatarData();
 			leader.avatarData = new CharacterCoordinateAvatarData(leader.NetworkId, avatar, new CoordinateData { humanAvatar = avatar });
 			string genderFolder = avatar.gender == GenderType.Female ? "f" : "m";
-			fieldContext.characterLoader.Add(new LoadHumanCommand(leader, avatar, "pc/skeleton", "pc/" + genderFolder, fieldContext.characterLoader, mapManager, GlobalData.masterDatas, saveData));
+			_modelLoader.Add(new LoadHumanCommand(leader, avatar, "pc/skeleton", "pc/" + genderFolder, _modelLoader, mapManager, GlobalData.masterDatas, saveData));
 		}
 
 		/// <summary>
