@@ -141,5 +141,11 @@ namespace Briletro
 		BoxGachaItemList = 182,
 		// world (230-254).
 		EnterRoom = 230,
+		// social (163-170): the bond recruitment.
+		RecruitBondAffiliatedBond = 163,
+		// menus (189-196): a ride's harvest is ready to be taken (CharacterRideHarvestEvent).
+		CharacterRideHarvest = 189,
+		// menus: a character's learned skills and decks (SkillListEvent).
+		SkillList = 190,
 	}
 }

@@ -124,7 +124,14 @@ namespace Briletro
 
 		public bool TransitionPresentBoxMenuMode(bool fromMenu)
 		{
-			return _field.ChangeMode(FieldState.PresentBoxMenuMode, null);
+			// The screen asks the server for the presents as it starts, so it starts only where the mode may be entered.
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			PresentBoxMenuMain menu = new PresentBoxMenuMain();
+			menu.Start(Context);
+			return _field.ChangeMode(FieldState.PresentBoxMenuMode, menu);
 		}
 
 		public bool TransitionFriendListMode(bool fromMenu)
@@ -154,7 +161,7 @@ namespace Briletro
 
 		public bool TransitionTargetOPCMenuMode(int networkId, string name, int level)
 		{
-			return _field.ChangeMode(FieldState.TargetOPCMenuMode, null);
+			return _field.ChangeMode(FieldState.TargetOPCMenuMode, StartTargetOPCMenu(networkId, name, level));
 		}
 
 		// shop: the shop screens started in their modes.
@@ -240,6 +247,192 @@ namespace Briletro
 			ScriptChoicesMenuMain menu = new ScriptChoicesMenuMain();
 			menu.Start(choices);
 			return _field.ChangeMode(FieldState.SelectChoiceMode, menu);
+		}
+
+		//--- social: other players, the group finder ---
+
+		//! 他のプレイヤーのメニュー; started only where the mode may be entered (it takes over the side panel).
+		private IScene StartTargetOPCMenu(int networkId, string name, int level)
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return null;
+			}
+			TargetOPCMenuMain menu = new TargetOPCMenuMain();
+			menu.Start(Context, networkId, name, level, GlobalData.masterDatas.masterJobData);
+			return menu;
+		}
+
+		//! グループファインダーの今の募集 (its events come through the director, a receiver of netField).
+		public GroupFinderInfoList groupFinderInfoList = new GroupFinderInfoList();
+
+		//! 募集の知らせ: kept in the list; one that names the time to answer by (the group has
+		//! gathered) opens the attend confirmation, where the field may be operated.
+		public void OnRecvGroupFinderEvent(GroupFinderEvent packet)
+		{
+			groupFinderInfoList.OnRecvGroupFinderEvent(packet);
+			if (packet.SelectionEndTime != null && _field.IsUIFieldControlEnabled())
+			{
+				TransitionGroupAttendConfirmMode();
+			}
+		}
+
+		//! 参加確認 (attend or cancel the gathered group).
+		public bool TransitionGroupAttendConfirmMode()
+		{
+			GroupAttendConfirmMain menu = new GroupAttendConfirmMain();
+			menu.Start(groupFinderInfoList, Context, Context.messageResource, GlobalData.masterDatas, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.GroupAttendConfirmMode, menu);
+		}
+
+		//! 絆（きずな）紹介 (nothing in the files calls it yet).
+		public bool TransitionBondAutoRecruitmentMenuMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			NoticeBoardMain menu = new NoticeBoardMain();
+			menu.Start(Context, GlobalData.userData);
+			return _field.ChangeMode(FieldState.BondAutoRecruitmentMenuMode, menu);
+		}
+
+		// ---- menus: ride start, ride harvest and the job weapon menu, each in the mode that FieldState
+		// names for it. The first commit holds no call that leads to them (no side/system menu entry,
+		// target menu action or event opens them); only the harvest icon's tap (the field's
+		// UIRideHarvestIcon) calls one. ----
+
+		//! 騎獣召喚 (mounts the active ride, or dismounts; the request goes as it starts).
+		public bool TransitionRideStartMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			RideStartMain scene = new RideStartMain();
+			scene.Start(Context, GlobalData.saveData, GlobalData.userData);
+			return _field.ChangeMode(FieldState.RideStartMode, scene);
+		}
+
+		//! The field's ride harvest (filled by the server's CharacterRideHarvestEvent).
+		public RideHarvestInfo rideHarvestInfo = new RideHarvestInfo();
+
+		//! 騎獣収集 (takes the field's harvest).
+		public bool TransitionRideHarvestMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			RideHarvestMain scene = new RideHarvestMain();
+			scene.Start(rideHarvestInfo, Context, GlobalData.masterDatas, GlobalData.userData);
+			return _field.ChangeMode(FieldState.RideHarvestMode, scene);
+		}
+
+		//! The ride has gathered: the harvest icon shows over the leader until the harvest's time runs out.
+		public void OnRecvCharacterRideHarvestEvent(CharacterRideHarvestEvent packet)
+		{
+			rideHarvestInfo.getItems = packet.GetItems;
+			rideHarvestInfo.lostItem = packet.LoseItem;
+			rideHarvestInfo.timeLimit = Context.serverDateTime.AddSeconds(packet.RemainingTime);
+			Context.uiField.uiRideHarvestIcon.SetCharacter(_field.GetLeaderCharacter());
+			if (_rideHarvestTimer == null)
+			{
+				_rideHarvestTimer = new RideHarvestTimer(this);
+				GameMain.Instance.AddPostUpdatable(_rideHarvestTimer);
+			}
+			_rideHarvestTimer.command = new RideHarvestTimerCommand(rideHarvestInfo, Context, _field.fieldResource);
+			_rideHarvestTimer.command.Start();
+		}
+
+		private RideHarvestTimer _rideHarvestTimer;
+
+		/// <summary>
+		/// Runs the harvest's timer each frame and takes a tap on the icon into RideHarvestMode. The
+		/// field's server time runs on with the frames meanwhile (nothing else keeps it).
+		/// </summary>
+		private class RideHarvestTimer : IPostUpdateable
+		{
+			private FieldSceneDirector _director;
+			public RideHarvestTimerCommand command;
+
+			public RideHarvestTimer(FieldSceneDirector director)
+			{
+				_director = director;
+			}
+
+			public void PostUpdate()
+			{
+				FieldContext context = _director.Context;
+				context.serverDateTime = context.serverDateTime.AddSeconds(UnityEngine.Time.deltaTime);
+				if (context.uiField == null || !command.IsRun())
+				{
+					GameMain.Instance.RemovePostUpdatable(this);
+					_director._rideHarvestTimer = null;
+					return;
+				}
+				if (context.uiField.uiRideHarvestIcon.GetPushedFlag())
+				{
+					_director.TransitionRideHarvestMode();
+				}
+				command.Update();
+			}
+		}
+
+		//! クラスウェポン: build, receive and discard.
+		public bool TransitionJobWeaponMenuMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.Start(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new QuestManager(Context.sendBuffer), new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//! クラスウェポン: the evolution (and awakening) quests.
+		public bool TransitionJobWeaponQuestMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.StartInQuestMode(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new QuestManager(Context.sendBuffer), new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//! クラスウェポン: choosing an ability again.
+		public bool TransitionJobWeaponAbilitySelectionMode()
+		{
+			if (!_field.IsUIFieldControlEnabled())
+			{
+				return false;
+			}
+			JobWeaponMenuMain menu = new JobWeaponMenuMain();
+			menu.StartInAbilitySelectionMode(Context, Context.messageResource, GlobalData.masterDatas, GlobalData.saveData, GlobalData.userData, GlobalData.gameConfigData, new LegacyUICreator());
+			return _field.ChangeMode(FieldState.JobWeaponMenuMode, menu);
+		}
+
+		//--- shop: the quest reward shop ---
+
+		//! クエスト報酬ショップ (the exchanges of masterShop's shopId). Nothing in the files opens it yet.
+		public bool TransitionQuestRewardMode(int shopId)
+		{
+			ShopMain shop = new ShopMain();
+			shop.Start(Context, _field.fieldResource, GlobalData.saveData, _field, shopId);
+			return _field.ChangeMode(FieldState.QuestRewardMode, shop);
+		}
+
+		//--- screens: blackjack (nothing in the files seats the player yet) ---
+
+		//! ブラックジャック (its table on the field menu canvas; the mode ends when the player leaves the table).
+		public bool TransitionBlackjackMode()
+		{
+			BlackJackGame game = new BlackJackGame(Context.messageResource, UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), new LegacyUICreator(), GlobalData.userData);
+			game.Start();
+			return _field.ChangeMode(FieldState.BlackjackMode, game);
 		}
 	}
 }

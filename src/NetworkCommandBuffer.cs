@@ -398,6 +398,76 @@ namespace Briletro
 		}
 	
 
+		//--- social: group finder ---
+
+		//! 集まったグループに参加する.
+		public void SendGroupFinderFixEntry(int mstGroupFinderId)
+		{
+			Send(new GroupFinderReq(RequestCode.GroupFinderFixEntry, mstGroupFinderId));
+		}
+
+		//! 集まったグループへの参加を取り消す.
+		public void SendGroupFinderFixCancel(int mstGroupFinderId)
+		{
+			Send(new GroupFinderReq(RequestCode.GroupFinderFixCancel, mstGroupFinderId));
+		}
+
+		//! 他のプレイヤーをボンドに招待する.
+		public void SendBondInvite(int targetId)
+		{
+			Send(new BondInviteReq(targetId));
+		}
+
+		//! 所属している絆（きずな）を聞く (the bond recruitment menu).
+		public void SendRecruitBondAffiliatedBond()
+		{
+			Send(new RecruitBondAffiliatedBondReq());
+		}
+
+		//--- shop: gacha ---
+
+		//! ゲーム内の通貨やチケットでガチャを引く (ticketUniqueId 0: チケット無し); answered by GachaExecEvent.
+		public void SendGachaExec(long ticketUniqueId, int gachaId, int gachaSetId, GameConfigData gameConfigData)
+		{
+			GachaReq req = new GachaReq(RequestCode.GachaExec, gachaId, gachaSetId);
+			req.TicketUniqueId = ticketUniqueId;
+			Send(req);
+		}
+
+		//! ガチャ一覧を聞く; answered by GachaListEvent.
+		public void SendGachaList()
+		{
+			Send(new GachaReq(RequestCode.GachaList, 0, 0));
+		}
+
+		//! ジェムでガチャを買う; answered by GachaExecEvent.
+		public void SendBuyGacha(int gachaId, int gachaSetId, string authToken)
+		{
+			GachaReq req = new GachaReq(RequestCode.BuyGacha, gachaId, gachaSetId);
+			req.AuthToken = authToken;
+			Send(req);
+		}
+
+		//--- shop: the present box ---
+
+		//! プレゼントボックスの中身を聞く; answered by the delivery box event.
+		public void SendReferenceDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.ReferenceDeliveryBox, 0));
+		}
+
+		//! プレゼントを一つ受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeDeliveryBox(long boxId)
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeDeliveryBox, boxId));
+		}
+
+		//! プレゼントを全部受け取る; answered by InventoryUpdateEvent.
+		public void SendTakeAllDeliveryBox()
+		{
+			Send(new DeliveryBoxReq(RequestCode.TakeAllDeliveryBox, 0));
+		}
+
 		//--- models: chat (the duel winner's line) ---
 
 		//! targetId: the one spoken to (0: everyone near).

@@ -84,6 +84,19 @@ namespace Briletro
 		FriendMakeAlreadyRead = 145,
 		NoticeBoardGetLog = 146,
 		NoticeBoardPost = 147,
+		// social (148-155): the group finder's answers, the bond invite, the bond recruitment.
+		GroupFinderFixEntry = 148,
+		GroupFinderFixCancel = 149,
+		BondInvite = 150,
+		RecruitBondAffiliatedBond = 151,
+		// shop (119-125): gacha draws.
+		GachaExec = 119,
+		BuyGacha = 120,
+		GachaList = 121,
+		// shop: the present box.
+		ReferenceDeliveryBox = 122,
+		TakeDeliveryBox = 123,
+		TakeAllDeliveryBox = 124,
 
 		// models (170-175)
 		Chat = 170,

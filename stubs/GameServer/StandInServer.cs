@@ -14,7 +14,7 @@ namespace Briletro.GameServer
 	/// <summary>
 	/// The settings file names the address, the port (0 picks a free one) and the data file. The
 	/// data file maps a RequestCode name to the events sent back, each an EventCode name and its
-	/// parameters (code as a ParameterCode name or a number, a value type, a value). All events of
+	/// parameters (code as a ParameterCode name or a number, a value type, a value; LongArray: an array of numbers). All events of
 	/// one reply travel in one Photon event under key 222, each framed by a 2-byte little-endian
 	/// length, as PeerConnection.ReceiveBuffer reads them.
 	/// </summary>
@@ -142,8 +142,9 @@ namespace Briletro.GameServer
 			}
 			var reply = new TcpWire { Kind = TcpWire.KindEvent };
 			reply.Parameters[PayloadKey] = payload.ToArray();
-			TcpWire.Write(stream, reply);
+			// Counted before it is written, so that a client that has read the reply sees it counted.
 			Interlocked.Increment(ref Answered);
+			TcpWire.Write(stream, reply);
 			Log("request " + code + ": " + events.Length + " event(s)");
 		}
 
@@ -205,6 +206,16 @@ namespace Briletro.GameServer
 					case "String": writer.WriteString(v.GetString()); break;
 					case "PackInt": writer.WritePackInt32(v.GetInt32()); break;
 					case "PackLong": writer.WritePackInt64(v.GetInt64()); break;
+					case "LongArray":
+						var longs = new List<long>();
+						foreach (var element in v.EnumerateArray()) longs.Add(element.GetInt64());
+						writer.WriteLongArray(longs.ToArray(), 0, longs.Count);
+						break;
+					case "IntArray":
+						var ints = new List<int>();
+						foreach (var element in v.EnumerateArray()) ints.Add(element.GetInt32());
+						writer.WriteIntArray(ints.ToArray(), 0, ints.Count);
+						break;
 					case "Packet":
 						buffer.WriteByte((byte)NetworkSerializeType.ParameterPacket);
 						buffer.WriteByte(0);

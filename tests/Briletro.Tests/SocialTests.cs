@@ -417,5 +417,203 @@ namespace Briletro.Tests
 			// Unknown job and no level: the placeholder, not a raw value.
 			Assert.Equal(2, texts.Count(t => t == messages.fieldMessage.GetMessage(908)));
 		}
+
+		/// A field connected to the server stand-in (its events come in through the field's network).
+		static FieldMain StartConnectedField(StandInServer server, out NetworkClient client)
+		{
+			ResourceManager.Initialize();
+			Assert.True(GlobalData.masterDatas.Load());
+			FieldContext context = Connect(server, out client);
+			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
+			var field = new FieldMain(context);
+			field.Start(client);
+			return field;
+		}
+
+		/// Frames of the field; what was sent goes out, what came back is read by the field.
+		static void FieldFrames(FieldMain field, NetworkClient client, int count)
+		{
+			for (int i = 0; i < count; i++) {
+				client.peer.FlushSendBuffer();
+				Thread.Sleep(5);
+				EngineLoop.Frame();
+				UIGlobal.uiManager.update();
+				field.Update();
+				// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
+				var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+				foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+			}
+		}
+
+		static GameObject Row(string title)
+		{
+			return FindText(null, title).GetComponentInParent<LegacyUITableViewCell>().gameObject;
+		}
+
+		[Fact]
+		public void TargetPlayersMenuShowsTheProfileAndInvitesThemToTheBond()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				Assert.True(field.sceneDirector.TransitionTargetOPCMenuMode(77, "Ren", 12));
+				FieldFrames(field, client, 10);
+				Assert.Equal(FieldState.TargetOPCMenuMode, field.GetState());
+				Assert.Contains("77", ShownTexts());
+
+				// The invite goes out; the server's answer shows with the player's name until it is confirmed.
+				EngineLoop.Click(Row("ボンドに招待"));
+				FieldFrames(field, client, 20);
+				Assert.Equal(1, server.Answered);
+				Assert.Contains(TextUtil.Replace(field.fieldContext.messageResource.bondInviteMenuMessage.GetMessage(13), "Ren"), ShownTexts());
+				Assert.Equal(FieldState.TargetOPCMenuMode, field.GetState());
+				Click(PopupButton(0));
+				FieldFrames(field, client, 5);
+				Assert.NotEqual(FieldState.TargetOPCMenuMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		static GroupFinderEvent GroupGathered(int member)
+		{
+			return new GroupFinderEvent { Operation = GroupFinderOperationCode.GroupStateInfo, Result = GroupFinderMatchResult.ChangeWaitMatching, Member = member, MstGroupFinderId = 1,
+				SelectionEndTime = new DateTimePacket { ticksOfUniversalTime = DateTime.UtcNow.AddSeconds(60).Ticks } };
+		}
+
+		[Fact]
+		public void GatheredGroupOpensTheAttendConfirmationWhichEndsWhenTheGroupEntersTheField()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				field.sceneDirector.OnRecvGroupFinderEvent(GroupGathered(3));
+				FieldFrames(field, client, 10);
+				Assert.Equal(FieldState.GroupAttendConfirmMode, field.GetState());
+				Assert.Contains("Old Mine Raid", ShownTexts());
+				Assert.Contains("参加人数：3/4人", ShownTexts());
+
+				// Attend: the server's answer (all four in, into the field) ends the screen.
+				Assert.True(EngineLoop.Click(FindText(null, "参加").transform.parent.gameObject));
+				FieldFrames(field, client, 30);
+				Assert.Equal(1, server.Answered);
+				Assert.NotEqual(FieldState.GroupAttendConfirmMode, field.GetState());
+				Assert.False(Shown("Old Mine Raid"));
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void RefusedAttendLetsThePlayerChooseAgainAndOwnCancelTellsWhy()
+		{
+			var server = StartServer();
+			try {
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				field.sceneDirector.OnRecvGroupFinderEvent(GroupGathered(2));
+				FieldFrames(field, client, 10);
+
+				// A refusal (no item to pay with) keeps the screen, its buttons answering again.
+				var screen = (GroupAttendConfirmMain)field.GetModeScene();
+				screen.OnRecvGroupFinderInfo(new GroupFinderStateInfo { operation = GroupFinderOperationCode.FixGroup, result = GroupFinderMatchResult.NotHaveCostItem });
+				Assert.True(EngineLoop.Click(FindText(null, "キャンセル").transform.parent.gameObject));
+				FieldFrames(field, client, 30);
+				Assert.Equal(1, server.Answered);
+				Assert.Contains("参加をキャンセルしました\n\nキャンセル後１分間は再申請できません", ShownTexts());
+				Assert.Equal(FieldState.GroupAttendConfirmMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void BondRecruitmentShowsItsHelpOnceThenAsksForTheBondAndNamesIt()
+		{
+			var server = StartServer();
+			bool savedConfirm = GlobalData.saveData.configData.IsBondRecruitmentConfirm();
+			try {
+				GlobalData.saveData.configData.SetBondRecruitmentConfirm(false);
+				FieldMain field = StartConnectedField(server, out NetworkClient client);
+				FieldFrames(field, client, 2);
+				Assert.True(field.sceneDirector.TransitionBondAutoRecruitmentMenuMode());
+				FieldFrames(field, client, 5);
+
+				// The first time the help page comes first; nothing is asked until it is closed.
+				Assert.Equal(0, server.Answered);
+				EngineLoop.Click(EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "WebViewCloseButton").gameObject);
+				FieldFrames(field, client, 20);
+				Assert.Equal(1, server.Answered);
+				Assert.True(GlobalData.saveData.configData.IsBondRecruitmentConfirm());
+				Assert.Contains("所属している絆（きずな）：木漏れ日", ShownTexts());
+
+				// The menu title's back button leaves the menu.
+				Click(FindText(null, "絆（きずな）紹介").transform.parent.Find("Button").gameObject);
+				FieldFrames(field, client, 5);
+				Assert.NotEqual(FieldState.BondAutoRecruitmentMenuMode, field.GetState());
+				client.Destroy();
+			}
+			finally {
+				GlobalData.saveData.configData.SetBondRecruitmentConfirm(savedConfirm);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void DisabledEntryOfThePlayersMenuIsNotTakenUnlessItsListIgnoresEnable()
+		{
+			ResourceManager.Initialize();
+			Assert.True(GlobalData.masterDatas.Load());
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			field.Update();
+			var menu = new LegacyUITargetOPCMenu(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.UIFIELDMENU), field.fieldContext, new LegacyUICreator(), new TargetOPCData { id = 5, name = "Ren" }, GlobalData.masterDatas.masterJobData);
+			menu.AddCommand((int)LegacyUITargetOPCMenu.ItemType.Follow, "フォロー");
+			menu.AddCommand((int)LegacyUITargetOPCMenu.ItemType.Block, "ブロック");
+			menu.CreateList();
+			menu.Open();
+			Frames(10, menu.Update);
+			menu.SetButtonEnableControl((int)LegacyUITargetOPCMenu.ItemType.Block, false);
+
+			EngineLoop.Click(Row("ブロック"));
+			Assert.Equal(LegacyUITargetOPCMenu.NONE, menu.GetButtonResult());
+			EngineLoop.Click(Row("フォロー"));
+			Assert.Equal((int)LegacyUITargetOPCMenu.ItemType.Follow, menu.GetButtonResult());
+
+			// Ignoring enable, the disabled entry is taken, and says it is disabled.
+			menu.SetIgnoreItemEnable(true);
+			EngineLoop.Click(Row("ブロック"));
+			Assert.Equal((int)LegacyUITargetOPCMenu.ItemType.Block, menu.GetButtonResult());
+			Assert.False(menu.GetButtonData().enable);
+			menu.Destroy();
+		}
+
+		[Fact]
+		public void PlayerPopupKeepsOneButtonPerIdAndAnswersTheIdOfThePressedOne()
+		{
+			var popup = new LegacyUIOPCPopUpWindow(new LegacyUICreator(), UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP), new FieldMessageResource());
+			popup.AddButton(LegacyUIOPCPopUpWindow.NONE, "none");
+			popup.AddButton(40, "トレード");
+			popup.AddButton(40, "again");
+			popup.AddButton(7, "フォロー");
+			Assert.Equal(2, popup.GetButtonCount());
+			Assert.False(Shown("again"));
+			Assert.Equal(LegacyUIOPCPopUpWindow.NONE, popup.GetResult());
+
+			Click(FindText(null, "フォロー").transform.parent.gameObject);
+			EngineLoop.Frame();
+			Assert.Equal(7, popup.GetResult());
+			popup.ClearButtonData();
+			Assert.Equal(LegacyUIOPCPopUpWindow.NONE, popup.GetResult());
+			popup.Destroy();
+		}
 	}
 }
