@@ -380,6 +380,7 @@ namespace Briletro
 			mapScriptPlayer.Load(mapId);
 			fieldContext.mapObjectResource.Load(mapId, GlobalData.masterDatas);
 			pvpManager.Load(mapManager);
+			wayPointManager.LoadFile(mapId.ToString());
 			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
 			{
 				if (data.triggerType != MapTriggerType.Map)
@@ -609,12 +610,37 @@ namespace Briletro
 		/// </summary>
 		private void UpdateEmotionAndPvP(CharacterManager characterManager)
 		{
-			LoadLeaderModel(characterManager.GetLeaderCharacter());
+			Character leader = characterManager.GetLeaderCharacter();
+			LoadLeaderModel(leader);
 			_modelLoader.Update();
+			FollowLeader(characterManager, leader);
 			emotionController.Update(UnityEngine.Time.deltaTime, characterManager);
 			if (_pvpManager != null && _pvpManager.NeedsUpdate() && GetLeaderCharacter() != null)
 			{
 				_pvpManager.Update(this);
+			}
+		}
+
+		//! マップの経路 (system/waypoint/<mapId>.bin, loaded with each map)
+		public WayPointManager wayPointManager = new WayPointManager();
+
+		/// <summary>
+		/// The player's other party members follow the leader (CharacterTraceDecision): straight
+		/// while nothing stands between, else along the route the map's waypoints give.
+		/// </summary>
+		private void FollowLeader(CharacterManager characterManager, Character leader)
+		{
+			if (Character.IsNullOrDestroy(leader))
+			{
+				return;
+			}
+			for (int i = 0; i < characterManager.GetCharacterCount(); i++)
+			{
+				Character character = characterManager.GetCharacterByIndex(i);
+				if (character != leader && character.IsMy && character.moveDecision == null && !Character.IsNullOrDestroy(character))
+				{
+					character.moveDecision = new CharacterTraceDecision(character, leader, CharacterTraceDecision.trackLength, wayPointManager, mapManager);
+				}
 			}
 		}
 
