@@ -267,6 +267,7 @@ namespace Briletro
 		public void Destroy()
 		{
 			DestroyMenuTitle();
+			emotionController.Destroy();
 			if (_modeScene != null)
 			{
 				_modeScene.Destroy();
@@ -378,6 +379,8 @@ namespace Briletro
 			mapManager.Load(mapId, GlobalData.masterDatas.masterMapData);
 			mapScriptPlayer.Load(mapId);
 			fieldContext.mapObjectResource.Load(mapId, GlobalData.masterDatas);
+			pvpManager.Load(mapManager);
+			wayPointManager.LoadFile(mapId.ToString());
 			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
 			{
 				if (data.triggerType != MapTriggerType.Map)
@@ -404,6 +407,7 @@ namespace Briletro
 			if (characterManager != null)
 			{
 				characterManager.Update(UnityEngine.Time.deltaTime);
+				UpdateEmotionAndPvP(characterManager);
 				if (_state == FieldState.WalkNormal)
 				{
 					fieldContext.triggerManager.Update(characterManager.GetLeaderCharacter());
@@ -601,6 +605,142 @@ namespace Briletro
 				UnityEngine.Vector3 position = data.position;
 				fieldContext.actionPointManager.CreateTreasureHunt(data.id, ref position, data.rotationY, fieldContext.messageResource.treasureHuntMessage.GetMessage(1001), point => sceneDirector.TransitionTreasureHuntRewardMode(point));
 			}
+		}
+	}
+
+	// ---- models: emotions, chat lines with commands, the duel area ----
+	public partial class FieldMain
+	{
+		//! エモーション (the scripts of the emotions the characters play)
+		public EmotionController emotionController = new EmotionController();
+
+		private PvPManager _pvpManager;
+
+		//! 決闘エリア (its flags are loaded with each map)
+		public PvPManager pvpManager
+		{
+			get
+			{
+				if (_pvpManager == null)
+				{
+					_pvpManager = new PvPManager(fieldContext);
+				}
+				return _pvpManager;
+			}
+		}
+
+		/// <summary>
+		/// Each frame: the emotion scripts run on, and a duel's win motion is played when it can be.
+		/// </summary>
+		private void UpdateEmotionAndPvP(CharacterManager characterManager)
+		{
+			Character leader = characterManager.GetLeaderCharacter();
+			LoadLeaderModel(leader);
+			_modelLoader.Update();
+			FollowLeader(characterManager, leader);
+			emotionController.Update(UnityEngine.Time.deltaTime, characterManager);
+			if (_pvpManager != null && _pvpManager.NeedsUpdate() && GetLeaderCharacter() != null)
+			{
+				_pvpManager.Update(this);
+			}
+		}
+
+		//! マップの経路 (system/waypoint/<mapId>.bin, loaded with each map)
+		public WayPointManager wayPointManager = new WayPointManager();
+
+		/// <summary>
+		/// The player's other party members follow the leader (CharacterTraceDecision): straight
+		/// while nothing stands between, else along the route the map's waypoints give.
+		/// </summary>
+		private void FollowLeader(CharacterManager characterManager, Character leader)
+		{
+			if (Character.IsNullOrDestroy(leader))
+			{
+				return;
+			}
+			for (int i = 0; i < characterManager.GetCharacterCount(); i++)
+			{
+				Character character = characterManager.GetCharacterByIndex(i);
+				if (character != leader && character.IsMy && character.moveDecision == null && !Character.IsNullOrDestroy(character))
+				{
+					character.moveDecision = new CharacterTraceDecision(character, leader, CharacterTraceDecision.trackLength, wayPointManager, mapManager);
+				}
+			}
+		}
+
+		//! モデルを読み始めたキャラクター (the leader's model is asked for once)
+		private Character _modelRequested;
+		//! フィールドのキャラクターのモデルを読む (apart from the menus' loader, fieldContext.characterLoader)
+		private CharacterLoader _modelLoader = new CharacterLoader();
+
+		/// <summary>
+		/// The player's leader is loaded as a human through the field's own character loader
+		/// (LoadHumanCommand: the skeleton, the body parts of its look dressed through HumanCustom,
+		/// the common motions of its gender): its look is the save's, with the equipment shown.
+		/// </summary>
+		private void LoadLeaderModel(Character leader)
+		{
+			if (Character.IsNullOrDestroy(leader) || leader == _modelRequested || leader.IsModelReady())
+			{
+				return;
+			}
+			_modelRequested = leader;
+			SaveData saveData = GlobalData.saveData;
+			CharacterData data = saveData.GetCharacterData(leader.NetworkId);
+			if (data != null)
+			{
+				new UpdateAvatar().UpdateHumanAvatarByCharacter(leader, true, saveData, GlobalData.userData);
+			}
+			HumanAvatarData avatar = data != null ? data.humanAvatar : new HumanAvatarData();
+			leader.avatarData = new CharacterCoordinateAvatarData(leader.NetworkId, avatar, new CoordinateData { humanAvatar = avatar });
+			string genderFolder = avatar.gender == GenderType.Female ? "f" : "m";
+			_modelLoader.Add(new LoadHumanCommand(leader, avatar, "pc/skeleton", "pc/" + genderFolder, _modelLoader, mapManager, GlobalData.masterDatas, saveData));
+		}
+
+		/// <summary>
+		/// A chat line said on the field, by name (null: the player's own leader). An emotion's
+		/// command ("/..." of the emotion master) makes the speaker play it instead of being a line;
+		/// a duel winner's line ("/pvp_win" and its text) shows its text. The line goes to the chat log.
+		/// </summary>
+		public void AddChatDataForOPC(long msgId, string name, string message, ChatType chatType, bool isStamp, int stampId, float talkTime)
+		{
+			string pvpWinText = TextUtil.TextCommandAnalysisForPvPWin(message);
+			if (pvpWinText != null)
+			{
+				message = pvpWinText;
+			}
+			else
+			{
+				EmotionData emotionData = TextUtil.TextCommandAnalysisForEmotion(message, GlobalData.masterEmotionData);
+				if (emotionData != null)
+				{
+					Character speaker = GetChatSpeaker(name);
+					if (!Character.IsNullOrDestroy(speaker))
+					{
+						emotionController.StartEmotion(speaker, emotionData, GlobalData.masterDatas.masterEmotionScriptData);
+					}
+					return;
+				}
+			}
+			fieldContext.uiLogWindowController.AddMessage(msgId, message, chatType, ChatCategory.None, isStamp, stampId, talkTime);
+		}
+
+		private Character GetChatSpeaker(string name)
+		{
+			if (name == null)
+			{
+				return GetLeaderCharacter();
+			}
+			CharacterManager characterManager = fieldContext.characterManager;
+			for (int i = 0; i < characterManager.GetCharacterCount(); i++)
+			{
+				Character character = characterManager.GetCharacterByIndex(i);
+				if (!Character.IsNullOrDestroy(character) && character.GetDisplayName() == name)
+				{
+					return character;
+				}
+			}
+			return null;
 		}
 	}
 }

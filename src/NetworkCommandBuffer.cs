@@ -467,5 +467,13 @@ namespace Briletro
 		{
 			Send(new DeliveryBoxReq(RequestCode.TakeAllDeliveryBox, 0));
 		}
+
+		//--- models: chat (the duel winner's line) ---
+
+		//! targetId: the one spoken to (0: everyone near).
+		public void SendChat(ChatType chatType, string message, int targetId)
+		{
+			Send(new ChatReq(chatType, message, targetId));
+		}
 	}
 }

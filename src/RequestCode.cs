@@ -101,5 +101,7 @@ namespace Briletro
 		// housing (30-35): the room book's rooms, saving an edited room.
 		HousingRoomsData = 30,
 		HousingFixEditRoom = 31,
+		// models (170-175)
+		Chat = 170,
 	}
 }
