@@ -192,9 +192,9 @@ namespace Briletro.Tests
 				Frames(3, field.Update);
 				Assert.Equal(FieldState.WalkNormal, field.GetState());
 
-				// Map 1's treasure hunt point (its trigger 10), activated as the target menu's entry does:
+				// Map 2's treasure hunt point (its trigger 10), activated as the target menu's entry does:
 				// the server names the trade (500 gold), the player takes it, the server hands it over.
-				field.LoadMap(1);
+				field.LoadMap(2);
 				MapActionPoint treasure = context.actionPointManager.treasureHunts.GetById(10);
 				treasure.OnActivate();
 				Assert.Equal(FieldState.TreasureHuntRewardMode, field.GetState());
