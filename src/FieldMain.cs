@@ -108,6 +108,7 @@ namespace Briletro
 			UIGlobal.uiManager.instantiateAndAdd(fieldContext.uiField);
 			_sideMainMenu = new ImproveSidePanelMainMenu(this, fieldContext.uiField, fieldContext.messageResource);
 			_sideMainMenu.Open(fieldContext.uiField.uiImproveSidePanel);
+			CreateTouchPanel();
 			StartPresence();
 			_state = FieldState.WalkStart;
 		}
@@ -195,6 +196,7 @@ namespace Briletro
 				netField.Update(_modeScene);
 			}
 			UpdatePresence();
+			UpdateLeaderInput();
 			UpdateWorld();
 			switch (_state)
 			{
@@ -267,6 +269,7 @@ namespace Briletro
 		public void Destroy()
 		{
 			DestroyMenuTitle();
+			DestroyTouchPanel();
 			emotionController.Destroy();
 			if (_modeScene != null)
 			{
@@ -741,6 +744,65 @@ namespace Briletro
 				}
 			}
 			return null;
+		}
+	}
+
+	//--- input: the player's touch panel walks the leader ---
+	public partial class FieldMain
+	{
+		//! The player's input for the leader, fed by the field's touch panel.
+		public CharacterInput characterInput = new CharacterInput();
+
+		private LegacyUISettingManagerInLoadingTouchPanel _touchPanel;
+
+		/// <summary>
+		/// The touch panel lies over the field canvas, behind the field's UI: a drag begun on its
+		/// left half is the leader's stick, on its right half the camera's (CharacterInput).
+		/// </summary>
+		private void CreateTouchPanel()
+		{
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD);
+			UnityEngine.GameObject panel = new UnityEngine.GameObject("TouchPanel", typeof(UnityEngine.RectTransform));
+			panel.transform.SetParent(canvas.canvasTransform, false);
+			((UnityEngine.RectTransform)panel.transform).sizeDelta = new UnityEngine.Vector2(canvas.getWidth(), canvas.getHeight());
+			_touchPanel = panel.AddComponent<LegacyUISettingManagerInLoadingTouchPanel>();
+			_touchPanel.inputController = characterInput;
+			fieldContext.canvasOrientation.didChangeNotification += _touchPanel.Resize;
+			_touchPanel.Resize(fieldContext.canvasOrientation);
+		}
+
+		private void DestroyTouchPanel()
+		{
+			if (_touchPanel != null)
+			{
+				fieldContext.canvasOrientation.didChangeNotification -= _touchPanel.Resize;
+				UnityEngine.Object.Destroy(_touchPanel.gameObject);
+				_touchPanel = null;
+			}
+		}
+
+		/// <summary>
+		/// While the field walks, the player's input is the leader's move decision
+		/// (SettingManagerInLoadingInput); in a mode the input is off and the leader is left to it.
+		/// </summary>
+		private void UpdateLeaderInput()
+		{
+			Character leader = GetLeaderCharacter();
+			if (Character.IsNullOrDestroy(leader))
+			{
+				return;
+			}
+			if (_state == FieldState.WalkNormal && leader.moveDecision == null)
+			{
+				characterInput.SetEnabled(true);
+				leader.moveDecision = new SettingManagerInLoadingInput(leader, characterInput);
+			}
+			else if (_state != FieldState.WalkNormal && leader.moveDecision is SettingManagerInLoadingInput)
+			{
+				characterInput.SetEnabled(false);
+				leader.moveDecision.Finalization();
+				leader.moveDecision = null;
+			}
 		}
 	}
 }

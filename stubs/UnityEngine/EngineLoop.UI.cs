@@ -4,6 +4,7 @@
 //   EngineLoop.ClickAt(screenPoint)  the same on the topmost raycast-target Graphic under a screen point
 //   EngineLoop.PointerDown(go) / PointerUp()   the two halves, to hold a press across frames
 //   EngineLoop.Drag(go, delta)       begin-drag, drag by delta (screen pixels), end-drag
+//   EngineLoop.DragHold(go, point, delta)   press at a screen point and drag, held until PointerUp()
 //   EngineLoop.rootObjects           the live root GameObjects (to print what the screen shows)
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -93,7 +94,14 @@ namespace UnityEngine
 		/// <summary>Presses on target, drags by delta screen pixels (in one move) and releases; no click follows.</summary>
 		public static void Drag(GameObject target, Vector2 delta)
 		{
-			PointerDown(target);
+			DragHold(target, ScreenPointOf(target), delta);
+			PointerUp();
+		}
+
+		/// <summary>Presses on target at a screen point and drags by delta; the finger stays down until PointerUp.</summary>
+		public static void DragHold(GameObject target, Vector2 position, Vector2 delta)
+		{
+			PointerDown(target, position);
 			PointerEventData data = s_press;
 			data.eligibleForClick = false;
 			if (data.pointerDrag != null)
@@ -104,7 +112,6 @@ namespace UnityEngine
 				data.delta = delta;
 				ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
 			}
-			PointerUp();
 		}
 	}
 }

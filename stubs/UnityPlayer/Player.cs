@@ -14,6 +14,11 @@
 //   touch PATH   the same, plus a one-frame touch on Input at the object's screen point
 //   tap X Y      a touch at a screen point, clicking the topmost UI object there (EngineLoop.ClickAt)
 //   drag PATH DX DY   press on PATH, drag by DX DY screen pixels, release (EngineLoop.Drag)
+//   hold PATH X Y DX DY FRAMES   press on PATH at the screen point X Y, drag by DX DY and keep the finger
+//                there for FRAMES frames (this one the first), then release (EngineLoop.DragHold): the
+//                field's touch panel (UICanvasRoot/UICanvas0/TouchPanel) takes a drag begun on the left
+//                half of the screen (1280x720) as the leader's stick, full at 100 pixels (DX right, DY
+//                up); a later press (click, tap, drag, hold) releases it first
 //   key NAME     a KeyCode held for that frame (Input.GetKeyDown is true in it)
 //   dump         after the frame: every active object with the texts it shows ([click]: takes a click)
 //   quit         Application.Quit()
@@ -62,12 +67,14 @@ namespace UnityPlayer
 			entry.AddComponent<Briletro.GameMain>();
 
 			var heldKeys = new List<KeyCode>();
+			int releaseFrame = 0;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
 			int frame = 0;
 			while (!EngineLoop.quitRequested && (frames < 0 || frame < frames))
 			{
 				frame++;
 				bool dump = false;
+				if (frame == releaseFrame) EngineLoop.PointerUp();
 				foreach (ScriptLine line in script)
 				{
 					if (line.frame != frame) continue;
@@ -86,6 +93,17 @@ namespace UnityPlayer
 						GameObject dragged = Find(string.Join(" ", pd, 0, pd.Length - 2), frame, output);
 						if (dragged != null)
 							EngineLoop.Drag(dragged, new Vector2(float.Parse(pd[pd.Length - 2], CultureInfo.InvariantCulture), float.Parse(pd[pd.Length - 1], CultureInfo.InvariantCulture)));
+						break;
+					case "hold":
+						string[] ph = line.argument.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+						GameObject held = Find(string.Join(" ", ph, 0, ph.Length - 5), frame, output);
+						float[] hv = new float[5];
+						for (int i = 0; i < 5; i++) hv[i] = float.Parse(ph[ph.Length - 5 + i], CultureInfo.InvariantCulture);
+						if (held != null)
+						{
+							EngineLoop.DragHold(held, new Vector2(hv[0], hv[1]), new Vector2(hv[2], hv[3]));
+							releaseFrame = frame + (int)hv[4];
+						}
 						break;
 					case "key":
 						KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), line.argument, true);

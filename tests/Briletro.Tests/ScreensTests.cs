@@ -68,17 +68,16 @@ namespace Briletro.Tests
 				var context = new FieldContext();
 				var field = new FieldMain(context);
 				field.Start();
-				Character leader = field.GetLeaderCharacter();
 				field.LoadMap(1);
 				Action step = () => { field.Update(); ScriptManager.Update(); };
 
-				// The leader runs into map 1's trigger 2, whose script asks.
-				leader.SetNextPosition(new Vector3(-5f, 0f, 0f));
-				leader.SetNextMotion(CharacterMotionStateType.Run);
+				// The stick (a drag on the field's touch panel, held) runs the leader into map 1's trigger 2, whose script asks.
+				EngineLoop.DragHold(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.Find("TouchPanel").gameObject, new Vector2(320f, 360f), new Vector2(-100f, 0f));
 				for (int i = 0; i < 60 && field.GetState() != FieldState.SelectChoiceMode; i++) {
 					Frames(1, step);
 				}
 				Assert.Equal(FieldState.SelectChoiceMode, field.GetState());
+				EngineLoop.PointerUp();
 
 				Click(Shown("はい"));
 				Frames(30, step);

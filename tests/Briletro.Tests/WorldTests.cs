@@ -74,7 +74,7 @@ namespace Briletro.Tests
 		}
 	
 		[Fact]
-		public void LeaderRunningIntoTheMapTriggerRunsTheMapScript()
+		public void TheStickRunsTheLeaderIntoTheMapTriggerWhichRunsTheMapScript()
 		{
 			ResourceManager.Initialize();
 			ScriptManager.Initialize();
@@ -90,8 +90,9 @@ namespace Briletro.Tests
 				Assert.Equal(1, field.mapManager.mapId);
 				Assert.NotNull(context.triggerManager.GetByIdWithType(1, MapTriggerType.Map));
 
-				leader.SetNextPosition(new Vector3(5f, 0f, 0f));
-				leader.SetNextMotion(CharacterMotionStateType.Run);
+				// The stick: a drag on the left half of the field's touch panel, 100 pixels right, held.
+				GameObject panel = UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.FIELD).canvasTransform.Find("TouchPanel").gameObject;
+				EngineLoop.DragHold(panel, new Vector2(320f, 360f), new Vector2(100f, 0f));
 				bool ran = false;
 				for (int i = 0; i < 60 && !ran; i++)
 				{
@@ -103,6 +104,7 @@ namespace Briletro.Tests
 				}
 				Assert.True(ran);
 				Assert.True(Vector3.Distance(leader.Position, new Vector3(5f, 0f, 0f)) <= 1f);
+				EngineLoop.PointerUp();
 
 				// The script waits a second, then ends.
 				for (int i = 0; i < 60 && field.mapScriptPlayer.IsRun(); i++)
