@@ -57,5 +57,25 @@ namespace Briletro
 			popup.setDefaultPosition();
 			_generalParameter.housingMenu.popupWindow = popup;
 		}
+
+		/// <summary>
+		/// The answer of the housing menu's popup once it is given (the popup goes), else -1.
+		/// </summary>
+		protected int TakePopupAnswer()
+		{
+			UIPopupWindow popupWindow = _generalParameter.housingMenu.popupWindow;
+			if (popupWindow == null)
+			{
+				return -1;
+			}
+			int res = popupWindow.getResult();
+			if (res == -1)
+			{
+				return -1;
+			}
+			popupWindow.setDestroyImmediately();
+			_generalParameter.housingMenu.popupWindow = null;
+			return res;
+		}
 	}
 }

@@ -20,18 +20,11 @@ namespace Briletro
 
 		public override void Update()
 		{
-			UIPopupWindow popupWindow = _generalParameter.housingMenu.popupWindow;
-			if (popupWindow == null)
-			{
-				return;
-			}
-			int res = popupWindow.getResult();
+			int res = TakePopupAnswer();
 			if (res == -1)
 			{
 				return;
 			}
-			popupWindow.setDestroyImmediately();
-			_generalParameter.housingMenu.popupWindow = null;
 			if (res != 1)
 			{
 				_stateOwner.ChangeState(HousingStateManager.EditStateId.WalkThrow);
