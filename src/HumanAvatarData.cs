@@ -131,9 +131,10 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// Takes every field from a received packet. A hair layer the packet does not carry (only
-		/// HumanAvatarPacket3 sends them) keeps the id of its bodyParts slot and takes the main
-		/// hair's adjusts and colours. Arrays the packet leaves out come as empty or default.
+		/// Takes every field from a received packet. Its bodyParts list is in the packet's own slot
+		/// order (HumanAvatarPacket.BodyPartsType: no hair layers); a hair layer the packet does not
+		/// carry (only HumanAvatarPacket3 sends them) has none and takes the main hair's adjusts and
+		/// colours. Arrays the packet leaves out come as empty or default.
 		/// </summary>
 		public void FromPacket(HumanAvatarPacket packet)
 		{
@@ -142,7 +143,10 @@ namespace Briletro
 
 			int[] bodyParts = packet.bodyParts ?? new int[0];
 			for (int i = 0; i < (int)BodyPartsType.Max; i++) {
-				SetBodyPartsId((BodyPartsType)i, i < bodyParts.Length ? bodyParts[i] : 0);
+				SetBodyPartsId((BodyPartsType)i, 0);
+			}
+			for (int i = 0; i < bodyParts.Length && i < (int)HumanAvatarPacket.BodyPartsType.Max; i++) {
+				SetBodyPartsId(ToBodyPartsType((HumanAvatarPacket.BodyPartsType)i), bodyParts[i]);
 			}
 
 			skinColor = IntToColor(packet.skinColor);
@@ -225,9 +229,9 @@ namespace Briletro
 			packet.gender = gender;
 			packet.VoiceType = voiceType;
 
-			packet.bodyParts = new int[(int)BodyPartsType.Max];
+			packet.bodyParts = new int[(int)HumanAvatarPacket.BodyPartsType.Max];
 			for (int i = 0; i < packet.bodyParts.Length; i++) {
-				packet.bodyParts[i] = GetBodyPartsId((BodyPartsType)i);
+				packet.bodyParts[i] = GetBodyPartsId(ToBodyPartsType((HumanAvatarPacket.BodyPartsType)i));
 			}
 
 			packet.skinColor = ColorToInt(skinColor);
@@ -284,6 +288,14 @@ namespace Briletro
 
 		////////////////////////////////////////////////////////////////////
 		// 変換
+
+		/// <summary>
+		/// A slot of the packet's bodyParts list as the model's slot of the same name.
+		/// </summary>
+		private static BodyPartsType ToBodyPartsType(HumanAvatarPacket.BodyPartsType slot)
+		{
+			return (BodyPartsType)System.Enum.Parse(typeof(BodyPartsType), slot.ToString());
+		}
 
 		/// <summary>
 		/// A colour travels as one int, its RGBA bytes from the highest byte down

@@ -115,12 +115,13 @@ namespace Briletro
 		}
 
 		/// <summary>
-		/// The mesh and textures at these indices; a missing mesh is a blank placeholder model.
+		/// The mesh and textures at these indices; a missing mesh, or a blank one (a shipped
+		/// placeholder file: an empty object), is a blank placeholder model.
 		/// </summary>
 		protected ModelResource GetModelResource(int meshIndex, int texIndex, int utilityTexIndex)
 		{
 			IResource mesh = GetLoaded(meshIndex);
-			if (mesh == null || !(mesh.GetResource() is GameObject)) {
+			if (mesh == null || !(mesh.GetResource() is GameObject meshObject) || meshObject.transform.childCount == 0) {
 				mesh = new PlaceholderResource(_filenames[meshIndex] ?? "model");
 			}
 			return new ModelResource(mesh, texIndex >= 0 ? GetLoaded(texIndex) : null, utilityTexIndex >= 0 ? GetLoaded(utilityTexIndex) : null);

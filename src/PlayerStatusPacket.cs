@@ -3,7 +3,8 @@ namespace Briletro
 	/// <summary>
 	/// Status of one character of the player's party (StatusEvent): its id and name, job, level and
 	/// experience, and what it has equipped (main, sub and avatar slots, item unique ids indexed by
-	/// EquipsIndex, 0 = empty). SaveData.OnRecvStatusEvent keeps it as the party's CharacterData.
+	/// EquipsIndex, 0 = empty) and its look (HumanAvatarPacket, as NpcPcEvent carries it). SaveData.OnRecvStatusEvent
+	/// keeps it as the party's CharacterData.
 	/// Codes are numbered per packet, as in JobListParameter. Write sends an empty record.
 	/// </summary>
 	public class PlayerStatusPacket : ParameterPacketBase
@@ -16,6 +17,7 @@ namespace Briletro
 		public long[] equips;
 		public long[] subEquips;
 		public long[] avatars;
+		public HumanAvatarPacket humanAvatar;
 
 		public PlayerStatusPacket() { }
 
@@ -35,6 +37,7 @@ namespace Briletro
 					case 44: equips = reader.ReadLongArray(); break;
 					case 45: subEquips = reader.ReadLongArray(); break;
 					case 46: avatars = reader.ReadLongArray(); break;
+					case ParameterCode.HumanAvatarPacket: humanAvatar = reader.ReadParameterPacket<HumanAvatarPacket>(); break;
 					default: reader.SkipParameter(); break;
 				}
 			}

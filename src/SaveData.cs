@@ -225,6 +225,10 @@ namespace Briletro
 				SetEquips(data.status.equipData, member.equips);
 				SetEquips(data.status.subEquipData, member.subEquips);
 				SetEquips(data.status.avatarData, member.avatars);
+				if (member.humanAvatar != null)
+				{
+					data.humanAvatar.FromPacket(member.humanAvatar);
+				}
 				datas.Add(data);
 				partyMemberIds.Add(data.id);
 			}

@@ -117,6 +117,39 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void TheFieldDressesItsLeaderInTheLookThePartyStatusBrings()
+		{
+			GameMainSingleton.UseInactive();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+			var field = new FieldMain(new FieldContext());
+			field.Start();
+			// The look in the packet's slot order (face, hair, top, ...): face 1 and hair 100 of the
+			// shipped avatar masters, whose models are blank placeholder files.
+			var look = new HumanAvatarPacket { bodyParts = new[] { 1, 100, 22, 0, 0, 0, 0 } };
+			var party = new StatusEvent { playerStatuses = new[] { new PlayerStatusPacket { characterId = 1001, name = "Ritsu", humanAvatar = look } } };
+			Assert.True(FieldNetwork.HandTo(GlobalData.saveData, party));
+			Assert.True(FieldNetwork.HandTo(field.fieldContext.characterManager, party));
+			HumanAvatarData avatar = GlobalData.saveData.GetCharacterData(1001).humanAvatar;
+			Assert.Equal(22, avatar.topId);
+			Assert.Equal(0, avatar.frontHairId);
+
+			Character leader = field.GetLeaderCharacter();
+			for (int i = 0; i < 20 && !leader.IsModelReady(); i++) {
+				EngineLoop.Frame();
+				ResourceManager.Update();
+				field.Update();
+			}
+			Assert.True(leader.IsModelReady());
+			ModelObject model = leader.modelObject;
+			Assert.Same(model.GetMeshGroup(), model.GetBodyParts(BodyPartsType.Face).transform.parent);
+			Assert.Same(model.GetMeshGroup(), model.GetBodyParts(BodyPartsType.Hair).transform.parent);
+			// The top is the equipment's (none worn here), not the look's.
+			Assert.Null(model.GetBodyParts(BodyPartsType.Top));
+			field.Destroy();
+		}
+
+		[Fact]
 		public void AFullSetTopTakesOffTheBottomHeadAndHairButKeepsTheFace()
 		{
 			var masters = Masters();
