@@ -384,6 +384,7 @@ namespace Briletro
 			fieldContext.mapObjectResource.Load(mapId, GlobalData.masterDatas);
 			pvpManager.Load(mapManager);
 			wayPointManager.LoadFile(mapId.ToString());
+			LoadMapWalls(mapId);
 			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
 			{
 				if (data.triggerType != MapTriggerType.Map)
@@ -802,6 +803,52 @@ namespace Briletro
 				characterInput.SetEnabled(false);
 				leader.moveDecision.Finalization();
 				leader.moveDecision = null;
+			}
+		}
+	}
+
+	//--- look: the map's walls, what stands between characters ---
+	public partial class FieldMain
+	{
+		//! The present map's walls (map/<mapId>/wall).
+		private System.Collections.Generic.List<UnityEngine.GameObject> _mapWalls = new System.Collections.Generic.List<UnityEngine.GameObject>();
+
+		/// <summary>
+		/// The present map's walls: boxes on the wall layer (LayerNumber.Wall), which a follower's
+		/// trace (CharacterTraceDecision) and the waypoint route (WayPointManager) sphere-cast
+		/// against. map/&lt;mapId&gt;/wall: the layout of the map tables, each record its id, centre
+		/// and size (3 floats each); none when the map has no table.
+		/// </summary>
+		private void LoadMapWalls(int mapId)
+		{
+			foreach (UnityEngine.GameObject wall in _mapWalls)
+			{
+				UnityEngine.Object.Destroy(wall);
+			}
+			_mapWalls.Clear();
+			UnityEngine.TextAsset asset = UnityEngine.Resources.Load("map/" + mapId + "/wall") as UnityEngine.TextAsset;
+			if (asset == null)
+			{
+				return;
+			}
+			ByteArrayInputStream stream = new ByteArrayInputStream(asset.bytes);
+			stream.ReadInt();
+			if (stream.ReadInt() != 1)
+			{
+				return;
+			}
+			int count = stream.ReadInt();
+			for (int i = 0; i < count; i++)
+			{
+				UnityEngine.GameObject wall = new UnityEngine.GameObject("wall" + stream.ReadInt());
+				wall.layer = LayerNumber.Wall;
+				UnityEngine.Vector3 centre;
+				UnityEngine.Vector3 size;
+				stream.ReadVector3(out centre);
+				stream.ReadVector3(out size);
+				wall.transform.position = centre;
+				wall.AddComponent<UnityEngine.BoxCollider>().size = size;
+				_mapWalls.Add(wall);
 			}
 		}
 	}

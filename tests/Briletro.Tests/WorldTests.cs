@@ -168,6 +168,40 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void OnMap1APartyMemberFollowsTheLeaderRoundTheMapsWallByItsWaypoints()
+		{
+			ResourceManager.Initialize();
+			try
+			{
+				var context = new FieldContext();
+				var field = new FieldMain(context);
+				field.Start();
+				// map/1/wall stands at x 3..3.4, z -2..2; system/waypoint/1.bin goes round its end at z 3.
+				field.LoadMap(1);
+				Character leader = field.GetLeaderCharacter();
+				leader.Position = new Vector3(5f, 0f, 0f);
+				var member = new Character("Mio");
+				member.IsMy = true;
+				context.characterManager.AddCharacter(member);
+
+				float maxZ = 0f;
+				for (int i = 0; i < 200; i++)
+				{
+					EngineLoop.Frame();
+					ResourceManager.Update();
+					field.Update();
+					maxZ = Mathf.Max(maxZ, member.Position.z);
+				}
+				Assert.True(maxZ > 2.5f);
+				Assert.True(Vector3.Distance(member.Position, leader.Position) <= CharacterTraceDecision.trackLength + 0.5f);
+			}
+			finally
+			{
+				ResourceManager.Terminate();
+			}
+		}
+
+		[Fact]
 		public void TheDuelReturnPointComesBackOnlyOnTheDuelMap()
 		{
 			var pvp = new PvPManager(new FieldContext());
