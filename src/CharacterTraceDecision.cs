@@ -169,7 +169,6 @@ namespace Briletro
         routeSearchFlag = wayPointManager.GetRoute( character.Position + Vector3.up, target.Position + Vector3.up, character.GetBodySizeAtScale(), out routeList );
         if ( routeSearchFlag )
         {
-          Debug.Log( character.GetDisplayName() + ": route " + string.Join( " ", routeList ) );
           SetNextRoute();
           character.SetNextMotion( CharacterMotionStateType.Run );
           return true;

@@ -20,7 +20,8 @@
 //                half of the screen (1280x720) as the leader's stick, full at 100 pixels (DX right, DY
 //                up); a later press (click, tap, drag, hold) releases it first
 //   key NAME     a KeyCode held for that frame (Input.GetKeyDown is true in it)
-//   dump         after the frame: every active object with the texts it shows ([click]: takes a click)
+//   dump         after the frame: every active object with the texts it shows ([click]: takes a click;
+//                a root object of the world off the origin: where it stands)
 //   quit         Application.Quit()
 // Input is delivered before its frame runs; a dump is printed after it.
 using System;
@@ -228,6 +229,8 @@ namespace UnityPlayer
 					if (!string.IsNullOrEmpty(value)) line += "  \"" + value.Replace("\n", "\\n") + "\"";
 				}
 			}
+			// A root object of the world (no UI) shows where it stands.
+			if (depth == 0 && go.GetComponent<RectTransform>() == null && go.transform.position != Vector3.zero) line += " at " + go.transform.position;
 			output.WriteLine(line);
 			foreach (Transform child in go.transform) DumpObject(child.gameObject, depth + 1, output);
 		}
