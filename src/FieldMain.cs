@@ -398,6 +398,7 @@ namespace Briletro
 				fieldContext.triggerManager.Add(trigger);
 			}
 			LoadTreasureHuntPoints();
+			LoadDropChestPoints();
 		}
 
 		/// <summary>
@@ -802,6 +803,32 @@ namespace Briletro
 				characterInput.SetEnabled(false);
 				leader.moveDecision.Finalization();
 				leader.moveDecision = null;
+			}
+		}
+	}
+
+	//--- chest: the map's chests ---
+	public partial class FieldMain
+	{
+		/// <summary>
+		/// The map's ActionPoint triggers are its chests (MapActionPointManager.dropChests), each under
+		/// its trigger's id, which is the chest's trade id. Activating one (the target menu's entry)
+		/// opens it and asks the server what it holds; the server's TradeEvent enters TradeMenuMode
+		/// (FieldSceneDirector.OnRecvTradeEvent), whose はい takes it (DropChestInventory).
+		/// </summary>
+		private void LoadDropChestPoints()
+		{
+			fieldContext.actionPointManager.dropChests.Clear();
+			foreach (MapTriggerData data in fieldContext.mapObjectResource.masterTriggerData.records)
+			{
+				if (data.triggerType != MapTriggerType.ActionPoint)
+				{
+					continue;
+				}
+				MapActionPoint chest = new MapActionPoint(data.id, fieldContext.messageResource.fieldMessage.GetMessage(913), data.position);
+				chest.Rotation = UnityEngine.Quaternion.Euler(0f, data.rotationY, 0f);
+				chest.activateCallback = point => { point.PlayAnimation("open"); fieldContext.sendBuffer.SendDropChestTrade(point.objectId); };
+				fieldContext.actionPointManager.dropChests.Add(chest);
 			}
 		}
 	}

@@ -486,5 +486,24 @@ namespace Briletro
 			menu.Start(Context, new LegacyUICreator(), GlobalData.masterDatas);
 			return _field.ChangeMode(FieldState.HousingMenuMode, menu);
 		}
+
+		//--- chest: the trade menu ---
+
+		//! The server's trade for a chest, harvest or treasure the player opened (a chest asks with DropChestTrade).
+		public void OnRecvTradeEvent(TradeEvent packet)
+		{
+			if (packet.tradeType == TradeType.DropChest || packet.tradeType == TradeType.Harvest || packet.tradeType == TradeType.Treasure)
+			{
+				TransitionTradeMenuMode(packet);
+			}
+		}
+
+		//! 交換 (what the chest, harvest or treasure gives; はい takes it into the bag).
+		public bool TransitionTradeMenuMode(TradeEvent tradeData)
+		{
+			TradeMenuMain menu = new TradeMenuMain();
+			menu.Start(tradeData, Context.actionPointManager, Context, _field.partnerAction, GlobalData.masterDatas);
+			return _field.ChangeMode(FieldState.TradeMenuMode, menu);
+		}
 	}
 }

@@ -475,5 +475,13 @@ namespace Briletro
 		{
 			Send(new ChatReq(chatType, message, targetId));
 		}
+
+		//--- chest: the map's chests ---
+
+		//! 宝箱の中身を聞く; answered by TradeEvent (then SendDropChestInventory takes it).
+		public void SendDropChestTrade(int tradeId)
+		{
+			Send(new TradeIdReq(RequestCode.DropChestTrade, tradeId));
+		}
 	}
 }

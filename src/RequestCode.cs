@@ -103,5 +103,7 @@ namespace Briletro
 		HousingFixEditRoom = 31,
 		// models (170-175)
 		Chat = 170,
+		// chest: asks what a map chest holds (answered by TradeEvent; DropChestInventory takes it).
+		DropChestTrade = 126,
 	}
 }
