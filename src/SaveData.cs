@@ -482,5 +482,19 @@ namespace Briletro
 			statusSkill.currentSkillDeckIndex = packet.CurrentSkillDeckIndex;
 			statusSkill.maxSkillSetNum = packet.MaxSkillSetNum;
 		}
+
+		// ---- chest: the story's progress sets the global flags (the system menu's entries read them) ----
+
+		public void OnRecvStoryProgressEvent(StoryProgressEvent packet)
+		{
+			if (packet.storyProgress == null || packet.storyProgress.globalFlags == null)
+			{
+				return;
+			}
+			foreach (int index in packet.storyProgress.globalFlags)
+			{
+				SetBit(_globalFlags, index, true);
+			}
+		}
 	}
 }

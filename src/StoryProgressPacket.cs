@@ -1,11 +1,15 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Progress of the story (StoryProgressEvent). The files read none of its values yet, so Read
-	/// steps over every parameter and keeps the reader aligned; Write sends an empty record.
+	/// Progress of the story (StoryProgressEvent): the global flags it has set (code 0, their
+	/// numbers, GlobalFlag), which SaveData keeps. Read steps over the other parameters and keeps
+	/// the reader aligned; Write sends an empty record.
 	/// </summary>
 	public class StoryProgressPacket : ParameterPacketBase
 	{
+		//! chest: the numbers of the global flags set (GlobalFlag), or null.
+		public int[] globalFlags;
+
 		public StoryProgressPacket() { }
 
 		public override void Read(NetworkReader reader)
@@ -14,7 +18,11 @@ namespace Briletro
 			int parameterCount = reader.ReadParameterCount();
 			for (int i = 0; i < parameterCount; i++)
 			{
-				reader.ReadParameterCode();
+				if (reader.ReadParameterCode() == 0)
+				{
+					globalFlags = reader.ReadIntArray();
+					continue;
+				}
 				reader.SkipParameter();
 			}
 		}
