@@ -44,11 +44,6 @@ namespace Briletro
 			return _stateManager;
 		}
 
-		public LegacyUIHousingMenu GetMenu()
-		{
-			return _menu;
-		}
-
 		public void Update()
 		{
 			HousingManager housingManager = _context.housingManager;

@@ -22,11 +22,6 @@ namespace Briletro
 			_controller.StartOperation(new RoomingOpeStartEditing());
 		}
 
-		public RoomingEditController GetController()
-		{
-			return _controller;
-		}
-
 		public void Update()
 		{
 			_controller.Update();

@@ -24,7 +24,6 @@ namespace Briletro
 		LegacyUIRoomingLayoutPanel _layout;
 		LegacyUIRoomingEditSetting _setting;
 		HousingEditRoomParameter[] _rooms = new HousingEditRoomParameter[0];
-		HousingEditRoomParameter _selectedRoom;
 		bool _closed;
 
 		/// <summary>
@@ -80,17 +79,11 @@ namespace Briletro
 
 		void SelectRoom(HousingEditRoomParameter room)
 		{
-			_selectedRoom = room;
 			if (_setting == null)
 			{
 				_setting = new LegacyUIRoomingEditSetting(this, measure.settingWidth, measure.settingHeight, _canvas, _message, _uiCreator);
 			}
 			_setting.ApplyToUI(new RoomingEditData(room), _masterDatas);
-		}
-
-		public HousingEditRoomParameter GetSelectedRoom()
-		{
-			return _selectedRoom;
 		}
 
 		public void OnPointerUpContentItemFromSetting(object sender, LegacyUIRoomingViewItem item)

@@ -235,6 +235,7 @@ namespace Briletro
 			characterDatas = datas;
 			playerId = packet.playerStatuses[packet.LeaderIndex].characterId;
 			// The member beside the player is its partner (the skill and system menus ask for it).
+			partnerId = 0;
 			for (int i = 0; i < packet.playerStatuses.Length; i++)
 			{
 				if (i != packet.LeaderIndex)

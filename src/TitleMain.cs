@@ -187,7 +187,6 @@ namespace Briletro
 						FieldMain field = new FieldMain(fieldContext);
 						field.Start(_login.networkClient);
 						field.LoadMap(_mapId);
-						// What the server sent after the login reply is the field's to read.
 						// What the server sent after the login reply is the field's to read: the party's status
 						// fills the save's characters and brings them onto the field, the inventory the user's bag.
 						field.netField.AddReceiver(GlobalData.saveData);

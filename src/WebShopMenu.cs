@@ -241,11 +241,6 @@ namespace Briletro
 			_confirmText = text;
 		}
 
-		public string GetConfirmText()
-		{
-			return _confirmText;
-		}
-
 		/// <summary>
 		/// ゲームサーバーのガチャを引けるか: it is in the list, not sold out and not ended.
 		/// </summary>

@@ -188,13 +188,14 @@ namespace UnityPlayer
 			int nth = -1;
 			int open = name.LastIndexOf('[');
 			if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth)) name = name.Substring(0, open);
+			bool indexed = nth >= 0;
 			for (int i = 0; i < parent.childCount; i++)
 			{
 				Transform child = parent.GetChild(i);
 				if (child.name != name || !child.gameObject.activeInHierarchy) continue;
 				if (nth >= 0 && nth-- != 0) continue;
 				Transform found = FindActive(child, names, index + 1);
-				if (found != null) return found;
+				if (found != null || indexed) return found;
 			}
 			return null;
 		}

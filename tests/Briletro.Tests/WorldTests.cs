@@ -125,49 +125,6 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
-		public void FollowerBlockedByAWallTakesTheWayPointRoute()
-		{
-			// A wall at x 4.5..5.5, z -3..3 on layer 8 (in the trace mask 1792) stands between them.
-			var wall = new GameObject("wall");
-			wall.layer = 8;
-			wall.transform.position = new Vector3(5f, 0f, 0f);
-			wall.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 6f);
-
-			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			writer.Write(0);
-			writer.Write(1);
-			writer.Write(2);
-			foreach (var p in new[] { new Vector3(0f, 1f, 5f), new Vector3(10f, 1f, 5f) })
-			{
-				writer.Write(p.x); writer.Write(p.y); writer.Write(p.z);
-			}
-			writer.Write(1); writer.Write(1);
-			writer.Write(1); writer.Write(0);
-			var wayPoints = new WayPointManager();
-			Assert.True(wayPoints.LoadBinary(stream.ToArray()));
-			wayPoints.isLoad = true;
-
-			var target = new Character("target");
-			target.Position = new Vector3(10f, 0f, 0f);
-			var follower = new Character("follower");
-			var map = new MapManager();
-			map.mapId = 1;
-			follower.moveDecision = new CharacterTraceDecision(follower, target, CharacterTraceDecision.trackLength, wayPoints, map);
-
-			float maxZ = 0f;
-			for (int i = 0; i < 300 && follower.moveDecision != null; i++)
-			{
-				EngineLoop.Frame();
-				follower.UpdateMove(Time.deltaTime);
-				maxZ = Mathf.Max(maxZ, follower.Position.z);
-			}
-			// It went round the wall by the waypoints (z 5), not through it, and stopped near the target.
-			Assert.True(maxZ > 4f);
-			Assert.True(Vector3.Distance(follower.Position, target.Position) <= CharacterTraceDecision.trackLength + 0.5f);
-		}
-
-		[Fact]
 		public void OnMap1APartyMemberFollowsTheLeaderRoundTheMapsWallByItsWaypoints()
 		{
 			ResourceManager.Initialize();
