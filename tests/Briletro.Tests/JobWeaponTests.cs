@@ -57,10 +57,12 @@ namespace Briletro.Tests
 				var user = new UserData();
 				var master = new MasterDatas();
 				Assert.True(master.Load());
-				var menu = new JobWeaponMenuMain();
-				menu.StartInQuestMode(context, context.messageResource, master, save, user, new GameConfigData(), new QuestManager(context.sendBuffer), new LegacyUICreator());
+				GlobalData.saveData = save;
+				GlobalData.userData = user;
+				GlobalData.masterDatas = master;
+				Assert.True(field.sceneDirector.TransitionJobWeaponQuestMode());
+				var menu = (JobWeaponMenuMain)field.GetModeScene();
 				Assert.True(save.GetPlayer().status.jobData.updateJobList);
-				Assert.True(field.ChangeMode(FieldState.JobWeaponMenuMode, menu));
 
 				// The stand-in's JobList reply clears the flag; the menu then builds its side panel
 				// and opens the job weapon quest list.

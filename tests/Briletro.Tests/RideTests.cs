@@ -77,9 +77,10 @@ namespace Briletro.Tests
 
 				var user = new UserData();
 				user.rideList.FromPacket(new CharacterRideEvent { RideList = new[] { new CharacterRideParameter { RideMasterId = 1, Level = 1, RideActive = true } } });
-				var rideStart = new RideStartMain();
-				rideStart.Start(context, new SaveData(), user);
-				Assert.True(field.ChangeMode(FieldState.RideStartMode, rideStart));
+				GlobalData.saveData = new SaveData();
+				GlobalData.userData = user;
+				Assert.True(field.sceneDirector.TransitionRideStartMode());
+				var rideStart = (RideStartMain)field.GetModeScene();
 
 				// The stand-in answers the start request with StartRiding / Success; the field hands it
 				// to the screen, which finishes, and the field returns to walking.
