@@ -4,6 +4,7 @@ using System.Threading;
 using Briletro;
 using Briletro.GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Briletro.Tests
@@ -88,6 +89,76 @@ namespace Briletro.Tests
 				Assert.True(rideStart.IsFinished());
 				Assert.Equal(FieldState.WalkNormal, field.GetState());
 				Assert.True(server.Answered >= 1);
+				client.Destroy();
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		//! The shown text that holds this line.
+		static Text Shown(string line)
+		{
+			return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, r => r.GetComponentsInChildren<Text>()), t => Array.IndexOf(t.text.Split('\n'), line) >= 0 && t.gameObject.activeInHierarchy);
+		}
+
+		static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+						return t.gameObject;
+			return null;
+		}
+
+		[Fact]
+		public void RideMenuSwitchesTheMountAndLimitBreaksOneOnTheServersReplies()
+		{
+			var server = StartServer();
+			try
+			{
+				var client = new NetworkClient();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
+				FieldMain field = StartField(context, client);
+				var master = new MasterDatas();
+				Assert.True(master.Load());
+				var save = new SaveData();
+				save.characterDatas.Add(new CharacterData());
+				var user = new UserData();
+				user.inventory.bag.items = new[] { new UniqueItemData { uniqueId = 5, itemId = 40001, stack = 5 } };	// Iron Ore
+				user.inventory.bag.itemNum = 1;
+				user.inventory.gold.money = 100000;
+
+				// Nothing in the files enters the ride menu: it is started here and takes the field's replies.
+				var menu = new RideMenuMain();
+				menu.Start(context, context.messageResource, new LegacyUICreator(), master, save, user);
+				field.netField.AddReceiver(menu);
+				Func<string, Text> frameUntil = text => { Poll(() => { Frame(field); menu.Update(); return Shown(text) != null; }); return Shown(text); };
+
+				// The stand-in's ride list; a tap selects Mountain Goat, a second presses its 切り替え, and the
+				// SetActive reply makes it the mount.
+				GameObject row = frameUntil("Mountain Goat  ランク2  Lv1 切り替え").transform.parent.gameObject;
+				EngineLoop.Click(row);
+				Frame(field); menu.Update();
+				EngineLoop.Click(row);
+				Assert.NotNull(frameUntil("Mountain Goat  ランク2  Lv1 装備中"));
+				Assert.NotNull(Shown("Plains Horse  ランク1  Lv1 切り替え"));
+
+				// 限界突破 of the first ride: its button, the confirmation, the trade window's はい, the server's reply.
+				EngineLoop.Click(Find("SideMenuButton2"));
+				Assert.NotNull(frameUntil("1000 Z"));	// its cost, beside Iron Ore ×3
+				Assert.NotNull(Shown("限界突破 0"));
+				for (int i = 0; i < 5; i++) { Frame(field); menu.Update(); }	// the info panel opens
+				EngineLoop.Click(Shown("限界突破する").transform.parent.gameObject);
+				Assert.NotNull(frameUntil("Plains Horseを限界突破しますか?"));	// its cost on the lines below
+				EngineLoop.Click(Find("PopupButton1"));
+				Assert.NotNull(frameUntil("- Iron Ore x3"));
+				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(Shown("はい").gameObject));
+				Assert.NotNull(frameUntil("Plains Horseの限界突破に成功しました"));
+				Assert.NotNull(Shown("限界突破 1"));
 				client.Destroy();
 			}
 			finally
