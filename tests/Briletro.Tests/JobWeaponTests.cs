@@ -4,13 +4,14 @@ using System.Threading;
 using Briletro;
 using Briletro.GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Briletro.Tests
 {
 	using Assert = Xunit.Assert;
 
-	// Job weapon menu: the rules its lists rest on.
+	// Job weapon menu: a weapon built through the menu, the quest mode, and the rules its lists rest on.
 	[Collection("Engine")]
 	public class JobWeaponTests : IDisposable
 	{
@@ -25,8 +26,7 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		[Fact]
-		public void QuestModeWaitsForTheServersJobListThenOpensTheQuestList()
+		static StandInServer StartServer()
 		{
 			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
 			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
@@ -34,23 +34,112 @@ namespace Briletro.Tests
 			var server = new StandInServer(settings);
 			File.Delete(settings);
 			server.Start();
+			return server;
+		}
+
+		static FieldMain StartField(NetworkClient client)
+		{
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (!client.peer.Connected && client.peer.IsConnect && DateTime.UtcNow < until) { client.peer.Receive(); Thread.Sleep(5); }
+			SoundManager.Initialize();
+			ResourceManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+			var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
+			var field = new FieldMain(context);
+			field.Start(client);
+			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
+			Frame(field);
+			return field;
+		}
+
+		// A frame, with what GameMain runs after the scene (the menu's money window); the test's GameMain never starts.
+		static void Frame(FieldMain field)
+		{
+			EngineLoop.Frame();
+			UIGlobal.uiManager.update();
+			field.Update();
+			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+		}
+
+		//! Frames until a shown text holds this line; that text, or null after ten seconds.
+		static Text FrameUntilShown(FieldMain field, string line)
+		{
+			Func<Text> shown = () => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, r => r.GetComponentsInChildren<Text>()), t => Array.IndexOf(t.text.Split('\n'), line) >= 0 && t.gameObject.activeInHierarchy);
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (shown() == null && DateTime.UtcNow < until) { Frame(field); Thread.Sleep(5); }
+			return shown();
+		}
+
+		static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+						return t.gameObject;
+			return null;
+		}
+
+		[Fact]
+		public void BuildsBronzeSwordAndTheListHoldsItWithTheServersNewAbility()
+		{
+			var server = StartServer();
 			try
 			{
 				var client = new NetworkClient();
 				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				var until = DateTime.UtcNow.AddSeconds(10);
-				while (!client.peer.Connected && client.peer.IsConnect && DateTime.UtcNow < until) { client.peer.Receive(); Thread.Sleep(5); }
+				FieldMain field = StartField(client);
+				var save = new SaveData();
+				save.characterDatas.Add(new CharacterData());
+				var user = new UserData();
+				user.inventory.bag.items = new[] { new UniqueItemData { uniqueId = 1, itemId = 21001, stack = 1, buildup = 1 }, new UniqueItemData { uniqueId = 5, itemId = 40001, stack = 5 } };	// Bronze Sword, Iron Ore
+				user.inventory.bag.itemNum = 2;
+				user.inventory.gold.money = 1000;
+				var master = new MasterDatas();
+				Assert.True(master.Load());
+				GlobalData.saveData = save;
+				GlobalData.userData = user;
+				GlobalData.masterDatas = master;
+				Assert.True(field.sceneDirector.TransitionJobWeaponMenuMode());
 
-				SoundManager.Initialize();
-				ResourceManager.Initialize();
-				UICanvasManager.getInstance().deleteAll();
-				UIGlobal.uiManager = new UIManager();
-				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
-				var field = new FieldMain(context);
-				field.Start(client);
-				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
-				Action frame = () => { EngineLoop.Frame(); UIGlobal.uiManager.update(); field.Update(); };
-				frame();
+				// After the stand-in's job list the build list holds Bronze Sword (Warrior's); its 進化 button
+				// opens the ability groups, a group's 選択 its abilities, the info panel's button the confirmation.
+				Transform row = FrameUntilShown(field, "Bronze Sword").transform.parent;
+				Assert.NotNull(FrameUntilShown(field, "TODO:Warrior専用武器"));
+				for (int i = 0; i < 30; i++) Frame(field);	// the list opens; its rows take presses after
+				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(row.GetChild(2).gameObject));
+				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(FrameUntilShown(field, "TODO:選択").gameObject));	// グループA
+				Assert.NotNull(FrameUntilShown(field, "TODO:グループA"));
+				EngineLoop.Click(Find("JobWeaponInfo").transform.Find("Button").gameObject);
+				Assert.NotNull(FrameUntilShown(field, "武器を進化させてアビリティを付与しますか？"));
+				EngineLoop.Click(Find("PopupButton1"));
+
+				// The JobWeapon reply: the result names the new ability; the listed weapon holds it.
+				Assert.NotNull(FrameUntilShown(field, "★2 : Sharpness+10"));
+				EngineLoop.Click(Find("PopupButton0"));
+				Assert.Same(row, FrameUntilShown(field, "Bronze Sword").transform.parent);
+				JobWeaponAbilityParameter ability = Assert.Single(user.inventory.bag.GetItemData(1).jobWeaponAbilities);
+				Assert.Equal(1, ability.abilityEffectId);
+				client.Destroy();
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void QuestModeWaitsForTheServersJobListThenOpensTheQuestList()
+		{
+			var server = StartServer();
+			try
+			{
+				var client = new NetworkClient();
+				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				FieldMain field = StartField(client);
+				FieldContext context = field.fieldContext;
+				Action frame = () => Frame(field);
 
 				var save = new SaveData();
 				save.characterDatas.Add(new CharacterData());
@@ -66,7 +155,7 @@ namespace Briletro.Tests
 
 				// The stand-in's JobList reply clears the flag; the menu then builds its side panel
 				// and opens the job weapon quest list.
-				until = DateTime.UtcNow.AddSeconds(10);
+				var until = DateTime.UtcNow.AddSeconds(10);
 				while (save.GetPlayer().status.jobData.updateJobList && DateTime.UtcNow < until) { frame(); Thread.Sleep(5); }
 				Assert.False(save.GetPlayer().status.jobData.updateJobList);
 				frame();
