@@ -68,6 +68,7 @@ namespace Briletro
 		{
 			GameObject obj = new GameObject("GestureView");
 			obj.AddComponent<RectTransform>().SetParent(parent, false);
+			obj.transform.SetAsFirstSibling();	// under the canvas's panels: it takes only the presses they leave
 			obj.AddComponent<BoxCollider2D>();
 			RawImage hit = obj.AddComponent<RawImage>();
 			hit.color = new Color(1f, 1f, 1f, 0f);

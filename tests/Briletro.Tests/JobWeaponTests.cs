@@ -111,7 +111,7 @@ namespace Briletro.Tests
 				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(row.GetChild(2).gameObject));
 				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(FrameUntilShown(field, "TODO:選択").gameObject));	// グループA
 				Assert.NotNull(FrameUntilShown(field, "TODO:グループA"));
-				EngineLoop.Click(Find("JobWeaponInfo").transform.Find("Button").gameObject);
+				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(Find("JobWeaponInfo").transform.Find("Button").gameObject));
 				Assert.NotNull(FrameUntilShown(field, "武器を進化させてアビリティを付与しますか？"));
 				EngineLoop.Click(Find("PopupButton1"));
 
