@@ -6,6 +6,7 @@ using Briletro.GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -26,39 +27,15 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static StandInServer StartServer()
-		{
-			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new StandInServer(settings);
-			File.Delete(settings);
-			server.Start();
-			return server;
-		}
-
 		static FieldMain StartField(NetworkClient client)
 		{
-			var until = DateTime.UtcNow.AddSeconds(10);
-			while (!client.peer.Connected && client.peer.IsConnect && DateTime.UtcNow < until) { client.peer.Receive(); Thread.Sleep(5); }
-			SoundManager.Initialize();
-			ResourceManager.Initialize();
-			UICanvasManager.getInstance().deleteAll();
-			UIGlobal.uiManager = new UIManager();
-			var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
-			var field = new FieldMain(context);
-			field.Start(client);
-			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
-			Frame(field);
-			return field;
+			return FieldHarness.StartField(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) }, client, Frame);
 		}
 
 		// A frame, with what GameMain runs after the scene (the menu's money window); the test's GameMain never starts.
 		static void Frame(FieldMain field)
 		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
+			FieldHarness.Frame(field);
 			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
 			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
 		}
@@ -66,19 +43,8 @@ namespace Briletro.Tests
 		//! Frames until a shown text holds this line; that text, or null after ten seconds.
 		static Text FrameUntilShown(FieldMain field, string line)
 		{
-			Func<Text> shown = () => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, r => r.GetComponentsInChildren<Text>()), t => Array.IndexOf(t.text.Split('\n'), line) >= 0 && t.gameObject.activeInHierarchy);
-			var until = DateTime.UtcNow.AddSeconds(10);
-			while (shown() == null && DateTime.UtcNow < until) { Frame(field); Thread.Sleep(5); }
-			return shown();
-		}
-
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-						return t.gameObject;
-			return null;
+			Poll(() => { if (Shown(line) != null) return true; Frame(field); return false; });
+			return Shown(line);
 		}
 
 		[Fact]
@@ -87,8 +53,7 @@ namespace Briletro.Tests
 			var server = StartServer();
 			try
 			{
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var client = Connect(server);
 				FieldMain field = StartField(client);
 				var save = new SaveData();
 				save.characterDatas.Add(new CharacterData());
@@ -135,8 +100,7 @@ namespace Briletro.Tests
 			var server = StartServer();
 			try
 			{
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+				var client = Connect(server);
 				FieldMain field = StartField(client);
 				FieldContext context = field.fieldContext;
 				Action frame = () => Frame(field);

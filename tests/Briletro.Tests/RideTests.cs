@@ -6,6 +6,7 @@ using Briletro.GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -27,52 +28,13 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static FieldMain StartField(FieldContext context, NetworkClient client)
-		{
-			SoundManager.Initialize();
-			ResourceManager.Initialize();
-			UICanvasManager.getInstance().deleteAll();
-			UIGlobal.uiManager = new UIManager();
-			var field = new FieldMain(context);
-			field.Start(client);
-			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
-			Frame(field);
-			return field;
-		}
-
-		static void Frame(FieldMain field)
-		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
-		}
-
-		static StandInServer StartServer()
-		{
-			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new StandInServer(settings);
-			File.Delete(settings);
-			server.Start();
-			return server;
-		}
-
-		static void Poll(Func<bool> done)
-		{
-			var until = DateTime.UtcNow.AddSeconds(10);
-			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
-		}
-
 		[Fact]
 		public void RideStartAsksToMountTheActiveRideAndTheFieldWalksAgainOnTheServersReply()
 		{
 			var server = StartServer();
 			try
 			{
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+				var client = Connect(server);
 				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
 				FieldMain field = StartField(context, client);
 
@@ -97,30 +59,13 @@ namespace Briletro.Tests
 			}
 		}
 
-		//! The shown text that holds this line.
-		static Text Shown(string line)
-		{
-			return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, r => r.GetComponentsInChildren<Text>()), t => Array.IndexOf(t.text.Split('\n'), line) >= 0 && t.gameObject.activeInHierarchy);
-		}
-
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-						return t.gameObject;
-			return null;
-		}
-
 		[Fact]
 		public void RideMenuSwitchesTheMountAndLimitBreaksOneOnTheServersReplies()
 		{
 			var server = StartServer();
 			try
 			{
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+				var client = Connect(server);
 				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(client) };
 				FieldMain field = StartField(context, client);
 				var master = new MasterDatas();

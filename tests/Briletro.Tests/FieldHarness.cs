@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Threading;
+using Briletro.GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Briletro.Tests
+{
+	// What the field's tests share: the game server stand-in in process, a client connected to it,
+	// a FieldMain started on a context, a frame of the field, and finding what is shown.
+	static class FieldHarness
+	{
+		//! The game server stand-in on a free port with the test's replies.json, started.
+		public static StandInServer StartServer()
+		{
+			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+			var server = new StandInServer(settings);
+			File.Delete(settings);
+			server.Start();
+			return server;
+		}
+
+		//! Polls until done, ten seconds at most.
+		public static void Poll(Func<bool> done)
+		{
+			var until = DateTime.UtcNow.AddSeconds(10);
+			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
+		}
+
+		//! A client connected to the server (or refused), polled until then.
+		public static NetworkClient Connect(StandInServer server)
+		{
+			var client = new NetworkClient();
+			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
+			Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+			return client;
+		}
+
+		//! A field started on this context and client (or none), after one frame (the class's own frame where given).
+		public static FieldMain StartField(FieldContext context, NetworkClient client, Action<FieldMain> frame = null)
+		{
+			SoundManager.Initialize();
+			ResourceManager.Initialize();
+			UICanvasManager.getInstance().deleteAll();
+			UIGlobal.uiManager = new UIManager();
+			var field = new FieldMain(context);
+			field.Start(client);
+			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
+			(frame ?? Frame)(field);
+			return field;
+		}
+
+		//! A frame of the engine, the UI manager and the field.
+		public static void Frame(FieldMain field)
+		{
+			EngineLoop.Frame();
+			UIGlobal.uiManager.update();
+			field.Update();
+		}
+
+		//! The active object of this name.
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject root in EngineLoop.rootObjects)
+				foreach (Transform t in root.GetComponentsInChildren<Transform>())
+					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
+						return t.gameObject;
+			return null;
+		}
+
+		//! The shown text that holds this line.
+		public static Text Shown(string line)
+		{
+			return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, r => r.GetComponentsInChildren<Text>()), t => Array.IndexOf(t.text.Split('\n'), line) >= 0 && t.gameObject.activeInHierarchy);
+		}
+	}
+}
