@@ -11,12 +11,12 @@ namespace Briletro.Tests
 	// a FieldMain started on a context, a frame of the field, and finding what is shown.
 	static class FieldHarness
 	{
-		//! The game server stand-in on a free port with the test's replies.json, started.
-		public static StandInServer StartServer()
+		//! The game server stand-in on a free port with the test's replies (replies.json), started.
+		public static StandInServer StartServer(string replies = "replies.json")
 		{
 			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
 			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
+				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, replies)) + " }");
 			var server = new StandInServer(settings);
 			File.Delete(settings);
 			server.Start();
@@ -30,17 +30,17 @@ namespace Briletro.Tests
 			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
 		}
 
-		//! A client connected to the server (or refused), polled until then.
-		public static NetworkClient Connect(StandInServer server)
+		//! A client (this one or a new one) connected to the server (or refused), polled until then.
+		public static NetworkClient Connect(StandInServer server, NetworkClient client = null)
 		{
-			var client = new NetworkClient();
+			client = client ?? new NetworkClient();
 			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
 			Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
 			return client;
 		}
 
-		//! A field started on this context and client (or none), after one frame (the class's own frame where given).
-		public static FieldMain StartField(FieldContext context, NetworkClient client, Action<FieldMain> frame = null)
+		//! A field started on this context and client (or none) on fresh sound, resources, canvases and UI manager.
+		public static FieldMain NewField(FieldContext context, NetworkClient client)
 		{
 			SoundManager.Initialize();
 			ResourceManager.Initialize();
@@ -48,6 +48,13 @@ namespace Briletro.Tests
 			UIGlobal.uiManager = new UIManager();
 			var field = new FieldMain(context);
 			field.Start(client);
+			return field;
+		}
+
+		//! NewField with the connecting icon, after one frame (the class's own frame where given).
+		public static FieldMain StartField(FieldContext context, NetworkClient client, Action<FieldMain> frame = null)
+		{
+			FieldMain field = NewField(context, client);
 			context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(0).canvasTransform);
 			(frame ?? Frame)(field);
 			return field;
@@ -59,6 +66,14 @@ namespace Briletro.Tests
 			EngineLoop.Frame();
 			UIGlobal.uiManager.update();
 			field.Update();
+		}
+
+		//! A frame, with what GameMain runs after the scene (the menus' animations, money window); the test's GameMain never starts.
+		public static void FrameAndPostUpdate(FieldMain field)
+		{
+			Frame(field);
+			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
+			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
 		}
 
 		//! The active object of this name.

@@ -3,6 +3,7 @@ using Briletro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -47,50 +48,19 @@ namespace Briletro.Tests
 	
 		static FieldMain StartField()
 		{
-			SoundManager.Initialize();
-			ResourceManager.Initialize();
-			UICanvasManager.getInstance().deleteAll();
-			UIGlobal.uiManager = new UIManager();
-			var field = new FieldMain(new FieldContext());
-			field.Start();
-			return field;
-		}
-
-		static void Frame(FieldMain field)
-		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
-			// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
-			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
-			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
-		}
-
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-			{
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-				{
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-					{
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
+			return NewField(new FieldContext(), null);
 		}
 
 		[Fact]
 		public void SideMenuSystemButtonEntersTheSystemMenuMode()
 		{
 			FieldMain field = StartField();
-			Frame(field);
+			FrameAndPostUpdate(field);
 			Assert.Equal(FieldState.WalkNormal, field.GetState());
 
 			// The side menu's System button opens the system menu.
 			Assert.True(EngineLoop.Click(Find("SideMenuButton5")));
-			for (int i = 0; i < 10; i++) Frame(field);
+			for (int i = 0; i < 10; i++) FrameAndPostUpdate(field);
 			Assert.Equal(FieldState.SystemMenuMode, field.GetState());
 
 			// The system menu's item entry enters that item's mode.
@@ -103,7 +73,7 @@ namespace Briletro.Tests
 				}
 			}
 			EngineLoop.Click(item);
-			for (int i = 0; i < 10; i++) Frame(field);
+			for (int i = 0; i < 10; i++) FrameAndPostUpdate(field);
 			Assert.Equal(FieldState.ItemMenuMode, field.GetState());
 		}
 
@@ -124,7 +94,7 @@ namespace Briletro.Tests
 		public void HostedScreenRunsUntilFinishedAndOtherModesWaitMeanwhile()
 		{
 			FieldMain field = StartField();
-			Frame(field);
+			FrameAndPostUpdate(field);
 			var screen = new Screen();
 			Assert.True(field.ChangeMode(FieldState.SkillMenuMode, screen));
 			Assert.False(field.IsUIFieldControlEnabled());
@@ -136,12 +106,12 @@ namespace Briletro.Tests
 			Assert.False(field.sceneDirector.TransitionCommunityMenuMode());
 			Assert.Equal(FieldState.SkillMenuMode, field.GetState());
 
-			Frame(field);
+			FrameAndPostUpdate(field);
 			Assert.False(screen.destroyed);
-			Frame(field);
+			FrameAndPostUpdate(field);
 			Assert.True(screen.destroyed);
 			Assert.Null(field.GetModeScene());
-			Frame(field);
+			FrameAndPostUpdate(field);
 			Assert.Equal(FieldState.WalkNormal, field.GetState());
 			Assert.True(field.IsUIFieldControlEnabled());
 		}

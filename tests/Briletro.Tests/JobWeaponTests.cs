@@ -29,21 +29,13 @@ namespace Briletro.Tests
 
 		static FieldMain StartField(NetworkClient client)
 		{
-			return FieldHarness.StartField(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) }, client, Frame);
-		}
-
-		// A frame, with what GameMain runs after the scene (the menu's money window); the test's GameMain never starts.
-		static void Frame(FieldMain field)
-		{
-			FieldHarness.Frame(field);
-			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
-			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+			return FieldHarness.StartField(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) }, client, FrameAndPostUpdate);
 		}
 
 		//! Frames until a shown text holds this line; that text, or null after ten seconds.
 		static Text FrameUntilShown(FieldMain field, string line)
 		{
-			Poll(() => { if (Shown(line) != null) return true; Frame(field); return false; });
+			Poll(() => { if (Shown(line) != null) return true; FrameAndPostUpdate(field); return false; });
 			return Shown(line);
 		}
 
@@ -72,7 +64,7 @@ namespace Briletro.Tests
 				// opens the ability groups, a group's 選択 its abilities, the info panel's button the confirmation.
 				Transform row = FrameUntilShown(field, "Bronze Sword").transform.parent;
 				Assert.NotNull(FrameUntilShown(field, "TODO:Warrior専用武器"));
-				for (int i = 0; i < 30; i++) Frame(field);	// the list opens; its rows take presses after
+				for (int i = 0; i < 30; i++) FrameAndPostUpdate(field);	// the list opens; its rows take presses after
 				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(row.GetChild(2).gameObject));
 				EngineLoop.ClickAt(EngineLoop.ScreenPointOf(FrameUntilShown(field, "TODO:選択").gameObject));	// グループA
 				Assert.NotNull(FrameUntilShown(field, "TODO:グループA"));
@@ -103,7 +95,7 @@ namespace Briletro.Tests
 				var client = Connect(server);
 				FieldMain field = StartField(client);
 				FieldContext context = field.fieldContext;
-				Action frame = () => Frame(field);
+				Action frame = () => FrameAndPostUpdate(field);
 
 				var save = new SaveData();
 				save.characterDatas.Add(new CharacterData());

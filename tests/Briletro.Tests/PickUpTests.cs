@@ -5,6 +5,7 @@ using Briletro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -32,19 +33,9 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static void Frame(FieldMain field)
-		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
-			// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
-			var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
-			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
-		}
-
 		static void FrameUntil(FieldMain field, Func<bool> done)
 		{
-			for (int i = 0; i < 400 && !done(); i++) { Frame(field); Thread.Sleep(5); }
+			for (int i = 0; i < 400 && !done(); i++) { FrameAndPostUpdate(field); Thread.Sleep(5); }
 		}
 
 		static Text Shown(string text)
@@ -55,23 +46,17 @@ namespace Briletro.Tests
 		[Fact]
 		public void ChestOnTheMapIsOpenedThroughTheTradeMenu()
 		{
-			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.chest.json")) + " }");
-			var server = new Briletro.GameServer.StandInServer(settings);
-			System.IO.File.Delete(settings);
-			server.Start();
+			var server = StartServer("replies.chest.json");
 			var client = new NetworkClient();
 			try
 			{
 				Assert.True(GlobalData.masterDatas.Load());
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				for (int i = 0; i < 400 && !client.peer.Connected; i++) { client.peer.Receive(); Thread.Sleep(5); }
+				Connect(server, client);
 				var context = new FieldContext();
 				context.sendBuffer = new NetworkCommandBuffer(client);
 				var field = new FieldMain(context);
 				field.Start(client);
-				Frame(field);
+				FrameAndPostUpdate(field);
 
 				// Map 3's chest (its trigger 20), activated as the target menu's entry does: the server
 				// names what it holds, and its trade enters the trade menu.
@@ -115,7 +100,7 @@ namespace Briletro.Tests
 				var field = new FieldMain(context);
 				field.Start();
 				field.netField.AddReceiver(GlobalData.saveData);
-				Frame(field);
+				FrameAndPostUpdate(field);
 
 				// The story's progress sets global flag 3 (the partner menu), as the title flow's receiver keeps it.
 				var buffer = new ByteBuffer(4);
@@ -131,17 +116,17 @@ namespace Briletro.Tests
 				var bytes = new byte[buffer.GetPosition()];
 				Array.Copy(buffer.GetBuffer(), bytes, bytes.Length);
 				field.netField.receiveBuffer.Add(new SerializedEventBytes(bytes));
-				Frame(field);
+				FrameAndPostUpdate(field);
 				Assert.True(GlobalData.saveData.IsGlobalFlag(GlobalFlag.PartnerMenuEnabled));
 				Assert.False(GlobalData.saveData.IsGlobalFlag(GlobalFlag.SkillDeckMenuEnabled));
 
 				// The system menu lists パートナー; its partner menu offers the present box, which enters its mode.
 				Assert.True(field.sceneDirector.TransitionSystemMenuMode());
-				for (int i = 0; i < 10; i++) Frame(field);
+				for (int i = 0; i < 10; i++) FrameAndPostUpdate(field);
 				EngineLoop.Click(Shown("パートナー").GetComponentInParent<LegacyUITableViewCell>().gameObject);
-				for (int i = 0; i < 10; i++) Frame(field);
+				for (int i = 0; i < 10; i++) FrameAndPostUpdate(field);
 				EngineLoop.Click(Shown("プレゼントボックス").GetComponentInParent<LegacyUITableViewCell>().gameObject);
-				for (int i = 0; i < 10; i++) Frame(field);
+				for (int i = 0; i < 10; i++) FrameAndPostUpdate(field);
 				Assert.Equal(FieldState.PresentBoxMenuMode, field.GetState());
 			}
 			finally

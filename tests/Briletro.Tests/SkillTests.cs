@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Briletro;
 using UnityEngine;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -20,21 +21,6 @@ namespace Briletro.Tests
 		public void Dispose()
 		{
 			EngineLoop.Reset();
-		}
-
-		static GameObject FindActive(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-			{
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-				{
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-					{
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
 		}
 
 		[Fact]
@@ -59,21 +45,15 @@ namespace Briletro.Tests
 				player.status.statusSkill.skillDecks = new[] { new SkillDeck { deckName = "", skillIds = new int[8] } };
 				GlobalData.saveData = save;
 
-				SoundManager.Initialize();
-				ResourceManager.Initialize();
-				UICanvasManager.getInstance().deleteAll();
-				UIGlobal.uiManager = new UIManager();
-				var context = new FieldContext { sendBuffer = new NetworkCommandBuffer(null) };
-				var field = new FieldMain(context);
-				field.Start();
-				Action frame = () => { EngineLoop.Frame(); UIGlobal.uiManager.update(); field.Update(); };
+				FieldMain field = NewField(new FieldContext { sendBuffer = new NetworkCommandBuffer(null) }, null);
+				Action frame = () => Frame(field);
 				frame();
 
 				Assert.True(field.sceneDirector.TransitionSkillMenuMode());
 				for (int i = 0; i < 5; i++) frame();
 				Assert.Equal(FieldState.SkillMenuMode, field.GetState());
-				Assert.NotNull(FindActive("HaveSkillList"));
-				Assert.NotNull(FindActive("SkillDeckList"));
+				Assert.NotNull(Find("HaveSkillList"));
+				Assert.NotNull(Find("SkillDeckList"));
 			}
 			finally
 			{
