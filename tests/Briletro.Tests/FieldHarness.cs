@@ -76,6 +76,12 @@ namespace Briletro.Tests
 			foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
 		}
 
+		//! Frames (the class's own frame where given) until done, 400 frames at most.
+		public static void FrameUntil(FieldMain field, Func<bool> done, Action<FieldMain> frame = null)
+		{
+			for (int i = 0; i < 400 && !done(); i++) { (frame ?? Frame)(field); Thread.Sleep(5); }
+		}
+
 		//! The active object of this name.
 		public static GameObject Find(string name)
 		{

@@ -33,11 +33,6 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static void FrameUntil(FieldMain field, Func<bool> done)
-		{
-			for (int i = 0; i < 400 && !done(); i++) { FrameAndPostUpdate(field); Thread.Sleep(5); }
-		}
-
 		static Text Shown(string text)
 		{
 			return EngineLoop.rootObjects.SelectMany(r => r.GetComponentsInChildren<Text>()).FirstOrDefault(t => t.text == text && t.gameObject.activeInHierarchy);
@@ -65,13 +60,13 @@ namespace Briletro.Tests
 				Assert.Equal("宝箱", chest.GetDisplayName());
 				chest.OnActivate();
 				Assert.Equal("open", chest.GetAnimation());
-				FrameUntil(field, () => Shown("+ Bronze Sword x1\n+ 300 G") != null);
+				FrameUntil(field, () => Shown("+ Bronze Sword x1\n+ 300 G") != null, FrameAndPostUpdate);
 				Assert.Equal(FieldState.TradeMenuMode, field.GetState());
 
 				// はい takes it; the server's inventory update for the chest ends the menu.
 				Transform yes = Shown("はい").transform;
 				Assert.True(EngineLoop.Click(yes.parent.GetChild(yes.GetSiblingIndex() + 1).gameObject));
-				FrameUntil(field, () => field.GetState() == FieldState.WalkNormal);
+				FrameUntil(field, () => field.GetState() == FieldState.WalkNormal, FrameAndPostUpdate);
 				Assert.Equal(FieldState.WalkNormal, field.GetState());
 				Assert.Null(Shown("+ Bronze Sword x1\n+ 300 G"));
 				Assert.Equal(2, server.Answered);

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -235,17 +236,6 @@ namespace Briletro.Tests
 			Assert.False(LegacyUISortFilterPartnerBuildUp.IsSkipPartnerBuildUpFilter(PartnerBuildUpFilterType.All, hpItem));
 		}
 
-		static Briletro.GameServer.StandInServer StartServer()
-		{
-			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new Briletro.GameServer.StandInServer(settings);
-			System.IO.File.Delete(settings);
-			server.Start();
-			return server;
-		}
-
 		static string[] AllTexts()
 		{
 			return EngineLoop.rootObjects.SelectMany(r => r.GetComponentsInChildren<Text>()).Where(t => t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
@@ -262,28 +252,6 @@ namespace Briletro.Tests
 			Assert.True(EngineLoop.Click(button.gameObject));
 		}
 
-		static void Frame(FieldMain field)
-		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
-		}
-
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-			{
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-				{
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-					{
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
-		}
-
 		[Fact]
 		public void BoxGachaDrawTakesThePrizeTheServerGaveOutOfTheBox()
 		{
@@ -292,9 +260,7 @@ namespace Briletro.Tests
 			try
 			{
 				ResourceManager.Initialize();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				var clock = Stopwatch.StartNew();
-				while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+				Connect(server, client);
 
 				var context = CreateFieldContext();
 				context.sendBuffer = new NetworkCommandBuffer(client);
@@ -311,19 +277,19 @@ namespace Briletro.Tests
 				Assert.True(field.sceneDirector.TransitionBoxGachaMenuMode(true, 1));
 				var menu = (BoxGachaMenuMain)field.GetModeScene();
 				Func<bool> shown = () => Find("BoxGachaRewardItemList") != null;
-				for (int i = 0; i < 400 && !shown(); i++) { Frame(field); Thread.Sleep(5); }
+				FrameUntil(field, shown);
 				string[] lines = Texts(Find("BoxGachaRewardItemList").transform);
 				Assert.Contains(lines, t => t.EndsWith("3/3"));
 
 				// Single draw, confirmed in the trade window; the server gives prize 1 into the bag.
 				Assert.True(EngineLoop.Click(Find("BoxGachaInformation").GetComponentsInChildren<Transform>().First(t => t.name.Contains("Button")).gameObject));
-				for (int i = 0; i < 400 && !AllTexts().Contains("- Potion x1\n- 100 G"); i++) { Frame(field); Thread.Sleep(5); }
+				FrameUntil(field, () => AllTexts().Contains("- Potion x1\n- 100 G"));
 				Assert.Contains("- Potion x1\n- 100 G", AllTexts());
 				ClickText("決定");
-				for (int i = 0; i < 400 && !AllTexts().Contains("+ Bronze Sword x1"); i++) { Frame(field); Thread.Sleep(5); }
+				FrameUntil(field, () => AllTexts().Contains("+ Bronze Sword x1"));
 				Assert.Contains("+ Bronze Sword x1", AllTexts());
 				ClickText("決定");
-				for (int i = 0; i < 400 && !AllTexts().Contains("Bronze Sword x1  2/3"); i++) { Frame(field); Thread.Sleep(5); }
+				FrameUntil(field, () => AllTexts().Contains("Bronze Sword x1  2/3"));
 				Assert.Contains("Bronze Sword x1  2/3", AllTexts());
 				Assert.Equal(2, server.Answered);
 			}
@@ -339,9 +305,7 @@ namespace Briletro.Tests
 		static FieldMain StartField(Briletro.GameServer.StandInServer server, NetworkClient client, int count)
 		{
 			ResourceManager.Initialize();
-			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-			var clock = Stopwatch.StartNew();
-			while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
+			Connect(server, client);
 			var context = CreateFieldContext();
 			context.sendBuffer = new NetworkCommandBuffer(client);
 			context.serverDateTime = new DateTime(2026, 12, 14);
@@ -352,11 +316,6 @@ namespace Briletro.Tests
 			inventory.bag.items = new[] { new UniqueItemData { uniqueId = 4, itemId = 30001, stack = count } };
 			inventory.bag.itemNum = 1;
 			return field;
-		}
-
-		static void FrameUntil(FieldMain field, Func<bool> done)
-		{
-			for (int i = 0; i < 400 && !done(); i++) { Frame(field); Thread.Sleep(5); }
 		}
 
 		[Fact]
