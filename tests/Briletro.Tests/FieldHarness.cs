@@ -82,6 +82,21 @@ namespace Briletro.Tests
 			for (int i = 0; i < 400 && !done(); i++) { (frame ?? Frame)(field); Thread.Sleep(5); }
 		}
 
+		//! Presses, releases and clicks the target as a tap does.
+		public static void Click(GameObject target)
+		{
+			var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+			UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(target, data, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+			UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(target, data, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+			UnityEngine.EventSystems.ExecuteEvents.ExecuteHierarchy(target, data, UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+		}
+
+		//! The button (0 or 1) of the popup window on screen.
+		public static GameObject PopupButton(int index)
+		{
+			return System.Linq.Enumerable.First(System.Linq.Enumerable.SelectMany(EngineLoop.rootObjects, g => g.GetComponentsInChildren<Transform>()), t => t.name == "UIPopupWindow").Find("PopupButton" + index).gameObject;
+		}
+
 		//! The active object of this name.
 		public static GameObject Find(string name)
 		{

@@ -4,6 +4,7 @@ using System.Threading;
 using Briletro;
 using UnityEngine;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -100,21 +101,6 @@ namespace Briletro.Tests
 			ResourceManager.Terminate();
 		}
 
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-			{
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-				{
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-					{
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
-		}
-
 		// Runs frames (the resource loads, the UI, the field and GameMain's post-updates) until done() or ten seconds.
 		static void Run(FieldMain field, Func<bool> done)
 		{
@@ -135,24 +121,12 @@ namespace Briletro.Tests
 		public void RoomIsEnteredForEditingGetsAPieceAndIsSavedThenLeft()
 		{
 			GameMainSingleton.UseInactive();
-			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new Briletro.GameServer.StandInServer(settings);
-			System.IO.File.Delete(settings);
-			server.Start();
+			var server = StartServer();
 			var client = new NetworkClient();
 			try
 			{
-				SoundManager.Initialize();
-				ResourceManager.Initialize();
-				UICanvasManager.getInstance().deleteAll();
-				UIGlobal.uiManager = new UIManager();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				var clock = Stopwatch.StartNew();
-				while (!client.peer.Connected && clock.ElapsedMilliseconds < 10000) { client.peer.Receive(); Thread.Sleep(5); }
-				var field = new FieldMain(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) });
-				field.Start(client);
+				Connect(server, client);
+				FieldMain field = NewField(new FieldContext { sendBuffer = new NetworkCommandBuffer(client) }, client);
 				Run(field, () => field.GetState() == FieldState.WalkNormal);
 				HousingManager housing = field.fieldContext.housingManager;
 

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -32,14 +33,6 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static void Click(GameObject target)
-		{
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
-		}
-
 		static GameObject Shown(string text)
 		{
 			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Text>()).First(t => t.text == text && t.gameObject.activeInHierarchy).gameObject;
@@ -53,11 +46,6 @@ namespace Briletro.Tests
 				UIGlobal.uiManager.update();
 				each();
 			}
-		}
-
-		static GameObject PopupButton0()
-		{
-			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton0").gameObject;
 		}
 
 		[Fact]
@@ -102,11 +90,11 @@ namespace Briletro.Tests
 			Frames(5, tutorial.Update);
 			Assert.Equal("ページ1", Shown("ページ1").GetComponent<Text>().text);
 
-			Click(PopupButton0());
+			Click(PopupButton(0));
 			Frames(5, tutorial.Update);
 			Assert.Equal(1, context.GetPage());
 			Assert.False(tutorial.IsFinished());
-			Click(PopupButton0());
+			Click(PopupButton(0));
 			Frames(5, tutorial.Update);
 			Assert.True(tutorial.IsFinished());
 			Assert.True(input.IsEnabled());
@@ -161,18 +149,11 @@ namespace Briletro.Tests
 		[Fact]
 		public void TreasureMapIsViewedThenItsTreasureIsTradedForTheReward()
 		{
-			var settings = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			System.IO.File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new Briletro.GameServer.StandInServer(settings);
-			System.IO.File.Delete(settings);
-			server.Start();
+			var server = StartServer();
 			UserData savedUser = GlobalData.userData;
 			try {
 				Assert.True(GlobalData.masterDatas.Load());
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				for (int i = 0; i < 400 && !client.peer.Connected; i++) { client.peer.Receive(); System.Threading.Thread.Sleep(5); }
+				var client = Connect(server);
 				var context = new FieldContext();
 				context.sendBuffer = new NetworkCommandBuffer(client);
 				context.connectingIcon = new LegacyUIConnectingIcon(UICanvasManager.getInstance().getCanvas(UICanvasManager.CanvasType.POPUP).canvasTransform);
@@ -278,11 +259,6 @@ namespace Briletro.Tests
 			Assert.Equal("Win!", result[0]);
 			Assert.Contains("1 * 0 5 * 0 25 * 2 100 * 0 = 50!!", result);
 			game.Destroy();
-		}
-
-		static GameObject PopupButton(int index)
-		{
-			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton" + index).gameObject;
 		}
 	}
 }

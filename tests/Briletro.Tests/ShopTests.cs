@@ -78,11 +78,7 @@ namespace Briletro.Tests
 
 		static void ClickPopupButton(Transform popup, int index)
 		{
-			GameObject target = popup.GetComponentsInChildren<Transform>().First(t => t.name == "PopupButton" + index).gameObject;
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
+			Click(popup.GetComponentsInChildren<Transform>().First(t => t.name == "PopupButton" + index).gameObject);
 		}
 
 		// Answers the popup that shows `text` with its button `index`.

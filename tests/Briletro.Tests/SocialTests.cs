@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -33,14 +34,6 @@ namespace Briletro.Tests
 			EngineLoop.Reset();
 		}
 
-		static void Click(GameObject target)
-		{
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
-		}
-
 		/// The shown text (under root, or anywhere when root is null).
 		/// Whether some active object shows the text.
 		static bool Shown(string text)
@@ -61,12 +54,6 @@ namespace Briletro.Tests
 				UIGlobal.uiManager.update();
 				each();
 			}
-		}
-
-		/// The button (0 or 1) of the popup window on screen.
-		static GameObject PopupButton(int index)
-		{
-			return EngineLoop.rootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>()).First(t => t.name == "UIPopupWindow").Find("PopupButton" + index).gameObject;
 		}
 
 		[Fact]
@@ -156,34 +143,14 @@ namespace Briletro.Tests
 			}
 		}
 
-		static StandInServer StartServer()
-		{
-			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new StandInServer(settings);
-			File.Delete(settings);
-			server.Start();
-			return server;
-		}
-
 		/// A field context whose sendBuffer is connected to the server stand-in.
 		static FieldContext Connect(StandInServer server, out NetworkClient client)
 		{
-			client = new NetworkClient();
-			client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-			NetworkClient c = client;
-			Poll(() => { c.peer.Receive(); return !c.peer.IsConnect || c.peer.Connected; });
+			client = FieldHarness.Connect(server);
 			var context = new FieldContext();
 			context.messageResource = new FieldMessageResource();
 			context.sendBuffer = new NetworkCommandBuffer(client);
 			return context;
-		}
-
-		static void Poll(Func<bool> done)
-		{
-			var until = DateTime.UtcNow.AddSeconds(10);
-			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
 		}
 
 		/// Flushes what was sent and waits for the server's answer with that event code.
@@ -436,12 +403,7 @@ namespace Briletro.Tests
 			for (int i = 0; i < count; i++) {
 				client.peer.FlushSendBuffer();
 				Thread.Sleep(5);
-				EngineLoop.Frame();
-				UIGlobal.uiManager.update();
-				field.Update();
-				// What GameMain runs after the scene (the menus' animations); the test's GameMain never starts.
-				var postUpdateables = (System.Collections.Generic.List<IPostUpdateable>)typeof(GameMain).GetField("_postUpdateables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameMain.Instance);
-				foreach (IPostUpdateable postUpdateable in postUpdateables.ToArray()) postUpdateable.PostUpdate();
+				FrameAndPostUpdate(field);
 			}
 		}
 
