@@ -4,6 +4,7 @@ using System.Threading;
 using Briletro;
 using Briletro.GameServer;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -87,32 +88,13 @@ namespace Briletro.Tests
 			Assert.Equal(EventCode.Invilid, queue.PeekEventCode());
 		}
 
-		static StandInServer StartServer()
-		{
-			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new StandInServer(settings);
-			File.Delete(settings);
-			server.Start();
-			return server;
-		}
-
-		static void Poll(Func<bool> done)
-		{
-			var until = DateTime.UtcNow.AddSeconds(10);
-			while (!done() && DateTime.UtcNow < until) Thread.Sleep(5);
-		}
-
 		[Fact]
 		public void ClientLogsInThroughThePeerAndReadsTheServersLoginEvent()
 		{
 			var server = StartServer();
 			try
 			{
-				var client = new NetworkClient();
-				client.Connect("127.0.0.1:" + server.Port, NetworkProtocol.Tcp);
-				Poll(() => { client.peer.Receive(); return !client.peer.IsConnect || client.peer.Connected; });
+				var client = Connect(server);
 				Assert.True(client.peer.Connected);
 
 				Assert.True(client.peer.Send(new LoginReq2(new AuthReqParameter(AuthMethod.GarnorexAuthAndroid, "token", PlatformType.Android, GarnorexAuthOrigin.Android), 4)));

@@ -3,6 +3,7 @@ using Briletro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -46,14 +47,6 @@ namespace Briletro.Tests
 			});
 		}
 
-		static void Click(GameObject target)
-		{
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
-		}
-
 		//! The button of the popup that shows now.
 		static GameObject PopupButton(int index)
 		{
@@ -71,25 +64,12 @@ namespace Briletro.Tests
 		{
 			EngineLoop.Reset();
 			GameMainSingleton.UseInactive();
-			SoundManager.Initialize();
-			ResourceManager.Initialize();
-			UICanvasManager.getInstance().deleteAll();
-			UIGlobal.uiManager = new UIManager();
-			var context = new FieldContext();
-			context.sendBuffer = new NetworkCommandBuffer(null);
-			var field = new FieldMain(context);
-			field.Start();
-			return field;
+			return NewField(new FieldContext { sendBuffer = new NetworkCommandBuffer(null) }, null);
 		}
 
 		static void Frames(FieldMain field, int count)
 		{
-			for (int i = 0; i < count; i++)
-			{
-				EngineLoop.Frame();
-				UIGlobal.uiManager.update();
-				field.Update();
-			}
+			for (int i = 0; i < count; i++) Frame(field);
 		}
 
 		[Fact]

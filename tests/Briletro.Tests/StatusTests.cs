@@ -2,6 +2,7 @@ using System;
 using Briletro;
 using UnityEngine;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -27,28 +28,6 @@ namespace Briletro.Tests
 			GlobalData.saveData.partyMemberIds.Clear();
 			GlobalData.userData.inventory.bag = new ItemBag();
 			EngineLoop.Reset();
-		}
-
-		static GameObject Find(string name)
-		{
-			foreach (GameObject root in EngineLoop.rootObjects)
-			{
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-				{
-					if (t.gameObject.name == name && t.gameObject.activeInHierarchy)
-					{
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
-		}
-
-		static void Frame(FieldMain field)
-		{
-			EngineLoop.Frame();
-			UIGlobal.uiManager.update();
-			field.Update();
 		}
 
 		static ItemData Weapon()

@@ -6,6 +6,7 @@ using Briletro;
 using Briletro.GameServer;
 using UnityEngine;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -15,17 +16,6 @@ namespace Briletro.Tests
 	public class TitleTests
 	{
 		class EntryPoint : MonoBehaviour { }
-
-		static StandInServer StartServer()
-		{
-			var settings = Path.Combine(Path.GetTempPath(), "briletro-gameserver-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(settings, "{ \"host\": \"127.0.0.1\", \"port\": 0, \"replies\": "
-				+ System.Text.Json.JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "replies.json")) + " }");
-			var server = new StandInServer(settings);
-			File.Delete(settings);
-			server.Start();
-			return server;
-		}
 
 		[Fact]
 		public void LoginControllerConnectsSendsTheLoginAndReadsTheLoginEvent()

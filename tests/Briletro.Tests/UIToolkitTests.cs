@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Briletro.Tests.FieldHarness;
 
 namespace Briletro.Tests
 {
@@ -20,14 +21,6 @@ namespace Briletro.Tests
 			SoundManager.Initialize();
 			UICanvasManager.getInstance().deleteAll();
 			UIGlobal.uiManager = new UIManager();
-		}
-
-		static void Click(GameObject target)
-		{
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
 		}
 
 		[Fact]
