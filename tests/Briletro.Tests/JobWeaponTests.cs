@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Threading;
 using Briletro;
-using Briletro.GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -111,8 +108,7 @@ namespace Briletro.Tests
 
 				// The stand-in's JobList reply clears the flag; the menu then builds its side panel
 				// and opens the job weapon quest list.
-				var until = DateTime.UtcNow.AddSeconds(10);
-				while (save.GetPlayer().status.jobData.updateJobList && DateTime.UtcNow < until) { frame(); Thread.Sleep(5); }
+				Poll(() => { if (!save.GetPlayer().status.jobData.updateJobList) return true; frame(); return false; });
 				Assert.False(save.GetPlayer().status.jobData.updateJobList);
 				frame();
 				frame();

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Threading;
 using Briletro;
-using Briletro.GameServer;
 using Xunit;
 using static Briletro.Tests.FieldHarness;
 

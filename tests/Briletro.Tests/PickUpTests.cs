@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Briletro;
 using UnityEngine;
 using UnityEngine.UI;

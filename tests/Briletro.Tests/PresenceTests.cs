@@ -1,7 +1,6 @@
 using System;
 using Briletro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using static Briletro.Tests.FieldHarness;
 

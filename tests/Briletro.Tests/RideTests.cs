@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Threading;
 using Briletro;
-using Briletro.GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Briletro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Briletro.Tests.FieldHarness;

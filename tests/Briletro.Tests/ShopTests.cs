@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Briletro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Briletro.Tests.FieldHarness;

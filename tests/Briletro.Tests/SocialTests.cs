@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using Briletro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Briletro.Tests.FieldHarness;
