@@ -250,24 +250,10 @@ namespace Briletro.Tests
 		[Fact]
 		public void BoxGachaDrawTakesThePrizeTheServerGaveOutOfTheBox()
 		{
-			var server = StartServer();
-			var client = new NetworkClient();
-			try
+			// The box costs one 30001 and 100 zell a draw.
+			OnField(3, (field, server) =>
 			{
-				ResourceManager.Initialize();
-				Connect(server, client);
-
-				var context = CreateFieldContext();
-				context.sendBuffer = new NetworkCommandBuffer(client);
-				context.serverDateTime = new DateTime(2026, 12, 14);
-				var field = new FieldMain(context);
-				field.Start(client);
-				Frame(field);
-				// The box costs one 30001 and 100 zell a draw.
-				var inventory = GlobalData.userData.inventory;
-				inventory.bag.items = new[] { new UniqueItemData { itemId = 30001, stack = 3 } };
-				inventory.bag.itemNum = 1;
-				inventory.gold.money = 1000;
+				GlobalData.userData.inventory.gold.money = 1000;
 
 				Assert.True(field.sceneDirector.TransitionBoxGachaMenuMode(true, 1));
 				var menu = (BoxGachaMenuMain)field.GetModeScene();
@@ -287,6 +273,17 @@ namespace Briletro.Tests
 				FrameUntil(field, () => AllTexts().Contains("Bronze Sword x1  2/3"));
 				Assert.Contains("Bronze Sword x1  2/3", AllTexts());
 				Assert.Equal(2, server.Answered);
+			});
+		}
+
+		// Runs a test on a field logged in against the game server stand-in (StartField); both stop after it.
+		static void OnField(int count, Action<FieldMain, Briletro.GameServer.StandInServer> test)
+		{
+			var server = StartServer();
+			var client = new NetworkClient();
+			try
+			{
+				test(StartField(server, client, count), server);
 			}
 			finally
 			{
@@ -316,11 +313,8 @@ namespace Briletro.Tests
 		[Fact]
 		public void GachaDrawIsPaidFromTheBagAndShowsTheServersPrize()
 		{
-			var server = StartServer();
-			var client = new NetworkClient();
-			try
+			OnField(0, (field, server) =>
 			{
-				var field = StartField(server, client, 0);
 				field.fieldContext.authenticate = new Authenticate();
 				Assert.True(field.sceneDirector.TransitionWebShopMode(true, WebShopBootType.Gacha, 0));
 				FrameUntil(field, () => Find("GachaOnce0") != null);
@@ -342,23 +336,14 @@ namespace Briletro.Tests
 				FrameUntil(field, () => AllTexts().Contains("Bronze Sword x2  *"));
 				Assert.Contains("Bronze Sword x2  *", AllTexts());
 				Assert.Equal(2, server.Answered);
-			}
-			finally
-			{
-				client.Destroy();
-				server.Stop();
-				EngineLoop.Reset();
-			}
+			});
 		}
 
 		[Fact]
 		public void QuestRewardIsTakenAfterTheTradeIsConfirmed()
 		{
-			var server = StartServer();
-			var client = new NetworkClient();
-			try
+			OnField(1, (field, server) =>
 			{
-				var field = StartField(server, client, 1);
 				Assert.True(field.sceneDirector.TransitionQuestRewardMode(1));
 				FrameUntil(field, () => Find("ShopItem1") != null);
 				Assert.Contains("Ether Set", AllTexts());
@@ -371,23 +356,14 @@ namespace Briletro.Tests
 				FrameUntil(field, () => AllTexts().Contains("報酬を受け取りました."));
 				Assert.Contains("報酬を受け取りました.", AllTexts());
 				Assert.Equal(2, server.Answered);
-			}
-			finally
-			{
-				client.Destroy();
-				server.Stop();
-				EngineLoop.Reset();
-			}
+			});
 		}
 
 		[Fact]
 		public void PresentIsTakenFromThePresentBox()
 		{
-			var server = StartServer();
-			var client = new NetworkClient();
-			try
+			OnField(1, (field, server) =>
 			{
-				var field = StartField(server, client, 1);
 				Assert.True(field.sceneDirector.TransitionPresentBoxMenuMode(true));
 				var menu = (PresentBoxMenuMain)field.GetModeScene();
 				FrameUntil(field, () => menu.GetStateId() == PresentBoxMenuMain.StateId.Update);
@@ -401,13 +377,7 @@ namespace Briletro.Tests
 				Assert.Contains("プレゼントを受け取りました.", AllTexts());
 				FrameUntil(field, () => server.Answered == 2);
 				Assert.Equal(2, server.Answered);
-			}
-			finally
-			{
-				client.Destroy();
-				server.Stop();
-				EngineLoop.Reset();
-			}
+			});
 		}
 
 		[Fact]
