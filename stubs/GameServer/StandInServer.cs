@@ -19,7 +19,8 @@ namespace Briletro.GameServer
 	/// length, as PeerConnection.ReceiveBuffer reads them. Where one request code carries several
 	/// operations, a reply may be keyed by the name plus one of the request's parameters,
 	/// "Name code=value" (a number-valued parameter, e.g. "TreasureHunt 0=1"); such a reply is taken
-	/// before the one keyed by the name alone.
+	/// before the one keyed by the name alone. A data file's "$base" names another data file (beside
+	/// it) whose replies stand for the requests the file does not name itself.
 	/// </summary>
 	public class StandInServer
 	{
@@ -184,6 +185,14 @@ namespace Briletro.GameServer
 			{
 				foreach (var request in document.RootElement.EnumerateObject())
 				{
+					if (request.Name == "$base")
+					{
+						foreach (var pair in LoadReplies(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), request.Value.GetString())))
+						{
+							result.TryAdd(pair.Key, pair.Value);
+						}
+						continue;
+					}
 					// The name must be a RequestCode; a parameter's "code=value" may follow it.
 					Enum.Parse(typeof(RequestCode), request.Name.Split(' ')[0]);
 					var events = new List<byte[]>();
