@@ -259,7 +259,7 @@ namespace Briletro {
 					// be at least as long as children.
 					if (blendParams[i].IsChanged()) {
 						float weight = Mathf.Clamp01(blendParams[i].blendValue);
-						animation.SetWeight(children[i].stateNameHash, weight);
+						SetWeight(children[i].stateNameHash, weight, animation);
 					}
 				}
 			}
