@@ -37,8 +37,8 @@ namespace Briletro
 			{
 				_isAlphaChanged = false;
 
-				// Only runs if the alpha toggle was used. Reading renderer.materials here
-				// instantiates per-renderer copies, which are then destroyed.
+				// Only runs if the alpha toggle was used. The per-renderer material copies
+				// created by the alpha toggle are destroyed here.
 				foreach (var renderer in GetRenderers())
 				{
 					if (renderer != null)
@@ -82,6 +82,7 @@ namespace Briletro
 			{
 				// Restarts each layer-0 state from time 0 instead of resuming it.
 				AnimatorStateInfo info = a.GetCurrentAnimatorStateInfo(0);
+				a.speed = 1.0f;
 				a.Play(info.fullPathHash, 0, 0.0f);
 			}
 
@@ -296,8 +297,8 @@ namespace Briletro
 			{
 				foreach (var r in GetRenderers())
 				{
-					// Shader swaps go onto shared materials, so every object using the same
-					// material is affected.
+					// Shader swaps go onto per-renderer material copies, so other objects using
+					// the same material are not affected.
 					foreach (var m in GetRendererMaterials(r))
 					{
 						string shaderName = m.shader.name;
@@ -351,7 +352,7 @@ namespace Briletro
 
 		private Material[] GetRendererMaterials(Renderer renderer)
 		{
-			return renderer.sharedMaterials;
+			return renderer.materials;
 		}
 		//-----------------------------------------------------------
 		/// @name スケール変更
@@ -367,7 +368,7 @@ namespace Briletro
 			float currentScale = (scale.x + scale.y + scale.z) * 0.33333334f;
 			// Particle start size is scaled by the change in the average axis scale. Example:
 			// going from 1 to 2 doubles startSize; a later 2 to 1 halves it again.
-			if (_prevScale == currentScale)
+			if (_prevScale == currentScale || currentScale == 0.0f)
 			{
 				return;
 			}
