@@ -272,6 +272,10 @@ namespace Briletro
                 {
                     elapsed -= duration;
                     _total++;
+                    if (duration <= 0)
+                    {
+                        break;
+                    }
                 }
                 if (_total < _count)
                 {
@@ -311,10 +315,14 @@ namespace Briletro
                 float elapsed = _command.GetElapsedTime();
                 float duration = _command.GetDuration();
 
-                // A duration of zero or less makes this loop never end.
+                // A duration of zero or less restarts the step once a frame.
                 while (elapsed >= duration)
                 {
                     elapsed -= duration;
+                    if (duration <= 0)
+                    {
+                        break;
+                    }
                 }
                 _command.Start();
                 _command.SetElapsedTime(elapsed);
@@ -453,6 +461,10 @@ namespace Briletro
         }
         public override void Update()
         {
+            if (_currentIndex >= _commands.Length)
+            {
+                return;
+            }
             ICommand command = _commands[_currentIndex];
             command.Update();
             if (command.IsRun() == false)

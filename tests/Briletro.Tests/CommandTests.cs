@@ -104,6 +104,26 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void ZeroLengthRepeatAndASequenceEndedInsideAGroupKeepTheFramesGoing()
+		{
+			var transform = new GameObject("mover").transform;
+			// A step of no length counts one pass a frame.
+			var repeat = new RepeatCommand(new MoveByCommand(0f, new Vector3(1f, 0f, 0f), transform), 3);
+			repeat.Start();
+			Assert.True(System.Threading.Tasks.Task.Run(() => Frames(repeat, 3)).Wait(5000), "the repeat never ends its frame");
+			Assert.False(repeat.IsRun());
+
+			// The group goes on updating its sequence after the sequence's last step ended.
+			var group = new GroupCommand(new ICommand[] {
+				new SequenceCommand(new ICommand[] { new MoveByCommand(0.25f, new Vector3(0f, 1f, 0f), transform) }),
+				new MoveByCommand(1f, new Vector3(1f, 0f, 0f), transform),
+			});
+			group.Start();
+			Frames(group, 4);
+			Assert.False(group.IsRun());
+		}
+
+		[Fact]
 		public void TimerCallsBackEachIntervalAndKeepsRunning()
 		{
 			int calls = 0;
