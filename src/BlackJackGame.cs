@@ -342,6 +342,7 @@ namespace Briletro
 		{
 			_playerHand.Clear();
 			_playerScore = 0;
+			SetPlayerState(PlayerStateId.None);
 			
 			_blackjackBetMenu.BetMenuInit();	//掛け金メニューの初期化
 			

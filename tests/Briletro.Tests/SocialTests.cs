@@ -105,6 +105,43 @@ namespace Briletro.Tests
 		}
 
 		[Fact]
+		public void BlackjackBustCountsOnlyInItsOwnRound()
+		{
+			// Seed 15: Four and Queen bust on a Queen; after the replay Queen and Four stand on 14
+			// and the dealer busts at 25.
+			UnityEngine.Random.InitState(15);
+			UICanvas canvas = UICanvasManager.getInstance().getCanvas(14);
+			var game = new BlackJackGame(new FieldMessageResource(), canvas, new LegacyUICreator(), new UserData());
+			game.Start();
+			Frames(20, game.Update);
+			string Round(string action)
+			{
+				Click(canvas.canvasTransform.Find("BetMenu").GetComponentsInChildren<Text>().Where(t => t.text == "↑").ElementAt(2).gameObject);
+				Frames(2, game.Update);
+				Click(FindText(canvas.canvasTransform, "決定").gameObject);
+				Frames(2, game.Update);
+				Click(PopupButton(1));
+				Frames(20, game.Update);
+				Click(FindText(canvas.canvasTransform, action).gameObject);
+				Frames(2, game.Update);
+				for (int i = 0; i < 2; i++) {
+					Input.SetMouseButton(0, true, Vector2.zero);
+					Frames(1, game.Update);
+					Input.SetMouseButton(0, false, Vector2.zero);
+					Frames(5, game.Update);
+				}
+				return canvas.canvasTransform.Find("Result").GetComponentsInChildren<Text>(true)[0].text;
+			}
+			Assert.Equal("Lose...", Round("Hit"));
+			Click(FindText(canvas.canvasTransform, "確認").gameObject);
+			Frames(20, game.Update);
+			Click(PopupButton(1));
+			Frames(20, game.Update);
+			Assert.Equal("Win!", Round("Stand"));
+			game.Destroy();
+		}
+
+		[Fact]
 		public void ScreenshotFromTheFieldSavesAPictureAndLogsIt()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "briletro-shot-" + Guid.NewGuid().ToString("N"));
