@@ -126,6 +126,7 @@ namespace Briletro
             this.blendParamRange = DefaultBlendParamRange;
             this.animEventData = null;
             this.animGroupData = null;
+            this.rideMob = null;
         }
 
         /// <summary>
