@@ -108,6 +108,7 @@ namespace Briletro
     private bool RouteSearchUpdate()
     {
       //---ターゲットが見つかるまで.
+      if ( Character.IsNullOrDestroy( target ) ) { return false; }
 
       bool routeSearchFlag = false;
       // A route found on another map is given up.
