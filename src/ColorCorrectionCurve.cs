@@ -24,8 +24,8 @@ namespace Briletro {
 		private Material _material;
 		private Texture2D _rgbTexture;
 		/// <summary>
-		/// Set on enable and on inspector edits, so the lookup texture is rebuilt on the next
-		/// rendered frame instead of every frame.
+		/// Set on enable, on inspector edits and when a channel curve is set, so the lookup texture
+		/// is rebuilt on the next rendered frame instead of every frame.
 		/// </summary>
 		private bool _updateRgbTexture;
 
@@ -133,8 +133,8 @@ namespace Briletro {
 		}
 
 		/// <summary>
-		/// The curves changed here do not set _updateRgbTexture, so the lookup texture keeps its
-		/// old contents until the next enable or validate.
+		/// The curves changed here set _updateRgbTexture, so the lookup texture is rebuilt on the
+		/// next rendered frame.
 		/// </summary>
 		public void SetDefaultColorChannel() {
 			SetRedChannel(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
@@ -171,6 +171,8 @@ namespace Briletro {
 			for (int i = _animCurve.keys.Length - 1; i >= _frames.Length; i--) {
 				_animCurve.RemoveKey(i);
 			}
+
+			_updateRgbTexture = true;
 		}
 
 		public void SetSaturation(float _value) {
