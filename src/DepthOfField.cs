@@ -94,7 +94,7 @@ namespace Briletro {
 				// Normalises the viewport depth by the far plane, giving focus distance in 0..1.
 				focalDistance01 = cachedCamera.WorldToViewportPoint(focalTransform.position).z / cachedCamera.farClipPlane;
 			} else {
-				Vector3 viewPoint = cachedCamera.WorldToViewportPoint(((focalLength-cachedCamera.nearClipPlane) * cachedCamera.transform.forward) + cachedCamera.transform.localPosition);
+				Vector3 viewPoint = cachedCamera.WorldToViewportPoint(((focalLength-cachedCamera.nearClipPlane) * cachedCamera.transform.forward) + cachedCamera.transform.position);
 				focalDistance01 = viewPoint.z / (cachedCamera.farClipPlane-cachedCamera.nearClipPlane);
 			}
 
