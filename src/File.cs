@@ -40,6 +40,12 @@ namespace Briletro
         };
 
         private FileStream _stream = null;
+        private int _lastReadBytes = 0;
+
+        /// <summary>
+        /// Bytes read by the last Read call; 0 when it failed.
+        /// </summary>
+        internal int LastReadBytes { get { return _lastReadBytes; } }
 
 
 		// ----------------------------------------- //
@@ -122,10 +128,11 @@ namespace Briletro
         /// </summary>
         public Result Read(byte[] buffer, int bytes)
         {
+            _lastReadBytes = 0;
             try {
-                // The count actually read is discarded; a short read near end of file still
-                // reports Success.
-                _stream.Read(buffer, 0, bytes);
+                // The count actually read is kept in LastReadBytes; a short read near end of file
+                // still reports Success.
+                _lastReadBytes = _stream.Read(buffer, 0, bytes);
             }
             catch (Exception) {
                 return new Result(ResultCode.Failed);
@@ -605,6 +612,7 @@ namespace Briletro
                 if (fileInfo != null) {
                     // Unity 標準の場合、同期でしか読めない
                     result = fileInfo.file.Read(_buffer, (int)_bytes);
+                    read = fileInfo.file.LastReadBytes;
                 }
                 else {
                     result = new Result(ResultCode.Failed);
