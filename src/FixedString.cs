@@ -99,18 +99,19 @@ namespace Briletro
         }
 
         /// <summary>
-        /// The integer part is appended first. The fraction is truncated to 6 digits and trailing
+        /// The integer part is appended first. The fraction is rounded to 6 digits and trailing
         /// zeros are removed. For example, 2.5 gives 500000, then 5 with digit = 1, producing
         /// "2.5".
         /// </summary>
         public FixedString Append(double value)
         {
+            value = Math.Round(value, 6);
             double f = value % 1;
             value = (int)value;
             Append((long)value);
 
 
-            UInt32 fi = (UInt32)((f < 0 ? -f : f) * 1000000);
+            UInt32 fi = (UInt32)Math.Round((f < 0 ? -f : f) * 1000000);
             if (fi != 0)
             {
                 int digit = 6;

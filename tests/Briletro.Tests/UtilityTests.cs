@@ -179,10 +179,10 @@ namespace Briletro.Tests
 			Assert.Equal("HP -42/005", first.TrimEnd('\0'));
 			Assert.Equal(16, first.Length);
 			label.Clear();
-			label.Append(2.5).Append(' ').Append(-3.25).Append(' ').Append(7.0);
+			label.Append(2.5).Append(' ').Append(-3.25).Append(' ').Append(7.0).Append(' ').Append(2.3f);
 			label.Draw(text);
 			Assert.Same(first, text.text);
-			Assert.Equal("2.5 -3.25 7", text.text.TrimEnd('\0'));
+			Assert.Equal("2.5 -3.25 7 2.3", text.text.TrimEnd('\0'));
 		}
 	}
 }
