@@ -113,9 +113,8 @@ namespace Briletro {
 		/// <param name="mapId"></param>
 		/// <returns></returns>
 		public bool IsHousingMap(int mapId) {
-			// With OR, any map counts while housing is active, and map 64 counts even when it is
-			// not.
-			return (this.IsActive() || mapId == 64);
+			// Map 64 is the housing map, whether or not housing is running.
+			return (mapId == 64);
 		}
 
 		/// <summary>
@@ -332,8 +331,11 @@ namespace Briletro {
 		/// <param name="masterDatas">マスターデータ</param>
 		private void CreateBlock(MasterDatas masterDatas) {
 			// ブロックリソースコンテナ生成
+			if(this.housingData.blockResources != null) {
+				this.housingData.blockResources.Destroy();
+			}
 			this.housingData.blockResources = new HousingBlockResources();
-			// A new container is made on every build; the old one is only destroyed in EndHousing.
+			// A new container is made on every build; the old one is destroyed first.
 			this.housingData.blockResources.Init(masterDatas);
 
 			// ブロックデータ
