@@ -68,7 +68,7 @@ namespace Briletro
 			writer.WriteInt(this.itemStack);
 
 			writer.WriteParameterCode(48);
-			writer.WriteFloatArray(this.accessoryValues, 0, 0);
+			writer.WriteFloatArray(this.accessoryValues, 0, this.accessoryValues != null ? this.accessoryValues.Length : 0);
 
             writer.WriteParameterCode(2);
             // Custom must be non-null here because its Length is read.
