@@ -105,8 +105,8 @@ namespace Briletro
             writer.WriteParameterCode(47);
             writer.WriteInt(this.itemStack);
             writer.WriteParameterCode(48);
-            // The start and count given are both 0, so no elements of accessoryValues are passed.
-            writer.WriteFloatArray(this.accessoryValues, 0, 0);
+            // All elements of accessoryValues are passed; a null array is sent with a count of 0.
+            writer.WriteFloatArray(this.accessoryValues, 0, this.accessoryValues == null ? 0 : this.accessoryValues.Length);
             writer.WriteParameterCode(2);
             // Custom must be non-null, because its Length is read here.
             writer.WriteParameterPacketArray(this.Custom, 0, this.Custom.Length);
