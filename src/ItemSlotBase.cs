@@ -45,9 +45,15 @@ namespace Briletro
         // Writeメソッド: MessagePackでWrite処理を独自に行う
         public override void Write(NetworkWriter writer)
         {
-            // Write declares 3 parameters but emits no code/value pairs.
+            // Write declares 3 parameters and emits their code/value pairs.
             writer.WriteRequestCode(RequestCode.Parameter);
             writer.WriteParameterCount(3);
+            writer.WriteParameterCode(0);
+            writer.WriteLong(this.JewelUID);
+            writer.WriteParameterCode(1);
+            writer.WriteByte(this.SlotType);
+            writer.WriteParameterCode(2);
+            writer.WriteBool(this.OpenFlg);
         }
     }
 }
