@@ -130,7 +130,7 @@ namespace Briletro
             // Quests already offered do nothing; only unaccepted ones open the confirmation.
             if(data.isOffer)
             {
-            }else
+            }else if (_state == StateId.Update)
             {
                 _uiMenu.CreateNoYesPopup("TODO;確認", "以下のジョブ武器クエストを受注します\nよろしいですか？\n\nジョブ名専用武器種\n武器名");
                 SetState(StateId.Confirm);
