@@ -1,8 +1,8 @@
 namespace Briletro
 {
 	/// <summary>
-	/// Discard screen; uses two Yes/No confirmations before sending, and on send it also cancels a
-	/// quest that the weapon would leave unfinishable.
+	/// Discard screen; uses two Yes/No confirmations before sending, and on a successful reply it also
+	/// cancels a quest that the weapon would leave unfinishable.
 	/// </summary>
 	public class JobWeaponStateDiscard : IJobWeaponMenuState
 	{
@@ -28,6 +28,10 @@ namespace Briletro
 		/// changed by the time the reply arrives.
 		/// </summary>
 		private int _discardJobId = 0;
+		/// <summary>
+		/// Master data of the discarded weapon, stored at send time for the quest cancel on success.
+		/// </summary>
+		private JobWeaponItemData _discardWeaponData = null;
 
 		// method
 		public JobWeaponStateDiscard(JobWeaponMenuContext context, UIJobWeaponMenu uiMenu, UIControllableObserver uiObserver)
@@ -165,9 +169,8 @@ namespace Briletro
 					SendJobWeaponDiscard(uniqueID);
 
 					JobWeaponItemData rankupData = _context.masterDatas.masterJobWeaponItemData.GetById(infomationData.masterData.id);
-					// The related quest is cancelled right after the request is sent, without
-					// waiting for the server result.
-					JobWeaponQuestReset(rankupData);
+					// The related quest is cancelled only after the server reports success.
+					_discardWeaponData = rankupData;
 
 					// Control stays off until the result popup is closed.
 					_uiObserver.setEnableControl(false);
@@ -293,6 +296,11 @@ namespace Briletro
 
 			// サーバ応答成功
 			_context.jobWeaponDataList.UpdateForDiscard(_discardJobId);
+			if (_discardWeaponData != null)
+			{
+				JobWeaponQuestReset(_discardWeaponData);
+				_discardWeaponData = null;
+			}
 			_uiMenu.jobWeaponList.UpdateList();
 			_uiMenu.jobWeaponList.SelectItemFirst();
 
