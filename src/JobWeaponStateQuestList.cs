@@ -176,7 +176,7 @@ namespace Briletro
 		// event
 		private void OnPointerUpJobWeaponQuestList(UIJobWeaponQuestData data)
 		{
-			if (data != null)
+			if (data != null && _state == JobWeaponStateQuestList.StateId.Update)
 			{
 				// Quests already taken are refused here before any popup or request.
 				if (data.isOffer == true)
