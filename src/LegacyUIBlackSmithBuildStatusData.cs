@@ -166,6 +166,7 @@ namespace Briletro
 			}
 			else
 			{
+				texts[2].enabled = false;
 				texts[4].enabled = false;
 			}
 		}
