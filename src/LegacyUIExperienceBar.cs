@@ -412,7 +412,7 @@ namespace Briletro
                     SetNowValue(_nowValue + AddValue);
 
                     // レベルアップエフェクトスタート
-                    if(100 <= _nowValue % 100 + AddValue)
+                    if(_nowValue % 100 < AddValue && _nowValue - _nowValue % 100 <= _tartgetValue)
                     {
                         StartLevelUpEffect();
                     }
