@@ -157,6 +157,8 @@ namespace Briletro
                         else
                         {
                             this.gachaNumber = gachaParam.Continuation;
+                            this.GachaButtonImage.SetAlphaColor(1f);
+                            this.costIconImage.SetActive(true);
                             this.gachacostText.text = gachaParam.ContinuationPrice.ToString();
                             this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                             this.gachaNumberText.text =
@@ -189,6 +191,8 @@ namespace Briletro
                     }
                     else
                     {
+                        this.GachaButtonImage.SetAlphaColor(1f);
+                        this.costIconImage.SetActive(true);
                         this.gachacostText.text = TextUtil.Replace(this.shopMessage.GetMessage(45), "1");
                         this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                         // In the tutorial the right button is shown as an 11-draw priced 0 instead
@@ -219,6 +223,8 @@ namespace Briletro
                     else
                     {
                         this.gachaNumber = gachaParam.Continuation;
+                        this.GachaButtonImage.SetAlphaColor(1f);
+                        this.costIconImage.SetActive(true);
                         this.gachacostText.text = gachaParam.ContinuationPrice.ToString();
                         this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                         this.gachaNumberText.text =
@@ -277,6 +283,7 @@ namespace Briletro
                         this.gachaNumberText.text =
                             TextUtil.Replace(this.shopMessage.GetMessage(46), gachaParam.Continuation.ToString());
                         this.gachacostText.text = gachaParam.ContinuationPrice.ToString();
+                        this.GachaButtonCollier.setEnablePush(true);
                         if (gachaData.limitContinuous && gachaData.remainContinuous == 0)
                         {
                             this.gachacostText.text = this.shopMessage.GetMessage(99);
