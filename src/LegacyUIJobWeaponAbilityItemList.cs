@@ -186,6 +186,7 @@ namespace Briletro
 							{
 								_nameText.text = data.name;
 								_enableText.SetActive(false);
+								SetColor(Color.white);
 								_explanationText.text = data.explanation;
 							}
 							break;
