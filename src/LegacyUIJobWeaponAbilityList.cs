@@ -22,7 +22,7 @@ namespace Briletro
 		CustomText _textAbilityGroup;
 
 		/// <summary>
-		/// Kept across SetData calls so a highlighted row stays highlighted when it is refilled
+		/// Current highlight state of this row; cleared by SetData when the row is refilled
 		/// with other data.
 		/// </summary>
 		bool _isHightlight;
@@ -124,9 +124,9 @@ namespace Briletro
 			data = inData;
 			_textRank.text = TextUtil.Replace("TODO:★<x0>", data.learningLevel.ToString());
 			_textAbilityName.text = inData.name;
-			// Reapplied here because the stripe colour depends on data.allIndex, which changes
-			// when the row is reused.
-			SetHighlight(_isHightlight);
+			// Cleared here because the row may now hold another ability, and the stripe colour
+			// depends on data.allIndex, which changes when the row is reused.
+			SetHighlight(false);
 
 			// A group not listed here, JobOnly included, keeps the previous group label.
 			switch (data.group)
@@ -185,6 +185,9 @@ namespace Briletro
 		LegacyUIListBase<UIJobWeaponAbilityData, LegacyUIJobWeaponEnchantedAbilityItem> _scrollArea;
 		LegacyUIRawImage _uiAbilityListLine;
 		CustomText _textAbilityList;
+
+		// ハイライト中のアビリティID
+		int? _highlightId;
 
 		// コンストラクタ
 		public LegacyUIJobWeaponAbilityList(RectTransform parent, JobWeaponMenuContext inContext, LegacyUICreator uiCreator)
@@ -274,6 +277,7 @@ namespace Briletro
 		// ハイライト設置
 		public void SetHightlight(int categoryId)
 		{
+			_highlightId = categoryId;
 			int num = _scrollArea.GetItemCount();
 			for (int i = 0; i < num; ++i)
 			{
@@ -359,6 +363,10 @@ namespace Briletro
 			LegacyUIJobWeaponEnchantedAbilityItem item = _scrollArea.GetItem(showIndex);
 			UIJobWeaponAbilityData data = _scrollArea.GetData(allIndex);
 			item.SetData(data, _context.masterDatas, _context.messageResource);
+			if (_highlightId.HasValue && data.id == _highlightId.Value)
+			{
+				item.SetHighlight(true);
+			}
 		}
 	}
 }
