@@ -388,7 +388,7 @@ namespace Briletro
 		/// </summary>
 		public PushedButtonType GetPushedButtonType(PointerEventData e){
 			PushedButtonType result = PushedButtonType.Base;
-			if (_buttonImage.GetRectTransform().RectangleContainsScreenPoint(e.position, e.pressEventCamera)) {
+			if (_buttonImage.IsActive() && _buttonImage.GetRectTransform().RectangleContainsScreenPoint(e.position, e.pressEventCamera)) {
 				result = PushedButtonType.Button;
 			}else if (_helpButton.IsActive() && _helpButton.GetRectTransform().RectangleContainsScreenPoint(e.position, e.pressEventCamera)) {
 				result = PushedButtonType.Help;
@@ -653,6 +653,9 @@ namespace Briletro
 			}
 			if (check) {
 				SoundManager.PlaySE(1004);
+				for (int i = 0; i < _scrollArea.GetDataCount(); i++) {
+					_scrollArea.GetData(i).selected = false;
+				}
 				for (int i = 0; i < _scrollArea.GetItemCount(); i++) {
 					LegacyUIJobWeaponItem item2 = _scrollArea.GetItem(i);
 
