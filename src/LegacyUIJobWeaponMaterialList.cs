@@ -174,6 +174,7 @@ namespace Briletro
 			// Old rows are cleared first, so that calling UpdateList again does not add the rows a
 			// second time.
 			_scrollArea.ClearData();
+			_isEnableBuild = false;
 
 			JobWeaponItemData jobWeaponMasterData = _context.masterDatas.masterJobWeaponItemData.GetById(inData.masterData.id);
 			// 進化不可能でないか。
