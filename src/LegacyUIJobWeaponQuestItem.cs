@@ -358,10 +358,13 @@ namespace Briletro
 				
 				// Disabling hides the button, so GetPushedFlag returns false for this row.
 				SetEnable(false);
+				SetTopInfo(string.Empty);
 			}
 			else
 			{
 				SetEnable(true);
+				_explanationText.color = UIGlobal.NORMAL_TEXT_COLOR_BLACK;
+				_explanation2Text.color = UIGlobal.NORMAL_TEXT_COLOR_BLACK;
 				if (data.isOffer)
 				{
 					_buttonText.text = "TODO:受注中";
