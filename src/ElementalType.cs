@@ -2,7 +2,7 @@ namespace Briletro
 {
 	/// <summary>
 	/// 属性 (of items and skills); the four basic elements in the order of AlstCardElementalType,
-	/// then the two special ones.
+	/// then the two special ones, then 闇, which the recipe filter names.
 	/// </summary>
 	public enum ElementalType
 	{
@@ -13,5 +13,6 @@ namespace Briletro
 		Wind,			// 風
 		PrimaMateria,	// プリマテリア
 		Ether,			// エーテル
+		Dark,			// 闇
 	}
 }

@@ -388,6 +388,13 @@ namespace Briletro
 					isSkip = true;
 				}
 			}
+			else if (filterType == RecipeFilterType.DarkElemental)
+			{
+				if (itemData.elementalType != ElementalType.Dark)
+				{
+					isSkip = true;
+				}
+			}
 			else if (filterType == RecipeFilterType.Sword)
 			{
 				if (itemData.itemCategory != ItemCategory.Sword)
