@@ -296,7 +296,7 @@ namespace Briletro
         {
 
             Vector2 currentScrollArea = stampEmotionScrollView.GetScrollPosition();
-            int maxIconNum = _buttonList.Count;
+            int maxIconNum = Mathf.RoundToInt(stampEmotionScrollView.GetContentSize().x / ScrollAreaHeight);
             // Pages are groups of 4 items, rounded up: 9 items give 3 pages, each 1/3 of the
             // normalised range.
             int viewSectionNum = maxIconNum % 4 == 0 ? maxIconNum / 4 : (maxIconNum / 4) + 1;
