@@ -160,10 +160,11 @@ namespace Briletro{
 			_uiBase.SetSize(370,96);
 			Vector2 _uiBasePos = _uiBase.GetPosition();
 			_uiBase.SetPosition(_uiBasePos.x+70, _uiBasePos.y-30);
-			// This local hides the cached field, so the field keeps its old value and later
-			// SetValueAlignment calls shift from the pre-comment base.
+			// This local hides the cached field, so the field is set explicitly below to the
+			// right-aligned base matching the left-aligned comment position.
 			Vector2 _textValuePos = _textValue.rectTransform.anchoredPosition;
 			_textValue.SetPosition(-44, _textValuePos.y-30);
+			this._textValuePos = new Vector2(-44+60, _textValuePos.y-30);
 			// Setting alignment directly, without SetValueAlignment, skips the -60 shift because
 			// the position was already set above.
 			_textValue.alignment = TextAnchor.MiddleLeft;
