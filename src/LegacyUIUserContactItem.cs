@@ -278,10 +278,10 @@ namespace Briletro
 
         public void SetLastLoginTime(DateTime serverTimeUtc)
         {
-            // LastPlayDate is subtracted from a UTC server time, so a contact built by SetData
-            // (which converts to local time) will be off by that offset; the other constructor
-            // keeps the raw value.
-            TimeSpan sp1 = serverTimeUtc - contactData.LastPlayDate;
+            // The play time is subtracted from a UTC server time. A contact built by SetData
+            // (which converts LastPlayDate to local time) also keeps the raw UTC value, which is
+            // used here; the other constructor keeps the raw value in LastPlayDate.
+            TimeSpan sp1 = serverTimeUtc - (contactData.LastPlayDateUtc ?? contactData.LastPlayDate);
             double TotalDays = sp1.TotalDays;
             // Thresholds are checked from longest to shortest, so the first match wins: 45 days
             // picks the 30-day row, 3 days the 1-day row. A negative span (last play after server
@@ -339,6 +339,7 @@ namespace Briletro
         public string Name;
         public ContactListDataElement.ContactType Type;
         public System.DateTime LastPlayDate;
+        internal System.DateTime? LastPlayDateUtc;
 
         public UIUserContactListData()
         {
@@ -371,6 +372,7 @@ namespace Briletro
             // diff is passed straight to TimeUtil.UtcTime2LocalTime together with the raw tick
             // count.
             LastPlayDate = TimeUtil.UtcTime2LocalTime(_data.lastPlayTime.Ticks, diff);
+            LastPlayDateUtc = _data.lastPlayTime;
         }
     }
 
