@@ -193,14 +193,14 @@ namespace Briletro
         public FieldLeavingEvent PopFieldLeavingEvent()
         {
             FieldLeavingEvent packet = null;
-            // While invisible, the leaving event removes the backup entry and is still returned, so
-            // the caller can drop a character it keeps hidden.
+            // While invisible, the leaving event removes the backup entry and null is returned to
+            // the caller.
             if (currentCharactersInvisible)
             {
-                packet = receiveBuffer.PopEventPacket<FieldLeavingEvent>(EventCode.FieldLeaving);
-                if (packet != null)
+                var fieldLeavingEvent = receiveBuffer.PopEventPacket<FieldLeavingEvent>(EventCode.FieldLeaving);
+                if (fieldLeavingEvent != null)
                 {
-                    OnRecvFieldLeavingEvent(packet);
+                    OnRecvFieldLeavingEvent(fieldLeavingEvent);
                 }
             }
             else

@@ -106,8 +106,7 @@ namespace Briletro.Tests
 			Assert.Null(walk.PopEntrantEventForField());
 			Assert.Null(walk.PopEntrantEventForField());
 			Assert.Null(walk.PopMoveEvent());
-			// The leaving is handed on, so a character kept hidden on the field can go too.
-			Assert.Equal(9, walk.PopFieldLeavingEvent().objectId);
+			Assert.Null(walk.PopFieldLeavingEvent());
 
 			// Shown again: only 7 is replayed, at its moved place, and a live move waits for the replay.
 			walk.receiveBuffer.Add(Move(7, 6f));
