@@ -360,7 +360,7 @@ namespace Briletro
                     var parameters = ((Dictionary<byte, object>)data.Parameters);
                     // Key 222 holds the packed events. An event without a byte array there is
                     // skipped.
-                    byte[] receiveData = parameters[222] as byte[];
+                    byte[] receiveData = parameters.ContainsKey(222) ? parameters[222] as byte[] : null;
                     if (receiveData == null)
                     {
                         continue;

@@ -93,6 +93,8 @@ namespace Briletro.Tests
 			{
 				var client = Connect(server);
 				Assert.True(client.peer.Connected);
+				// An event without the packed events' key is passed over.
+				client.peer.receiveBuffer.Add(new ExitGames.Client.Photon.EventData());
 
 				Assert.True(client.peer.Send(new LoginReq2(new AuthReqParameter(AuthMethod.GarnorexAuthAndroid, "token", PlatformType.Android, GarnorexAuthOrigin.Android), 4)));
 				client.peer.FlushSendBuffer();
