@@ -181,6 +181,10 @@ namespace Briletro
 				for (var i = 0; i < itemUniqueIds.Length; i++)
 				{
 					var cost = currentRideLimitBreakLevelData.itemCosts[i];
+					if (cost.itemId == 0)
+					{
+						continue;
+					}
 					var item = context.userData.inventory.bag.GetItemDataByMstId(cost.itemId);
 					itemUniqueIds[i] = item.uniqueId;
 				}
