@@ -591,6 +591,12 @@ namespace Briletro
             _buffer[0] = (byte)NetworkSerializeType.String;
             _buffer[1] = (byte)(length);
             _buffer[2] = (byte)(length >> 8);
+            if (length + 3 > _buffer.Length)
+            {
+                _stream.Write(_buffer, 0, 3);
+                _stream.Write(_encoding.GetBytes(value), 0, length);
+                return;
+            }
             var writeLength = _encoding.GetBytes(value, 0, value.Length, _buffer, 3);
             _stream.Write(_buffer, 0, writeLength + 3);
         }
@@ -785,6 +791,15 @@ namespace Briletro
             for (int i = 0; i < count; ++i)
             {
                 var value = buffer[offset + i];
+                var byteCount = _encoding.GetByteCount(value);
+                if (byteCount + 2 > _buffer.Length)
+                {
+                    _buffer[0] = (byte)byteCount;
+                    _buffer[1] = (byte)(byteCount >> 8);
+                    _stream.Write(_buffer, 0, 2);
+                    _stream.Write(_encoding.GetBytes(value), 0, byteCount);
+                    continue;
+                }
                 var length = _encoding.GetBytes(value, 0, value.Length, _buffer, 2);
                 _buffer[0] = (byte)length;
                 _buffer[1] = (byte)(length >> 8);

@@ -32,6 +32,7 @@ namespace Briletro.Tests
 				w.WriteParameterPacket(new DateTimePacket { ticksOfUniversalTime = 638000000000000000L });
 				w.WriteParameterPacketArray(new[] { new Vector3Parameter(1, 2, 3) }, 0, 1);
 				w.WriteString("after skip");
+				w.WriteString(new string('長', 200)); w.WriteStringArray(new[] { new string('長', 200), "a" }, 0, 2);
 			});
 			var r = new NetworkReader(bytes);
 			Assert.True(r.ReadBool()); Assert.Equal(-5, r.ReadSByte()); Assert.Equal(200, r.ReadByte());
@@ -47,6 +48,9 @@ namespace Briletro.Tests
 			var positions = r.ReadParameterPacketArray<Vector3Parameter>();
 			Assert.Equal(3f, positions[0].z);
 			Assert.Equal("after skip", r.ReadString());
+			// Texts longer than the writer's 512-byte scratch buffer.
+			Assert.Equal(new string('長', 200), r.ReadString());
+			Assert.Equal(new[] { new string('長', 200), "a" }, r.ReadStringArray());
 
 			// SkipParameter steps over every kind of value, nested records and arrays included.
 			var skipper = new NetworkReader(bytes);
