@@ -46,7 +46,7 @@ namespace Briletro
 		{
 			// Finished means the item list is inactive, so this also reports true before the list
 			// is first created.
-			return _menuUi.uiItemList.IsActive()==false;
+			return _menuUi.uiItemList == null || _menuUi.uiItemList.IsActive()==false;
 		}
 		
 		/// <summary>
@@ -113,8 +113,8 @@ namespace Briletro
 					_menuContext.fieldContext.connectingIcon.Show();
 					
 					SetState(StateId.WaitDyeingItemUseInventory);
-					// Input stays disabled while waiting for the server; the response handler does
-					// not turn it back on.
+					// Input stays disabled while waiting for the server; the response handler turns
+					// it back on.
 					_uiObserver.setEnableControl(false);
 				}
 				else {
@@ -474,6 +474,7 @@ namespace Briletro
 			}
 			// The connecting icon is hidden on success and on failure alike.
 			_menuContext.fieldContext.connectingIcon.Hide();
+			_uiObserver.setEnableControl(true);
 		}
 	}
 }
