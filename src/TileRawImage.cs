@@ -23,10 +23,10 @@ namespace Briletro
 			float scaledHeight = (uvMax.y - uvMin.y) * (float)mainTexture.height;
 			float tileWidth = scaledWidth;
 			float tileHeight = scaledHeight;
-			// Counts are rounded, so a 250-wide rect with 100-wide tiles gets 3 columns
+			// Counts are rounded up, so a 250-wide rect with 100-wide tiles gets 3 columns
 			// overhanging by 50.
-			int columns = Mathf.RoundToInt(pixelAdjustedRect.width / tileWidth);
-			int rows = MathHelper.RoundToInt(pixelAdjustedRect.height / tileHeight);
+			int columns = Mathf.CeilToInt(pixelAdjustedRect.width / tileWidth);
+			int rows = Mathf.CeilToInt(pixelAdjustedRect.height / tileHeight);
 			float startX = outerUV.x;
 			// Rows start at the top edge and step downward.
 			float startY = outerUV.w - tileHeight;
