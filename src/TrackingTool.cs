@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Briletro
 {
@@ -31,7 +32,7 @@ namespace Briletro
             // product's currency.
             eventValues.Add(AFInAppEvents.QUANTITY, "1");
             eventValues.Add(AFInAppEvents.CURRENCY, product.isoCurrencyCode);
-            eventValues.Add(AFInAppEvents.REVENUE, product.localizedPrice.ToString());
+            eventValues.Add(AFInAppEvents.REVENUE, product.localizedPrice.ToString(CultureInfo.InvariantCulture));
             AppsFlyer.trackRichEvent(AFInAppEvents.PURCHASE, eventValues);
         }
 
