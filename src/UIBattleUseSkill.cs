@@ -89,6 +89,7 @@ namespace Briletro
                         animationCount = 100f;
                         SetState(State.Left);
                     }
+                    LocateObjects();
                     break;
                 case State.Left:
                     break;
@@ -107,6 +108,7 @@ namespace Briletro
             centerCount = 0f;
             animationCount = 0f;
             SetState(State.Center);
+            LocateObjects();
         }
 
         private void SetState(State nextState)
