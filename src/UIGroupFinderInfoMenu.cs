@@ -29,6 +29,7 @@ namespace Briletro
 		private LegacyUIRawImageButton uiAttendButton;
 
 		private int contentId = 0;
+		private bool entryAllowed = true;
 
 		public OnPointerUpCallback pointerUpAttendButton;
 
@@ -86,7 +87,7 @@ namespace Briletro
 			//ボタン
 			uiAttendButton = new LegacyUIRawImageButton(uiCreator);
 			uiAttendButton.SetParent(animRoot);
-			uiAttendButton.SetAnchor(RectTransformAnchor.BottomLeft);
+			uiAttendButton.SetAnchor(RectTransformAnchor.BottomRight);
 			uiAttendButton.baseImage.SetImage(resourceCommon);
 			uiAttendButton.baseImage.SetUVPixel(512, 88, 56, 56);
 			uiAttendButton.baseImage.SetNinePatchBorder(24, 24, 24, 24);
@@ -278,6 +279,7 @@ namespace Briletro
 			}
 			
 			//申請ボタン
+			entryAllowed = canEntry;
 			if (canEntry)
 			{
 				uiAttendButton.SetEnableControl(true);
@@ -339,9 +341,9 @@ namespace Briletro
 		public void StartOpenAnimation()
 		{
 			animObject.StartOpenAnimation();
-			// Controls are turned on when opening and off when closing, so the button cannot be
-			// pressed during the slide out.
-			SetEnableControl(true);
+			// Controls are turned on when opening if the entry conditions are met, and off when
+			// closing, so the button cannot be pressed during the slide out.
+			SetEnableControl(entryAllowed);
 		}
 
 		public void StartCloseAnimation()
