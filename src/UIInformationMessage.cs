@@ -252,10 +252,10 @@ namespace Briletro
                     //表示終了時間を過ぎていたら消す
                     if (serverMessage.showEndTicks <= currentTime)
                     {
-                        // The expired entry is dropped and nothing is shown this call. The index
-                        // now points at the following entry, and the banner stays on its current
-                        // state until something calls this again.
+                        // The expired entry is dropped and nothing is shown for it. The index
+                        // now points at the following entry, which is shown in its place.
                         _serverMessageQueue.RemoveAt(_serverMessageIndex);
+                        NextServerMessage();
                         return;
                     }
                     ++_serverMessageIndex;
