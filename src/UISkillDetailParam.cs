@@ -85,11 +85,10 @@ namespace Briletro
 				this._level.value.SetActive(false);
 			}
 
-			// Milliseconds are divided by 100 with integer division, so the value is in tenths of
-			// a second with the remainder dropped. For example 1250 ms shows as 12.
-			this._readyTime.value.text = (data.masterData.readyMsTime / 100).ToString();
-			this._castTime.value.text = (data.masterData.castMsTime / 100).ToString();
-			this._coolTime.value.text = (data.masterData.cooldownMsTime / 100).ToString();
+			// Milliseconds are shown as seconds with up to two decimals. For example 1250 ms shows as 1.25.
+			this._readyTime.value.text = (data.masterData.readyMsTime / 1000f).ToString("0.##");
+			this._castTime.value.text = (data.masterData.castMsTime / 1000f).ToString("0.##");
+			this._coolTime.value.text = (data.masterData.cooldownMsTime / 1000f).ToString("0.##");
 		}
 
 		private class UISkillParamItem
