@@ -528,15 +528,17 @@ namespace Briletro{
 		public void ChangeEquip(UISkillListData skillData){
 			bool beforeMax = _isDeckMax;
 			_isDeckMax = IsDeckMax ();
-			// The item at buttonIndex is assumed to still show this data; buttonIndex is stale
-			// once that view has been reused for another row.
+			// The item at buttonIndex is refreshed only while it still shows this data; buttonIndex
+			// is stale once that view has been reused for another row.
 			UISKillListMenuItem item = _scrollArea.GetItem(skillData.buttonIndex);
 			if(skillData.isEquip){
 				skillData.isEquip = false;
 			}else{
 				skillData.isEquip = true;
 			}
-			item.SetSkillData(skillData, _isDeckMax);
+			if(item.skillData == skillData){
+				item.SetSkillData(skillData, _isDeckMax);
+			}
 			if(beforeMax != _isDeckMax){
 				for(int i = 0; i < _scrollArea.GetItemCount(); ++i){
 					UISKillListMenuItem listItem = _scrollArea.GetItem(i);
@@ -584,9 +586,8 @@ namespace Briletro{
 						_scrollArea.GetItem(listData.buttonIndex).SetSelected(false, _isDeckMax);
 					}
 					if(pointerUpDeselectionCallBack != null){
-						// The deselection callback receives the newly selected data, not the row
-						// that lost selection.
-						pointerUpDeselectionCallBack(item.skillData, (selectedIndex >= 0));
+						// The deselection callback receives the row that lost selection.
+						pointerUpDeselectionCallBack(listData, (selectedIndex >= 0));
 					}
 				}
 			}else{
