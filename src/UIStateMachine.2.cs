@@ -45,7 +45,7 @@ namespace Briletro
             }
             
             // ステートを代入
-			preState = _key;
+			preState = currentStateElement != null ? currentStateElement.State : _key;
             // An unknown key throws after the old state's Exit has already run.
             currentStateElement = stateTable[_key];
 
