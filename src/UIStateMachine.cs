@@ -147,7 +147,7 @@ namespace Briletro
 			{
 				this.currentStateElement.Exit();
 			}
-			this.preState = _key;
+			this.preState = this.currentStateElement != null ? this.currentStateElement.State : _key;
 			// The indexer throws KeyNotFoundException for an unregistered key, and by then the old
 			// state's exit callback has already run.
 			this.currentStateElement = this.stateTable[_key];
