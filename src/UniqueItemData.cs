@@ -29,6 +29,10 @@ namespace Briletro
 		public void FromPacket(ItemDataPacketParameter packet)
 		{
 			this.uniqueId = packet.itemUniqueId;
+			if (this.itemId != packet.itemId)
+			{
+				this.itemData = null;
+			}
 			this.itemId = packet.itemId;
 			this.stack = packet.itemStack;
 			this.Exp = packet.Exp;
