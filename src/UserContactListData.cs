@@ -108,10 +108,10 @@ public class UserContactListData {
       _changed = true;
       return;
     }
-    // At the cap the last entry is replaced, not the oldest one: with 50 entries, adding a new
-    // partner drops entry 49 and appends.
+    // At the cap the oldest entry is replaced: with 50 entries, adding a new
+    // partner drops entry 0 and appends.
     if (contactList.Count == ContactUpperLimit) {
-      contactList.RemoveAt(contactList.Count - 1);
+      contactList.RemoveAt(0);
       contactList.Add(data);
       _changed = true;
     }
