@@ -17,6 +17,7 @@ namespace Briletro
 		private const int MAX_BUTTON = 4;
 		private WarehousePagerButton[] Buttons;
 		private bool active;
+		private bool controlsEnabled = true;
 						
 		public WarehousePager( RectTransform _parent, LegacyUICreator _uiCreator ) {
 			active = false;
@@ -49,7 +50,7 @@ namespace Briletro
 		{
 			// Buttons are not updated while hidden or while the observer reports controls
 			// disabled.
-			if( !active )
+			if( !active || !controlsEnabled )
 			{
 				return;
 			}
@@ -160,7 +161,7 @@ namespace Briletro
 		/// </summary>
 		public void TotalizedEnableStatedChanged( bool enable )
 		{
-			active = enable;
+			controlsEnabled = enable;
 		}
 	}
 }
