@@ -141,6 +141,7 @@ namespace Briletro
 			}
 			else
 			{
+				texts[2].enabled = false;
 				texts[4].enabled = false;
 			}
 		}
