@@ -256,7 +256,7 @@ namespace Briletro
 						{
 							// Fires only when the old row is visible; the bool tells the listener
 							// whether a new row took the mark.
-							pointerUpDeselectionCallBack( button.itemData, ( index >= 0 ) );
+							pointerUpDeselectionCallBack( data, ( index >= 0 ) );
 						}
 						
 						break;
