@@ -7,7 +7,7 @@ namespace Briletro.Tests
 {
 	using Assert = Xunit.Assert;
 
-	/// The command framework of AsyncServiceES3.cs, driven by the engine stand-in's frames (0.25 s each).
+	/// The command framework of ICommand.cs, driven by the engine stand-in's frames (0.25 s each).
 	[Collection("Engine")]
 	public class CommandTests : IDisposable
 	{
