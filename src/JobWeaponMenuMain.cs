@@ -272,8 +272,8 @@ namespace Briletro
 
         private void StateRelease()
         {
-            // Release happens while IsAnimation is true, not after it ends.
-            if (_uiJobWeaponMenu.IsAnimation())
+            // Release happens once the close animation has finished.
+            if (_uiJobWeaponMenu.IsAnimationFinished())
             {
                 Release();
                 SetState(StateId.None);

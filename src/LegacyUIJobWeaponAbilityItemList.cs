@@ -463,8 +463,7 @@ namespace Briletro
 		public void LocateObjects()
 		{
 			float xMin = _uiCanvas.getCoords().getLeftX();
-			// This is the bottom edge of the canvas, even though the name suggests a maximum.
-			float yMax = _uiCanvas.getCoords().getBottomY();
+			float bottomY = _uiCanvas.getCoords().getBottomY();
 
 			float aX = xMin + 160f;
 			// Left edge plus 160 minus 16, so the window's left side sits 144 units in from the
@@ -472,7 +471,7 @@ namespace Briletro
 			float posX = aX - 16;
 			_animObject.SetPosition(
 				posX + (Width >> 1),		// アンカー左中央起点なので1/2ズラす
-				yMax + (Height >> 1) - 2		// アンカー左中央起点なので1/2ズラす
+				bottomY + (Height >> 1) - 2		// アンカー左中央起点なので1/2ズラす
 			);
 		}
 

@@ -217,10 +217,10 @@ namespace Briletro
         }
 
         /// <summary>
-        /// Returns true when none of the three panels is animating, the opposite of what the name
-        /// suggests; the ability lists are not checked.
+        /// Returns true when none of the three panels is animating; the ability lists are not
+        /// checked.
         /// </summary>
-        public bool IsAnimation()
+        public bool IsAnimationFinished()
         {
             if (!jobWeaponList.IsAnimation() && !jobWeaponInfomation.IsAnimation() && !jobQuestList.IsAnimation())
             {
