@@ -68,25 +68,25 @@ namespace Briletro
     {
       ByteArrayInputStream byteArrayInputStream = new ByteArrayInputStream(data);
       byteArrayInputStream.ReadInt();
-      int num = byteArrayInputStream.ReadInt();
-      if (num != 1)
+      int version = byteArrayInputStream.ReadInt();
+      if (version != 1)
       {
         this.Unload();
         return false;
       }
-      int num1 = byteArrayInputStream.ReadInt();
+      int count = byteArrayInputStream.ReadInt();
       List<RoutePoint> routePoints = new List<RoutePoint>();
       RoutePoint routePoint = null;
-      int num2 = 0;
+      int currentMapId = 0;
       List<RouteParameter> routeParameters = new List<RouteParameter>();
-      for (int i = 0; i < num1; i++)
+      for (int i = 0; i < count; i++)
       {
-        int num3 = byteArrayInputStream.ReadInt();
+        int mapId = byteArrayInputStream.ReadInt();
         // Records for one map must be contiguous: a repeated map ID after another map's records
         // creates a second RoutePoint for it.
-        if (num2 != num3)
+        if (currentMapId != mapId)
         {
-          num2 = num3;
+          currentMapId = mapId;
           if (routePoint != null)
           {
             routePoint.next = routeParameters.ToArray();
@@ -94,15 +94,12 @@ namespace Briletro
           }
           routePoint = new RoutePoint();
           routePoints.Add(routePoint);
-          routePoint.mapID = num3;
+          routePoint.mapID = mapId;
         }
         RouteParameter routeParameter = new RouteParameter();
-        byte num4 = byteArrayInputStream.ReadByte();
-        routeParameter.type = (RouteParameter.ProcessType)num4;
-        byte num5 = byteArrayInputStream.ReadByte();
-        routeParameter.cost = (int)num5;
-        int num6 = byteArrayInputStream.ReadInt();
-        routeParameter.nextWaypointID = num6;
+        routeParameter.type = (RouteParameter.ProcessType)byteArrayInputStream.ReadByte();
+        routeParameter.cost = byteArrayInputStream.ReadByte();
+        routeParameter.nextWaypointID = byteArrayInputStream.ReadInt();
         routeParameters.Add(routeParameter);
       }
       // An empty table yields an empty node array, so later lookups simply find nothing.
@@ -111,15 +108,15 @@ namespace Briletro
         routePoint.next = routeParameters.ToArray();
         this.nodes = routePoints.ToArray();
         RoutePoint[] routePointArray = this.nodes;
-        for (int j = 0; j < (int)routePointArray.Length; j++)
+        for (int j = 0; j < routePointArray.Length; j++)
         {
           RouteParameter[] routeParameterArray = routePointArray[j].next;
-          for (int k = 0; k < (int)routeParameterArray.Length; k++)
+          for (int k = 0; k < routeParameterArray.Length; k++)
           {
-            RouteParameter routeParameter1 = routeParameterArray[k];
+            RouteParameter link = routeParameterArray[k];
             // Rewrites target map IDs into array indices; a target missing from the table becomes
             // -1 and throws when that link is followed.
-            routeParameter1.nextWaypointID = this.GetNodeIndex(routeParameter1.nextWaypointID);
+            link.nextWaypointID = this.GetNodeIndex(link.nextWaypointID);
           }
         }
       }
@@ -147,7 +144,7 @@ namespace Briletro
       List<RouteTableManager.RoutePointNode> routePointNodes = new List<RouteTableManager.RoutePointNode>();
       // Closed list; a map already expanded is skipped, so cycles in the table cannot loop
       // forever.
-      List<RouteTableManager.RoutePointNode> routePointNodes1 = new List<RouteTableManager.RoutePointNode>((int)this.nodes.Length);
+      List<RouteTableManager.RoutePointNode> closedList = new List<RouteTableManager.RoutePointNode>(this.nodes.Length);
       int nodeIndex = this.GetNodeIndex(beginMapID);
       if (nodeIndex == -1)
       {
@@ -163,32 +160,32 @@ namespace Briletro
       {
         // Always expands the cheapest open entry, so the first entry reaching endMapID has the
         // lowest total cost.
-        RouteTableManager.RoutePointNode openedListNode1 = this.GetOpenedListNode(routePointNodes);
-        if (openedListNode1.basePoint.mapID == endMapID)
+        RouteTableManager.RoutePointNode currentNode = this.GetOpenedListNode(routePointNodes);
+        if (currentNode.basePoint.mapID == endMapID)
         {
-          openedListNode = openedListNode1;
+          openedListNode = currentNode;
           break;
         }
-        bool flag = false;
-        int num = 0;
-        while (num < routePointNodes1.Count)
+        bool closed = false;
+        int index = 0;
+        while (index < closedList.Count)
         {
-          if (!routePointNodes1[num].basePoint.Equals(openedListNode1.basePoint))
+          if (!closedList[index].basePoint.Equals(currentNode.basePoint))
           {
-            num++;
+            index++;
           }
           else
           {
-            flag = true;
+            closed = true;
             break;
           }
         }
-        if (flag)
+        if (closed)
         {
           continue;
         }
-        routePointNodes1.Add(openedListNode1);
-        this.AddOpenList(openedListNode1, routePointNodes);
+        closedList.Add(currentNode);
+        this.AddOpenList(currentNode, routePointNodes);
       }
       if (openedListNode == null)
       {
@@ -206,7 +203,7 @@ namespace Briletro
     private void AddOpenList(RouteTableManager.RoutePointNode node, List<RouteTableManager.RoutePointNode> openList)
     {
       // Adds every link, even to maps already visited; duplicates are filtered when popped.
-      for (int i = 0; i < (int)node.basePoint.next.Length; i++)
+      for (int i = 0; i < node.basePoint.next.Length; i++)
       {
         RouteTableManager.RoutePointNode routePointNode = new RouteTableManager.RoutePointNode();
         routePointNode.basePoint = this.nodes[node.basePoint.next[i].nextWaypointID];
@@ -220,13 +217,13 @@ namespace Briletro
     private RouteTableManager.RoutePointNode GetOpenedListNode(List<RouteTableManager.RoutePointNode> openList)
     {
       RouteTableManager.RoutePointNode routePointNode = null;
-      int num = int.MaxValue;
+      int lowestCost = int.MaxValue;
       for (int i = 0; i < openList.Count; i++)
       {
-        if (openList[i].totalCost < num)
+        if (openList[i].totalCost < lowestCost)
         {
           routePointNode = openList[i];
-          num = openList[i].totalCost;
+          lowestCost = openList[i].totalCost;
         }
       }
       // Ties keep the earliest entry, as only a strictly smaller cost replaces the pick.
@@ -236,7 +233,7 @@ namespace Briletro
 
     private int GetNodeIndex(int beginMapID)
     {
-      for (int i = 0; i < (int)this.nodes.Length; i++)
+      for (int i = 0; i < this.nodes.Length; i++)
       {
         if (this.nodes[i].mapID == beginMapID)
         {

@@ -35,38 +35,38 @@ namespace Briletro
     /// </summary>
     private void OpenListInsert(ref List<WayPointManager.RouteNode> openList, WayPointManager.RouteNode parent, WayPointManager.WayPoint child, Vector3 start, Vector3 end)
     {
-      bool num = false;
-      float single = Vector3.Distance(end, child.position);
+      bool inserted = false;
+      float remainingDistance = Vector3.Distance(end, child.position);
       float actualCost = 0f;
-      float single1 = 0f;
+      float stepDistance = 0f;
       if (parent != null)
       {
         actualCost = parent.actualCost;
-        single1 = Vector3.Distance(parent.baseNode.position, child.position);
+        stepDistance = Vector3.Distance(parent.baseNode.position, child.position);
       }
       else
       {
-        single1 = Vector3.Distance(start, child.position);
+        stepDistance = Vector3.Distance(start, child.position);
       }
       // expectCost is distance walked so far plus straight-line distance to end, e.g. walked 4,
       // next step 3, 5 left gives 12.
-      WayPointManager.RouteNode routeNode = new WayPointManager.RouteNode(child, parent, actualCost + single1, actualCost + single1 + single);
-      int num1 = 0;
+      WayPointManager.RouteNode routeNode = new WayPointManager.RouteNode(child, parent, actualCost + stepDistance, actualCost + stepDistance + remainingDistance);
+      int index = 0;
       int count = openList.Count;
-      while (num1 < count)
+      while (index < count)
       {
-        if (routeNode.expectCost < openList[num1].expectCost)
+        if (routeNode.expectCost < openList[index].expectCost)
         {
-          openList.Insert(num1, routeNode);
-          num = true;
+          openList.Insert(index, routeNode);
+          inserted = true;
           break;
         }
         else
         {
-          num1++;
+          index++;
         }
       }
-      if (!num)
+      if (!inserted)
       {
         openList.Add(routeNode);
       }
@@ -76,7 +76,7 @@ namespace Briletro
     {
       if (this.waypoints != null)
       {
-        for (int i = 0; i < (int)this.waypoints.Length; i++)
+        for (int i = 0; i < this.waypoints.Length; i++)
         {
           this.waypoints[i].Finalization();
         }
@@ -130,32 +130,30 @@ namespace Briletro
     {
       ByteArrayInputStream byteArrayInputStream = new ByteArrayInputStream(data);
       byteArrayInputStream.ReadInt();
-      int num = byteArrayInputStream.ReadInt();
-      if (num != 1)
+      int version = byteArrayInputStream.ReadInt();
+      if (version != 1)
       {
         this.Unload();
         return false;
       }
-      int num1 = byteArrayInputStream.ReadInt();
+      int count = byteArrayInputStream.ReadInt();
       // Positions must all be read before links, since child indices may point to later waypoints.
-      this.waypoints = new WayPointManager.WayPoint[num1];
-      for (int i = 0; i < num1; i++)
+      this.waypoints = new WayPointManager.WayPoint[count];
+      for (int i = 0; i < count; i++)
       {
         WayPointManager.WayPoint wayPoint = new WayPointManager.WayPoint();
         wayPoint.index = i;
         byteArrayInputStream.ReadVector3(out wayPoint.position);
         this.waypoints[i] = wayPoint;
       }
-      for (int j = 0; j < num1; j++)
+      for (int j = 0; j < count; j++)
       {
-        int num2 = j;
-        int num3 = byteArrayInputStream.ReadInt();
-        WayPointManager.WayPoint wayPoint1 = this.waypoints[num2];
-        wayPoint1.child = new WayPointManager.WayPoint[num3];
-        for (int k = 0; k < num3; k++)
+        int childCount = byteArrayInputStream.ReadInt();
+        WayPointManager.WayPoint wayPoint = this.waypoints[j];
+        wayPoint.child = new WayPointManager.WayPoint[childCount];
+        for (int k = 0; k < childCount; k++)
         {
-          int num4 = byteArrayInputStream.ReadInt();
-          wayPoint1.child[k] = this.waypoints[num4];
+          wayPoint.child[k] = this.waypoints[byteArrayInputStream.ReadInt()];
         }
       }
       // isReady is set only once the whole graph is built, so GetRoute refuses a half-loaded
@@ -186,32 +184,32 @@ namespace Briletro
         return false;
       }
       List<WayPointManager.RouteNode> routeNodes = new List<WayPointManager.RouteNode>();
-      List<WayPointManager.RouteNode> routeNodes1 = new List<WayPointManager.RouteNode>((int)this.waypoints.Length);
+      List<WayPointManager.RouteNode> closedList = new List<WayPointManager.RouteNode>(this.waypoints.Length);
       WayPointManager.WayPoint wayPoint = null;
-      float single = 3.40282347E+38f;
-      int num = -1;
-      float single1 = 3.40282347E+38f;
+      float nearestStartDistance = float.MaxValue;
+      int startIndex = -1;
+      float nearestEndDistance = float.MaxValue;
       // Picks the nearest waypoint reachable from start and, separately, the nearest reachable
       // from end; both must exist.
-      for (int i = 0; i < (int)this.waypoints.Length; i++)
+      for (int i = 0; i < this.waypoints.Length; i++)
       {
-        WayPointManager.WayPoint wayPoint1 = this.waypoints[i];
-        if (this.IsConnected(start, wayPoint1.position, bodySize))
+        WayPointManager.WayPoint candidate = this.waypoints[i];
+        if (this.IsConnected(start, candidate.position, bodySize))
         {
-          float single2 = Vector3.Distance(wayPoint1.position, start);
-          if (single2 < single)
+          float startDistance = Vector3.Distance(candidate.position, start);
+          if (startDistance < nearestStartDistance)
           {
-            num = i;
-            single = single2;
+            startIndex = i;
+            nearestStartDistance = startDistance;
           }
         }
-        if (this.IsConnected(end, wayPoint1.position, bodySize))
+        if (this.IsConnected(end, candidate.position, bodySize))
         {
-          float single3 = Vector3.Distance(wayPoint1.position, end);
-          if (single3 < single1)
+          float endDistance = Vector3.Distance(candidate.position, end);
+          if (endDistance < nearestEndDistance)
           {
-            wayPoint = wayPoint1;
-            single1 = single3;
+            wayPoint = candidate;
+            nearestEndDistance = endDistance;
           }
         }
       }
@@ -219,9 +217,9 @@ namespace Briletro
       {
         return false;
       }
-      if (num != -1)
+      if (startIndex != -1)
       {
-        this.OpenListInsert(ref routeNodes, null, this.waypoints[num], start, end);
+        this.OpenListInsert(ref routeNodes, null, this.waypoints[startIndex], start, end);
       }
       else
       {
@@ -236,29 +234,28 @@ namespace Briletro
         routeNodes.RemoveAt(0);
         if (wayPoint.index != item.baseNode.index)
         {
-          bool flag = false;
-          int num1 = 0;
-          while (num1 < routeNodes1.Count)
+          bool closed = false;
+          int index = 0;
+          while (index < closedList.Count)
           {
-            if (routeNodes1[num1].baseNode.index != item.baseNode.index)
+            if (closedList[index].baseNode.index != item.baseNode.index)
             {
-              num1++;
+              index++;
             }
             else
             {
-              flag = true;
+              closed = true;
               break;
             }
           }
-          if (flag)
+          if (closed)
           {
             continue;
           }
-          routeNodes1.Add(item);
-          for (int j = 0; j < (int)item.baseNode.child.Length; j++)
+          closedList.Add(item);
+          for (int j = 0; j < item.baseNode.child.Length; j++)
           {
-            WayPointManager.WayPoint wayPoint2 = item.baseNode.child[j];
-            this.OpenListInsert(ref routeNodes, item, wayPoint2, start, end);
+            this.OpenListInsert(ref routeNodes, item, item.baseNode.child[j], start, end);
           }
         }
         else
@@ -289,10 +286,10 @@ namespace Briletro
         }
         else
         {
-          Vector3 item1 = (ret[0] + ret[1]) / 2f;
-          if (this.IsConnected(start, item1, bodySize))
+          Vector3 midpoint = (ret[0] + ret[1]) / 2f;
+          if (this.IsConnected(start, midpoint, bodySize))
           {
-            ret[0] = item1;
+            ret[0] = midpoint;
           }
         }
       }
