@@ -659,19 +659,19 @@ namespace Briletro
 		private void LocateObjects()
 		{
 			float leftX = this._uiCanvas.getCoords().getLeftX();
-			float num = -this._uiCanvas.getCoords().getRightX();
-			float num2 = -this._uiCanvas.getCoords().getTopY();
+			float rightX = -this._uiCanvas.getCoords().getRightX();
+			float topY = -this._uiCanvas.getCoords().getTopY();
 			float bottomY = this._uiCanvas.getCoords().getBottomY();
-			float num3 = leftX + 160f - 16f;
-			this._uiBoxGachaRewardItemList.SetPosition(num3 + this._uiBoxGachaRewardItemList.GetSize().x * 0.5f, bottomY + this._uiBoxGachaRewardItemList.GetSize().y * 0.5f - 2f);
+			float rewardListLeftX = leftX + 160f - 16f;
+			this._uiBoxGachaRewardItemList.SetPosition(rewardListLeftX + this._uiBoxGachaRewardItemList.GetSize().x * 0.5f, bottomY + this._uiBoxGachaRewardItemList.GetSize().y * 0.5f - 2f);
 			if (Hardware.IsLandscape())
 			{
-				float num4 = this._uiCanvas.getCoords().getHeight();
-				this._uiBoxGachaInformation.SetPosition(num - this._uiBoxGachaInformation.GetSize().x * 0.5f, num2 + this._uiBoxGachaInformation.GetSize().y * 0.5f + 80f - num4);
+				float canvasHeight = this._uiCanvas.getCoords().getHeight();
+				this._uiBoxGachaInformation.SetPosition(rightX - this._uiBoxGachaInformation.GetSize().x * 0.5f, topY + this._uiBoxGachaInformation.GetSize().y * 0.5f + 80f - canvasHeight);
 			}
 			else
 			{
-				this._uiBoxGachaInformation.SetPosition(num - this._uiBoxGachaInformation.GetSize().x * 0.5f, num2 - this._uiBoxGachaInformation.GetSize().y * 0.5f - 80f);
+				this._uiBoxGachaInformation.SetPosition(rightX - this._uiBoxGachaInformation.GetSize().x * 0.5f, topY - this._uiBoxGachaInformation.GetSize().y * 0.5f - 80f);
 			}
 			this._uiMoneyWindow.LocateObject();
 		}
@@ -952,26 +952,26 @@ namespace Briletro
 		/// </summary>
 		private int GetExchangeCostCount(BoxGachaData boxGachaData)
 		{
-			int num = 100;
+			int exchangeCount = 100;
 			if (boxGachaData.costItemId != 0)
 			{
-				int num2 = this._userData.inventory.bag.CheckExistCountByMstId(boxGachaData.costItemId);
+				int ownedCostItemCount = this._userData.inventory.bag.CheckExistCountByMstId(boxGachaData.costItemId);
 				int costItemNum = boxGachaData.costItemNum;
-				num = Mathf.Min(num, num2 / costItemNum);
+				exchangeCount = Mathf.Min(exchangeCount, ownedCostItemCount / costItemNum);
 			}
 			if (boxGachaData.costZell > 0)
 			{
 				int money = this._userData.inventory.gold.money;
 				int costZell = boxGachaData.costZell;
-				num = Mathf.Min(num, money / costZell);
+				exchangeCount = Mathf.Min(exchangeCount, money / costZell);
 			}
 			if (boxGachaData.costKariGold > 0)
 			{
 				int money2 = this._userData.inventory.kariGold.money;
 				int costKariGold = boxGachaData.costKariGold;
-				num = Mathf.Min(num, money2 / costKariGold);
+				exchangeCount = Mathf.Min(exchangeCount, money2 / costKariGold);
 			}
-			return num;
+			return exchangeCount;
 		}
 		private UIBoxGachaData GetBoxGachaData(int boxGachaId)
 		{

@@ -212,10 +212,9 @@ namespace Briletro
 
 		private void CreateMenuItems(int num)
 		{
-			int num2 = num;
 			this._scrollArea.ClearItems();
 			this._itemList.Clear();
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < num; i++)
 			{
 				LegacyUIBuildItemButton legacyUIBuildItemButton = new LegacyUIBuildItemButton(this._scrollArea.GetContentRectTransform(), this._message);
 				legacyUIBuildItemButton.CreateObjects();
@@ -424,7 +423,7 @@ namespace Briletro
 			// and allIndex numbers rows in that order.
 			this.Sort(this.GetSortType());
 			this.ClearMenu();
-			int num = 0;
+			int allIndex = 0;
 			for (int i = 0; i < bag.itemNum; i++)
 			{
 				UniqueItemData itemDataByIndex = bag.GetItemDataByIndex(i);
@@ -434,9 +433,9 @@ namespace Briletro
 					RarityBaseData byId = GlobalData.masterRarityBaseData.GetById(itemData.rareRank);
 					if (byId != null)
 					{
-						bool flag = true;
+						bool isEnable = true;
 						// In these cases "continue" drops the item from the list entirely, while
-						// flag=false keeps the row but shows it disabled.
+						// isEnable=false keeps the row but shows it disabled.
 						switch (listType)
 						{
 						case LegacyUIBlackSmithCostItemList.ListType.BuildEquip:
@@ -448,7 +447,7 @@ namespace Briletro
 							// stays listed but cannot be picked.
 							if (byId.GetItemLevelMax(itemDataByIndex.overLimit) <= itemDataByIndex.buildup)
 							{
-								flag = false;
+								isEnable = false;
 							}
 							break;
 						case LegacyUIBlackSmithCostItemList.ListType.LimitEquip:
@@ -464,7 +463,7 @@ namespace Briletro
 								// overLimit 3) is shown disabled.
 								if (byId.LimitBreakCount - itemDataByIndex.overLimit <= 0)
 								{
-									flag = false;
+									isEnable = false;
 								}
 							}
 							else
@@ -498,8 +497,8 @@ namespace Briletro
 							break;
 						}
 						ItemEquipType equipType;
-						int num2;
-						int equipCharacterId = this._saveData.GetEquipCharacterId(itemDataByIndex.uniqueId, out equipType, out num2);
+						int equipSlotIndex;
+						int equipCharacterId = this._saveData.GetEquipCharacterId(itemDataByIndex.uniqueId, out equipType, out equipSlotIndex);
 						UIEquipBuildListData uiequipBuildListData = new UIEquipBuildListData(this._dataList.Count, itemDataByIndex, itemData);
 						// Items equipped by the player or by another character are never offered
 						// as materials. For equipment lists they stay listed and get an equipped
@@ -520,23 +519,23 @@ namespace Briletro
 							}
 							uiequipBuildListData.equipType = UIItemListData.EquipType.Other;
 						}
-						uiequipBuildListData.isEnable = flag;
+						uiequipBuildListData.isEnable = isEnable;
 						uiequipBuildListData.isMaterial = (itemData.equipLevelupId == 0);
 						// IsSkipItemFilter is checked for every active filter, and the item is
 						// dropped only when all of them say to skip it. An item kept by any one
 						// filter stays in the list.
 						if (this._filterList.Length > 0)
 						{
-							bool flag2 = true;
+							bool skippedByAllFilters = true;
 							for (int j = 0; j < this._filterList.Length; j++)
 							{
 								if (!LegacyUISortFilterPopup.IsSkipItemFilter((ItemFilterType)this._filterList[j], uiequipBuildListData.masterData))
 								{
-									flag2 = false;
+									skippedByAllFilters = false;
 									break;
 								}
 							}
-							if (flag2)
+							if (skippedByAllFilters)
 							{
 								continue;
 							}
@@ -550,22 +549,22 @@ namespace Briletro
 							{
 								uiequipBuildListData.selected = true;
 							}
-							uiequipBuildListData.allIndex = num++;
+							uiequipBuildListData.allIndex = allIndex++;
 							this._dataList.Add(uiequipBuildListData);
 						}
 						else
 						{
 							int stack = itemDataByIndex.stack;
-							for (int num3 = 0; num3 < stack; num3++)
+							for (int stackIndex = 0; stackIndex < stack; stackIndex++)
 							{
 								UIEquipBuildListData uiequipBuildListData2 = new UIEquipBuildListData(this._dataList.Count, itemDataByIndex, itemData);
-								uiequipBuildListData2.isEnable = flag;
+								uiequipBuildListData2.isEnable = isEnable;
 								uiequipBuildListData2.isMaterial = (itemData.equipLevelupId == 0);
-								if (this.IsSelctedItem(itemDataByIndex.uniqueId, num3 + 1))
+								if (this.IsSelctedItem(itemDataByIndex.uniqueId, stackIndex + 1))
 								{
 									uiequipBuildListData2.selected = true;
 								}
-								uiequipBuildListData2.allIndex = num++;
+								uiequipBuildListData2.allIndex = allIndex++;
 								this._dataList.Add(uiequipBuildListData2);
 							}
 						}
@@ -736,17 +735,17 @@ namespace Briletro
 			}
 			else
 			{
-				int num = uiequipBuildListData.uniqueData.buildup;
-				int num2 = byId.GetItemLevelMax(uiequipBuildListData.uniqueData.overLimit);
+				int level = uiequipBuildListData.uniqueData.buildup;
+				int maxLevel = byId.GetItemLevelMax(uiequipBuildListData.uniqueData.overLimit);
 				// Passes true once all limit breaks are used, so the level shows as at its final
 				// cap.
 				if (uiequipBuildListData.uniqueData.overLimit == byId.LimitBreakCount)
 				{
-					legacyUIBuildItemButton.SetLevel(num, num2, true);
+					legacyUIBuildItemButton.SetLevel(level, maxLevel, true);
 				}
 				else
 				{
-					legacyUIBuildItemButton.SetLevel(num, num2);
+					legacyUIBuildItemButton.SetLevel(level, maxLevel);
 				}
 				legacyUIBuildItemButton.SetLimitBreak(uiequipBuildListData.uniqueData.overLimit, byId.LimitBreakCount);
 			}

@@ -97,16 +97,16 @@ namespace Briletro
 
                 // Each record carries its own level count, then per level a count-prefixed list of
                 // skill ids.
-                int num = stream.ReadInt();
-                data.levels = new JobSkillLevelData[num];
-                for (int n = 0; n < num; ++n)
+                int levelCount = stream.ReadInt();
+                data.levels = new JobSkillLevelData[levelCount];
+                for (int n = 0; n < levelCount; ++n)
                 {
                     JobSkillLevelData levelData = new JobSkillLevelData();
                     levelData.level = stream.ReadInt();
 
-                    int num2 = stream.ReadInt();
-                    levelData.skillIds = new int[num2];
-                    for (int j = 0; j < num2; ++j)
+                    int skillCount = stream.ReadInt();
+                    levelData.skillIds = new int[skillCount];
+                    for (int j = 0; j < skillCount; ++j)
                     {
                         levelData.skillIds[j] = stream.ReadInt();
                     }

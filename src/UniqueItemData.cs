@@ -46,21 +46,21 @@ namespace Briletro
 				byte[] subColor = itemCustomBase.SubColor;
 				// Each colour takes four bytes, r, g, b, a; 6 bytes give one colour, and extra
 				// colours beyond the array are ignored.
-				int num = Mathf.Min(subColor.Length / 4, this.dyeingColors.Length);
+				int colorCount = Mathf.Min(subColor.Length / 4, this.dyeingColors.Length);
 				this.accessoryPosition = new Vector3(itemCustomBase.Position.x, itemCustomBase.Position.y, itemCustomBase.Position.z);
 				this.accessoryRotation = new Vector3(itemCustomBase.Rotation.x, itemCustomBase.Rotation.y, itemCustomBase.Rotation.z);
 				this.accessoryScale = new Vector3(itemCustomBase.Scale.x, itemCustomBase.Scale.y, itemCustomBase.Scale.z);
 				this.accessoryMirror = itemCustomBase.Mirror;
 				// A missing standard position counts as None rather than failing.
 				this.accessoryStandardPosition = ((itemCustomBase.AccessoryStandardPosition == null) ? AccessoryStandardPositionType.None : itemCustomBase.AccessoryStandardPosition.Type);
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < colorCount; i++)
 				{
-					int num2 = i * 4;
-					this.dyeingColors[i] = new Color32(subColor[0 + num2], subColor[1 + num2], subColor[2 + num2], subColor[3 + num2]);
+					int offset = i * 4;
+					this.dyeingColors[i] = new Color32(subColor[0 + offset], subColor[1 + offset], subColor[2 + offset], subColor[3 + offset]);
 				}
 				// Colours not covered by the bytes are reset so no value stays from an earlier
 				// packet.
-				for (int j = num; j < this.dyeingColors.Length; j++)
+				for (int j = colorCount; j < this.dyeingColors.Length; j++)
 				{
 					this.dyeingColors[j] = CharacterCustom.ColorsDefaultColor;
 				}
