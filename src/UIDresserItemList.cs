@@ -71,8 +71,7 @@ namespace Briletro {
             _window.SetTitle(_message.dresserMenuMessage.GetMessage(1));
 
             _scrollArea = new LegacyUIListBase<UIItemListData, LegacyUIItemButton>(parentTransform, "ScrollArea");
-            // The scroll area sits 136 units down inside the window, leaving room above it for the
-            // title.
+            // Rows are as wide as the scroll area and 136 high.
             _scrollArea.CreateScrollAreaObject(LegacyUIScrollbar.ScrollDirection.Vertical, ScrollAreaWidth, 136, ScrollAreaWidth, ScrollAreaHeight, this, uiCreator);
             _scrollArea.updateItemCallBack = UpdateItem;
             // Reuse must be on because only ScrollItemNum buttons exist; UpdateItem rebinds a

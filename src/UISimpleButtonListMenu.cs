@@ -55,8 +55,7 @@ namespace Briletro
 			_window = new LegacyUIMenuWindow(transform, uiCreator);
 
 			_scrollArea = new LegacyUIListBase<UISystemMenuItemData, UISystemMenuItem>(transform, "ScrollArea");
-			// Judging by the other arguments, 68 is the offset of the scroll area from the top of
-			// the window.
+			// Rows are as wide as the scroll area and 68 high.
 			_scrollArea.CreateScrollAreaObject(LegacyUIScrollbar.ScrollDirection.Vertical, ScrollAreaWidth, 68, ScrollAreaWidth, ScrollAreaHeight, this, uiCreator);
 			_scrollArea.updateItemCallBack = new LegacyUIListBase<UISystemMenuItemData, UISystemMenuItem>.UpdateItemCallback(UpdateItem);
 			// With reuse on, item objects are rebound to different data rows through UpdateItem as
