@@ -111,6 +111,10 @@ namespace Briletro
             var gachaParam = gachaData.gachaParam;
             var gachaType = gachaData.gachaType;
             this.GachaData = gachaData;
+            // The item is reused for other banners, so the frame and the cost icon are shown again
+            // first; a button that only shows a label hides them below.
+            this.GachaButtonImage.SetAlphaColor(1f);
+            this.costIconImage.SetActive(true);
 
             switch (gachaType)
             {
@@ -157,8 +161,6 @@ namespace Briletro
                         else
                         {
                             this.gachaNumber = gachaParam.Continuation;
-                            this.GachaButtonImage.SetAlphaColor(1f);
-                            this.costIconImage.SetActive(true);
                             this.gachacostText.text = gachaParam.ContinuationPrice.ToString();
                             this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                             this.gachaNumberText.text =
@@ -191,8 +193,6 @@ namespace Briletro
                     }
                     else
                     {
-                        this.GachaButtonImage.SetAlphaColor(1f);
-                        this.costIconImage.SetActive(true);
                         this.gachacostText.text = TextUtil.Replace(this.shopMessage.GetMessage(45), "1");
                         this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                         // In the tutorial the right button is shown as an 11-draw priced 0 instead
@@ -223,8 +223,6 @@ namespace Briletro
                     else
                     {
                         this.gachaNumber = gachaParam.Continuation;
-                        this.GachaButtonImage.SetAlphaColor(1f);
-                        this.costIconImage.SetActive(true);
                         this.gachacostText.text = gachaParam.ContinuationPrice.ToString();
                         this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
                         this.gachaNumberText.text =
@@ -238,8 +236,6 @@ namespace Briletro
                 // Paid gachas show a cost on both buttons. These texts and flags are set again on
                 // every call, because a table view item is reused for other banners.
                 default:
-                    this.GachaButtonImage.SetAlphaColor(1f);
-                    this.costIconImage.SetActive(true);
                     this.gachaNumberText.rectTransform.gameObject.SetActive(true);
                     this.costIconImage.SetUVPixel(928, 472, 32, 32);
                     this.gachacostText.rectTransform.anchoredPosition = new UnityEngine.Vector2(50f, 0f);
