@@ -587,18 +587,27 @@ namespace Briletro
         }
         public void WriteString(string value)
         {
-            var length = _encoding.GetByteCount(value);
             _buffer[0] = (byte)NetworkSerializeType.String;
-            _buffer[1] = (byte)(length);
-            _buffer[2] = (byte)(length >> 8);
-            if (length + 3 > _buffer.Length)
+            WriteStringBytes(value, 1);
+        }
+        /// <summary>
+        /// The UTF-8 length as two bytes from _buffer[start], then the text's bytes. A text longer
+        /// than the scratch buffer is written from an array of its own.
+        /// </summary>
+        private void WriteStringBytes(string value, int start)
+        {
+            var length = _encoding.GetByteCount(value);
+            _buffer[start] = (byte)(length);
+            _buffer[start + 1] = (byte)(length >> 8);
+            var headerLength = start + 2;
+            if (length + headerLength > _buffer.Length)
             {
-                _stream.Write(_buffer, 0, 3);
+                _stream.Write(_buffer, 0, headerLength);
                 _stream.Write(_encoding.GetBytes(value), 0, length);
                 return;
             }
-            var writeLength = _encoding.GetBytes(value, 0, value.Length, _buffer, 3);
-            _stream.Write(_buffer, 0, writeLength + 3);
+            var writeLength = _encoding.GetBytes(value, 0, value.Length, _buffer, headerLength);
+            _stream.Write(_buffer, 0, writeLength + headerLength);
         }
         /// <summary>
         /// 보낼 int 값이 최소로 필요한 바이트수를 구해서 byte, short, int 형으로 타입을 바꿔서 보낸다.
@@ -790,20 +799,7 @@ namespace Briletro
             _stream.Write(_buffer, 0, 4);
             for (int i = 0; i < count; ++i)
             {
-                var value = buffer[offset + i];
-                var byteCount = _encoding.GetByteCount(value);
-                if (byteCount + 2 > _buffer.Length)
-                {
-                    _buffer[0] = (byte)byteCount;
-                    _buffer[1] = (byte)(byteCount >> 8);
-                    _stream.Write(_buffer, 0, 2);
-                    _stream.Write(_encoding.GetBytes(value), 0, byteCount);
-                    continue;
-                }
-                var length = _encoding.GetBytes(value, 0, value.Length, _buffer, 2);
-                _buffer[0] = (byte)length;
-                _buffer[1] = (byte)(length >> 8);
-                _stream.Write(_buffer, 0, length + 2);
+                WriteStringBytes(buffer[offset + i], 0);
             }
         }
         public void WriteFloatArray(float[] buffer, int offset, int count)
