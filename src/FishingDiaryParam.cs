@@ -45,14 +45,18 @@ namespace Briletro
 			}
 		}
 
-		/// <summary>
-		/// The count says 2, but no parameters follow it, so a reader of this output would expect
-		/// fields that are absent.
-		/// </summary>
 		public override void Write(NetworkWriter writer)
 		{
 			writer.WriteRequestCode(RequestCode.Parameter);
-			writer.WriteParameterCount(2);
+			writer.WriteParameterCount(4);
+			writer.WriteParameterCode(0);
+			writer.WriteInt(MstFishID);
+			writer.WriteParameterCode(1);
+			writer.WriteInt(MaxSize);
+			writer.WriteParameterCode(2);
+			writer.WriteInt(MinSize);
+			writer.WriteParameterCode(3);
+			writer.WriteInt(FishingCounter);
 		}
 	}
 }

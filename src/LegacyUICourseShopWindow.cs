@@ -323,7 +323,7 @@ namespace Briletro
 
 		protected override void onHideStateEntered ()
 		{
-			ParentActivity.ShopMenu.CloseGemShopSideMenu();
+			ParentActivity.ShopMenu.CloseCourseShopSideMenu();
 			this.DestroyResource();
 			ReleaseItems();
 			IsShowingThisPage = false;

@@ -356,7 +356,7 @@ namespace Briletro
 			{
 				isSkip = itemData.IsAlchemyMaterial() == false;
 			}
-			else if (filterType == RecipeFilterType.Housing)
+			else if (filterType == RecipeFilterType.Housing || filterType == RecipeFilterType.HousingItem)
 			{
 				isSkip = itemData.IsHousing() == false;
 			}

@@ -95,9 +95,6 @@ namespace Briletro {
 				data.iconId = stream.ReadInt();
 				data.bannerId = stream.ReadInt();
 				data.informationId = stream.ReadInt();
-				// Version 2 rows carry one more int after informationId; it must be consumed to
-				// keep the stream aligned for the next record, even though nothing stores it.
-				stream.ReadInt();
 				recs[i] = data;
 			}
 

@@ -466,7 +466,7 @@ namespace Briletro
 		}
 
 		//! ページを離れる時: コースの選択は終わり.
-		public void CloseGemShopSideMenu()
+		public void CloseCourseShopSideMenu()
 		{
 			if (_state == StateId.SelectCourse)
 			{

@@ -155,5 +155,31 @@ namespace Briletro.Tests
 			Assert.Equal(3, shop.records[0].iconId);
 			Assert.Equal(0, shop.records[0].bannerId);
 		}
+
+		[Fact]
+		public void Version2RowsFollowEachOther()
+		{
+			// Two rows of the gem shop's version 2: each ends with its banner and information ids.
+			var stream = new ByteArrayOutputStream();
+			stream.WriteInt(0);
+			stream.WriteInt(2);
+			stream.WriteInt(2);
+			for (int id = 1; id <= 2; id++)
+			{
+				stream.WriteInt(id);
+				stream.WriteCompressedUTF8("gem." + id);
+				stream.WriteInt(70);
+				stream.WriteInt(80);
+				stream.WriteByte(0);
+				stream.WriteInt(3);
+				stream.WriteInt(10 + id);
+				stream.WriteInt(20 + id);
+			}
+			var shop = new MasterGemShop();
+
+			Assert.True(shop.LoadBinary(stream.ToArray()));
+			Assert.Equal("gem.2", shop.records[1].productId);
+			Assert.Equal(22, shop.records[1].informationId);
+		}
 	}
 }

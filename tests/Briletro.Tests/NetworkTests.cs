@@ -31,6 +31,7 @@ namespace Briletro.Tests
 				w.WriteFloatArray(new[] { 0.5f }, 0, 1); w.WriteStringArray(new[] { "a", "bc" }, 0, 2);
 				w.WriteParameterPacket(new DateTimePacket { ticksOfUniversalTime = 638000000000000000L });
 				w.WriteParameterPacketArray(new[] { new Vector3Parameter(1, 2, 3) }, 0, 1);
+				w.WriteParameterPacket(new FishingDiaryParam { MstFishID = 5, MaxSize = 300, MinSize = 20, FishingCounter = 4 });
 				w.WriteString("after skip");
 				w.WriteString(new string('長', 200)); w.WriteStringArray(new[] { new string('長', 200), "a" }, 0, 2);
 			});
@@ -47,6 +48,8 @@ namespace Briletro.Tests
 			Assert.Equal(638000000000000000L, r.ReadParameterPacket<DateTimePacket>().ticksOfUniversalTime);
 			var positions = r.ReadParameterPacketArray<Vector3Parameter>();
 			Assert.Equal(3f, positions[0].z);
+			var fish = r.ReadParameterPacket<FishingDiaryParam>();
+			Assert.Equal(new[] { 5, 300, 20, 4 }, new[] { fish.MstFishID, fish.MaxSize, fish.MinSize, fish.FishingCounter });
 			Assert.Equal("after skip", r.ReadString());
 			// Texts longer than the writer's 512-byte scratch buffer.
 			Assert.Equal(new string('長', 200), r.ReadString());
@@ -54,7 +57,7 @@ namespace Briletro.Tests
 
 			// SkipParameter steps over every kind of value, nested records and arrays included.
 			var skipper = new NetworkReader(bytes);
-			for (int i = 0; i < 22; i++) skipper.SkipParameter();
+			for (int i = 0; i < 23; i++) skipper.SkipParameter();
 			Assert.Equal("after skip", skipper.ReadString());
 		}
 	

@@ -217,6 +217,7 @@ namespace Briletro.Tests
 			var swordAndWater = new[] { Filter(RecipeFilterType.Sword, 0), Filter(RecipeFilterType.WaterElemental, LegacyUISortFilterRecipe.FilterGroup.Elemental) };
 			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, swordAndWater));
 			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, new[] { Filter(RecipeFilterType.DarkElemental, LegacyUISortFilterRecipe.FilterGroup.Elemental) }));
+			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, new[] { Filter(RecipeFilterType.HousingItem, 0) }));
 
 			var allMaterial = new[] { Filter(RecipeFilterType.FireElemental, LegacyUISortFilterRecipe.FilterGroup.Elemental), Filter(RecipeFilterType.HaveAllMaterial, LegacyUISortFilterRecipe.FilterGroup.HaveAllMaterial) };
 			Assert.True(LegacyUISortFilterRecipe.IsSkipFilter(lacking, fireSword, allMaterial));
